@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class DecoInfoConditionUnit : MonoBehaviour
+{
+	const string TITLE_KEY = "{0}_HEAD";
+
+	public UILabel conditionValueLabel;
+	public UILabel openTitleLabel;
+
+	public void SetConditionUnit(AlbumChapterInfo _chapterInfo, int _chapterIndex)
+	{
+		conditionValueLabel.text = string.Format(Localization.Get("DECO_INFO_DESC_DECO_VALUE"), _chapterInfo.DecoRequire);
+
+		string albumType = Localization.Get(string.Format(TITLE_KEY, _chapterInfo.AlbumType));
+		string chapterIndex = string.Format(Localization.Get("COMMON_CHAPTER"), _chapterIndex);
+		openTitleLabel.text = string.Format(Localization.Get("ALBUM_OPEN_TITLE"), albumType ,chapterIndex);
+	}
+}

@@ -1,0 +1,7 @@
+[System.Serializable]
+public class ConditionInfo
+{
+  public string prefKey;
+  public Conditions[] conditions;
+  public string sendMessage;
+}

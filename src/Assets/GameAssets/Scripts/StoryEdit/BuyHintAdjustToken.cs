@@ -1,0 +1,4 @@
+public class BuyHintAdjustToken
+{
+  public string key = string.Empty;
+}

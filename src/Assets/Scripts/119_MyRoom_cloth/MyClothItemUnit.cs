@@ -1,0 +1,8 @@
+using UnityEngine; 
+
+/// <summary>
+/// My cloth item unit.
+/// </summary>
+public class MyClothItemUnit : MonoBehaviour 
+{
+}

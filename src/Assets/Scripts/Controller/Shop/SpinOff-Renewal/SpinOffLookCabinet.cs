@@ -1,0 +1,8 @@
+using UnityEngine;
+using CommonDefine;
+using BecomeSDK;
+
+public class SpinOffLookCabinet : LookCabinetController
+{
+	
+}

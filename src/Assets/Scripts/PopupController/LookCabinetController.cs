@@ -1,0 +1,37 @@
+using UnityEngine;
+using System.Collections.Generic;
+using MelviRia; 
+
+public class LookCabinetController : MonoBehaviour {
+
+	public GameObject unitListRoot;
+	public UIGrid listGrid;
+	public UIScrollView scrollView;
+	public ShopLookGroupUnit lookGroupUnit;
+	List<ShopLookGroupUnit>	unitList = new List<ShopLookGroupUnit>();
+
+	void Start () {
+		InitObj();
+	}
+
+	void InitObj(){
+		if(unitList.Count > 0)
+			return;
+
+		for(int i = 0 ; i < 6 ; i++)
+		{
+			ShopLookGroupUnit tmpGroup = (ShopLookGroupUnit)Instantiate(lookGroupUnit);
+			tmpGroup.transform.parent = unitListRoot.transform;
+			tmpGroup.transform.localPosition = Vector3.zero;
+			tmpGroup.transform.localScale = Vector3.one;
+			tmpGroup.InitBoyLookUnit((CommonDefine.eCharacterType)i, scrollView);
+		}
+		
+		listGrid.repositionNow = true;
+
+		InitIndivisual();
+	}
+
+	protected virtual void InitIndivisual(){}
+
+}

@@ -1,0 +1,106 @@
+using UnityEngine;
+using System;
+using System.Linq;
+
+using System.Security.Cryptography;
+using System.Text;
+using SA.Common.Pattern;
+
+namespace SaveDataManager
+{
+    public class MD5Prefs : MonoBehaviour
+    {
+
+        public static string SecureStringValue(string _value)
+        {
+            string encValue = AES256Cipher.AES_encrypt(_value);
+            return encValue;
+        }
+
+        public static string SecureStringKey(string _key)
+        {
+            string encKey = MD5HashFunc(_key);
+            return encKey;
+        }
+
+        public static string MD5HashFunc(string str)
+        {
+
+            StringBuilder sb = new StringBuilder();
+            byte[] b = Encoding.ASCII.GetBytes(str);
+            byte[] hash = ((HashAlgorithm)new MD5CryptoServiceProvider()).ComputeHash(b);
+
+            for (int i = 0; i < hash.Length; i++)
+                sb.Append(hash[i].ToString("X2"));
+
+            return sb.ToString();
+        }
+
+        public static void mSetString(string key, string value)
+        {
+            string encKey = MD5HashFunc(key);
+            string encValue = AES256Cipher.AES_encrypt(value);
+            UnityEngine.PlayerPrefs.SetString(encKey, encValue);
+        }
+
+        public static string mGetString(string key, string defaultValue = null)
+        {
+            string encKey = MD5HashFunc(key);
+
+            string encValue = PlayerPrefs.GetString(encKey);
+            if (String.IsNullOrEmpty(encValue))
+                return defaultValue;
+
+            string decValue = AES256Cipher.AES_decrypt(encValue);
+            return decValue;
+        }
+
+        public static string GetDecValue(string _value)
+        {
+            string decValue = AES256Cipher.AES_decrypt(_value);
+            return decValue;
+        }
+
+        public static void mSetInt(string key, int value)
+        {
+            string encKey = MD5HashFunc(key);
+            string encValue = AES256Cipher.AES_encrypt(value.ToString());
+            UnityEngine.PlayerPrefs.SetString(encKey, encValue);
+        }
+
+        public static int mGetInt(string key)
+        {
+            string encKey = MD5HashFunc(key);
+            string encValue = PlayerPrefs.GetString(encKey);
+            int value = Int32.Parse(AES256Cipher.AES_decrypt(encValue));
+            return value;
+        }
+
+        public static void mSetFloat(string key, float value)
+        {
+            string encKey = MD5HashFunc(key);
+            string encValue = AES256Cipher.AES_encrypt(value.ToString());
+            PlayerPrefs.SetString(encKey, encValue);
+        }
+
+        public static float mGetFloat(string key)
+        {
+            string encKey = MD5HashFunc(key);
+            string encValue = PlayerPrefs.GetString(encKey);
+            float value = float.Parse(AES256Cipher.AES_decrypt(encValue));
+            return value;
+        }
+
+        public static bool mHasKey(string key)
+        {
+            string encKey = MD5HashFunc(key);
+            return PlayerPrefs.HasKey(encKey);
+        }
+
+        public static void mDeleteKey(string key)
+        {
+            string encKey = MD5HashFunc(key);
+            PlayerPrefs.DeleteKey(encKey);
+        }
+    }
+}

@@ -1,0 +1,62 @@
+using UnityEngine;
+using System.Collections.Generic;			// set up a list
+
+public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
+{
+	private static T _instance;
+	
+	public static T Instance 
+	{ 
+		get 
+		{
+			if( _instance == null )
+			{
+				_instance = FindObjectOfType( typeof( T ) ) as T;
+				
+				if( _instance == null )
+				{
+					string name = typeof(T).ToString();
+					
+					if ( Camera.current == null )
+					{
+						Debug.Log("CAMERA IS INACTIVE");
+						return null;
+					}
+					
+					GameObject parent = GameObject.Find(name);
+					
+					if ( parent == null )
+					{
+						parent = new GameObject();
+						parent.name = name;
+					}
+					
+					_instance = parent.AddComponent<T>();
+				}
+			}
+			
+			return _instance;
+		} 
+	}
+	
+	public virtual void OnApplicationQuit()  
+	{
+		_instance = null;
+	}
+
+	protected void SetParent(string parentGOName)
+	{
+		if ( parentGOName != null )
+		{
+			GameObject parent = GameObject.Find(parentGOName);
+			
+			if ( parent == null )
+			{
+				parent = new GameObject();
+				parent.name = parentGOName;
+			}
+			
+			transform.parent = parent.transform;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using BecomeSDK;
+
+public class StoryBoyIntroduceObjIntroduceMent : StoryBoyIntroduceMentManager
+{
+
+}

@@ -1,0 +1,119 @@
+using UnityEngine;
+using MelviRia;
+
+public class RBundleResourceLoadManager : MonoBehaviour
+{
+
+    private AssetBundle bundleMng;
+    
+    public UI2DSprite GetSpriteBundle(string _bundleName, BundleManager.BundleName _bundleType)
+    {
+        bundleMng = BundleManager.BundleLogic.getAssetBundle(_bundleType);
+
+        string resPath = string.Format("{0}{1}", _bundleName, ".png");
+
+        UI2DSprite sprite = new UI2DSprite();
+        if (bundleMng == null)
+        {
+            Debug.Log("bundleManager is Null! BundleType : " + _bundleType);
+            return null;
+        }
+        else if (bundleMng.LoadAsset<Sprite>(resPath) == null)
+        {
+            Debug.Log("Bundle Resource is Null!");
+            return null;
+        }
+        else
+        {
+            sprite.sprite2D = bundleMng.LoadAsset<Sprite>(resPath);
+            return sprite;
+        }
+    }
+
+    public void SetResourceBundle<T>(T _targetObj , string _bundlename , BundleManager.BundleName _bundleType) where T : MonoBehaviour
+    {
+        bundleMng = BundleManager.BundleLogic.getAssetBundle(_bundleType);
+
+        string resPath = string.Format("{0}{1}", _bundlename, ".png");
+
+        T curTarget = _targetObj;
+
+        if (curTarget == null) {
+            Debug.Log("CurTarget is Null");
+            return;
+        }
+
+        if (bundleMng == null)
+        {
+            Debug.Log("bundleManager is Null!!");
+            return;
+        }
+        else if (bundleMng.LoadAsset<T>(resPath) == null)
+        {
+            Debug.Log("Bundle Resource is Null!");
+            return;
+        }
+        else
+        {
+            curTarget =  bundleMng.LoadAsset<T>(resPath);
+            return;
+        }
+    }
+
+    public bool SetSpriteAsset(UI2DSprite _targetObj, string _bundlename, BundleManager.BundleName _bundleType, bool _isUseMakePixelPerfect = true)
+    {
+        bundleMng = BundleManager.BundleLogic.getAssetBundle(_bundleType);
+
+        string resPath = string.Format("{0}{1}", _bundlename, ".png");
+
+        if (_targetObj == null)
+        {
+            Debug.Log("// CurTarget is Null");
+            return false;
+        }
+
+        if (bundleMng == null)
+        {
+            Debug.Log("// bundleManager is Null!!");
+            return false;
+        }
+        else if (bundleMng.LoadAsset<Sprite>(resPath) == null)
+        {
+            Debug.LogFormat("Bundle Resource is Null! : {0} / {1}", _bundleType, resPath);
+            return false;
+        }
+        else
+        {
+            _targetObj.sprite2D = bundleMng.LoadAsset<Sprite>(resPath);
+
+            if (_isUseMakePixelPerfect)
+            {
+                _targetObj.MakePixelPerfect();
+            }
+
+            return true;
+        }
+    }
+
+    public Texture2D GetTextureAsset(string _bundleName, BundleManager.BundleName _bundleType)
+    {
+        bundleMng = BundleManager.BundleLogic.getAssetBundle(_bundleType);
+
+        string resPath = string.Format("{0}{1}", _bundleName, ".png");
+
+        if (bundleMng == null)
+        {
+            Debug.Log("// bundleManager is Null!!");
+            return null;
+        }
+        else if (bundleMng.LoadAsset<Texture2D>(resPath) == null)
+        {
+            Debug.LogFormat("Bundle Resource is Null! : {0} / {1}", _bundleType, resPath);
+            return null;
+        }
+        else
+        {
+            return bundleMng.LoadAsset<Texture2D>(resPath);
+        }
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using MelviRia;
+
+public class RCloudManager : MonoBehaviour
+{
+    public CloudSaveManager cloudManager;
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Particle : MonoBehaviour {
+	
+	void Start () 
+	{
+		
+	}
+	
+	void Update () {
+		
+	}
+}

@@ -1,0 +1,119 @@
+using UnityEngine;
+using BecomeSDK;
+using System.Collections;
+using System.Text.RegularExpressions;
+
+public class CouponID : Singleton<CouponID>
+{
+    private const string BecomeUserIDKey = "BecomeUserID";
+
+    public bool AutoGetID = true;
+    public int retryTime = 3;
+    public string packageName = string.Empty;
+
+    public string UserID
+    {
+        get
+        {
+            return Singleton<GameBase>.Instance.dataManager.GetData(BecomeUserIDKey, string.Empty);
+        }
+        set
+        {
+            Singleton<GameBase>.Instance.dataManager.SaveCurData(BecomeUserIDKey, value);
+            Singleton<GameBase>.Instance.dataManager.SaveCloud();
+        }
+    }
+
+    // For Test Begin
+
+    public void DeleteBecomeUserID()
+    {
+        PlayerPrefs.DeleteKey(BecomeUserIDKey);
+    }
+
+    // For Test End
+
+    void Awake()
+    {
+        if (AutoGetID)
+        {
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                Debug.LogError("CouponID Offline");
+                return;
+            }
+            if (string.IsNullOrEmpty(UserID))
+            {
+                StartCoroutine(getUserID_process());
+            }
+        }
+    }
+
+    public void getUserID(UnityEngine.Events.UnityAction callback)
+    {
+        StopAllCoroutines();
+        StartCoroutine(getUserID_process(callback));
+    }
+
+    private IEnumerator getUserID_process(UnityEngine.Events.UnityAction SuccessCallback = null)
+    {
+        try
+        {
+            string url = "http://coupon.example/couponApi/init/excuteGenerateUser.ctv?packageNm=" + packageName;
+
+            WWW www = new WWW(url);
+            yield return www;
+
+            if (www.error != null)
+            {
+                Debug.Log("www error:" + www.error);
+                yield break;
+            }
+
+            if (www.text == null)
+            {
+                Debug.Log("null text");
+                yield break;
+            }
+
+            string packet = www.text;
+            packet = Regex.Unescape(packet);
+
+            JSONObject json = new JSONObject(packet);
+
+            if (json == null)
+            {
+                Debug.Log("Failed Result:" + packet);
+                yield break;
+            }
+
+            string success = json["code"].str;
+            getUserIDSuccess = success == "Y";
+            if (getUserIDSuccess)
+            {
+                string userID = json["desc"].str;
+                UserID = userID;
+                if (SuccessCallback != null)
+                    SuccessCallback();
+            }
+        }
+        finally
+        {
+            if (getUserIDSuccess == false)
+            {
+                if (getUserIDRetry < retryTime)
+                {
+                    getUserIDRetry++;
+                    StartCoroutine(getUserID_process());
+                }
+                else
+                {
+                    Debug.LogError("CouponID getUserID. over retry");
+                }
+            }
+        }
+    }
+
+    private bool getUserIDSuccess = false;
+    private int getUserIDRetry = 0;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BrandCoverSceneManager : RSceneController {
+
+	public void     OnChangeScene()
+    {
+        OnNextScene(true);
+    }
+}

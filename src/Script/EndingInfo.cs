@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class EndingInfo {
+
+	public string StoryCharacterType = string.Empty;
+
+	public EndingInfo ()
+	{
+
+	}
+}

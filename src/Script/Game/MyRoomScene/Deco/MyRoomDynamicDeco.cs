@@ -1,0 +1,12 @@
+using UnityEngine;
+
+using MelviRia;
+
+
+/// <summary>
+/// My room decorate.
+/// </summary>
+public class MyRoomDynamicDeco : MonoBehaviour 
+{
+
+}

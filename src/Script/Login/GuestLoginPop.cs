@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class GuestLoginPop : MonoBehaviour
+{
+    // Method
+	void Start () {
+	}
+	
+    void Update ()
+    {
+	}
+}

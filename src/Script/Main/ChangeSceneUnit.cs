@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ChangeSceneUnit : MonoBehaviour
+{
+    public CommonDefine.eScene  nextSceneType;
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class IOSContentsController : MonoBehaviour {
+
+    public GameObject[]     iosHideObjArr;
+    public GameObject[]     iosShowObjArr;
+
+    void OnEnable() {
+        HideiOSObj();
+    }
+
+    private void HideiOSObj() {
+
+        for (int i = 0; i < iosShowObjArr.Length; i++) {
+            iosShowObjArr[i].SetActive(false);
+        }
+    }
+}

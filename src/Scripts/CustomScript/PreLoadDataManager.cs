@@ -1,0 +1,5 @@
+using UnityEngine;
+using CommonDefine;
+
+public class PreLoadDataManager : MonoBehaviour {
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+
+public class SpecialLookCabinet : LookCabinetController
+{
+	public GirlSpecialLookGroupUnit girlSpecialLookGroupUnit;
+	private List<ShopLookGroupUnit> m_GirlSpecialUnitList = new List<ShopLookGroupUnit>();
+	protected override void InitIndivisual()
+	{
+		base.InitIndivisual();
+		if (this.m_GirlSpecialUnitList.Count > 0)
+		{
+			return;
+		}
+		for (int i = 0; i < Singleton<GameBase>.Instance.dataManager.characterData.GetSpecialLookGroupCount(); i++)
+		{
+			GirlSpecialLookGroupUnit girlSpecialLookGroupUnit = UnityEngine.Object.Instantiate<GirlSpecialLookGroupUnit>(this.girlSpecialLookGroupUnit);
+			girlSpecialLookGroupUnit.transform.parent = this.unitListRoot.transform;
+			girlSpecialLookGroupUnit.transform.localPosition = UnityEngine.Vector3.zero;
+			girlSpecialLookGroupUnit.transform.localScale = UnityEngine.Vector3.one;
+			girlSpecialLookGroupUnit.InitLookUnit(this.scrollView);
+		}
+		this.listGrid.repositionNow = true;
+	}
+}

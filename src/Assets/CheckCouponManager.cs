@@ -55,7 +55,7 @@ public class CheckCouponManager : MonoBehaviour
 
 		Singleton<GameBase>.Instance.dataManager.SaveCloud();
 
-		StartCoroutine(Singleton<GameBase>.Instance.dataManager.goodsData.SetRewardItem(itemList));
+		StartCoroutine(Singleton<GameBase>.Instance.dataManager.goodsData.SetRewardItem(itemList, true));
 	}
 
 	void OnCouponFail(string _code, string _des)

@@ -83,7 +83,7 @@ public class PackagePop : RPopupController
 		{
 			Debug.Log("~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~isDontShowPackPop");
 
-			if(Singleton<GameBase>.Instance.timeCheckManager.IsPastLimitedDay(PACK_SHOW_DAY))
+			if(Singleton<GameBase>.Instance.timeCheckManager.IsPastLimitedDay(PACK_SHOW_DAY, true))
 			{
 				OnDontShowTodayCheck(false);
 
@@ -103,7 +103,7 @@ public class PackagePop : RPopupController
 
 		if(_isCheck)
 		{
-			Singleton<GameBase>.Instance.timeCheckManager.SaveLimitedDay(PACK_SHOW_DAY, TimeCheckManager.eTimerType.Day, 1);
+			Singleton<GameBase>.Instance.timeCheckManager.SaveLimitedDay(PACK_SHOW_DAY, TimeCheckManager.eTimerType.Day, 1, true);
 		}
 	}
 }

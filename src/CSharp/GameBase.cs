@@ -1,5 +1,4 @@
 using UnityEngine;
-using Tapjoy;
 
 public class GameBase : Singleton<GameBase> {
     public RSceneManager sceneManager;

@@ -66,7 +66,7 @@ public class GirlSpecialLookShopUnit : MonoBehaviour {
 
         CommonDefine.eGirlSpecialLookType girlSpecialLookType = (CommonDefine.eGirlSpecialLookType)(_itemIndex);
 
-        MelviRia.JSONObject jsonData = GameBase.Instance.dataManager.GetJsonData(SpecialLookJsonPath);
+        BecomeSDK.JSONObject jsonData = GameBase.Instance.dataManager.GetJsonData(SpecialLookJsonPath);
 
         string strKeyHeader = "ITEM_{0}";
         lookNameLabel.text = Localization.Get(string.Format(strKeyHeader, girlSpecialLookType.ToString()));

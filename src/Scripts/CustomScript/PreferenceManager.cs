@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Advertisements;
-using Tapjoy;
 using CommonDefine;
 
 public class PreferenceManager : MonoBehaviour {

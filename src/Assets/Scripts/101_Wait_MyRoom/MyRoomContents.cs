@@ -130,7 +130,7 @@ public class MyRoomContents : WaitPlaceController
 		}
 
 		this.m_GirlUnit.SetChangeGirlPose ( standardDefine.eGirlLookType.NowLook , standardDefine.eCouplePoseType.Normal , standardDefine.eOldType.Default );
-		this.m_GirlUnit.SetEmotion ( standardDefine.eEmotionType.Smile );
+		this.m_GirlUnit.SetEmotion ( (int)standardDefine.eEmotionType.Smile );
 	}
 	
 	

@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using MelviRia; 
+using BecomeSDK;
 
 public class ConversationSet{
 	public string mentCharacter = string.Empty;

@@ -156,7 +156,7 @@ public class RPopupManager : MonoBehaviour
 
     #endregion
 
-    public void CreateCommonPopup(GameObject _targetObj,string _okMethod,string _cancelMethod,string _title,string _ment,string _okBtnKey,string _cancelBtnKey,bool _isUseCloseBtn, bool _isCustomStringColor )
+    public void CreateCommonPopup(GameObject _targetObj,string _okMethod,string _cancelMethod,string _title,string _ment,string _okBtnKey,string _cancelBtnKey = "",bool _isUseCloseBtn = false, bool _isCustomStringColor = false)
     {
 
         commonPopupObj.Create(_targetObj, _okMethod, _cancelMethod, _title, _ment,_okBtnKey,_cancelBtnKey,_isUseCloseBtn,_isCustomStringColor);

@@ -88,7 +88,7 @@ public class UIData : MonoBehaviour
     public void ShowMyRoomFirstAlert()
     {
         //마이룸 입장 알림 팝업
-        var popup = Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(gameObject, "GoGotyaPage", string.Empty, Localization.Get("TIP_ALERT"), Localization.Get("MY_ROOM_DESC_POP"), Localization.Get("GO_GOTYA"), Localization.Get("COMMON_CANCEL"), false, false);
+        Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(gameObject, "GoGotyaPage", string.Empty, Localization.Get("TIP_ALERT"), Localization.Get("MY_ROOM_DESC_POP"), Localization.Get("GO_GOTYA"), Localization.Get("COMMON_CANCEL"), false, false);
     }
 
     public void GoGotyaPage()

@@ -74,7 +74,7 @@ public class TwitterManager : Singleton<TwitterManager>
         }
         else
         {
-            var commonPop = Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(gameObject, string.Empty, string.Empty, Localization.Get("COMMON_ALERT"), Localization.Get("TWITTER_LOGIN_FAIL"), Localization.Get("COMMON_OK"), string.Empty, false, false);
+            Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(gameObject, string.Empty, string.Empty, Localization.Get("COMMON_ALERT"), Localization.Get("TWITTER_LOGIN_FAIL"), Localization.Get("COMMON_OK"), string.Empty, false, false);
         }
     }
 
@@ -90,7 +90,7 @@ public class TwitterManager : Singleton<TwitterManager>
         }
         else
         {
-            var commonPop = Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(gameObject, string.Empty, string.Empty, Localization.Get("COMMON_ALERT"), Localization.Get("TWITTER_FAIL"), Localization.Get("COMMON_OK"), string.Empty, false, false);
+            Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(gameObject, string.Empty, string.Empty, Localization.Get("COMMON_ALERT"), Localization.Get("TWITTER_FAIL"), Localization.Get("COMMON_OK"), string.Empty, false, false);
         }
         mIsPostingFlag = false;
     }

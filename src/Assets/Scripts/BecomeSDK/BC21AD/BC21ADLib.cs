@@ -279,7 +279,7 @@ public class BC21ADLib : MonoBehaviour {
         if (json == null || json.list == null)
         {
           ReqADAlert();
-          if (useBanner[0]) PelraRaPlugin.Instance.showBannerMain(true);
+          if (useBanner[0]) PelraRaPlugin.Instance.showBannerMain(true, IsActiveADMid);
           yield break;
         }
         code = GetADCode(type, json);
@@ -646,7 +646,7 @@ public class BC21ADLib : MonoBehaviour {
   public void OnClickMid() {
     mid.SetActive(false);
     NGUIUICameraInput(true);
-    if (useBanner[1]) PelraRaPlugin.Instance.showBannerInGame(true);
+    if (useBanner[1]) PelraRaPlugin.Instance.showBannerInGame(true, IsActiveADMid);
   }
   
   void CloseADEnd() {

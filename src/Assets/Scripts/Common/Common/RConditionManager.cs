@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Text.RegularExpressions;
 using MelviRia;
+using BecomeSDK;
 using System;
 using System.Text;
 

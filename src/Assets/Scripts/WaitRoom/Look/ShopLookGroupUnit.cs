@@ -1,5 +1,6 @@
 using UnityEngine;
 using MelviRia; 
+using BecomeSDK;
 
 public class ShopLookGroupUnit : MonoBehaviour {
 	

@@ -755,7 +755,7 @@ public class StorySceneManager : RSceneController
         }
     }
 
-    public void EndStory(bool _isGoDefaultScene)
+    public void EndStory(bool _isGoDefaultScene = true)
     {
         CommonDefine.eScriptType scriptType = Singleton<GameBase>.Instance.dataManager.storyData.storyResourceData.scriptType;
         if (CheckIsEndStory())

@@ -114,14 +114,14 @@ public class GotyaSpecialClothManager : GotyaItemController {
 		return GetBoyJsonObj (_boyType).Count;
 	}
 	
-	private MelviRia.JSONObject GetGirlJsonObj (){
-		MelviRia.JSONObject girlJsonObj = Singleton <GameBase>.Instance.dataManager.GetJsonData ("JsonDatas/GirlSpecialLookItemData");
+	private BecomeSDK.JSONObject GetGirlJsonObj (){
+		BecomeSDK.JSONObject girlJsonObj = Singleton <GameBase>.Instance.dataManager.GetJsonData ("JsonDatas/GirlSpecialLookItemData");
 		return girlJsonObj;
 	}
 	
-	private MelviRia.JSONObject GetBoyJsonObj (CommonDefine.eCharacterType _boyType){
+	private BecomeSDK.JSONObject GetBoyJsonObj (CommonDefine.eCharacterType _boyType){
 		string boyJsonPath = string.Format ("JsonDatas/Boy{0}/{1}_{2}", CommonDefine.eBoyLookType.SpecialLook, CommonDefine.eBoyLookType.SpecialLook, _boyType);
-		MelviRia.JSONObject boyJsonObj = Singleton <GameBase>.Instance.dataManager.GetJsonData (boyJsonPath);
+		BecomeSDK.JSONObject boyJsonObj = Singleton <GameBase>.Instance.dataManager.GetJsonData (boyJsonPath);
 		return boyJsonObj;
 	}
 	

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using MelviRia;
+using BecomeSDK;
 
 /// <summary>
 /// My room deco cabinet controller.

@@ -127,15 +127,15 @@ public class StoryIllustObjectUnit : StoryObjectUnit
 
     public void OnShareTwitteBtn()
     {
-        MelviRia.JSONObject systemMessageData = Singleton<GameBase>.Instance.dataManager.GetJsonData("JsonDatas/ShareInfo/ShareInfoData");
+        BecomeSDK.JSONObject systemMessageData = Singleton<GameBase>.Instance.dataManager.GetJsonData("JsonDatas/ShareInfo/ShareInfoData");
 
         var boyType = Singleton<GameBase>.Instance.dataManager.storyData.curStoryBoy;
 
         Debug.LogFormat("=-=-=-=-=-=--=-= boyType : {0}\t/\tscriptType : {1}", boyType.ToString(), StorySceneManager.Instance.GetCurScriptType());
 
-        MelviRia.JSONObject boyJsonData = systemMessageData[boyType.ToString()];
+        BecomeSDK.JSONObject boyJsonData = systemMessageData[boyType.ToString()];
 
-        MelviRia.JSONObject shareInfoJsonData = boyJsonData[StorySceneManager.Instance.GetCurScriptType().ToString()];
+        BecomeSDK.JSONObject shareInfoJsonData = boyJsonData[StorySceneManager.Instance.GetCurScriptType().ToString()];
 
         Texture2D tex2D = Singleton<GameBase>.Instance.bundleManager.GetTextureAsset(ToString(shareInfoJsonData["BundleName"]), BundleManager.BundleName.twitter);
         string majorMentKey = ToString(shareInfoJsonData["MajorMentKey"]);
@@ -150,7 +150,7 @@ public class StoryIllustObjectUnit : StoryObjectUnit
         Singleton<TwitterManager>.Instance.OnTwitterScreenShotPosting(sharMentStr, tex2D);
     }
 
-    private string ToString(MelviRia.JSONObject _jsonData)
+    private string ToString(BecomeSDK.JSONObject _jsonData)
     {
         return _jsonData.str.Trim(new[] { '\"' });
     }

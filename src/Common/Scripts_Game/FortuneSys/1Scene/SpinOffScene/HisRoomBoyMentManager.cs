@@ -60,8 +60,8 @@ public class HisRoomBoyMentManager : MonoBehaviour {
 	}
 
 	private List<string> GetMentList (CommonDefine.eCharacterType _boyType){
-		MelviRia.JSONObject hisRoomMentJSon = Singleton <GameBase>.Instance.dataManager.GetJsonData ("JsonDatas/HisRoom_MentData");
-		List<MelviRia.JSONObject> boyMentList = hisRoomMentJSon [_boyType.ToString ()].list;
+		BecomeSDK.JSONObject hisRoomMentJSon = Singleton <GameBase>.Instance.dataManager.GetJsonData ("JsonDatas/HisRoom_MentData");
+		List<BecomeSDK.JSONObject> boyMentList = hisRoomMentJSon [_boyType.ToString ()].list;
 
 		List<string> returnList = new List<string> ();
 		for (int i = 0; i < boyMentList.Count; i++) {

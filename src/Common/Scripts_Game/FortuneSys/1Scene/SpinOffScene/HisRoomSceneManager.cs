@@ -82,7 +82,7 @@ public class HisRoomSceneManager : RSceneController {
 
 	private void SetItemUnit (BoyObjectUnit _curBoyUnit){
 		string spinOffJsonPath = string.Format ("JsonDatas/Boy{0}/{1}_{2}", CommonDefine.eBoyLookType.SpinOffLook, CommonDefine.eBoyLookType.SpinOffLook, m_CurCharacterType);
-		MelviRia.JSONObject spinoffJsonObj = Singleton <GameBase>.Instance.dataManager.GetJsonData (spinOffJsonPath);
+		BecomeSDK.JSONObject spinoffJsonObj = Singleton <GameBase>.Instance.dataManager.GetJsonData (spinOffJsonPath);
 		for (int i = 0; i < spinoffJsonObj.Count; i++) {
 			SpinOffItemUnit tmpUnit = Object.Instantiate (itemUnit)as SpinOffItemUnit;
 			tmpUnit.transform.parent = spinOffUnitRoot.transform;

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 using UnityEngine.SceneManagement;
 using MelviRia;
+using BecomeSDK;
 
 /// <summary>
 /// My room interior deco cabinet.

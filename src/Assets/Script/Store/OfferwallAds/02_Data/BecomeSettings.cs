@@ -1,0 +1,8 @@
+// 현재 플랫폼 설정
+public static class BecomeSettings
+{
+	public static BecomeDataSettings Instance
+	{
+		get { return BecomeAOSSettings.Instance; }
+	}
+}

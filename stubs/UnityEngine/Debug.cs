@@ -1,0 +1,17 @@
+// Stand-in for Unity's UnityEngine.Debug (engine stand-in): writes to the console; Debug.LogEnabled = false silences it.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static bool LogEnabled = true;
+		static void Write(string prefix, object message) { if (LogEnabled) Console.WriteLine(prefix + (message == null ? "Null" : message.ToString())); }
+		public static void Log(object message) { Write("[Log] ", message); }
+		public static void LogWarning(object message) { Write("[Warning] ", message); }
+		public static void LogError(object message) { Write("[Error] ", message); }
+		public static void LogException(Exception e) { Write("[Exception] ", e); }
+		public static void LogFormat(string format, params object[] args) { Write("[Log] ", string.Format(format, args)); }
+		public static void LogWarningFormat(string format, params object[] args) { Write("[Warning] ", string.Format(format, args)); }
+	}
+}

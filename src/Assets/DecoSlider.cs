@@ -39,6 +39,7 @@ public class DecoSlider : MonoBehaviour
 	void InitStaticValue()
 	{
 		albumChapterInfoList = XmlParser.Read<AlbumChapterInfo>("Datas/AlbumChapterInfoData", false, false, false);
+		maxDecoScore = curDecoScore = 0;
 		SetMaxValue();
 		SetCurDecoValue();
 	}

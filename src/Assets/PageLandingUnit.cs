@@ -35,7 +35,7 @@ public class PageLandingUnit : MonoBehaviour
 
 		Application.OpenURL(landingURL);
 		
-		EventManager.EVENT_DOING_IN_CHARGE_POP();
+		EventManager.EVENT_DOING_IN_CHARGE_POP?.Invoke();
 
 		StartCoroutine(GetReward());
 

@@ -36,7 +36,7 @@ public class TwitterShareUnit : MonoBehaviour
 		
 		Singleton<TwitterManager>.Instance.OnTwitterScreenShotPosting(Localization.Get("TWITTER_EVENT_SHARE"), tex);
 		
-		EventManager.EVENT_DOING_IN_CHARGE_POP();
+		EventManager.EVENT_DOING_IN_CHARGE_POP?.Invoke();
 	}
 
 	void OnShareSuccess()

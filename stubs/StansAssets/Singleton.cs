@@ -1,6 +1,7 @@
 // Stand-in for Stan's Assets' SA.Common.Pattern.Singleton<T>: Instance is the scene's component of type T if there is one,
 // else a new persistent GameObject carrying it. It takes any MonoBehaviour, so it also reaches components whose class
 // derives from the game's own Singleton<T> (CloudSaveManager) and gives back the same object.
+// Also holds NextFrame, which the Stan's Assets service stand-ins use to answer on the next frame.
 using System.Collections;
 using UnityEngine;
 

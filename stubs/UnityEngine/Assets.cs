@@ -1,4 +1,4 @@
-// Stand-in for Unity's asset types (engine stand-in): TextAsset, Texture/Texture2D (pixels in memory, PNG read/write), Sprite, AudioClip,
+// Stand-in for Unity's asset types (engine stand-in): TextAsset, Texture/Texture2D (pixels in memory, PNG read/write), Sprite,
 // AssetBundle and ScriptableObject. No GPU: textures are plain Color arrays; art without a file is a blank placeholder.
 using System;
 using System.Collections.Generic;

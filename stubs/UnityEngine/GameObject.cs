@@ -44,8 +44,6 @@ namespace UnityEngine
 
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
-		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
 		public bool activeSelf { get { return activeSelfField; } }
 		public bool activeInHierarchy { get { return ActiveChain && !IsAsset; } }
 		internal bool ActiveChain { get { return activeSelfField && (m_Transform.parent == null || m_Transform.parent.gameObject.ActiveChain); } }
@@ -121,13 +119,13 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component[] GetComponents(Type type)
+		internal Component[] GetComponents(Type type)
 		{
 			List<Component> list = new List<Component>();
 			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) list.Add(c);
 			return list.ToArray();
 		}
-		public T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }
+		internal T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }
 
 		public Component GetComponentInChildren(Type type, bool includeInactive = false)
 		{
@@ -156,17 +154,6 @@ namespace UnityEngine
 			list.AddRange(GetComponents<T>());
 			foreach (Transform t in transform.children) t.gameObject.CollectInChildren(list, includeInactive);
 		}
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				Component c = t.gameObject.GetComponent(type);
-				if (c != null) return c;
-			}
-			return null;
-		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
-
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Live()) if (go.name == name && go.activeInHierarchy) return go;

@@ -83,7 +83,6 @@ namespace UnityEngine
 		static GameObject CloneStructure(GameObject src, Transform parent, Dictionary<Object, Object> map)
 		{
 			GameObject go = new GameObject(src.name, src.transform.GetType());
-			go.tag = src.tag;
 			go.activeSelfField = src.activeSelf;
 			map[src] = go;
 			src.transform.CopyLocal(go.transform);
@@ -131,6 +130,12 @@ namespace UnityEngine
 			return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && !t.IsAbstract;
 		}
 
+		static object New(Type t)
+		{
+			return t.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
+				? Activator.CreateInstance(t, true) : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+		}
+
 		static bool TryCopyValue(object v, Type declared, Dictionary<Object, Object> map, int depth, out object result)
 		{
 			result = v;
@@ -139,6 +144,11 @@ namespace UnityEngine
 			{
 				if (declared.IsArray) result = Array.CreateInstance(declared.GetElementType(), 0);
 				else if (declared.IsGenericType && declared.GetGenericTypeDefinition() == typeof(List<>)) result = Activator.CreateInstance(declared);
+				else if (declared.IsClass && declared != typeof(string) && !typeof(Object).IsAssignableFrom(declared))
+				{
+					result = New(declared);	// Unity's serializer never leaves a serializable class field null
+					CopyFields(result, result, map, depth + 1);
+				}
 				return true;
 			}
 			if (v is Object)
@@ -164,7 +174,7 @@ namespace UnityEngine
 				result = nl;
 				return true;
 			}
-			object copy = Activator.CreateInstance(t, true);
+			object copy = New(t);
 			CopyFields(v, copy, map, depth + 1);
 			result = copy;
 			return true;

@@ -4,7 +4,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		internal static double timeDouble, unscaledDouble;
-		public static float timeScale = 1f;
+		public static float timeScale { get; set; } = 1f;
 		public static float time { get { return (float)timeDouble; } }
 		public static float unscaledTime { get { return (float)unscaledDouble; } }
 		public static float realtimeSinceStartup { get { return (float)unscaledDouble; } }

@@ -27,6 +27,7 @@ public class RecordSceneManager : RSceneController
 	{
 		base.SceneEnable();
 		SetDefaultObj();
+		Singleton<GameBase>.Instance.dataManager.storyData.isShowEndingStoryForce = false;
 	}
 	public override void SceneDisable()
 	{

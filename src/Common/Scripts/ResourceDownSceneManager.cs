@@ -8,7 +8,7 @@ public class ResourceDownSceneManager : RSceneController {
 	private string[] bgs = {"1","2","3"};
 	public UILabel message;
 
-	private BundleManager.BundleLogic bundleMa;
+	private BundleManager.BundleLogic bundleMa = new BundleManager.BundleLogic();
 
 	
 	public override void SceneEnable ()

@@ -4,7 +4,7 @@ using System.Collections;
 public class CharacterGoodsPop : RPopupController
 {
     // Const
-    const   string  GOODS_SHOW_DAY  = "bookHideDay";
+    const   string  GOODS_SHOW_DAY  = "goodsHideDay";
     const   string  IS_SHOW_GOODS   = "isShowGoods";
 
     const   string  ACTIVE_INDEX_SPRITE = "popup_event3_page1";

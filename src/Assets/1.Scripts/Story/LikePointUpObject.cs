@@ -31,6 +31,7 @@ public class LikePointUpObject : StoryEndObjectController
         var pointList = Singleton<GameBase>.Instance.dataManager.storyData.GetStoryLikePointList(curLocate.scriptType, StorySceneManager.Instance.GetCurStoryInfo().StoryKey);
         for (int i = 0; i < pointList.Count; i++)
         {
+            if (pointList[i].likePoint <= 0) continue;
             var newPointUp = Instantiate(this.pointUpUnit);
             newPointUp.transform.parent = this.unitRoot.transform;
             newPointUp.transform.localPosition = Vector3.zero;

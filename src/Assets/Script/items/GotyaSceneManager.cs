@@ -211,6 +211,9 @@ public class GotyaSceneManager : RSceneController {
         {
             Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(this.gameObject, string.Empty, string.Empty, Localization.Get("COMMON_ALERT", true), Localization.Get("NETWORK_CHECK_ALERT", true), Localization.Get("COMMON_OK", true), string.Empty, false, false);
             yield return null;
+            GotyaEnd();
+            UseBtnEnable(true);
+            yield break;
         }
 
         AudioController.Play("effect_gachamachine");
@@ -223,7 +226,8 @@ public class GotyaSceneManager : RSceneController {
         {
             Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(this.gameObject, string.Empty, string.Empty, Localization.Get("COMMON_ALERT", true), Localization.Get("GOTYA_HAVE_ALL_ITEM_ALERT", true), Localization.Get("COMMON_OK", true), string.Empty, false, false);
             Singleton<GameBase>.Instance.backManager.isDontUseESC = false;
-            yield return null;
+            UseBtnEnable(true);
+            yield break;
         }
         EventManager.EVENT_DO_SAVE_GOTYA_RESULT();
         turtleActionCtrl.DoResultAction(curGotyaItemTypeList);

@@ -84,7 +84,7 @@ public class EverydayGoldEvent : MonoBehaviour
 		else
 		{
 			Debug.Log("==============================2 : "+BecomeInappManager.Instance.GetItemBuyRegDate( this.inAppID ));
-			DateTime paydate = DateTime.Parse( BecomeInappManager.Instance.GetItemBuyRegDate( this.inAppID ) );
+			DateTime paydate = string.Empty.Equals( BecomeInappManager.Instance.GetItemBuyRegDate( this.inAppID ) ) ? GameBase.Instance.timeCheckManager.GetCurDate() : DateTime.Parse( BecomeInappManager.Instance.GetItemBuyRegDate( this.inAppID ) );
 			DateTime insertdate = new DateTime( paydate.Year , paydate.Month , paydate.Day );
 			
 			// 구매일로부터 14일이 지나면 없앤다.

@@ -89,7 +89,7 @@ public class GotyaDailyBonusController : MonoBehaviour
         if (!string.IsNullOrEmpty(lastGotyaDate) && IsHaveDailyBonusTicket())
         {
             TimeSpan minuteTime = Singleton<GameBase>.Instance.dataManager.conditionData.GetDifferenceTme(lastGotyaDate);
-            timerCoroutine = StartCoroutine(StartTimer(timerMinute - minuteTime.Minutes, 60 - minuteTime.Seconds));
+            timerCoroutine = StartCoroutine(StartTimer(timerMinute - 1 - (int)minuteTime.TotalMinutes, 60 - minuteTime.Seconds));
         }
         else
         {

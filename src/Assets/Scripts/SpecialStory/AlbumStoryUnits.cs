@@ -48,7 +48,7 @@ public class AlbumStoryUnits : MonoBehaviour
     {
         //사용자가 가지고있는 키의 개수
         int openKeyCount = System.Convert.ToInt32(Singleton<GameBase>.Instance.goodsManager.canOpenKeyValue);
-        if (!m_IsDefaultStory)
+        if (!m_IsDefaultStory && m_IsLock)
         {
             //사용자가 가진 키의 개수가 1 미만
             if (openKeyCount <= 0)

@@ -73,7 +73,7 @@ public class MiniStoryPageController : RLayerController
 
     private void SetCharacterShow(string _transform, string _showCharacter)
     {
-        if (string.IsNullOrEmpty(_transform) && string.IsNullOrEmpty(_transform))
+        if (string.IsNullOrEmpty(_transform) || string.IsNullOrEmpty(_showCharacter))
         {
             EventManager.EVENT_MINISTORY_RESET_CHARACTER();
             return;

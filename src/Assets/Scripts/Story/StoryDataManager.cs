@@ -190,7 +190,7 @@ public class StoryDataManager : MonoBehaviour
 
     public string GetLastSelectionIndex()
     {
-        string key = string.Format("LastEpisodeSelectionIndex_{0}", GameBase.Instance.dataManager.storyData.curStoryType);
+        string key = string.Format("LastEpisodeSelectionIndex_{0}", !string.IsNullOrEmpty(m_CurStoryInfo.StoryKey) ? string.Format("{0}_{1}", m_CurStoryInfo.StoryType, m_CurStoryInfo.StoryKey) : GameBase.Instance.dataManager.storyData.curStoryType.ToString());
 
         if (!string.IsNullOrEmpty(m_LastSelectionIndex))
         {

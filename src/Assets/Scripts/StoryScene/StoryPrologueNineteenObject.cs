@@ -23,6 +23,7 @@ public class StoryPrologueNineteenObject : StoryObjectUnit
 
 	private int m_CurStoryIndex;
 	private UITweener m_CurTweener;
+	private float[] m_MentDuration;
 
 	private List<PrologueStoryData> m_StoryDataList = new List<PrologueStoryData>();
 
@@ -81,6 +82,7 @@ public class StoryPrologueNineteenObject : StoryObjectUnit
 		{
 			SetMentVisible(false);
 			OnFinishCurData();
+			return;
 		}
 
 		if(string.IsNullOrEmpty(m_StoryDataList[m_CurStoryIndex].Ment))
@@ -92,7 +94,8 @@ public class StoryPrologueNineteenObject : StoryObjectUnit
 		mentLabel[ mentPosIndex ].fontSize = m_StoryDataList[m_CurStoryIndex].FontSize;
 
 		mentTweener[ mentPosIndex ].gameObject.SetActive(true);
-		mentTweener[ mentPosIndex ].duration += m_StoryDataList[m_CurStoryIndex].delayTime;
+		if (m_MentDuration == null) m_MentDuration = System.Array.ConvertAll(mentTweener, _tween => _tween.duration);
+		mentTweener[ mentPosIndex ].duration = m_MentDuration[ mentPosIndex ] + m_StoryDataList[m_CurStoryIndex].delayTime;
 		mentTweener[ mentPosIndex ].ResetToBeginning();
 		mentTweener[ mentPosIndex ].PlayForward();
 

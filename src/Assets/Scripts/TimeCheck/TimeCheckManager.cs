@@ -156,7 +156,7 @@ public class TimeCheckManager : MonoBehaviour
 			return false;
 		}
 
-		DateTime curTime = new DateTime(GetCurDate().Year, GetCurDate().Month, GetCurDate().Day);
+		DateTime curTime = _isMidnightBase ? new DateTime(GetCurDate().Year, GetCurDate().Month, GetCurDate().Day) : GetCurDate();
 
 		DateTime time;
 		if(_isMidnightBase)

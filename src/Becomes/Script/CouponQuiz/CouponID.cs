@@ -104,7 +104,7 @@ public class CouponID : Singleton<CouponID>
                 if (getUserIDRetry < retryTime)
                 {
                     getUserIDRetry++;
-                    StartCoroutine(getUserID_process());
+                    StartCoroutine(getUserID_process(SuccessCallback));
                 }
                 else
                 {

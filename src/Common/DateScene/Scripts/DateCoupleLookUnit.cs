@@ -209,7 +209,7 @@ public class DateCoupleLookUnit : MonoBehaviour
 	{
 		CommonDefine.eBoyLookType saveLookType = Singleton<GameBase>.Instance.dataManager.characterData.GetSavedBoyLookType(m_BoyType);
 		int saveLookIndex = Singleton<GameBase>.Instance.dataManager.characterData.GetSavedBoyLookIndex(m_BoyType);
-		if(m_BoyType.Equals(Singleton<GameBase>.Instance.dataManager.characterData.GetCoupleLookBoy()) && saveLookIndex.Equals(m_ItemIndex))
+		if(m_BoyType.Equals(Singleton<GameBase>.Instance.dataManager.characterData.GetCoupleLookBoy()) && saveLookType.Equals(CommonDefine.eBoyLookType.CoupleLook) && saveLookIndex.Equals(m_ItemIndex))
 		{
 			return true;
 		}

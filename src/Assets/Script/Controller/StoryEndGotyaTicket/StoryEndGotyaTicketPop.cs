@@ -21,7 +21,7 @@ public class StoryEndGotyaTicketPop : StoryEndObjectController {
 		ticketCountLabel.text = string.Format("+{0}", _ticketCount);
 		ticketInfoLabel.text = string.Format(Localization.Get("GET_GOTYA_TICKET_DESC"), _ticketCount);
 		
-		changeSceneBtn.SetActive(!isUseChangeSceneBtn(_scriptType));
+		changeSceneBtn.SetActive(isUseChangeSceneBtn(_scriptType));
 		btnGrid.repositionNow = true;
 	}
 	
@@ -35,7 +35,7 @@ public class StoryEndGotyaTicketPop : StoryEndObjectController {
 	{
 		for(int i = 0;i < notUseSceneBtnScriptType.Length;++i)
 		{
-			if(notUseSceneBtnScriptType.Equals(_scriptType))
+			if(notUseSceneBtnScriptType[i].Equals(_scriptType))
 				return false;
 		}
 		

@@ -44,6 +44,7 @@ public class StoryHeartOpenScreenEffect : StoryObjectUnit {
 		while(delayTime > timer)
 		{
 			yield return new WaitForSeconds(delayTime);
+			timer += delayTime;
 		}
 			
 	}

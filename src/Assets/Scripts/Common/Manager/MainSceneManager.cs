@@ -69,6 +69,13 @@ public class MainSceneManager : RSceneController
         BecomeOfferwallAds.Instance.ShowPopup("YOUR_OFFERWALL_APP_ID");
     }
 
+    public override void SceneDisable()
+    {
+        base.SceneDisable();
+        if (bundleMa.CacheCheck()) // without the cache the download scene's load still ends in GoNextScene
+            BundleLogic.OnCompleteLoad -= new EventDelegate.Callback(GoNextScene);
+    }
+
     public void OnChangeScene(CommonDefine.eScene _NextSceneType)
     {
         Singleton<GameBase>.Instance.dataManager.UIdata.selectRecordTapBoy = CommonDefine.eCharacterType.Undefine;

@@ -23,7 +23,7 @@ public class SpecialRewardPop : RPopupController
 	{
 		base.OnClosePopup();
 
-		EventManager.EVENT_DO_CHECK_SPECIAL_MISSION();//검사하고 완료되면 표시
+		EventManager.EVENT_DO_CHECK_SPECIAL_MISSION?.Invoke();//검사하고 완료되면 표시
 	}
 
 	private void CreateMissionList()

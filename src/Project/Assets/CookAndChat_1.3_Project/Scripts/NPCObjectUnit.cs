@@ -10,6 +10,7 @@ public class NPCObjectUnit : CharacterObjectController {
 		
 		if (poseArr[(int)_oldType] == null) { 
 		 	_oldType = CommonDefine.eOldType.Default;
+			ResetPose(_oldType);
 		}
 
 		poseArr[(int)_oldType].SetPose(_oldType, thisCharacterType, _emotionNum, isUseVariableEmotion);

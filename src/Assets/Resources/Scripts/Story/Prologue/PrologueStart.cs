@@ -40,6 +40,7 @@ public class PrologueStart : PrologueUnit {
     private int m_CurStoryIndex;
 
     private UITweener m_CurTweener;
+    private float[] m_MentDuration;
 
     private System.Collections.Generic.List<PrologueStoryData> m_StoryDataList = new System.Collections.Generic.List<PrologueStoryData>();
 
@@ -139,7 +140,8 @@ public class PrologueStart : PrologueUnit {
 		mentLabel[curMentPositionIndex].text = m_StoryDataList[m_CurStoryIndex].Ment;
 		mentTweener[curMentPositionIndex].gameObject.SetActive(true);
 
-		mentTweener[curMentPositionIndex].duration += m_StoryDataList[m_CurStoryIndex].delayTime;
+		if (m_MentDuration == null) m_MentDuration = System.Array.ConvertAll(mentTweener, _tween => _tween.duration);
+		mentTweener[curMentPositionIndex].duration = m_MentDuration[curMentPositionIndex] + m_StoryDataList[m_CurStoryIndex].delayTime;
 
 		mentTweener[curMentPositionIndex].ResetToBeginning();
 		mentTweener[curMentPositionIndex].PlayForward();

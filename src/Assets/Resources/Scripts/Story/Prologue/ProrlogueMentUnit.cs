@@ -27,6 +27,7 @@ public class PrologueMentUnit : MonoBehaviour {
     private int m_CurStoryIndex;
 
     private UITweener m_CurTweener;
+    private float[] m_MentDuration;
 
     private List<PrologueStoryData> m_StoryDataList = new List<PrologueStoryData>();
 
@@ -114,7 +115,8 @@ public class PrologueMentUnit : MonoBehaviour {
         mentLabel[curMentPositionIndex].text = m_StoryDataList[m_CurStoryIndex].Ment;
         mentTweener[curMentPositionIndex].gameObject.SetActive(true);
 
-        mentTweener[curMentPositionIndex].duration += m_StoryDataList[m_CurStoryIndex].delayTime;
+        if (m_MentDuration == null) m_MentDuration = System.Array.ConvertAll(mentTweener, _tween => _tween.duration);
+        mentTweener[curMentPositionIndex].duration = m_MentDuration[curMentPositionIndex] + m_StoryDataList[m_CurStoryIndex].delayTime;
 
         mentTweener[curMentPositionIndex].ResetToBeginning( );
         mentTweener[curMentPositionIndex].PlayForward( );

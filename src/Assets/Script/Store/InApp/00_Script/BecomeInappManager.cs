@@ -254,7 +254,7 @@ public class BecomeInappManager : SA.Common.Pattern.Singleton<BecomeInappManager
 				}
 			}
 
-			EventManager.EVENT_REFRESH_PURCHASE_LIST ();
+			EventManager.EVENT_REFRESH_PURCHASE_LIST?.Invoke ();
 			break;
 		}
 	}

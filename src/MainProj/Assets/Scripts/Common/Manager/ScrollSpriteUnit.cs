@@ -21,7 +21,7 @@ public class ScrollSpriteUnit : MonoBehaviour {
 
     public void SetScrollNextSprite()
     {
-        m_IllustIndex = illustCtrl.GetRepeatType(m_IllustIndex++);
+        m_IllustIndex = illustCtrl.GetRepeatType(m_IllustIndex + 1);
 
         Debug.Log("SetScrollNextSprite call!! :"+m_IllustIndex);
         SetIllust(m_IllustIndex);

@@ -193,7 +193,7 @@ public class ShopLookUnit : MonoBehaviour
 				AudioController.Play("effect_changelook1");
 				Singleton<GameBase>.Instance.commonParticleManager.PlaySystemParticle(CommonParticleManager.eCommonParticle.changeLook);
 			}
-			this.ChangeLookParticle();
+			else this.ChangeLookParticle();
 		}
 		else if (this.curBuyType.Equals(ShopLookUnit.eItemBuyType.gold))
 		{

@@ -88,7 +88,7 @@ public class SpecialRewardMissionUnit : MonoBehaviour
 			string key2 = string.Format("SPECIAL_REWARD_{0}", this.m_RewardType);
 			this.missionTitleLabel.text = string.Format(Localization.Get(key2, true), this.m_MissionCountList[num]);
 			int num7 = Convert.ToInt32(this.m_MissionCountList[this.m_MissionCountList.Count - 1].ToString());
-			int num8 = Math.Min(Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType), num7);
+			int num8 = Math.Min(Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType), num5);
 			this.missionCountLabel.text = string.Format(Localization.Get("REWARD_COUNT", true), num8, this.m_MissionCountList[num]);
 			this.rewardPrizeLabel.text = this.m_RewardValue;
 			this.m_IsCompleteMission = (Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType) >= num5);

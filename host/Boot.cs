@@ -1,0 +1,164 @@
+// The start's scene layout: the engine loads scenes whose objects carry the game's components wired in the inspector.
+// No scene file is written; Boot lays out the first scene (GameBase and the managers it declares) and the scenes on the
+// start path in code, from the game's own classes, as far as their code reads them. Tests reuse it.
+using System;
+using System.Reflection;
+using CommonDefine;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public static class Boot
+{
+	const BindingFlags DeclaredFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+
+	/// Lays out the first scene and activates it (Awake/OnEnable run); the player loop does the rest.
+	public static GameBase Start(bool isTestMode = false)
+	{
+		Servers.Install();
+		PelraRaLibrary.Register();
+		SceneManager.RegisterScene(eScene.Scene_Intro.ToString(), IntroScene);
+		SceneManager.RegisterScene(eScene.Scene_Main.ToString(), MainScene);
+
+		new GameObject("Main Camera").AddComponent<Camera>();
+		GameObject root = new GameObject("GameBase");
+		root.SetActive(false);
+		GameBase gameBase = root.AddComponent<GameBase>();
+		DataManager dataManager = Part<DataManager>(root.transform, "DataManager");
+		dataManager.characterData = dataManager.gameObject.AddComponent<CharacterData>();
+		dataManager.storyData = dataManager.gameObject.AddComponent<StoryData>();
+		dataManager.UIdata = dataManager.gameObject.AddComponent<UIData>();
+		dataManager.goodsData = dataManager.gameObject.AddComponent<GoodsData>();
+		dataManager.conditionData = gameBase.conditionManager = dataManager.gameObject.AddComponent<RConditionManager>();
+		gameBase.dataManager = dataManager;
+		gameBase.popupRoot = new GameObject("PopupRoot");
+		gameBase.popupRoot.transform.SetParent(root.transform);
+		Fill(gameBase);
+		gameBase.popupManager.popupRoot = gameBase.popupRoot;
+		gameBase.popupManager.commonPopupObj.btns = new[] { Child(gameBase.popupManager.commonPopupObj, "OkBtn"), Child(gameBase.popupManager.commonPopupObj, "CancelBtn") };
+		Transform pageEffect = gameBase.pageEffectManager.transform;
+		gameBase.pageEffectManager.effectTweener = new UITweener[] { Part<TweenAlpha>(pageEffect, "FadeIn"), Part<TweenAlpha>(pageEffect, "FadeOut") };
+		GameObject adCanvas = new GameObject("BC21ADCanvas");
+		adCanvas.SetActive(false);
+		Part<BC21ADLib>(adCanvas.transform, "BC21ADLib");
+		adCanvas.SetActive(true);
+		gameBase.NextScene = eScene.Scene_Intro;
+		gameBase.isTestMode = isTestMode;
+		root.SetActive(true);
+		return gameBase;
+	}
+
+	static void IntroScene()
+	{
+		IntroSceneManager intro = Scene<IntroSceneManager>(eScene.Scene_Intro, eScene.Scene_Main);
+		intro.originSpriteArr = new[] { Part<UI2DSprite>(intro.transform, "OriginIllust") };
+		intro.loginManager.loginPopArr = new[] {
+			Part<OpenSaveDataPop>(intro.transform, "OpenSaveDataPop").gameObject, Part<GuestOpenDataPop>(intro.transform, "GuestOpenDataPop").gameObject,
+			Part<LoginPop>(intro.transform, "LoginPop").gameObject, Part<GuestLoginPop>(intro.transform, "GuestLoginPop").gameObject };
+		intro.gameObject.SetActive(true);
+	}
+
+	static void MainScene()
+	{
+		MainSceneManager main = Scene<MainSceneManager>(eScene.Scene_Main, eScene.Scene_WaitRoom);
+		main.gameObject.SetActive(true);
+	}
+
+	/// A scene root named like the scene (RSceneManager finds and unloads it by that name), inactive until laid out.
+	public static T Scene<T>(eScene scene, eScene next) where T : RSceneController
+	{
+		GameObject root = new GameObject(scene.ToString());
+		root.SetActive(false);
+		T controller = root.AddComponent<T>();
+		Set(controller, "m_CurScene", scene);
+		Set(controller, "m_NextScene", next);
+		Fill(controller);
+		return controller;
+	}
+
+	/// A child object carrying a T whose inspector references are wired.
+	public static T Part<T>(Transform parent, string name) where T : Component
+	{
+		return (T)Part(parent, name, typeof(T), 0);
+	}
+
+	static Component Part(Transform parent, string name, Type type, int depth)
+	{
+		// Popups are prefabs in the game: RPopupManager Instantiates them.
+		GameObject go = typeof(RPopupController).IsAssignableFrom(type) ? GameObject.CreatePrefab(name) : new GameObject(name);
+		if (go.transform.parent == null && parent != null && !typeof(RPopupController).IsAssignableFrom(type))
+			go.transform.SetParent(parent, false);
+		Component component = go.AddComponent(type);
+		Fill(component, depth + 1);
+		return component;
+	}
+
+	static GameObject Child(Component owner, string name)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.SetParent(owner.transform, false);
+		return go;
+	}
+
+	/// Wires each empty inspector reference (public or [SerializeField]) of the game's component with an object of that
+	/// type: one already in the same hierarchy, else a new child; plain game classes two levels down.
+	public static void Fill(Component component, int depth = 0)
+	{
+		if (depth > 3 || component.GetType().Assembly != typeof(GameBase).Assembly)
+			return;
+		for (Type type = component.GetType(); type != typeof(MonoBehaviour) && type != null; type = type.BaseType)
+		{
+			foreach (FieldInfo field in type.GetFields(DeclaredFields))
+			{
+				if (!field.IsPublic && !field.IsDefined(typeof(SerializeField)) || field.IsDefined(typeof(NonSerializedAttribute)))
+					continue;
+				Type fieldType = field.FieldType;
+				if (fieldType.IsArray && Wirable(fieldType.GetElementType()) && ((Array)field.GetValue(component)).Length == 0)
+				{
+					// The inspector's lists: a few entries each, enough for the indexes the code reads.
+					Array array = Array.CreateInstance(fieldType.GetElementType(), ArrayLength);
+					for (int i = 0; i < ArrayLength; i++)
+						array.SetValue(New(component, field.Name + i, fieldType.GetElementType(), depth), i);
+					field.SetValue(component, array);
+				}
+				else if (Wirable(fieldType) && (UnityEngine.Object)(field.GetValue(component) as UnityEngine.Object) == null)
+				{
+					Component existing = typeof(Component).IsAssignableFrom(fieldType) && fieldType != typeof(Transform)
+						? component.transform.root.GetComponentInChildren(fieldType, true) : null;
+					field.SetValue(component, existing != null ? existing : New(component, field.Name, fieldType, depth));
+				}
+			}
+		}
+	}
+
+	public const int ArrayLength = 8;
+
+	static bool Wirable(Type type)
+	{
+		return type == typeof(GameObject) || type == typeof(Transform) || typeof(Component).IsAssignableFrom(type) && !type.IsAbstract
+			&& !typeof(RSceneController).IsAssignableFrom(type) && type != typeof(GameBase);
+	}
+
+	static object New(Component owner, string name, Type type, int depth)
+	{
+		if (type == typeof(GameObject))
+			return Child(owner, name);
+		if (type == typeof(Transform))
+			return Child(owner, name).transform;
+		return Part(owner.transform, name, type, depth);
+	}
+
+	/// Sets an inspector field, private ones too, as a scene file would.
+	public static void Set(object target, string fieldName, object value)
+	{
+		for (Type type = target.GetType(); type != null; type = type.BaseType)
+		{
+			FieldInfo field = type.GetField(fieldName, DeclaredFields);
+			if (field != null)
+			{
+				field.SetValue(target, value);
+				return;
+			}
+		}
+		throw new MissingFieldException(target.GetType().Name, fieldName);
+	}
+}

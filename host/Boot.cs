@@ -18,25 +18,36 @@ public static class Boot
 		PelraRaLibrary.Register();
 		SceneManager.RegisterScene(eScene.Scene_Intro.ToString(), IntroScene);
 		SceneManager.RegisterScene(eScene.Scene_Main.ToString(), MainScene);
+		SceneManager.RegisterScene(eScene.Scene_ResourceDown.ToString(), () => Scene<ResourceDownSceneManager>(eScene.Scene_ResourceDown, eScene.Scene_Main).gameObject.SetActive(true));
 
-		new GameObject("Main Camera").AddComponent<Camera>();
+		UnityEngine.Object.DontDestroyOnLoad(new GameObject("Main Camera").AddComponent<Camera>().gameObject);	// the UI camera lives on through scene loads
 		GameObject root = new GameObject("GameBase");
 		root.SetActive(false);
 		GameBase gameBase = root.AddComponent<GameBase>();
-		DataManager dataManager = Part<DataManager>(root.transform, "DataManager");
+		DataManager dataManager = new GameObject("DataManager").AddComponent<DataManager>();	// wired below, after its data components are set
+		dataManager.transform.SetParent(root.transform, false);
 		dataManager.characterData = dataManager.gameObject.AddComponent<CharacterData>();
 		dataManager.storyData = dataManager.gameObject.AddComponent<StoryData>();
 		dataManager.UIdata = dataManager.gameObject.AddComponent<UIData>();
 		dataManager.goodsData = dataManager.gameObject.AddComponent<GoodsData>();
 		dataManager.conditionData = gameBase.conditionManager = dataManager.gameObject.AddComponent<RConditionManager>();
+		Fill(dataManager);
 		gameBase.dataManager = dataManager;
 		gameBase.popupRoot = new GameObject("PopupRoot");
 		gameBase.popupRoot.transform.SetParent(root.transform);
 		Fill(gameBase);
+		Fill(dataManager.goodsData);
+		Part<BecomeOfferwallAds>(root.transform, "BecomeOfferwallAds");
+		Part<CouponID>(root.transform, "CouponID").packageName = "com.gggg.tierglobal";
+		Part<CouponManager>(root.transform, "CouponManager");
+		Part<CheckCouponManager>(root.transform, "CheckCouponManager");
 		gameBase.popupManager.popupRoot = gameBase.popupRoot;
 		gameBase.popupManager.commonPopupObj.btns = new[] { Child(gameBase.popupManager.commonPopupObj, "OkBtn"), Child(gameBase.popupManager.commonPopupObj, "CancelBtn") };
+		gameBase.popupManager.commonPopupObj.mentLabel = Part<UILabel>(gameBase.popupManager.commonPopupObj.transform, "MentLabel");
 		Transform pageEffect = gameBase.pageEffectManager.transform;
 		gameBase.pageEffectManager.effectTweener = new UITweener[] { Part<TweenAlpha>(pageEffect, "FadeIn"), Part<TweenAlpha>(pageEffect, "FadeOut") };
+		foreach (UITweener fade in gameBase.pageEffectManager.effectTweener)	// On Finished -> OnEndEffect(this tween)
+			fade.onFinished.Add(new EventDelegate(gameBase.pageEffectManager, "OnEndEffect") { parameters = new[] { new EventDelegate.Parameter(fade) } });
 		GameObject adCanvas = new GameObject("BC21ADCanvas");
 		adCanvas.SetActive(false);
 		Part<BC21ADLib>(adCanvas.transform, "BC21ADLib");
@@ -60,6 +71,8 @@ public static class Boot
 	static void MainScene()
 	{
 		MainSceneManager main = Scene<MainSceneManager>(eScene.Scene_Main, eScene.Scene_WaitRoom);
+		main.makeNameObj.transform.SetParent(main.makeNameRoot.transform, false);	// the name screen shows with its root
+		Part<TimeEventCheckManager>(main.transform, "TimeEventCheckManager");
 		main.gameObject.SetActive(true);
 	}
 
@@ -122,7 +135,8 @@ public static class Boot
 				}
 				else if (Wirable(fieldType) && (UnityEngine.Object)(field.GetValue(component) as UnityEngine.Object) == null)
 				{
-					Component existing = typeof(Component).IsAssignableFrom(fieldType) && fieldType != typeof(Transform)
+					// Each label/sprite field is its own widget; managers and other parts are shared.
+					Component existing = typeof(Component).IsAssignableFrom(fieldType) && fieldType != typeof(Transform) && !typeof(UIWidget).IsAssignableFrom(fieldType)
 						? component.transform.root.GetComponentInChildren(fieldType, true) : null;
 					field.SetValue(component, existing != null ? existing : New(component, field.Name, fieldType, depth));
 				}

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -17,6 +18,10 @@ public abstract class GameTest : IDisposable
 		Servers.Reset();
 		Debug.LogEnabled = false;
 		Debug.Exceptions.Clear();
+		// A fresh app start: the game's static event hubs hold no handlers of the last test's (destroyed) objects.
+		foreach (FieldInfo field in typeof(EventManager).GetFields(BindingFlags.Public | BindingFlags.Static))
+			field.SetValue(null, null);
+		typeof(BundleManager.BundleLogic).GetField("OnCompleteLoad", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Game = Boot.Start();
 		PlayerLoop.RunUntilIdle(600);
 	}

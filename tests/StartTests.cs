@@ -1,14 +1,214 @@
+using System;
 using CommonDefine;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class StartTests : GameTest
 {
+	static T Find<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
 	[Fact]
-	public void StartUpTakesServerTimeAndLoadsTheIntro()
+	public void StartUpTakesServerTimeCountsAttendanceAndLoadsTheIntro()
 	{
 		Assert.True(Game.conditionManager.isSuccess);
+		Assert.True(Math.Abs((Game.conditionManager.Now - BillingServer.Now).TotalSeconds) < 5);
+		Assert.Equal(0, Game.conditionManager.attendCount);
 		Assert.Equal(eScene.Scene_Intro, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void UnreachableServerAndMissingPermissionHoldTheStart()
+	{
+		PlayerLoop.Reset();
+		PelraRaLibrary.PermissionGranted = false;
+		try
+		{
+			GameBase game = Boot.Start();
+			WebHosts.Clear();
+			PlayerLoop.RunUntilIdle(600);
+			CommonPop alert = Find<CommonPop>();
+			Assert.Contains("NETWORK_CHECK_ALERT", alert.mentLabel.text);
+			Assert.False(game.conditionManager.isSuccess);
+			Assert.True(game.SDKManager.accessPermissionObj.activeSelf);
+			Assert.Null(game.sceneManager.curScene);
+
+			Servers.Install();
+			alert.OnOK();
+			game.SDKManager.OnAgreementOK();
+			PlayerLoop.RunUntilIdle(600);
+			Assert.True(game.conditionManager.isSuccess);
+			Assert.Equal(eScene.Scene_Intro, game.sceneManager.curScene.curSceneType);
+		}
+		finally
+		{
+			PelraRaLibrary.PermissionGranted = true;
+		}
+	}
+
+	[Fact]
+	public void GuestLoginThenTapGoesToTheMainScene()
+	{
+		LoginManager login = Find<LoginManager>();
+		Assert.NotNull(Find<LoginPop>());
+		login.OnCheckGuest();
+		Assert.NotNull(Find<GuestLoginPop>());
+		login.OnPlayGuest();
+		Find<IntroSceneManager>().OnGoNextScene();
+		PlayerLoop.RunUntilIdle(600);
+
+		Assert.Equal("Guest", PlayerPrefs.GetString("LoginType"));
+		Assert.Equal(eScene.Scene_Main, Game.sceneManager.curScene.curSceneType);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void TapBeforeLoginStaysAtTheIntro()
+	{
+		Find<IntroSceneManager>().OnGoNextScene();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(eScene.Scene_Intro, Game.sceneManager.curScene.curSceneType);
+		Assert.NotNull(Find<LoginPop>());
+	}
+}
+
+public class StartMenuTests : GameTest
+{
+	static T Find<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
+	static void Plain(eScene scene)
+	{
+		SceneManager.RegisterScene(scene.ToString(), () => Boot.Scene<RSceneController>(scene, eScene.Scene_Main).gameObject.SetActive(true));
+	}
+
+	static void Escape()
+	{
+		Input.PressKey(KeyCode.Escape);
+		PlayerLoop.Frame();
+		PlayerLoop.RunUntilIdle(600);
+	}
+
+	MainSceneManager GoMain()
+	{
+		Game.sceneManager.OnChangeScene(eScene.Scene_Main);
+		PlayerLoop.RunUntilIdle(600);
+		return Find<MainSceneManager>();
+	}
+
+	[Fact]
+	public void NamingTheHeroineSavesTheNameThenGoesOn()
+	{
+		Plain(eScene.Scene_Prologue);
+		MainSceneManager main = GoMain();
+		main.OnChangeScene(eScene.Scene_WaitRoom);
+		Assert.True(main.makeNameRoot.activeSelf);
+		main.makeNameObj.OnOKBtn("", "");
+		Assert.Contains("ALERT_NAME_NULL", Find<CommonPop>().mentLabel.text);
+		Assert.Equal("", PlayerPrefs.GetString("GirlFirstlName"));
+		Find<CommonPop>().OnOK();
+		PlayerLoop.RunUntilIdle(600);
+
+		main.makeNameObj.OnOKBtn("Kim", "Minji");
+		Find<CommonPop>().OnOK();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal("Kim", PlayerPrefs.GetString("GirlFirstlName"));
+		Assert.Equal("Minji", PlayerPrefs.GetString("GirlLastlName"));
+		Assert.Equal(eScene.Scene_Prologue, Game.sceneManager.curScene.curSceneType);
+
+		GameObject settingPop = new GameObject("SettingPopup");
+		settingPop.SetActive(false);
+		SettingNameChanger changer = Boot.Part<SettingNameChanger>(settingPop.transform, "SettingNameChanger");
+		settingPop.SetActive(true);
+		changer.OnOKBtn("", "Yuna");
+		Find<CommonPop>().OnOK();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal("Kim", PlayerPrefs.GetString("GirlFirstlName"));
+		Assert.Equal("Yuna", PlayerPrefs.GetString("GirlLastlName"));
+		Assert.Contains("CHANGE_NAME_COMPLETE", Find<CommonPop>().mentLabel.text);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void MainMenuDownloadsFirstThenThePrologueThenGoesStraight()
+	{
+		Plain(eScene.Scene_Prologue);
+		Plain(eScene.Scene_Record);
+		Game.dataManager.SaveCurData("GirlFirstlName", "Kim");
+		MainSceneManager main = GoMain();
+		main.OnChangeScene(eScene.Scene_WaitRoom);
+		PlayerLoop.Frames(3);
+		Assert.Equal(eScene.Scene_ResourceDown, Game.sceneManager.curScene.curSceneType);
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(eScene.Scene_Prologue, Game.sceneManager.curScene.curSceneType);
+
+		GoMain().OnGoRecordSceneBtn();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(eScene.Scene_Record, Game.sceneManager.curScene.curSceneType);
+		GoMain().OnChangeScene(eScene.Scene_Record);
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(eScene.Scene_Record, Game.sceneManager.curScene.curSceneType);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void EscapeClosesThePopupThenTheLayerThenTheScene()
+	{
+		Plain(eScene.Scene_Record);
+		Game.sceneManager.OnChangeScene(eScene.Scene_Record);
+		PlayerLoop.RunUntilIdle(600);
+		Transform scene = Game.sceneManager.curScene.transform;
+		RLayerController prev = Boot.Part<RLayerController>(scene, "PrevLayer");
+		prev.gameObject.SetActive(false);
+		RLayerController layer = Boot.Part<RLayerController>(scene, "Layer");
+		layer.prevLayerObj = prev;
+		layer.deactiveObj = layer.gameObject;
+		Game.popupManager.CreateCommonPopup(scene.gameObject, "", "", "COMMON_ALERT", "X", "COMMON_OK");
+		PlayerLoop.RunUntilIdle(600);
+
+		Escape();
+		Assert.True(Game.popupManager.IsNullList());
+		Assert.Contains(layer, Game.layerManager.layerList);
+
+		Escape();
+		Assert.False(layer.gameObject.activeSelf);
+		Assert.True(prev.gameObject.activeSelf);
+		Assert.Empty(Game.layerManager.layerList);
+
+		Escape();
+		Assert.Equal(eScene.Scene_Intro, Game.sceneManager.curScene.curSceneType);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void EscapeWhileLockedAndChangeDuringAChangeAreIgnored()
+	{
+		int escapes = 0;
+		Action onEscape = () => escapes++;
+		EventManager.EVENT_ESCAPE += onEscape;
+		try
+		{
+			Game.backManager.isDontUseESC = true;
+			Escape();
+			Assert.Equal(1, escapes);
+			Assert.NotNull(Find<LoginPop>());
+			Assert.Equal(eScene.Scene_Intro, Game.sceneManager.curScene.curSceneType);
+		}
+		finally
+		{
+			EventManager.EVENT_ESCAPE -= onEscape;
+		}
+
+		Plain(eScene.Scene_Record);
+		Game.sceneManager.OnChangeScene(eScene.Scene_Main, true);
+		Game.sceneManager.OnChangeScene(eScene.Scene_Record);
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(eScene.Scene_Main, Game.sceneManager.curScene.curSceneType);
 	}
 }

@@ -21,5 +21,6 @@ namespace UnityEngine
 
 		public static bool GetKeyUp(KeyCode key) { return Now(keys, key); }
 		public static bool GetMouseButtonDown(int button) { return Now(buttons, button); }
+		internal static void Clear() { keys.Clear(); buttons.Clear(); }
 	}
 }

@@ -94,6 +94,7 @@ namespace UnityEngine
 			Busy = 0;
 			inFrame = inEndOfFrame = false;
 			Time.frameCount = 0;
+			Input.Clear();	// a press waiting for a frame number of the last run
 			Time.timeDouble = Time.unscaledDouble = 0;
 			Time.timeScale = 1f;
 		}

@@ -15,6 +15,8 @@ public class DateCoupleLookController : MonoBehaviour
 	
 	void OnEnable()
 	{
+		ClearRoot();
+		m_CurSelectBoy = CommonDefine.eCharacterType.Undefine;
 		coupleLookUnitList.Clear();
 		SetCoupleLookUnit();
 	}

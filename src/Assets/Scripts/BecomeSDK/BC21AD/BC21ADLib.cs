@@ -193,6 +193,7 @@ public class BC21ADLib : MonoBehaviour {
   public static void ReqADEnd() {
     if (PelraRaPlugin.Instance.getAdFree()) {
       instance.Quit();
+      return;
     }
 
     if (!PelraRaPlugin.Instance.isUsePelraRa()) {
@@ -455,6 +456,7 @@ public class BC21ADLib : MonoBehaviour {
   }
   
   void UpdateUIEnd() {
+    if (adInfo == null || adInfo.Length == 0) return;
     if (domain != Domain._1SEC) {
       StartCoroutine(CachingImg(adInfo[0].graphicImageURL, endGraphicImage[(int)orientation]));
       endGraphicImage[(int)orientation].GetComponent<Button>().onClick.RemoveAllListeners();

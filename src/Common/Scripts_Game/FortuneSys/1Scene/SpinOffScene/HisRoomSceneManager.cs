@@ -90,7 +90,7 @@ public class HisRoomSceneManager : RSceneController {
 			tmpUnit.transform.localScale = Vector3.one;
 			string iconSprite = spinoffJsonObj[i]["Shop_Info"]["IconSpriteName"].ToString ();
 			string buyValue = spinoffJsonObj [i] ["Shop_Info"] ["BuyValue"].ToString ();
-			string adjustKey = spinoffJsonObj [i] ["Shop_Info"] ["AdjustKey"].ToString ();
+			string adjustKey = spinoffJsonObj [i] ["Shop_Info"] ["AdjustKey"].ToString ().Trim('"');
 			tmpUnit.SetItem (m_CurCharacterType, i, iconSprite, buyValue, _curBoyUnit, adjustKey);
 		}
 		spinOffUnitGrid.repositionNow = true;

@@ -1,0 +1,144 @@
+using System;
+using CommonDefine;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// J30: the gacha scene (Scene_Gotya), laid out as its scene file holds it: five prize managers with equal rates, a turtle
+/// and egg animations whose clips carry the animation events the game's handlers rely on.
+public class GachaTests : GameTest
+{
+	GotyaSceneManager scene;
+
+	public GachaTests()
+	{
+		SceneManager.RegisterScene(eScene.Scene_Gotya.ToString(), () => scene = GotyaScene());
+		Game.sceneManager.OnChangeScene(eScene.Scene_Gotya);
+		PlayerLoop.RunUntilIdle(300);
+	}
+
+	public static AnimationClip Clip(string name, float length, string evt)
+	{
+		AnimationClip clip = new AnimationClip(name, length);
+		clip.AddEvent(length, evt);
+		return clip;
+	}
+
+	public static T Prefab<T>(string name) where T : Component
+	{
+		T part = GameObject.CreatePrefab(name).AddComponent<T>();
+		Boot.Fill(part);
+		return part;
+	}
+
+	static GotyaSceneManager GotyaScene()
+	{
+		GotyaSceneManager gotya = Boot.Scene<GotyaSceneManager>(eScene.Scene_Gotya, eScene.Scene_WaitRoom);
+		GotyaResultController result = gotya.gotyaResultCtrl;
+		gotya.turtleActionCtrl = result.turtleActionCtrl;
+		Animator turtle = gotya.turtleActionCtrl.turAni = gotya.turtleActionCtrl.gameObject.AddComponent<Animator>();
+		turtle.states.Add(Clip("ResutEggAni", 1f, "EndResultAction"));
+		result.m_EggResultObj = Prefab<EggResultAniController>("EggResult");
+		Animator egg = result.m_EggResultObj.eggResultAni = result.m_EggResultObj.gameObject.AddComponent<Animator>();
+		egg.states.Add(Clip("EggResult", 1f, "OnEndEggAction"));
+		egg.states.Add(Clip("EndEggEffect", 1f, "OnEndEggAction"));
+		result.resultItemObj = Prefab<GotyaResultItem>("GotyaResultItem");
+		result.gotyaItemArr = new GotyaItemController[] { gotya.albumKeyMngr, gotya.decoItemMngr, gotya.inviteTicketMngr, gotya.specialClothMngr, gotya.interiorMngr };
+		for (int i = 0; i < result.gotyaItemArr.Length; i++)
+			Boot.Set(result.gotyaItemArr[i], "gotyaRateInfo", new GotyaRateInfo { gotyaItemType = (eGotyaItemType)i, gotyaRate = "20" });
+		Boot.Part<Camera>(gotya.transform, "UICamera");
+		gotya.bonusCtrl.timerMinute = 10;
+		gotya.bonusCtrl.btnStateObjArr = new[] { new GameObject("Enable"), new GameObject("Disable") };
+		gotya.gameObject.SetActive(true);
+		return gotya;
+	}
+
+	/// Every prize the player owns, of all five kinds.
+	int OwnedPrizes()
+	{
+		DataManager dm = Game.dataManager;
+		int count = int.Parse(Game.goodsManager.canOpenKeyValue);
+		count += dm.GetData("DecoItemHaveList", "").Split(',', StringSplitOptions.RemoveEmptyEntries).Length;
+		count += dm.GetData("InteriorHaveItemList", "").Split(',', StringSplitOptions.RemoveEmptyEntries).Length;
+		for (int boy = 0; boy < 6; boy++)
+		{
+			if (dm.GetBooleanByKey("false", ((eCharacterType)boy).ToString(), "_isInvite")) count++;
+			for (int i = 0; i < 2; i++)
+				if (dm.characterData.IsHaveBoySpecialLook((eCharacterType)boy, i)) count++;
+		}
+		for (int i = 0; i < 3; i++)
+			if (dm.characterData.IsHaveGirlSpecialLook(i)) count++;
+		return count;
+	}
+
+	CommonPop Alert()
+	{
+		CommonPop[] open = UnityEngine.Object.FindObjectsOfType<CommonPop>();
+		return open[open.Length - 1];
+	}
+
+	[Fact]
+	public void MultipleDrawSpendsFiveTicketsAndAdRedrawReplacesThePrizes()
+	{
+		Game.goodsManager.SetGoodsValue(eGoodsType.GotyaTicket, "7");
+		scene.OnGotyaMultipleBtn();
+		PlayerLoop.Advance(8f);
+
+		Assert.Equal("2", Game.goodsManager.canGotyaValue);
+		Assert.Equal(6, OwnedPrizes());
+		Assert.Equal(6, scene.gotyaResultCtrl.resultUnitRoot.transform.childCount);
+		Assert.True(scene.gotyaResultCtrl.resultItemRoot.activeSelf);
+		Assert.True(scene.gotyaResultCtrl.showMovADBtn.activeSelf);
+
+		scene.gotyaResultCtrl.OnShowADBtn();
+		PlayerLoop.Advance(8f);
+
+		Assert.Equal("2", Game.goodsManager.canGotyaValue);
+		Assert.Equal(6, OwnedPrizes());
+		Assert.False(scene.gotyaResultCtrl.showMovADBtn.activeSelf);
+		scene.gotyaResultCtrl.OnOkBtn();
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void TooFewTicketsAlertsAndOffersTheChargeAndTapsDuringADrawAreIgnored()
+	{
+		Game.goodsManager.SetGoodsValue(eGoodsType.GotyaTicket, "4");
+		scene.OnGotyaMultipleBtn();
+		PlayerLoop.Frame();
+		Assert.Contains("GOTYA_TICKET_ALERT", Alert().mentLabel.text);
+		Assert.Equal(0, OwnedPrizes());
+		Alert().OnOK();
+		PlayerLoop.Frames(3);
+		Assert.Equal(eChargeType.gotya, Game.goodsManager.goodsPop.selectChargeType);
+
+		scene.OnGotyaOnceBtn();
+		scene.OnGotyaOnceBtn();
+		scene.OnGotyaMultipleBtn();
+		PlayerLoop.Advance(5f);
+		Assert.Equal("3", Game.goodsManager.canGotyaValue);
+		Assert.Equal(1, OwnedPrizes());
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void FreeDrawsWaitForTheTimerAndStopAfterThreeADay()
+	{
+		scene.bonusCtrl.OnBonusGotya();
+		PlayerLoop.Advance(3f);
+		scene.bonusCtrl.OnBonusGotya();
+		PlayerLoop.Advance(3f);
+		Assert.Equal(1, OwnedPrizes());
+		Assert.Equal(1, Game.dataManager.UIdata.dailyBonusGotya);
+		Assert.Equal("0", Game.goodsManager.canGotyaValue);
+
+		Game.dataManager.UIdata.dailyBonusGotya = 3;
+		Game.dataManager.UIdata.SaveBonusGotyaTime(string.Empty);
+		scene.bonusCtrl.DoCheckBonusTicket();
+		scene.bonusCtrl.OnBonusGotya();
+		PlayerLoop.Advance(3f);
+		Assert.Equal(1, OwnedPrizes());
+		Assert.True(scene.bonusCtrl.btnStateObjArr[1].activeSelf);
+		Assert.Empty(Debug.Exceptions);
+	}
+}

@@ -1,0 +1,375 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using CommonDefine;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+/// The story scene as its inspector lays it out: StorySceneManager with its managers, one object prefab per
+/// StoryObjectManager animation type and one end panel per StoryEndObjectManager type.
+public static class StoryScene
+{
+	public static void Register()
+	{
+		// The characters' prefabs, wired as in the project.
+		foreach (eCharacterType who in Enum.GetValues(typeof(eCharacterType)))
+		{
+			eCharacterType type = who;
+			if (type < eCharacterType.Jin)
+				Resources.Register("Prefabs/Character/Boy/" + type, () => Prefabs<BoyObjectUnit>(typeof(BoyObjectUnit))[0]);
+			else if (type != eCharacterType.girl)
+				Resources.Register("Prefabs/Character/NPC/" + type, () => Prefabs<NPCObjectUnit>(typeof(NPCObjectUnit))[0]);
+		}
+		Resources.Register("Prefabs/Character/Girl/girl", () =>
+		{
+			GirlObjectUnit girl = Prefabs<GirlObjectUnit>(typeof(GirlObjectUnit))[0];
+			int parts = Enum.GetNames(typeof(GirlObjectUnit).GetNestedType("eGirlParts", BindingFlags.NonPublic)).Length;
+			girl.girlPartArr = new UI2DSprite[parts];
+			for (int i = 0; i < parts; i++)
+				girl.girlPartArr[i] = Boot.Part<UI2DSprite>(girl.transform, "Part" + i);
+			return girl;
+		});
+		SceneManager.RegisterScene(eScene.Scene_Story.ToString(), () => Build().gameObject.SetActive(true));
+	}
+
+	static StorySceneManager Build()
+	{
+		StorySceneManager story = Boot.Scene<StorySceneManager>(eScene.Scene_Story, eScene.Scene_WaitRoom);
+		story.End_StoryResetType = new[] { eScriptType.Prologue, eScriptType.Ending };
+		story.dontUseSkipBtnObj = new[] { eStoryObjectType.Selection, eStoryObjectType.Competition, eStoryObjectType.Illust_End };
+		story.dontUseSkipBtnScript = new[] { eScriptType.Prologue };
+		story.DontUseTopBarScriptType = new[] { eScriptType.Prologue };
+		story.scriptLikePointBonusValue = Array.ConvertAll(Enum.GetNames(typeof(eScriptType)), n => "0");
+		story.coverMng.inputUIInfo = Array.ConvertAll((eScriptType[])Enum.GetValues(typeof(eScriptType)),
+			t => new CoverUIInfo { scriptType = t, isShowCover = t != eScriptType.Prologue, isShowPrefab = t == eScriptType.Episode });
+		story.objectMng.characterActiveFalseObjArr = new[] { eStoryObjectType.Message_Friend, eStoryObjectType.MiniCut, eStoryObjectType.Illust_End, eStoryObjectType.Prologue };
+		story.objectMng.scriptGroupActiveFalseObjArr = new[] { eStoryObjectType.Message_Friend, eStoryObjectType.Illust_End, eStoryObjectType.Prologue };
+		story.objectMng.noMentGroupArr = new[] { eStoryObjectType.Selection, eStoryObjectType.Answer, eStoryObjectType.Message_Friend, eStoryObjectType.Illust_End, eStoryObjectType.Prologue, eStoryObjectType.Competition };
+		story.objectMng.noUseScreenUI = new[] { eStoryObjectType.Illust_End, eStoryObjectType.Prologue };
+		// StoryObjectManager.eAniObjectType order.
+		story.objectMng.storyObjUnitArr = Prefabs<StoryObjectUnit>(typeof(StoryDoorObject), typeof(StoryDoorObject), typeof(StoryObjectUnit),
+			typeof(StoryObjectUnit), typeof(StoryObjectUnit), typeof(StoryImageCutObject), typeof(StoryImageCutObject), typeof(StoryIllustObjectUnit),
+			typeof(StoryCompetitionObject), typeof(PrologueGroupController), typeof(StoryBoxMentObject), typeof(StoryHeartOpenScreenEffect),
+			typeof(StorySchoolLookWholeBody), typeof(StoryBoyIntroduceObject), typeof(StoryPrologueNineteenObject), typeof(StoryBubbleScript),
+			typeof(StoryForceLookBoyObject), typeof(StoryPrologueEndObj), typeof(StoryIllustObjectUnit), typeof(StoryObjectUnit));
+		// StoryEndObjectManager.eEndObj order.
+		story.storyEndObjMng.endObjArr = Prefabs<StoryEndObjectController>(typeof(StorySpinOffObject), typeof(StoryDateObject),
+			typeof(LikePointUpObject), typeof(StoryEndGotyaTicketPop), typeof(StoryEndGetGoldPop), typeof(StoryReviewObject));
+		Transform tweens = story.transform;
+		story.characterMng.showTweener = new UITweener[] { Boot.Part<TweenAlpha>(tweens, "ShowTween") };
+		Boot.Set(story.bgMng, "m_BGTweener", new UITweener[] { Boot.Part<TweenAlpha>(tweens, "BGOn"), Boot.Part<TweenAlpha>(tweens, "BGOff") });
+		story.bgMng.sideBGTweener = Boot.Part<TweenAlpha>(tweens, "SideBG");
+		// Boot.Fill shares one label among a hierarchy; the script box has its own two.
+		Boot.Set(story.scriptMng, "m_ScriptLabel", Boot.Part<UILabel>(story.scriptMng.transform, "Script"));
+		Boot.Set(story.scriptMng, "m_NameLabel", Boot.Part<UILabel>(story.scriptMng.transform, "Name"));
+		eStoryObjectType[] messages = { eStoryObjectType.Message_Me, eStoryObjectType.Message_Friend, eStoryObjectType.Message_Image_Me, eStoryObjectType.Message_Image_Friend };
+		eStoryObjectType[] noScript = { eStoryObjectType.Selection, eStoryObjectType.Selection_Date, eStoryObjectType.Illust_End, eStoryObjectType.Prologue };
+		Boot.Set(story.messageMng, "m_ThisObjType", messages);
+		Boot.Set(story.selectionMng, "m_ThisObjType", new[] { eStoryObjectType.Selection, eStoryObjectType.Selection_Date });
+		Boot.Set(story.phoneStateCtrl, "m_ThisObjType", new[] { eStoryObjectType.Message_Ring_Receive, eStoryObjectType.Message_Ring_Send, eStoryObjectType.Calling_Ring });
+		Boot.Set(story.scriptMng, "m_ThisObjType", Array.FindAll((eStoryObjectType[])Enum.GetValues(typeof(eStoryObjectType)), t => Array.IndexOf(noScript, t) < 0 && Array.IndexOf(messages, t) < 0));
+		foreach (MessageObj message in story.messageMng.messageContents.messageObjs)
+			foreach (string label in new[] { "messageLabel", "nameLabel", "anchorLabel" })
+				Boot.Set(message, label, Boot.Part<UILabel>(message.transform, label));
+		story.characterMng.girlUnitData = Game().dataManager.characterData.GetGirlUnit();
+		Field<UI2DSprite>(story.bgMng, "m_BGSprite").sprite2D = Resources.Load<Sprite>("bg_1");
+		Serialized(story.gameObject);
+		return story;
+	}
+
+	public static T Field<T>(object target, string name)
+	{
+		for (Type type = target.GetType(); type != null; type = type.BaseType)
+		{
+			FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+			if (field != null)
+				return (T)field.GetValue(target);
+		}
+		throw new MissingFieldException(name);
+	}
+
+	static GameBase Game() { return GameBase.Instance; }
+
+	static T[] Prefabs<T>(params Type[] types) where T : Component
+	{
+		T[] prefabs = new T[types.Length];
+		for (int i = 0; i < types.Length; i++)
+		{
+			GameObject go = GameObject.CreatePrefab(types[i].Name + i);
+			prefabs[i] = (T)go.AddComponent(types[i]);
+			Boot.Fill(prefabs[i]);
+			Serialized(go);
+		}
+		return prefabs;
+	}
+
+	/// Unity serialization never leaves an inspector list null: an unset one is empty.
+	public static void Serialized(GameObject root)
+	{
+		foreach (MonoBehaviour component in root.GetComponentsInChildren<MonoBehaviour>(true))
+			for (Type type = component.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					if (field.FieldType.IsArray && field.GetValue(component) == null && (field.IsPublic || field.IsDefined(typeof(SerializeField))))
+						field.SetValue(component, Array.CreateInstance(field.FieldType.GetElementType(), 0));
+	}
+}
+
+public class StoryTests : GameTest
+{
+	StoryData SD { get { return Game.dataManager.storyData; } }
+	StorySceneManager Story { get { return StorySceneManager.Instance; } }
+
+	public StoryTests()
+	{
+		StoryScene.Register();
+		PlayerPrefs.SetString(CharacterData.GIRL_NAME, "Sora");
+	}
+
+	static StoryInfo Info(string file, int row)
+	{
+		return XmlParser.Read<StoryInfo>(file)[row];
+	}
+
+	void Open(eScriptType type, string path, StoryInfo info)
+	{
+		SD.SetStoryResourceData(type, path, eStoryInfoType.SpecialEpisodeStoryInfo, info);
+		Game.sceneManager.OnChangeScene(eScene.Scene_Story, true);
+		PlayerLoop.RunUntilIdle(600);
+	}
+
+	void Next(int pages = 1)
+	{
+		for (int i = 0; i < pages; i++)
+		{
+			Story.OnNextEpisodePageBtn();
+			PlayerLoop.Frames(2);
+		}
+	}
+
+	T Shown<T>() where T : Component
+	{
+		T[] all = UnityEngine.Object.FindObjectsOfType<T>();
+		return all.Length > 0 ? all[all.Length - 1] : null;
+	}
+
+	[Fact]
+	public void EpisodeIsReadPageByPage()
+	{
+		Open(eScriptType.Episode, "Datas/EpisodeData/Episode_1", Info("Datas/EpisodeStoryInfo", 0));
+		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
+		Story.coverMng.OnClose();
+		PlayerLoop.Frames(2);
+		Assert.Equal("Good morning, Sora.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Assert.Equal("bg_classroom", PlayerPrefs.GetString("Episode_BGFile_Episode_1"));
+		Next();
+		Assert.Equal("1", PlayerPrefs.GetString("StoryIndex_Episode_1_1"));
+		StorySelectionContents[] choices = StoryScene.Field<GameObject>(Story.selectionMng, "m_SelectionRoot").GetComponentsInChildren<StorySelectionContents>();
+		Assert.Equal(3, choices.Length);
+		choices[1].OnSelectSelection();
+		PlayerLoop.Frames(2);
+		Assert.Equal("Oh... all right.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Next();
+		MessageObj message = StoryScene.Field<GameObject>(Story.messageMng, "messageListRoot").GetComponentInChildren<StoryMessageContents>().messageObjs[1];
+		Assert.Equal("Sora, see you at noon!", message.messageLabel.text);
+		Next();
+		Assert.Equal("3", PlayerPrefs.GetString("RecordMinicutArr"));
+		Next();
+		Assert.Equal("True", PlayerPrefs.GetString("OpenIllust_Episode_1"));
+		Next();
+		Assert.Equal("6", PlayerPrefs.GetString("StoryIndex_Episode_1_1"));
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void EndPanelsGiveTheRewardsAndCloseTheStory()
+	{
+		Open(eScriptType.Episode, "Datas/EpisodeData/Episode_1", Info("Datas/EpisodeStoryInfo", 0));
+		Story.coverMng.OnClose();
+		Next();
+		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1000");
+		StoryScene.Field<GameObject>(Story.selectionMng, "m_SelectionRoot").GetComponentsInChildren<StorySelectionContents>()[0].OnSelectSelection();
+		Next(5);
+		LikePointUpObject likePanel = Shown<LikePointUpObject>();
+		likePanel.OnClosePointUpObj();
+		Assert.Same(likePanel, Shown<StoryEndObjectController>());
+		PlayerLoop.Advance(1.4f);
+		likePanel.OnClosePointUpObj();
+		PlayerLoop.Frames(2);
+		Shown<StoryEndGotyaTicketPop>().OnOkBtn();
+		PlayerLoop.Frames(2);
+		Shown<StorySpinOffObject>().OnOkBtn();
+		PlayerLoop.Frames(2);
+		Shown<StoryDateObject>().OnOkBtn();
+		PlayerLoop.Frames(2);
+		Shown<StoryReviewObject>().OnGoPreview();
+		PlayerLoop.Advance(0.3f);
+		Shown<ReviewCompletePop>().OnOk();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal("700", Game.goodsManager.canBuyValue);
+		Assert.Equal("1", Game.goodsManager.canGotyaValue);
+		Assert.Equal(20f, Game.dataManager.characterData.GetCharacterAttractive(eCharacterType.boy_1));
+		Assert.Equal("True", PlayerPrefs.GetString("Reward_Episode_1_LikePoint"));
+		Assert.Equal("1", PlayerPrefs.GetString("EpisodeCurStoryNum"));
+		Assert.Equal("true", PlayerPrefs.GetString("alreadyShow_Episode_1"));
+		Assert.Equal(eScene.Scene_Intro, Game.sceneManager.curScene.curSceneType);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	StorySelectionContents[] Choices()
+	{
+		return StoryScene.Field<GameObject>(Story.selectionMng, "m_SelectionRoot").GetComponentsInChildren<StorySelectionContents>();
+	}
+
+	[Fact]
+	public void OnlyASeenStoryCanBeSkippedToItsNextChoice()
+	{
+		Open(eScriptType.Episode, "Datas/EpisodeData/Episode_1", Info("Datas/EpisodeStoryInfo", 0));
+		Story.coverMng.OnClose();
+		Next();
+		Assert.False(Story.skipBtnMng.btnObj.activeSelf);
+		PlayerPrefs.SetString("alreadyShow_Episode_1", "true");
+		Choices()[1].OnSelectSelection();
+		PlayerLoop.Frames(2);
+		Assert.True(Story.skipBtnMng.btnObj.activeSelf);
+		Story.OnSkipStory();
+		PlayerLoop.Frames(2);
+		Assert.Equal(4, Story.storyDataMng.curPageIndex);
+		Assert.False(Story.skipBtnMng.btnObj.activeSelf);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void BackKeyAsksBeforeLeavingTheStory()
+	{
+		Open(eScriptType.Episode, "Datas/EpisodeData/Episode_1", Info("Datas/EpisodeStoryInfo", 0));
+		while (!Game.popupManager.IsNullList())
+			Game.popupManager.RemoveForceCurPop();
+		Story.coverMng.OnClose();
+		Input.PressKey(KeyCode.Escape);
+		PlayerLoop.Frames(2);
+		CommonPop alert = Game.popupRoot.GetComponentsInChildren<CommonPop>()[Game.popupRoot.GetComponentsInChildren<CommonPop>().Length - 1];
+		Assert.Contains("STORY_END_STOP_ALERT", alert.mentLabel.text);
+		alert.OnCancel();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
+		Input.PressKey(KeyCode.Escape);
+		PlayerLoop.Frames(2);
+		// The story is in the back list once more, so it asks again.
+		for (int i = 0; i < 2; i++)
+		{
+			CommonPop[] pops = Game.popupRoot.GetComponentsInChildren<CommonPop>();
+			pops[pops.Length - 1].OnOK();
+			PlayerLoop.RunUntilIdle(600);
+		}
+		Assert.Equal(eScene.Scene_Intro, Game.sceneManager.curScene.curSceneType);
+		Assert.Equal("0", PlayerPrefs.GetString("StoryIndex_Episode_1_1"));
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void PaidChoiceNeedsEnoughGoldAndIsPaidOnce()
+	{
+		Open(eScriptType.Episode, "Datas/EpisodeData/Episode_1", Info("Datas/EpisodeStoryInfo", 0));
+		Story.coverMng.OnClose();
+		Next();
+		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "100");
+		Choices()[0].OnSelectSelection();
+		PlayerLoop.Frames(2);
+		Assert.Equal(1, Story.storyDataMng.curPageIndex);
+		Assert.Equal("100", Game.goodsManager.canBuyValue);
+		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "500");
+		Choices()[0].OnSelectSelection();
+		PlayerLoop.Frames(2);
+		Assert.Equal("300", Game.goodsManager.canBuyValue);
+		Assert.Equal("true", PlayerPrefs.GetString("IsBuyGoldSelection_Episode_1"));
+		Assert.Equal("1", PlayerPrefs.GetString("CurScriptGotyaTicket_Episode_1"));
+		Assert.Equal("20", PlayerPrefs.GetString("GetStoryLikePoint_Episode_1"));
+		Assert.Equal("boy_1", PlayerPrefs.GetString("GetStoryLikePointBoy_Episode_1"));
+		Assert.Equal("0", PlayerPrefs.GetString("LastEpisodeSelectionIndex_Episode_1"));
+		Assert.Equal(2, Story.storyDataMng.curPageIndex);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void HintIsBoughtWithGoldOrThreeAds()
+	{
+		Open(eScriptType.Episode, "Datas/EpisodeData/Episode_1", Info("Datas/EpisodeStoryInfo", 0));
+		Story.coverMng.OnClose();
+		Next();
+		Story.selectionMng.OnBuyHint();
+		StorySelectionBuyPop pop = Shown<StorySelectionBuyPop>();
+		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1999");
+		pop.OnBuyCurBoySelection();
+		Assert.Null(PlayerPrefs.GetString("BuySelectionHint_boy_1", null));
+		for (int i = 0; i < 3; i++)
+		{
+			Story.selectionMng.OnBuyHint();
+			Shown<StorySelectionBuyPop>().OnShowAD();
+			PlayerLoop.RunUntilIdle(600);
+		}
+		Assert.Equal("3", PlayerPrefs.GetString("SelectionAdCount_boy_1"));
+		Story.selectionMng.OnBuyHint();
+		Shown<StorySelectionBuyPop>().OnShowAD();
+		CommonPop[] pops = Game.popupRoot.GetComponentsInChildren<CommonPop>();
+		Assert.Contains("SELECTION_AD_OVER", pops[pops.Length - 1].mentLabel.text);
+		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1");
+		Shown<StorySelectionBuyPop>().OnBuyCurBoySelection();
+		Assert.Equal("0", Game.goodsManager.canBuyValue);
+		Assert.Equal("True", PlayerPrefs.GetString("BuySelectionHint_boy_1"));
+		Assert.Equal("btn_p15_2", StoryScene.Field<UISprite>(Choices()[0], "m_SelectionBG").spriteName);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void CompetitionIsWonOnlyAboveTheRivalsAttraction()
+	{
+		StoryInfo info = Info("Datas/EpisodeStoryInfo", 1);
+		Game.dataManager.characterData.SetGirlAttractionValue(200, false);
+		Open(eScriptType.Competition, "Datas/EpisodeData/Competition_1", info);
+		Story.coverMng.OnClose();
+		Next();
+		Shown<StoryCompetitionObject>().OnStoryContinue();
+		PlayerLoop.Frames(2);
+		StoryCompetitionDissuadePop dissuade = Shown<StoryCompetitionDissuadePop>();
+		Assert.Equal("Don't give up yet!", dissuade.dissuadeMentLabel.text);
+		dissuade.OnContinueStoryBtn();
+		PlayerLoop.Frames(2);
+		Assert.Equal("Competition_1_Lose", SD.storyResourceData.fileName);
+		Assert.Equal("0", PlayerPrefs.GetString("CurScriptGold_Competition_2", "0"));
+
+		Game.dataManager.characterData.SetGirlAttractionValue(400, false);
+		SD.SetStoryResourceData(eScriptType.Competition, "Datas/EpisodeData/Competition_1", eStoryInfoType.SpecialEpisodeStoryInfo, info);
+		Story.storyDataMng.InitStorySceneInfo(true);
+		Story.SetStoryStart();
+		Next();
+		Shown<StoryCompetitionObject>().OnStoryContinue();
+		PlayerLoop.Frames(2);
+		Assert.Equal("Competition_1_Win", SD.storyResourceData.fileName);
+		Assert.Equal("100", PlayerPrefs.GetString("CurScriptGold_Competition_2"));
+		Assert.Equal("10,5", PlayerPrefs.GetString("GetStoryLikePoint_Competition_2"));
+		Assert.Equal("You were wonderful, Sora.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void PrologueSkipLeadsToTheWaitRoomOnlyTheFirstTime()
+	{
+		SceneManager.RegisterScene(eScene.Scene_Prologue.ToString(), () => Boot.Scene<PrologueSceneManager>(eScene.Scene_Prologue, eScene.Scene_Story).gameObject.SetActive(true));
+		Game.sceneManager.OnChangeScene(eScene.Scene_Prologue, true);
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
+		Assert.NotNull(Shown<PrologueGroupController>());
+		Story.OnPrologueSkipOK();
+		Assert.Equal("True", PlayerPrefs.GetString("isCompletePrologue"));
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Null(GameObject.Find("Scene_Story"));
+		Game.sceneManager.OnChangeScene(eScene.Scene_Prologue, true);
+		PlayerLoop.RunUntilIdle(600);
+		SceneManager.RegisterScene(eScene.Scene_Record.ToString(), () => new GameObject("RecordMarker"));
+		Story.OnPrologueSkipOK();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.NotNull(GameObject.Find("RecordMarker"));
+		Assert.Empty(Debug.Exceptions);
+	}
+}

@@ -50,7 +50,7 @@ public static class Boot
 			fade.onFinished.Add(new EventDelegate(gameBase.pageEffectManager, "OnEndEffect") { parameters = new[] { new EventDelegate.Parameter(fade) } });
 		GameObject adCanvas = new GameObject("BC21ADCanvas");
 		adCanvas.SetActive(false);
-		Part<BC21ADLib>(adCanvas.transform, "BC21ADLib");
+		AdLib(adCanvas.transform);
 		adCanvas.SetActive(true);
 		gameBase.NextScene = eScene.Scene_Intro;
 		gameBase.isTestMode = isTestMode;
@@ -74,6 +74,30 @@ public static class Boot
 		main.makeNameObj.transform.SetParent(main.makeNameRoot.transform, false);	// the name screen shows with its root
 		Part<TimeEventCheckManager>(main.transform, "TimeEventCheckManager");
 		main.gameObject.SetActive(true);
+	}
+
+	/// BC21ADLib's ad windows as its code reads them: hidden until an ad shows, the image a RawImage child (alert: Window/Image),
+	/// clickable end graphics, and the list-entry prefab (RawImage, name Text, star Image children; Button).
+	static void AdLib(Transform canvas)
+	{
+		GameObject go = new GameObject("BC21ADLib");
+		go.transform.SetParent(canvas, false);
+		BC21ADLib ad = go.AddComponent<BC21ADLib>();
+		ad.iconADPrefab = GameObject.CreatePrefab("ADListItem");
+		ad.iconADPrefab.AddComponent<RectTransform>();
+		ad.iconADPrefab.AddComponent<UnityEngine.UI.Button>();
+		Part<UnityEngine.UI.RawImage>(ad.iconADPrefab.transform, "Image");
+		Part<UnityEngine.UI.Text>(ad.iconADPrefab.transform, "Name");
+		Part<UnityEngine.UI.Image>(ad.iconADPrefab.transform, "Star");
+		Fill(ad);
+		Child(ad.alert.transform, "Box");
+		foreach (GameObject window in new[] { ad.front, ad.mid, ad.icon[1], Child(ad.alert.transform, "Window") })
+			Part<UnityEngine.UI.RawImage>(window.transform, "Image");
+		foreach (UnityEngine.UI.RawImage graphic in ad.endGraphicImage)
+			graphic.gameObject.AddComponent<UnityEngine.UI.Button>();
+		foreach (GameObject[] windows in new[] { new[] { ad.front, ad.mid, ad.alert, ad.alert1sec }, ad.icon, ad.end, ad.end1sec })
+			foreach (GameObject window in windows)
+				window.SetActive(false);
 	}
 
 	/// A scene root named like the scene (RSceneManager finds and unloads it by that name), inactive until laid out.

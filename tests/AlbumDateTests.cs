@@ -149,6 +149,18 @@ public class AlbumDateTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
+	[Fact]
+	public void AlbumInducePopShowsTheBoyAndHisLine()
+	{
+		Game.dataManager.UIdata.albumInduceIndex = 1;
+		Game.popupManager.OpenPopupForce(Boot.Part<AlbumInducePop>(null, "AlbumInducePop"));
+		AlbumInducePop pop = UnityEngine.Object.FindObjectOfType<AlbumInducePop>();
+		Assert.Equal("ALBUM_INDUCE_1", pop.induceInfoLabel.text);
+		Assert.Equal(eCharacterType.boy_2, pop.boyRoot.GetComponentInChildren<BoyObjectUnit>().thisCharacterType);
+		Assert.Equal(-1, Game.dataManager.UIdata.albumInduceIndex);
+		Assert.Empty(Debug.Exceptions);
+	}
+
 	// ---- J34 dates ----
 
 	static SelectDateSceneManager DateScene()
@@ -361,7 +373,7 @@ public class AlbumDateTests : GameTest
 
 		page.OnNextBtn();
 		Assert.Equal("We walked home together.", page.narrationUnit.scriptLabel.text);
-		Assert.False(page.characterUnit[0].speechBubbleObject.activeSelf);
+		Assert.False(page.characterUnit[0].enableRoot.activeSelf);
 		Assert.Empty(Debug.Exceptions);
 	}
 
@@ -372,6 +384,88 @@ public class AlbumDateTests : GameTest
 		buttons[2].OnSelectStoryBtn(3);
 		Assert.False(MiniStorySceneManager.Instance.miniStoryPageCtrl.gameObject.activeSelf);
 		Assert.Equal("false", Game.dataManager.GetData("IsOpenMiniStory_boy_3", "false"));
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	// ---- J33 record gallery ----
+
+	static void RecordScene()
+	{
+		RecordSceneManager record = Root<RecordSceneManager>(eScene.Scene_Record);
+		RecordShowIllustObj show = Boot.Part<RecordShowIllustObj>(record.transform, "ShowIllust");
+		foreach (RecordDateBoyAlbumUnit unit in record.dateMng.albumMng.albumUnit)
+		{
+			unit.showIllustObj = show;
+			unit.illustFileName = new[] { "illust_lock", "illust_open" };
+			unit.fullIllustFileNameHeader = "happy_{0}";
+		}
+		record.dateMng.albumMng.albumUnit[0].illustType = eScriptType.HappyEnding;
+		RecordSelectBoyManager boys = Boot.Part<RecordSelectBoyManager>(record.transform, "SelectBoy");
+		boys.boyBtnUnit = Prefab(boys.boyBtnUnit);
+		boys.selectBoyMng.sdTweener = boys.selectBoyMng.gameObject.AddComponent<TweenAlpha>();
+		RecordMinicutController minicuts = Boot.Part<RecordMinicutController>(record.transform, "Minicuts");
+		minicuts.minicutUnit = Prefab(minicuts.minicutUnit);
+		minicuts.minicutUnit.showIllustObj = show;
+		record.gameObject.SetActive(true);
+	}
+
+	RecordSceneManager OpenRecord()
+	{
+		SceneManager.RegisterScene(eScene.Scene_Record.ToString(), RecordScene);
+		Go(eScene.Scene_Record);
+		return (RecordSceneManager)Game.sceneManager.curScene;
+	}
+
+	[Fact]
+	public void RecordShowsOpenedIllustsAndMinicutsAndReplaysAHappyEnding()
+	{
+		Game.dataManager.storyData.SaveOpenIllust(eScriptType.HappyEnding, "boy_2");
+		Game.dataManager.storyData.AddRecordMinicutIndex("2");
+		RecordSceneManager record = OpenRecord();
+		RecordSelectBoyManager boys = record.GetComponentInChildren<RecordSelectBoyManager>();
+		Assert.Equal(6, boys.unitRoot.transform.childCount);
+		boys.OnSelectBoy(eCharacterType.boy_2);
+		Assert.Equal(Game.dataManager.characterData.GetBoyName(eCharacterType.boy_2), record.dateMng.dateAlbumCtrl.boyNameLabel.text);
+
+		RecordDateBoyAlbumUnit illust = record.dateMng.albumMng.albumUnit[0];
+		Assert.True(illust.illustArr[1].gameObject.activeSelf);
+		illust.OnSelectIllust();
+		Assert.True(illust.showIllustObj.illustRoot.activeSelf);
+
+		RecordEpiMinicutUnit[] minicuts = record.GetComponentInChildren<RecordMinicutController>().minicutRoot.GetComponentsInChildren<RecordEpiMinicutUnit>();
+		Assert.Equal(new[] { false, true, false }, minicuts.Select(m => m.minicutSprite.gameObject.activeSelf).ToArray());
+		minicuts[1].OnMinicutBtn();
+		Assert.True(minicuts[1].showIllustObj.illustRoot.activeSelf);
+
+		record.dateMng.OnShowHappyEndingBtn();
+		PlayerLoop.RunUntilIdle(300);
+		StoryResourceData story = Game.dataManager.storyData.storyResourceData;
+		Assert.Equal("Datas/ConnectingStoryData/EndingData/HappyEnding_boy_2", story.loadFilePath);
+		Assert.Equal(eScriptType.HappyEnding, story.scriptType);
+		Assert.True(Game.dataManager.storyData.isShowEndingStoryForce);
+		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void NormalEndingReplayWaitsForACompletedEndingAndLockedIllustStaysShut()
+	{
+		RecordSceneManager record = OpenRecord();
+		RecordDateBoyAlbumUnit illust = record.dateMng.albumMng.albumUnit[0];
+		illust.showIllustObj.illustRoot.SetActive(false);
+		illust.OnSelectIllust();
+		Assert.False(illust.showIllustObj.illustRoot.activeSelf);
+		record.OnShowNormalEnding();
+		Assert.Contains("NORMAL_ENDING_ALERT", Alert().mentLabel.text);
+		record.ShowPrologue();
+		PlayerLoop.RunUntilIdle(300);
+		Assert.Equal(eScene.Scene_Prologue, Game.sceneManager.curScene.curSceneType);
+
+		Game.dataManager.SaveCurData(StoryData.IS_COMPLETE_ENDING, "true");
+		OpenRecord().OnShowNormalEnding();
+		PlayerLoop.RunUntilIdle(300);
+		Assert.Equal(eScriptType.NormalEnding, Game.dataManager.storyData.storyResourceData.scriptType);
+		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
 	}
 }

@@ -48,6 +48,7 @@ public class BaseTests : GameTest
 		reward.rewardItemName = "Ring";
 		reward.sendMsgObject = receiver.gameObject;
 		reward.sendMsgMethodName = "OnRewardClosed";
+		Boot.Set(reward, "titleLabel", Boot.Part<UILabel>(reward.transform, "Title"));
 		Boot.Set(reward, "m_PrefKey", "Reward");
 		Boot.Set(reward, "m_PopupConditions", new[] { Condition(eCondition.ShowCount, 1) });
 		GetEventItemRewardPop eventPop = Prefab<GetEventItemRewardPop>("GetEventItemRewardPop");
@@ -55,10 +56,13 @@ public class BaseTests : GameTest
 		eventPop.getItemInfo = "Event gift";
 		Boot.Set(eventPop, "m_PrefKey", "Event");
 		Boot.Set(eventPop, "m_PopupConditions", new[] { Condition(eCondition.OpenCount, 3) });
-		RPopupController notStart = Prefab<RPopupController>("Notice");
+		// The book ad was hidden for today: its own check keeps it out of the queue.
+		DM.SaveCurData("isShowBook", "true");
+		BookAdPop bookAd = Prefab<BookAdPop>("BookAdPop");
+		bookAd.isStartPopup = true;
 
 		ScenePopupManager scenePopups = Boot.Part<ScenePopupManager>(Game.sceneManager.curScene.transform, "ScenePopupManager");
-		scenePopups.m_CurScenePopup = new[] { reward, notStart, eventPop };
+		scenePopups.m_CurScenePopup = new RPopupController[] { reward, bookAd, eventPop };
 		PlayerLoop.RunUntilIdle(300);
 
 		Assert.Equal(1, OpenPopups());
@@ -75,6 +79,10 @@ public class BaseTests : GameTest
 		Assert.Equal("Event gift", Open<GetEventItemRewardPop>().itemGetInfoLabel.text);
 		Assert.Equal("1", DM.GetData("OpenCountEvent"));
 		Assert.Null(Open<ItemRewardPop>());
+		Open<GetEventItemRewardPop>().OnClosePopup();
+		PlayerLoop.RunUntilIdle(300);
+		Assert.Equal(0, OpenPopups());
+		Assert.True(Popups.IsNullList());
 		Assert.Empty(Debug.Exceptions);
 	}
 
@@ -111,6 +119,7 @@ public class BaseTests : GameTest
 	public void ShortGoldPromptsAndOkOpensTheGoldShop()
 	{
 		RGoodsManager goods = Game.goodsManager;
+		Game.topBarManager.goodsContents.goldLabel = Boot.Part<UILabel>(Game.topBarManager.transform, "GoldLabel");
 		Game.topBarManager.SetTopBarGroup(true);
 		goods.SetGoodsValue(eGoodsType.Gold, "50");
 		Assert.Equal("50", PlayerPrefs.GetString(RGoodsManager.CAN_BUY_VALUE));
@@ -224,6 +233,8 @@ public class BaseTests : GameTest
 		PlayerLoop.RunUntilIdle(600);
 		MainSceneManager main = Object.FindObjectOfType<MainSceneManager>();
 		main.settingPop.popupSize = new[] { new Vector2(600, 500), new Vector2(600, 700) };
+		main.settingPop.SFXThumb = Boot.Part<UISprite>(main.settingPop.transform, "SFXThumb");
+		main.settingPop.popupSprite = Boot.Part<UISprite>(main.settingPop.transform, "PopupSprite");
 		Debug.Exceptions.Clear();
 		return main;
 	}
@@ -292,8 +303,9 @@ public class BaseTests : GameTest
 
 		// The main illustration strip: each scroll tween's end moves every unit to the next illustration.
 		MainIllustController illust = Boot.Part<MainIllustController>(new GameObject("MainIllust").transform, "Illust");
+		illust.originSpriteArr = new UI2DSprite[3];
 		for (int i = 0; i < illust.originSpriteArr.Length; i++)
-			illust.originSpriteArr[i].sprite2D = Resources.Load<Sprite>("main_illust_" + i);
+			(illust.originSpriteArr[i] = Boot.Part<UI2DSprite>(illust.transform, "Origin" + i)).sprite2D = Resources.Load<Sprite>("main_illust_" + i);
 		illust.scrollTweener = Boot.Part<TweenPosition>(illust.transform, "Scroll");
 		illust.scrollTweener.onFinished.Add(new EventDelegate(illust, "OnEndMovingScrolling"));
 		illust.scrollTweener.PlayForward();

@@ -12,6 +12,7 @@ public class GachaTests : GameTest
 
 	public GachaTests()
 	{
+		UnityEngine.Random.InitState(30);
 		SceneManager.RegisterScene(eScene.Scene_Gotya.ToString(), () => scene = GotyaScene());
 		Game.sceneManager.OnChangeScene(eScene.Scene_Gotya);
 		PlayerLoop.RunUntilIdle(300);

@@ -16,6 +16,14 @@ public abstract class GameTest : IDisposable
 		PlayerPrefs.FilePath = null;
 		PlayerPrefs.DeleteAll();
 		Servers.Reset();
+		// The stand-ins' test switches and the game's statics as on a fresh install.
+		AndroidInAppPurchaseManager.SetPurchaseAnswerForTest(false);
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Application.QuitRequested = false;
+		GoogleMobileAds.Api.RewardBasedVideoAd.FillForTest = GoogleMobileAds.Api.RewardBasedVideoAd.WatchToEndForTest = true;
+		TnkAd.Plugin.Points = Nas.Plugin.Points = TapjoyUnity.Tapjoy.Points = IgaworksUnityAOS.IgaworksUnityPluginAOS.Adpopcorn.Points = 0;
+		PelraRaLibrary.AdCodes.Clear();
+		typeof(TwitterManager).GetField("IsTwitterAuntifivated", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Debug.LogEnabled = false;
 		Debug.Exceptions.Clear();
 		// A fresh app start: the game's static event hubs hold no handlers of the last test's (destroyed) objects.

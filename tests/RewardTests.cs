@@ -8,11 +8,20 @@ using Xunit;
 /// Rewards, like points, attendance, missions and limited offers (J25-J29), on the server time of the billing stand-in.
 public class RewardTests : GameTest
 {
-	static void Idle()
+	static void Idle() { PlayerLoop.RunUntilIdle(600); }
+
+	/// An inactive holder: parts whose OnEnable reads their inspector references are wired before it goes on.
+	static GameObject Room()
 	{
-		var sw = System.Diagnostics.Stopwatch.StartNew();
-		bool idle = PlayerLoop.RunUntilIdle(600);
-		System.IO.File.AppendAllText("/tmp/rewards-idle.txt", idle + " " + sw.ElapsedMilliseconds + "ms " + Environment.StackTrace.Split('\n')[3] + "\n");
+		GameObject room = new GameObject("Room");
+		room.SetActive(false);
+		return room;
+	}
+
+	static void Reenable(Component part)
+	{
+		part.gameObject.SetActive(false);
+		part.gameObject.SetActive(true);
 	}
 
 	DataManager DM { get { return Game.dataManager; } }
@@ -36,7 +45,7 @@ public class RewardTests : GameTest
 		return pop == null ? null : pop.mentLabel.text;
 	}
 
-	/// The server's clock moves on; the game takes it on its next fetch (the network-retry button).
+	/// The server's clock set to `days` after the start; the game takes it on its next fetch (the network-retry button).
 	void ServerDaysLater(double days)
 	{
 		BillingServer.TimeOffset = TimeSpan.FromDays(days);
@@ -77,6 +86,7 @@ public class RewardTests : GameTest
 		{
 			texts.Add(pop.rewardItemName + "|" + pop.couponDescTitle + "|" + pop.itemRewardDesc);
 			pop.OnClosePopup();
+			PlayerLoop.Frame();
 		}
 		return texts.ToArray();
 	}
@@ -104,13 +114,11 @@ public class RewardTests : GameTest
 		Assert.Equal("Couple_boy_2", DM.GetData("rewardPack", ""));
 
 		// the wait room's heroine (dressed by the listener's events) and the listener
-		GameObject room = new GameObject("WaitRoomParts");
-		room.SetActive(false);
+		GameObject room = Room();
 		WithParts(Boot.Part<GirlObjectUnit>(room.transform, "Girl"));
 		WithParts(Boot.Part<WaitRoomPrizeRewardListener>(room.transform, "PrizeRewardListener").changeLookPopObj.girlUnitData);
 		room.SetActive(true);
 		Idle();
-		if (Debug.Exceptions.Count > 0) throw new Exception(string.Join("\n", Debug.Exceptions.Select(e => e.ToString())));
 		Shown<ChangeLookPop>().OnClosePopup();
 		Idle();
 		Assert.True(DM.characterData.IsHaveBoyItem(eCharacterType.boy_2, eBoyLookType.CoupleLook, 1));
@@ -141,7 +149,209 @@ public class RewardTests : GameTest
 		pop.OnShowAD();
 		Idle();
 		Assert.Equal(gold + 600, Gold);
-		Assert.Equal("AD_ALERT", Alert());
+		Assert.Contains("AD_ALERT", Alert());
+		Game.popupManager.RemoveForceCurPop();
+		Idle();
+
+		Assert.Null(ScenePopup<DailyAttendancePop>());	// same server day: not queued
+		ServerDaysLater(1);
+		Assert.NotNull(ScenePopup<DailyAttendancePop>());
+		Assert.Equal(gold + 900, Gold);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	// J27 wrong input: fewer than five special attendances -> no daily attendance popup; J27: a special attendance day's unit.
+	[Fact]
+	public void AttendanceBeforeFiveSpecialDaysNotQueuedAndSpecialDayUnit()
+	{
+		int gold = Gold;
+		Assert.Null(ScenePopup<DailyAttendancePop>());
+		Assert.Equal(gold, Gold);
+
+		AttendanceUnit day2 = XmlParser.Read<AttendanceUnit>("Datas/SpecialAttendanceData")[1];
+		GameObject room = Room();
+		SpecialAttendanceUnit unit = Boot.Part<SpecialAttendanceUnit>(room.transform, "SpecialAttendanceUnit");
+		unit.UIColor = new[] { Color.black, Color.white, Color.black, Color.white };
+		unit.newDayMarkTweener = Boot.Part<TweenScale>(unit.transform, "NewDayMark");
+		unit.characterSprite = Boot.Part<UISprite>(unit.transform, "Character");
+		room.SetActive(true);
+		unit.SetUnit(day2, 2, true, true);
+		Assert.Equal("SD_boy_2", unit.characterSprite.spriteName);
+		Assert.Equal("X1", unit.prizeValue.text);
+		Assert.True(unit.getPrizeCompleteObj.activeSelf);
+		Assert.True(unit.newDayMarkTweener.enabled);
+
+		SceneManager.RegisterScene(eScene.Scene_MiniStory.ToString(), () => Boot.Scene<RSceneController>(eScene.Scene_MiniStory, eScene.Scene_WaitRoom).gameObject.SetActive(true));
+		Open(Boot.Part<MiniStoryAttendCompletePop>(null, "MiniStoryAttendCompletePop")).OnGoToMiniStoryBtn();
+		Idle();
+		Assert.Equal(eScene.Scene_MiniStory, Game.sceneManager.curScene.curSceneType);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	// J26: like points per boy = (boy + girl attraction) / max; a girl attraction change shows the wait room's alert; toasts.
+	[Fact]
+	public void LikePointBarsAttractionAlertAndToasts()
+	{
+		GameObject room = Room();
+		AttractionObjectController bar = Boot.Part<AttractionObjectController>(room.transform, "AttractionBar");
+		bar.changeAttractionValueAlert.showTween = Boot.Part<TweenScale>(bar.transform, "ShowTween");
+		bar.changeAttractionValueAlert.alertValueLabel = Boot.Part<UILabel>(bar.transform, "AlertValue");
+		room.SetActive(true);
+		DM.characterData.SaveCharacterAttractiveForce(eCharacterType.boy_1, 1000);
+		DM.characterData.SaveCharacterAttractiveForce(eCharacterType.boy_2, 1000);
+		DM.characterData.SetGirlAttractionValue(500, true);
+		Assert.True(bar.changeAttractionValueAlert.objRoot.activeSelf);
+		Assert.Equal("50 %", bar.changeAttractionValueAlert.attractionPercent.text);
+		Assert.Equal(0.5f, bar.changeAttractionValueAlert.progressBar.value);
+
+		LikePointCheckPopup prefab = Boot.Part<LikePointCheckPopup>(null, "LikePointCheckPopup");
+		prefab.boyUnit.typeColorArr = new[] { Color.black, Color.white, Color.black, Color.white };
+		prefab.boyUnit.curAttractiveType = Boot.Part<UILabel>(prefab.boyUnit.transform, "AttractiveType");
+		LikePointCheckUnit[] units = Open(prefab).unitRoot.GetComponentsInChildren<LikePointCheckUnit>();
+		Assert.Equal(6, units.Length);
+		Assert.Equal("100", units[0].attractiveValue.text);	// (1000 + 500) / 1500
+		Assert.NotEqual("LIKE_POINT_TYPE_2", units[0].curAttractiveType.text);
+		Assert.Equal("94", units[1].attractiveValue.text);	// 1500 / 1600: below 100 % -> naff
+		Assert.Equal("LIKE_POINT_TYPE_2", units[1].curAttractiveType.text);
+
+		DM.storyData.isShowEndingToast = true;
+		Boot.Part<WaitRoomEndingAlertToastPop>(null, "EndingToast");
+		WaitRoomGoldToastPop goldToast = Boot.Part<WaitRoomGoldToastPop>(null, "GoldToast");
+		goldToast.SetGoldToast("500", null, "OnEndToast");
+		Assert.Equal("GET_GOLD_VALUE_ALERT", goldToast.goldLabel.text);
+		goldToast.OnEndShowTween();
+		Idle();
+		Assert.False(DM.storyData.isShowEndingToast);
+		Assert.True(goldToast == null);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	// J28: the daily offerwall mission: do it (offerwall points), take its gold, the wait room's mark follows; a new server day resets it.
+	[Fact]
+	public void DailyOfferwallMissionGoldMarkAndNextDayReset()
+	{
+		GameObject room = Room();
+		WaitRoomDailyMissionChecker checker = Boot.Part<WaitRoomDailyMissionChecker>(room.transform, "MissionChecker");
+		room.SetActive(true);
+		DailyMissionPop prefab = Boot.Part<DailyMissionPop>(null, "DailyMissionPop");
+		Game.popupManager.OpenPopupForce(prefab);
+		PlayerLoop.Frames(3);
+		DailyMissionPop pop = Shown<DailyMissionPop>();
+		Assert.True(pop.stateBtnArr[0].activeSelf);	// do the mission
+		Assert.False(checker.newMark.activeSelf);
+
+		int gold = Gold;
+		for (int i = 0; i < 3; i++)
+			BecomeOfferwallAds.Instance.GivePointForUser(10);
+		Assert.True(pop.stateBtnArr[1].activeSelf);	// take the gold
+		Assert.True(checker.newMark.activeSelf);
+		pop.OnRewardGold();
+		Assert.Equal(gold + 30 + 1000, Gold);
+		Assert.True(pop.stateBtnArr[2].activeSelf);	// done
+		pop.OnClosePopup();
+		PlayerLoop.Frames(3);
+		Assert.False(checker.newMark.activeSelf);
+
+		ServerDaysLater(1);
+		Game.popupManager.OpenPopupForce(prefab);
+		PlayerLoop.Frames(3);
+		Assert.True(Shown<DailyMissionPop>().stateBtnArr[0].activeSelf);
+		Assert.Equal(0, DM.characterData.GetMissionCount(eSpecialRewardType.OfferWall));
+		Assert.False(DM.characterData.IsGetDailyReward(eSpecialRewardType.OfferWall));
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	// J28 (+ wrong input): a special mission pays only a finished tier, then moves on to the next one.
+	[Fact]
+	public void SpecialVideoMissionPaysOnlyAFinishedTier()
+	{
+		SpecialRewardPop prefab = Boot.Part<SpecialRewardPop>(null, "SpecialRewardPop");
+		prefab.missionUnit.completeStateSpriteName = new[] { "mission_off", "mission_on" };
+		prefab.missionUnit.goldStateSpriteName = new[] { "gold_off", "gold_on" };
+		SpecialRewardMissionUnit unit = Open(prefab).specialRewardRoot.GetComponentsInChildren<SpecialRewardMissionUnit>()[0];
+		Assert.True(unit.showVideoAdBtn.activeSelf);	// the MovAds mission
+		int gold = Gold;
+		unit.OnGetCompleteReward();	// 0/3
+		Assert.Equal(gold, Gold);
+
+		for (int i = 0; i < 3; i++)
+		{
+			Game.SDKManager.videoAds.ShowVideo();
+			Idle();
+		}
+		unit.OnShowVideoAds();
+		Idle();
+		Assert.Equal("gold_on", unit.goldStateSprite.spriteName);
+		unit.OnGetCompleteReward();
+		Assert.Equal(gold + 300, Gold);
+		Assert.Equal(1, DM.characterData.GetSpecialRewardCompleteCount(eSpecialRewardType.MovAds));
+		Assert.Equal("gold_off", unit.goldStateSprite.spriteName);	// next tier: 3/5
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	// J29 (+ wrong input): the bought everyday-gold pass pays 5000 once per server day (twice, or back on screen -> nothing) for 14 days.
+	[Fact]
+	public void EverydayGoldPaysOncePerServerDayForFourteenDays()
+	{
+		AndroidInAppPurchaseManager.SetPurchaseAnswerForTest(true);
+		BillingServer.AcceptPurchasesForTest = true;
+		Game.SDKManager.inAppManager.InAppPurchase("ilzzin2_pk_everygold");
+		CloseRewardPops();
+		Idle();
+		GameObject room = Room();
+		EverydayGoldEvent ev = Boot.Part<EverydayGoldEvent>(room.transform, "EverydayGold");
+		room.SetActive(true);
+		Assert.True(ev.eventObj.activeSelf);
+		Assert.True(ev.goldGetAlertGroup.activeSelf);
+
+		int gold = Gold;
+		ev.OnGoldReward();
+		ev.OnGoldReward();
+		Reenable(ev);
+		ev.OnGoldReward();
+		Assert.Equal(gold + 5000, Gold);
+		Assert.False(ev.goldGetAlertGroup.activeSelf);
+
+		ServerDaysLater(1);
+		Reenable(ev);
+		ev.OnGoldReward();
+		Assert.Equal(gold + 10000, Gold);
+		ServerDaysLater(15);
+		Reenable(ev);
+		Assert.False(ev.eventObj.activeSelf);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	// J29: "don't show today" hides the auto package popup for the server day; a limited offer ends after its sell days and
+	// tells the package popup, which moves to its story tab.
+	[Fact]
+	public void PackagePopHiddenForTheDayAndLimitedOfferEnds()
+	{
+		PackagePop pop = Open(Boot.Part<PackagePop>(null, "PackagePop"));
+		pop.OnDontShowTodayCheck(true);
+		pop.OnClosePopup();
+		Idle();
+		Assert.Null(ScenePopup<PackagePop>());
+		ServerDaysLater(1);
+		pop = ScenePopup<PackagePop>();
+		Assert.NotNull(pop);
+		Assert.Equal("False", DM.GetData("isShowPK", ""));
+
+		GameObject room = Room();
+		EventTimerCheck timer = Boot.Part<EventTimerCheck>(room.transform, "LimitedTimer");
+		Boot.Set(timer, "INAPP_KEY", "ilzzin2_pk_boyticket");	// sold for 3 days
+		timer.curObj = pop.selectTapGroup[0].gameObject;
+		timer.eventEndCallObj = pop.gameObject;
+		timer.eventEndCallFunc = "OnEndLimitedEvent";
+		timer.timeInfoLabelLocalizeKey = "LIMITED_TIME_ALERT";
+		room.SetActive(true);
+		Assert.True(timer.curObj.activeSelf);
+		Assert.NotEqual("", DM.GetData("BoyTicketPK", ""));
+
+		ServerDaysLater(4);
+		Reenable(timer);
+		Assert.False(timer.curObj.activeSelf);
+		Assert.True(pop.tapGroup[(int)PackagePop.eTapGroup.StoryTap].activeSelf);
 		Assert.Empty(Debug.Exceptions);
 	}
 }

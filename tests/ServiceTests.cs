@@ -6,19 +6,10 @@ using Xunit;
 using Xunit.Abstractions;
 
 /// Services (billing, ads, offerwalls, coupons, time events, time limits) through the game's own code; servers are the in-process stand-ins.
-public class ServiceTests : GameTest, IDisposable
+public class ServiceTests : GameTest
 {
 	readonly ITestOutputHelper output;
 	public ServiceTests(ITestOutputHelper o) { output = o; }
-
-	void IDisposable.Dispose()
-	{
-		AndroidInAppPurchaseManager.SetPurchaseAnswerForTest(false);
-		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		GoogleMobileAds.Api.RewardBasedVideoAd.FillForTest = GoogleMobileAds.Api.RewardBasedVideoAd.WatchToEndForTest = true;
-		TnkAd.Plugin.Points = Nas.Plugin.Points = TapjoyUnity.Tapjoy.Points = IgaworksUnityAOS.IgaworksUnityPluginAOS.Adpopcorn.Points = 0;
-		Dispose();
-	}
 
 	DataManager DM { get { return Game.dataManager; } }
 	int Gold { get { return int.Parse(Game.goodsManager.canBuyValue); } }

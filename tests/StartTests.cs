@@ -19,6 +19,14 @@ public class StartTests : GameTest
 		Assert.Equal(0, Game.conditionManager.attendCount);
 		Assert.Equal(eScene.Scene_Intro, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
+
+		PlayerLoop.Quit();
+		Assert.Equal(BillingServer.Now.Date, DateTime.Parse(PlayerPrefs.GetString("FinalDate")).Date);
+		BillingServer.TimeOffset = TimeSpan.FromDays(1);	// started again the next day
+		PlayerLoop.Reset();
+		GameBase game = Boot.Start();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(1, game.conditionManager.attendCount);
 	}
 
 	[Fact]

@@ -372,4 +372,75 @@ public class StoryTests : GameTest
 		Assert.NotNull(GameObject.Find("RecordMarker"));
 		Assert.Empty(Debug.Exceptions);
 	}
+
+	[Fact]
+	public void FinalChapterEndsWithTheChosenHappyEnding()
+	{
+		CharacterData CD = Game.dataManager.characterData;
+		CD.SetGirlAttractionValue(100, false);
+		CD.SaveCharacterAttractiveForce(eCharacterType.boy_1, 1400f);
+		CD.SaveCharacterAttractiveForce(eCharacterType.boy_2, 1400f);
+		Game.popupManager.OpenPopupForce(Boot.Part<StoryEndingDissuadePop>(null, "EndingDissuadePop"));
+		Shown<StoryEndingDissuadePop>().OnGoNextStoryBtn();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal("boy_1", PlayerPrefs.GetString("HappyEndingBoyArr"));
+		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
+		Story.coverMng.OnClose();
+		PlayerLoop.Frames(2);
+		Assert.Equal("Sora, I kept waiting for today.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Next();
+		Assert.Equal("Graduation day. Everyone came to say goodbye.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Next();
+		PlayerLoop.RunUntilIdle(600);
+		StoryEndingSelectUnit[] units = Shown<StoryEndingSelectPop>().unitRoot.GetComponentsInChildren<StoryEndingSelectUnit>();
+		Assert.Equal(6, units.Length);
+		units[1].OnSelectUnit();
+		Assert.Empty(Game.popupRoot.GetComponentsInChildren<CommonPop>());
+		units[0].OnSelectUnit();
+		Game.popupRoot.GetComponentsInChildren<CommonPop>()[0].OnOK();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal("boy_1", PlayerPrefs.GetString("EndingStoryType"));
+		Assert.Equal("boy_1", PlayerPrefs.GetString("SelectEndingBoy"));
+		Story.coverMng.OnClose();
+		PlayerLoop.Frames(2);
+		Assert.Equal("Stay with me, Sora. Always.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Next(2);
+		Shown<StoryEndGotyaTicketPop>().OnOkBtn();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal("True", PlayerPrefs.GetString("isCompleteEnding"));
+		Assert.Equal("true", PlayerPrefs.GetString("IsCompleteEpisode"));
+		Assert.Equal("Undefine", PlayerPrefs.GetString("EndingStoryType"));
+		Assert.Equal("Undefine", PlayerPrefs.GetString("SelectEndingBoy"));
+		Assert.Equal("1", Game.goodsManager.canGotyaValue);
+		Assert.Equal(0f, CD.GetCharacterAttractive(eCharacterType.boy_1));
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	CommonPop Alert()
+	{
+		CommonPop[] pops = Game.popupRoot.GetComponentsInChildren<CommonPop>();
+		return pops[pops.Length - 1];
+	}
+
+	[Fact]
+	public void WaitRoomHintIsBoughtPerBoyWithEnoughGold()
+	{
+		Boot.Scene<WaitRoomSceneManager>(eScene.Scene_WaitRoom, eScene.Scene_Main).OnOpenBuyHintPop();
+		PlayerLoop.Frames(2);
+		BuyHintUnit[] units = Shown<WaitRoomBuyHintSelectionPop>().unitRoot.GetComponentsInChildren<BuyHintUnit>();
+		Assert.Equal(6, units.Length);
+		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "2500");
+		units[2].OnBuyHintBtn();
+		Assert.Contains("BUY_HINT_CONFIRM", Alert().mentLabel.text);
+		Alert().OnOK();
+		Assert.Equal("500", Game.goodsManager.canBuyValue);
+		Assert.Equal("true", PlayerPrefs.GetString("BuySelectionHint_boy_3"));
+		Assert.Equal("COMMON_HAVE_ITEM", units[2].haveStateLabel.text);
+		units[3].OnBuyHintBtn();
+		Alert().OnOK();
+		Assert.Contains("CHARGE_GOLD_POP_CONFIRM", Alert().mentLabel.text);
+		Assert.Equal("500", Game.goodsManager.canBuyValue);
+		Assert.Null(PlayerPrefs.GetString("BuySelectionHint_boy_4", null));
+		Assert.Empty(Debug.Exceptions);
+	}
 }

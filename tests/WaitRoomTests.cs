@@ -6,6 +6,7 @@ using Xunit;
 
 public class WaitRoomTests : GameTest
 {
+
 	/// The wait-room scene as its inspector wires it: the two places under WaitPlaceManager, both off until it picks one.
 	static WaitRoomSceneManager WaitRoom()
 	{
@@ -21,8 +22,10 @@ public class WaitRoomTests : GameTest
 			Boot.Set(places.toggleObjs[i], "m_Color", new[] { Color.white, Color.black });
 		}
 		w.inviteBoyMng.girlPosX = new[] { 0f, -150f };
+		ClothCabinet(w.outSideContents);
+		Make<ChangingObjByEpisode>(w.outSideContents.transform, "EpisodeBG", ("bgNameArr", new[] { "bg_spring", "bg_summer", "bg_autumn", "bg_winter" }));
 		foreach (GirlObjectUnit girl in w.GetComponentsInChildren<GirlObjectUnit>(true))
-			girl.girlPartArr = Enumerable.Range(0, 13).Select(i => Boot.Part<UI2DSprite>(girl.transform, "Part" + i)).ToArray();
+			Girl(girl);
 		w.myRoomContents.placeType = WaitPlaceManager.eWaitPlaceType.MyRoom;
 		w.outSideContents.placeType = WaitPlaceManager.eWaitPlaceType.OutSide;
 		Make<MentBubbleManager>(w.outSideContents.transform, "MentBubble", ("m_GirlBubbleContents", Bubble(w.outSideContents.transform, "Girl")),
@@ -75,6 +78,40 @@ public class WaitRoomTests : GameTest
 		return bed;
 	}
 
+	/// Her sprite parts: one per GirlObjectUnit.eGirlParts (13).
+	static void Girl(GirlObjectUnit girl)
+	{
+		girl.girlPartArr = Enumerable.Range(0, 13).Select(i => Boot.Part<UI2DSprite>(girl.transform, "Part" + i)).ToArray();
+	}
+
+	/// The cloth cabinet: her looks, then the boys' couple, spin-off and special looks (each tab a cabinet of look groups per boy).
+	static void ClothCabinet(OutSideContents outside)
+	{
+		ClothCabinetManager cloth = outside.clothCabinetMngr;
+		cloth.selectTweener = new UITweener[] { Make<TweenAlpha>(cloth.transform, "Disappear"), Make<TweenAlpha>(cloth.transform, "Appear") };
+		Boot.Fill(cloth);
+		Transform lists = cloth.cabinetObj.transform;
+		BuyItemConfirmPop buy = Prefab<BuyItemConfirmPop>("BuyItemConfirmPop");
+		ChangeLookPop changed = Prefab<ChangeLookPop>("ChangeLookPop");
+		Girl(changed.girlUnitData);
+		MyLookCabinet myLook = Make<MyLookCabinet>(lists, "MyLook", ("myLookUnit", Prefab<CabinetMyLookUnit>("MyLookUnit", ("colorArr", Colors), ("buyItemConfirmPop", buy), ("changeLookPopObj", changed))));
+		ShopLookGroupUnit Group<T>(eBoyLookType type, ShopLookUnit.eItemBuyType buyType) where T : ShopLookUnit
+		{
+			return Prefab<ShopLookGroupUnit>(type + "Group", ("curBoyLookType", type), ("shopLookUnit", Prefab<T>(type + "Unit", ("buyItemConfirmPop", buy), ("changeLookPop", changed),
+				("curBuyType", buyType), ("frameSpriteTypeArr", Frames))));
+		}
+		LookCabinetController[] boys = {
+			Make<CoupleLookCabinet>(lists, "CoupleLook", ("lookGroupUnit", Group<CoupleLookShopUnit>(eBoyLookType.CoupleLook, ShopLookUnit.eItemBuyType.gold))),
+			Make<SpinOffLookCabinet>(lists, "SpinOffLook", ("lookGroupUnit", Group<SpinOffShopUnit>(eBoyLookType.SpinOffLook, ShopLookUnit.eItemBuyType.gold))),
+			Make<SpecialLookCabinet>(lists, "SpecialLook", ("lookGroupUnit", Group<SpecialLookShopUnit>(eBoyLookType.SpecialLook, ShopLookUnit.eItemBuyType.gotya)),
+				("girlSpecialLookGroupUnit", Prefab<GirlSpecialLookGroupUnit>("GirlSpecialGroup", ("girlSpecialLookShopUnit", Prefab<GirlSpecialLookShopUnit>("GirlSpecialUnit",
+					("buyItemConfirmPop", buy), ("changeLookPop", changed), ("frameSpriteTypeArr", Frames)))))) };
+		ClothRoomTapUnit[] taps = Enumerable.Range(0, 4).Select(i => Make<ClothRoomTapUnit>(lists, "Tap" + i, ("tapType", (ClothRoomTapController.eTapType)i), ("tapTitleColor", Colors))).ToArray();
+		Make<ClothRoomTapController>(lists, "Taps", ("tapUnitArr", taps), ("cabinetObjArr", new[] { myLook.gameObject }.Concat(boys.Select(b => b.gameObject)).ToArray()));
+	}
+
+	static readonly ShopLookUnit.eFrameSpriteType[] Frames = { ShopLookUnit.eFrameSpriteType.greenFrame, ShopLookUnit.eFrameSpriteType.blueFrame, ShopLookUnit.eFrameSpriteType.pinkFrame };
+
 	static readonly Color[] Colors = { Color.white, Color.black, Color.black, Color.white };
 
 	/// My room: the deco cabinet (item and interior lists, as the tap controller shows them), the room's items and furniture, the deco score.
@@ -95,6 +132,7 @@ public class WaitRoomTests : GameTest
 		Make<MyRoomDecoInterior>(room.transform, "Interior", ("interiorCabinet", interiors), ("effectPosArr", Children(room.transform, "FurniturePos", 5)),
 			("soundEffectArr", new string[5]), ("bedDeco", BedDeco(room.transform)), ("interiorSpriteArr", Enumerable.Range(0, 5).Select(i => Make<UISprite>(room.transform, "Furniture" + i)).ToArray()));
 		Make<MyRoomNewMiniStoryChecker>(room.transform, "MiniStoryMark");
+		Make<MyRoomShowController>(room.transform, "ShowCtrl", ("characterObj", room.girlRoot));
 		Make<DecoSlider>(lists, "DecoSlider");
 	}
 
@@ -104,25 +142,20 @@ public class WaitRoomTests : GameTest
 		foreach (eScene s in new[] { eScene.Scene_Gotya, eScene.Scene_Album, eScene.Scene_SelectDate })
 			SceneManager.RegisterScene(s.ToString(), () => Boot.Scene<RSceneController>(s, eScene.Scene_Main).gameObject.SetActive(true));
 		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
-		var sw = System.Diagnostics.Stopwatch.StartNew();
-		bool idle = PlayerLoop.RunUntilIdle(600);
-		System.IO.File.AppendAllText("/tmp/wait/idle.txt", idle + " " + sw.ElapsedMilliseconds + " busy=" + PlayerLoop.Busy + "\n");
-		var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
-		foreach (object c in (System.Collections.IList)typeof(PlayerLoop).GetField("coroutines", bf).GetValue(null))
-			System.IO.File.AppendAllText("/tmp/wait/idle.txt", c.GetType().GetField("owner", bf).GetValue(c) + " " + c.GetType().GetField("routine", bf).GetValue(c) + "\n");
+		Run();
 		return WaitRoomSceneManager.Instance;
 	}
 
 	MyRoomContents MyRoomTab(WaitRoomSceneManager w)
 	{
 		w.waitRoomManager.OnChangeTapBtn(WaitPlaceManager.eWaitPlaceType.MyRoom);
-		var sw = System.Diagnostics.Stopwatch.StartNew();
-		bool idle = PlayerLoop.RunUntilIdle(600);
-		System.IO.File.AppendAllText("/tmp/wait/idle.txt", "room " + idle + " " + sw.ElapsedMilliseconds + " busy=" + PlayerLoop.Busy + "\n");
-		var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
-		foreach (object c in (System.Collections.IList)typeof(PlayerLoop).GetField("coroutines", bf).GetValue(null))
-			System.IO.File.AppendAllText("/tmp/wait/idle.txt", c.GetType().GetField("owner", bf).GetValue(c) + " " + c.GetType().GetField("routine", bf).GetValue(c) + "\n");
+		Run();
 		return w.myRoomContents;
+	}
+
+	static void Run()
+	{
+		PlayerLoop.RunUntilIdle(600);
 	}
 
 	string Alert()
@@ -135,19 +168,17 @@ public class WaitRoomTests : GameTest
 	public void WaitRoomOpensOutsideThenMyRoomWithFirstVisitAlert()
 	{
 		WaitRoomSceneManager w = Enter();
-		if (Debug.Exceptions.Count > 0) throw new System.Exception(string.Join("\n", Debug.Exceptions.Select(e => e.ToString())));
 		Assert.True(w.outSideContents.gameObject.activeSelf);
 		Assert.False(w.myRoomContents.gameObject.activeSelf);
 		w.waitRoomManager.OnChangeTapBtn(WaitPlaceManager.eWaitPlaceType.MyRoom);
-		var sw = System.Diagnostics.Stopwatch.StartNew();
-		bool idle = PlayerLoop.RunUntilIdle(600);
-		System.IO.File.AppendAllText("/tmp/wait/idle.txt", "room " + idle + " " + sw.ElapsedMilliseconds + " busy=" + PlayerLoop.Busy + "\n");
-		var bf = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance;
-		foreach (object c in (System.Collections.IList)typeof(PlayerLoop).GetField("coroutines", bf).GetValue(null))
-			System.IO.File.AppendAllText("/tmp/wait/idle.txt", c.GetType().GetField("owner", bf).GetValue(c) + " " + c.GetType().GetField("routine", bf).GetValue(c) + "\n");
+		Run();
 		Assert.True(w.myRoomContents.gameObject.activeSelf);
 		Assert.Equal("true", PlayerPrefs.GetString("MyRoomFirst"));
 		Assert.Contains("MY_ROOM_DESC_POP", Alert());
+		w.waitRoomManager.OnChangeTapBtn(WaitPlaceManager.eWaitPlaceType.MyRoom);
+		Assert.Single(Game.popupRoot.GetComponentsInChildren<CommonPop>());
+		w.myRoomContents.GetComponentInChildren<MyRoomShowController>().OnShowCtrlBtn();
+		Assert.False(w.myRoomContents.girlRoot.activeSelf);
 		Assert.Empty(Debug.Exceptions);
 	}
 
@@ -166,26 +197,36 @@ public class WaitRoomTests : GameTest
 		Assert.Equal(eCharacterType.Undefine, w.inviteBoyMng.selectBoyByInvitePop);
 		boys[1].OnInviteBtn();
 		pop.OnClosePopup();
-		PlayerLoop.RunUntilIdle(600);
+		Run();
 		Assert.Equal(eCharacterType.boy_2, Game.dataManager.characterData.GetCurInviteBoyType());
 		Assert.NotNull(w.inviteBoyMng.GetComponentInChildren<BoyObjectUnit>());
+		Game.popupManager.OpenPopupForce(prefab);
+		pop = Game.popupRoot.GetComponentInChildren<InvitePop_CharacterManager>();
+		pop.GetComponentsInChildren<InvitePopupContents>()[1].OnInviteBtn();
+		pop.OnClosePopup();
+		Run();
+		Assert.Equal(eCharacterType.girl, Game.dataManager.characterData.GetCurInviteBoyType());
+		Assert.Null(w.inviteBoyMng.GetComponentInChildren<BoyObjectUnit>());
 		Assert.Empty(Debug.Exceptions);
 	}
 
 	[Fact]
 	public void OwnedDecoItemIsPlacedInTheRoom()
 	{
+		Game.dataManager.SaveCurData("NextAlbumOpenIndex", "-1");	// every album chapter already open: no unlock alert over the cabinet
 		Game.dataManager.SaveCurData("DecoItemHaveList", "3,19");
+		Game.dataManager.SaveCurData("SpecialAttendDayCheck", "0");
 		MyRoomContents room = MyRoomTab(Enter());
 		room.OnDecoItem();
-		PlayerLoop.RunUntilIdle(600);
+		Run();
 		MyRoomDecoItemListUnit[] units = room.GetComponentsInChildren<MyRoomDecoItemListUnit>();
 		Assert.Equal(20, units.Length);
 		units[3].OnSelectItem();
-		PlayerLoop.RunUntilIdle(600);
+		Run();
 		Assert.Equal("3", Game.dataManager.GetData("MyRoomSelectItem", ""));
 		Assert.True(room.GetComponentInChildren<MyRoomDecoItem>().itemArr[3].activeSelf);
 		Assert.True(units[3].curSelectObj.activeSelf);
+		Assert.True(room.GetComponentInChildren<MyRoomNewMiniStoryChecker>().newMark.activeSelf);
 		room.GetComponentInChildren<MyRoomDecoItem>().OnTouchCat();
 		Assert.Empty(Debug.Exceptions);
 	}
@@ -193,14 +234,15 @@ public class WaitRoomTests : GameTest
 	[Fact]
 	public void InteriorDesignIsChangedAndTakenBackToVintage()
 	{
+		Game.dataManager.SaveCurData("NextAlbumOpenIndex", "-1");	// every album chapter already open: no unlock alert over the cabinet
 		Game.dataManager.SaveCurData("InteriorHaveItemList", "0_0,0_1,0_2,0_3,0_4,1_4");
 		MyRoomContents room = MyRoomTab(Enter());
 		room.OnDecoItem();
-		PlayerLoop.RunUntilIdle(600);
+		Run();
 		room.GetComponentInChildren<MyRoomDecoTapController>().OnTapBtn(MyRoomDecoTapController.eTapType.interior);
 		MyRoomDecoInteriorListUnit romanticBed = room.GetComponentsInChildren<MyRoomDecoInteriorListUnit>()[1 * 5 + 4];
 		romanticBed.OnSelectInteriorItem();
-		PlayerLoop.RunUntilIdle(600);
+		Run();
 		Assert.Equal("0,0,0,0,1", Game.dataManager.GetData("MyroomDecoInterior", ""));
 		Assert.Equal("Furniture_Romantic_Bed", room.GetComponentInChildren<MyRoomDecoInterior>().interiorSpriteArr[4].spriteName);
 		romanticBed.OnSelectInteriorItem();
@@ -211,16 +253,17 @@ public class WaitRoomTests : GameTest
 	[Fact]
 	public void NotOwnedDecoAsksToGoToGacha()
 	{
+		Game.dataManager.SaveCurData("NextAlbumOpenIndex", "-1");	// every album chapter already open: no unlock alert over the cabinet
 		MyRoomContents room = MyRoomTab(Enter());
 		room.OnDecoItem();
-		PlayerLoop.RunUntilIdle(600);
+		Run();
 		room.GetComponentsInChildren<MyRoomDecoInteriorListUnit>(true)[2 * 5].OnSelectInteriorItem();
 		Assert.Contains("GOTYA_DECO_ALERT", Alert());
 		room.GetComponentsInChildren<MyRoomDecoItemListUnit>()[0].OnSelectItem();
 		Assert.Contains("GOTYA_DECO_ALERT", Alert());
 		Assert.Equal("", Game.dataManager.GetData("MyRoomSelectItem", ""));
 		Game.popupRoot.GetComponentsInChildren<CommonPop>().Last().OnOK();
-		PlayerLoop.RunUntilIdle(600);
+		Run();
 		Assert.Equal(eScene.Scene_Gotya, Game.sceneManager.curScene.curSceneType);
 	}
 
@@ -231,17 +274,17 @@ public class WaitRoomTests : GameTest
 		int keys = int.Parse(Game.goodsManager.canOpenKeyValue);
 		MyRoomContents room = MyRoomTab(Enter());
 		room.OnDecoItem();
-		PlayerLoop.RunUntilIdle(600);
+		PlayerLoop.Frames(5);	// each alert waits for its close
 		Assert.Equal("2", Game.dataManager.GetData("NextAlbumOpenIndex", ""));
 		Assert.True(room.openMark.activeSelf);
 		NextAlbumOpenAlertPop first = Game.popupRoot.GetComponentInChildren<NextAlbumOpenAlertPop>();
 		first.OnClosePopup();
-		PlayerLoop.RunUntilIdle(600);
+		PlayerLoop.Frames(5);
 		NextAlbumOpenAlertPop last = Game.popupRoot.GetComponentsInChildren<NextAlbumOpenAlertPop>().Last();
 		Assert.True(last.isLastOpenPop);
 		Assert.Equal(keys + 2, int.Parse(Game.goodsManager.canOpenKeyValue));
 		last.OnGoAlbumPageBtn();
-		PlayerLoop.RunUntilIdle(600);
+		Run();
 		Assert.Equal(eScene.Scene_Album, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
 	}
@@ -251,8 +294,179 @@ public class WaitRoomTests : GameTest
 	{
 		Game.dataManager.SaveCurData("NextAlbumOpenIndex", "-1");
 		MyRoomTab(Enter()).OnDecoItem();
-		PlayerLoop.RunUntilIdle(600);
+		Run();
 		Assert.Null(Game.popupRoot.GetComponentInChildren<NextAlbumOpenAlertPop>());
 		Assert.Equal("-1", Game.dataManager.GetData("NextAlbumOpenIndex", ""));
+	}
+
+	int Gold { get { return int.Parse(Game.goodsManager.canBuyValue); } }
+
+	T Pop<T>() where T : RPopupController
+	{
+		return Game.popupRoot.GetComponentsInChildren<T>().LastOrDefault();
+	}
+
+	[Fact]
+	public void GirlLookBoughtWithGoldIsOwnedWornAndSharedForGold()
+	{
+		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "5000");
+		int gold = Gold;
+		WaitRoomSceneManager w = Enter();
+		w.outSideContents.OnClothCabinet();
+		Run();
+		CabinetMyLookUnit fairyHair = w.outSideContents.GetComponentsInChildren<CabinetMyLookUnit>()[5 + (int)eNormalLookParts.Hair];
+		fairyHair.OnSelectItem();
+		Pop<BuyItemConfirmPop>().OnOk();
+		Run();
+		CharacterData cd = Game.dataManager.characterData;
+		Assert.Equal(gold - 3000, Gold);
+		Assert.True(cd.IsHaveGirlLookItem(eGirlNormalLookType.Fairy, eNormalLookParts.Hair));
+		Assert.True(cd.IsGirlWearLook(eGirlNormalLookType.Fairy, eNormalLookParts.Hair));
+		Assert.Equal(60f, cd.GetGirlAttractionValue());
+		Pop<ChangeLookPop>().OnShareTwitter();
+		Run();
+		Assert.Equal(gold - 3000 + 50, Gold);
+		Assert.Contains("GET_GOLD", Alert());
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void GirlLookShortOfGoldOrSetWithOwnedPartIsNotBought()
+	{
+		Game.dataManager.SaveCurData("HaveGirlLook_Fairy_Hair", "true");
+		int gold = Gold;
+		WaitRoomSceneManager w = Enter();
+		w.outSideContents.OnClothCabinet();
+		Run();
+		CabinetMyLookUnit[] units = w.outSideContents.GetComponentsInChildren<CabinetMyLookUnit>();
+		units[5 + (int)eNormalLookParts.Set].OnSelectItem();
+		Assert.Contains("CANNOT_BUY_DESC", Alert());
+		units[10 + (int)eNormalLookParts.Set].OnSelectItem();
+		Pop<BuyItemConfirmPop>().OnOk();
+		Assert.Contains("CHARGE_GOLD_POP_CONFIRM", Alert());
+		Assert.Equal(gold, Gold);
+		Assert.False(Game.dataManager.characterData.IsHaveGirlLookItem(eGirlNormalLookType.Premium, eNormalLookParts.Set));
+	}
+
+	[Fact]
+	public void CoupleLookBoughtWithGoldIsWornWithTheGirl()
+	{
+		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1000");
+		int gold = Gold;
+		WaitRoomSceneManager w = Enter();
+		w.outSideContents.OnClothCabinet();
+		Run();
+		w.outSideContents.GetComponentInChildren<ClothRoomTapController>().OnTapBtn(ClothRoomTapController.eTapType.coupleLook);
+		Run();
+		w.outSideContents.GetComponentsInChildren<CoupleLookShopUnit>()[0].OnSelectLookItem();
+		Pop<BuyItemConfirmPop>().OnOk();
+		Run();
+		CharacterData cd = Game.dataManager.characterData;
+		Assert.Equal(gold - 100, Gold);
+		Assert.Equal("true", Game.dataManager.GetData("HaveBoyLook_boy_1_CoupleLook_0", ""));
+		Assert.Equal("CoupleLook", Game.dataManager.GetData("LookType_boy_1", ""));
+		Assert.Equal(eCharacterType.boy_1, cd.GetCoupleLookBoy());
+		Assert.Equal(eGirlCoupleLookType.boy_1_0, cd.GetSavedGirlCoupleLookType());
+		Pop<ChangeLookPop>().OnClosePopup();
+		Run();
+		Pop<DateOpenAlertPop>().OnGoDatePage();
+		Run();
+		Assert.Equal(eScene.Scene_SelectDate, Game.sceneManager.curScene.curSceneType);
+		Assert.Equal(eCharacterType.boy_1, cd.selectDateBoy);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void OwnedGirlSpecialLookIsWorn()
+	{
+		Game.dataManager.SaveCurData("HaveGirlSpecialLook_1", "true");
+		WaitRoomSceneManager w = Enter();
+		w.outSideContents.OnClothCabinet();
+		Run();
+		w.outSideContents.GetComponentInChildren<ClothRoomTapController>().OnTapBtn(ClothRoomTapController.eTapType.specialLook);
+		Run();
+		w.outSideContents.GetComponentsInChildren<GirlSpecialLookShopUnit>()[(int)eGirlSpecialLookType.Swimsuit].OnSelectItem();
+		Run();
+		CharacterData cd = Game.dataManager.characterData;
+		Assert.Equal(eGirlLookType.SpecialLook, cd.GetSavedGirlLookType());
+		Assert.Equal(eGirlSpecialLookType.Swimsuit, cd.GetSavedSpecialLookType());
+		Assert.NotNull(Pop<ChangeLookPop>());
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void GachaOnlyBoyLookNotOwnedSendsToGacha()
+	{
+		WaitRoomSceneManager w = Enter();
+		w.outSideContents.OnClothCabinet();
+		Run();
+		w.outSideContents.GetComponentInChildren<ClothRoomTapController>().OnTapBtn(ClothRoomTapController.eTapType.specialLook);
+		Run();
+		w.outSideContents.GetComponentsInChildren<SpecialLookShopUnit>()[0].OnSelectLookItem();
+		Assert.Contains("GO_TO_GOTYA", Alert());
+		Assert.Equal("false", Game.dataManager.GetData("HaveBoyLook_boy_1_SpecialLook_0", "false"));
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	InviteTicketPop_CharacterManager OpenTicketPop()
+	{
+		InviteTicketPop_CharacterManager.InviteBoyInfo[] boys = Enumerable.Range(0, 6).Select(i => new InviteTicketPop_CharacterManager.InviteBoyInfo { boyType = (eCharacterType)i }).ToArray();
+		Game.popupManager.OpenPopupForce(Prefab<InviteTicketPop_CharacterManager>("BoyTicketPop", ("m_ContentsPrefab", Prefab<InviteTicketPopupContents>("Boy")), ("m_InviteBoyInfo", boys)));
+		return Pop<InviteTicketPop_CharacterManager>();
+	}
+
+	[Fact]
+	public void InviteTicketUnlocksTheChosenBoy()
+	{
+		WaitRoomSceneManager w = Enter();
+		InviteTicketPop_CharacterManager pop = OpenTicketPop();
+		Assert.Equal("1", Game.goodsManager.boyTicketValue);
+		pop.GetComponentsInChildren<InviteTicketPopupContents>()[2].OnSelect();
+		pop.OnUseInviteTiketOK();
+		Run();
+		Assert.Equal("0", Game.goodsManager.boyTicketValue);
+		Assert.Equal("true", Game.dataManager.GetData("boy_3_isInvite", ""));
+		Assert.Equal(eCharacterType.boy_3, Game.dataManager.characterData.GetCurInviteBoyType());
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void InviteTicketWithNoBoyChosenAlerts()
+	{
+		Enter();
+		OpenTicketPop().OnUseInviteTiketOK();
+		Assert.Contains("INVITE_ALERT", Alert());
+		Assert.Equal("1", Game.goodsManager.boyTicketValue);
+	}
+
+	[Fact]
+	public void EventAndAlbumSharesGiveGoldOnceSignedIn()
+	{
+		WaitRoomSceneManager w = Enter();
+		int gold = Gold;
+		GameObject shares = new GameObject("Shares");
+		shares.SetActive(false);
+		TwitterShareUnit share = Make<TwitterShareUnit>(shares.transform, "TwitterShare", ("rewardValue", 30));
+		FullIllustController illust = Make<FullIllustController>(shares.transform, "FullIllust", ("shareValue", "20"), ("showIllustTweenAni", Make<TweenAlpha>(shares.transform, "ShowIllust")));
+		illust.gameObject.SetActive(false);
+		shares.SetActive(true);
+		share.OnShareTwitter();
+		Run();
+		Assert.Contains("TWITTER_LOGIN_FAIL", Alert());
+		Assert.Equal(gold, Gold);
+		share.OnShareTwitter();
+		Run();
+		Assert.Equal(gold + 30, Gold);
+		Assert.Equal("true", Game.dataManager.GetData("twitShareComplete", ""));
+		Assert.True(share.shareCompleteObj.activeSelf);
+		share.gameObject.SetActive(false);
+		illust.InitObject(illust.illustSprite, eAlbumType.Album_Twenty, 2);
+		illust.OnShareTwitter();
+		Run();
+		Assert.Equal(gold + 50, Gold);
+		Assert.Equal("true", Game.dataManager.GetData("AlbumTW_1_2", ""));
+		Assert.False(illust.twitterBtn.activeSelf);
+		Assert.Contains("GET_GOLD", Alert());
+		Assert.Empty(Debug.Exceptions);
 	}
 }

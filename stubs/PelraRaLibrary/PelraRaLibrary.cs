@@ -1,6 +1,7 @@
 // Stand-in for the Android ad library com.become.library.PelraRaLibrary (Java), reached by PelraRaPlugin through AndroidJavaObject.
 // Register() hooks it into the engine stand-in. startLibrary succeeds (getInitLibrary 1 = ok, InitResultForTest 2 = failure),
-// permission is granted (PermissionGranted), no cross-promotion ads are configured (ad code lists empty), banner calls are recorded.
+// permission is granted (PermissionGranted), banner calls are recorded. The cross-promotion ad codes it hands out (getCPMData,
+// getLiveCPMData, getAlertData, getAppsData: a JSON array of code strings) come from AdCodes, keyed by call; none by default (tests set them).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,6 +13,7 @@ public static class PelraRaLibrary
 	public static bool PermissionGranted = true;
 	public static string Offerwall = "TNK";
 	public static readonly List<string> Log = new List<string>();
+	public static readonly Dictionary<string, string[]> AdCodes = new Dictionary<string, string[]>();
 
 	public static bool Started;
 	public static string Domain = string.Empty, Language = string.Empty;
@@ -44,7 +46,8 @@ public static class PelraRaLibrary
 			case "getLiveCPMData":
 			case "getAlertData":
 			case "getAppsData":
-				return string.Empty;
+				string[] codes;
+				return AdCodes.TryGetValue(method, out codes) ? "[\"" + string.Join("\",\"", codes) + "\"]" : string.Empty;
 			case "getAppCode": return Domain;
 			case "getAppVersion":
 			case "getOfferwallVersion":

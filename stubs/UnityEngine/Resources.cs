@@ -72,7 +72,7 @@ namespace UnityEngine
 			if (typeof(GameObject) == type || typeof(Component).IsAssignableFrom(type))
 				return Match(BlankPrefab(name), type);
 			if (bytes != null && !png && type.IsAssignableFrom(typeof(TextAsset))) o = new TextAsset(bytes);
-			else if (type == typeof(Sprite) || (png && type.IsAssignableFrom(typeof(Texture2D))) || type == typeof(Texture))
+			else if (type == typeof(Sprite) || type == typeof(Texture2D) || (png && type.IsAssignableFrom(typeof(Texture2D))) || type == typeof(Texture))
 			{
 				Texture2D tex = new Texture2D(2, 2) { name = name };
 				if (png) tex.LoadImage(bytes);

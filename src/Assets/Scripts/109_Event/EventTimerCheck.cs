@@ -162,7 +162,7 @@ public class EventTimerCheck : MonoBehaviour
 	private bool IsPastLimitedDay ( string _itemKey ) 
 	{
 		// Events is time out? .. is past now return true
-		return GameBase.Instance.timeCheckManager.IsPastLimitedDay( _itemKey , false ); 
+		return GameBase.Instance.timeCheckManager.IsAlreadySaveDate( _itemKey ) && GameBase.Instance.timeCheckManager.IsPastLimitedDay( _itemKey , false ); 
 	}	
 	
 	/// <summary>

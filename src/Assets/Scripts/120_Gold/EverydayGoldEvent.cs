@@ -155,7 +155,7 @@ public class EverydayGoldEvent : MonoBehaviour
 	private bool IsPastLimitedDay ( string _itemKey ) 
 	{
 		// Events is time out? .. is past now return true
-		return GameBase.Instance.timeCheckManager.IsPastLimitedDay( _itemKey , false ); 
+		return GameBase.Instance.timeCheckManager.IsPastLimitedDay( _itemKey , true ); 
 	}	
 	
 	/// <summary>

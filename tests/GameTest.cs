@@ -23,6 +23,7 @@ public abstract class GameTest : IDisposable
 		GoogleMobileAds.Api.RewardBasedVideoAd.FillForTest = GoogleMobileAds.Api.RewardBasedVideoAd.WatchToEndForTest = true;
 		TnkAd.Plugin.Points = Nas.Plugin.Points = TapjoyUnity.Tapjoy.Points = IgaworksUnityAOS.IgaworksUnityPluginAOS.Adpopcorn.Points = 0;
 		PelraRaLibrary.AdCodes.Clear();
+		GooglePlayConnection.FailSignInForTest = false;
 		typeof(TwitterManager).GetField("IsTwitterAuntifivated", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		Debug.LogEnabled = false;
 		Debug.Exceptions.Clear();

@@ -75,6 +75,96 @@ public class StartTests : GameTest
 	}
 
 	[Fact]
+	public void BrandCoverAnimationEndLoadsTheIntroAndDropsTheCover()
+	{
+		// The cover scene: its root (no eScene of its own) and the logo animation whose last frame calls OnEndAni.
+		BrandCoverSceneManager cover = Boot.Scene<BrandCoverSceneManager>(eScene.Undefine, eScene.Scene_Intro);
+		BrandAniController ani = Boot.Part<BrandAniController>(cover.transform, "BrandAni");
+		ani.sceneMng = cover;
+		AnimationClip clip = new AnimationClip("BrandLogo", 2f);
+		clip.AddEvent(2f, "OnEndAni");
+		Animator animator = ani.gameObject.AddComponent<Animator>();
+		animator.states.Add(clip);
+		animator.defaultState = clip.name;
+		cover.gameObject.SetActive(true);
+
+		PlayerLoop.Advance(1.5f);
+		Assert.Same(cover, Game.sceneManager.curScene);
+		PlayerLoop.Advance(0.6f);
+		PlayerLoop.RunUntilIdle(600);
+		Assert.True(cover == null);
+		Assert.IsType<IntroSceneManager>(Game.sceneManager.curScene);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void CloudLoginOffersTheSavedGameThenRestoresOrOverwritesIt()
+	{
+		LoginManager login = Find<LoginManager>();
+		GooglePlayConnection.Instance.Connect();	// a save made on an earlier install
+		Game.dataManager.SaveCurData("GirlFirstlName", "Kim");
+		PlayerLoop.RunUntilIdle(600);
+		Game.dataManager.SaveCloud();
+		PlayerLoop.RunUntilIdle(600);
+
+		PlayerPrefs.DeleteAll();	// reinstalled: the login popup's cloud button
+		Game.dataManager.SaveCurData("GirlFirstlName", "Lee");
+		login.OnCloud();
+		Assert.True(Game.loadingObj.objRoot.activeSelf);
+		PlayerLoop.RunUntilIdle(600);
+		Assert.False(Game.loadingObj.objRoot.activeSelf);
+		OpenSaveDataPop savePop = Find<OpenSaveDataPop>();
+		Assert.Matches(@"from \d\d/\d\d/\d{4} \d+:\d\d:\d\d", savePop.saveDataInfoLabel.text);
+		login.OnSaveCloudDataToLocal();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal("Kim", PlayerPrefs.GetString("GirlFirstlName"));
+		Assert.Contains("#GirlFirstlName@Kim", PlayerPrefs.GetString("SAVE_DATA"));
+		Assert.Equal("CloudLogin", PlayerPrefs.GetString("LoginType"));
+		Assert.False(savePop.gameObject.activeSelf);
+
+		Game.dataManager.SaveCurData("GirlFirstlName", "Park");	// signed in again with a save in the cloud: keep this device's
+		login.OnCloud();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Contains("Kim", login.cloudStringData);
+		Assert.Contains("from ", Find<GuestOpenDataPop>().saveDataInfoLabel.text);
+		login.OnSaveLocalDataToCloud();
+		PlayerLoop.RunUntilIdle(600);
+		login.OnCloud();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Contains("#GirlFirstlName@Park", login.cloudStringData);
+		Assert.Equal("Park", PlayerPrefs.GetString("GirlFirstlName"));
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void EmptyCloudStartsAsCloudLoginAndFailedSignInAlerts()
+	{
+		LoginManager login = Find<LoginManager>();
+		GooglePlayConnection.FailSignInForTest = true;
+		login.OnCloud();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.False(Game.loadingObj.objRoot.activeSelf);
+		Assert.Equal("", PlayerPrefs.GetString("LoginType"));
+		Assert.NotNull(Find<LoginPop>());
+
+		GooglePlayConnection.FailSignInForTest = false;
+		login.OnCloud();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal("CloudLogin", PlayerPrefs.GetString("LoginType"));
+		Assert.Null(Find<LoginPop>());
+		Find<IntroSceneManager>().OnGoNextScene();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(eScene.Scene_Main, Game.sceneManager.curScene.curSceneType);
+
+		GooglePlayConnection.FailSignInForTest = true;	// the next start signs in to Google at the intro, and fails
+		Game.sceneManager.OnChangeScene(eScene.Scene_Intro);
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Contains("ANDROID_LOGIN_FAIL", Find<CommonPop>().mentLabel.text);
+		Assert.False(Game.loadingObj.objRoot.activeSelf);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
 	public void TapBeforeLoginStaysAtTheIntro()
 	{
 		Find<IntroSceneManager>().OnGoNextScene();

@@ -53,6 +53,7 @@ public static class StoryScene
 			typeof(StoryCompetitionObject), typeof(PrologueGroupController), typeof(StoryBoxMentObject), typeof(StoryHeartOpenScreenEffect),
 			typeof(StorySchoolLookWholeBody), typeof(StoryBoyIntroduceObject), typeof(StoryPrologueNineteenObject), typeof(StoryBubbleScript),
 			typeof(StoryForceLookBoyObject), typeof(StoryPrologueEndObj), typeof(StoryIllustObjectUnit), typeof(StoryObjectUnit));
+		Prologue(story.objectMng.storyObjUnitArr);
 		// StoryEndObjectManager.eEndObj order.
 		story.storyEndObjMng.endObjArr = Prefabs<StoryEndObjectController>(typeof(StorySpinOffObject), typeof(StoryDateObject),
 			typeof(LikePointUpObject), typeof(StoryEndGotyaTicketPop), typeof(StoryEndGetGoldPop), typeof(StoryReviewObject));
@@ -60,6 +61,10 @@ public static class StoryScene
 		story.characterMng.showTweener = new UITweener[] { Boot.Part<TweenAlpha>(tweens, "ShowTween") };
 		Boot.Set(story.bgMng, "m_BGTweener", new UITweener[] { Boot.Part<TweenAlpha>(tweens, "BGOn"), Boot.Part<TweenAlpha>(tweens, "BGOff") });
 		story.bgMng.sideBGTweener = Boot.Part<TweenAlpha>(tweens, "SideBG");
+		StoryCameraController cam = story.objectMng.storyCamController;
+		cam.cameraTweener = Boot.Part<TweenPosition>(cam.transform, "Shake");
+		cam.cameraTweener.enabled = false;
+		cam.cameraTweener.onFinished.Add(new EventDelegate(cam, "OnCameraShkeEnd"));
 		// Boot.Fill shares one label among a hierarchy; the script box has its own two.
 		Boot.Set(story.scriptMng, "m_ScriptLabel", Boot.Part<UILabel>(story.scriptMng.transform, "Script"));
 		Boot.Set(story.scriptMng, "m_NameLabel", Boot.Part<UILabel>(story.scriptMng.transform, "Name"));
@@ -76,6 +81,65 @@ public static class StoryScene
 		Field<UI2DSprite>(story.bgMng, "m_BGSprite").sprite2D = Resources.Load<Sprite>("bg_1");
 		Serialized(story.gameObject);
 		return story;
+	}
+
+	/// The prologue prefabs' parts: the group's three units, the tweens and animation each one waits on, the boys' introduction
+	/// and the end object's two steps (its closing lines, then the illustration).
+	static void Prologue(StoryObjectUnit[] units)
+	{
+		PrologueGroupController group = (PrologueGroupController)units[9];
+		PrologueStart start = Boot.Part<PrologueStart>(group.transform, "Start");
+		start.mentTweener = Tweens(start.mentLabel);
+		start.illustTweener = Boot.Part<TweenAlpha>(start.transform, "Illust");
+		start.groupAlphaTweener = Boot.Part<TweenAlpha>(start.transform, "GroupAlpha");
+		start.groupAlphaTweener.enabled = false;
+		start.groupAlphaTweener.onFinished.Add(new EventDelegate(start, "OnEndPanelVisibleTween"));
+		IntroTitleController title = Boot.Part<IntroTitleController>(group.transform, "Title");
+		Animator titleAni = Boot.Part<PrologueAniController>(title.transform, "TitleAni").gameObject.AddComponent<Animator>();
+		AnimationClip clip = new AnimationClip("Title", 2f);
+		clip.AddEvent(0.5f, "ChangeMusic");
+		clip.AddEvent(2f, "EndTitleAni");
+		titleAni.states.Add(clip);
+		titleAni.defaultState = clip.name;
+		HeartScreentEffectObject heart = Boot.Part<HeartScreentEffectObject>(group.transform, "Heart");
+		heart.maskInitVector = new Vector4(0f, 0f, 300f, 300f);
+		group.prologueUnitArr = new PrologueUnit[] { start, title, heart };
+		foreach (PrologueUnit unit in group.prologueUnitArr)
+			unit.gameObject.SetActive(false);
+
+		StoryBoyIntroduceObject intro = (StoryBoyIntroduceObject)units[13];
+		intro.boyTypeArr = new[] { eCharacterType.boy_1, eCharacterType.boy_2 };
+		intro.BGColor = intro.starColor = new[] { Color.white, Color.black };
+		intro.mentManager = new StoryBoyIntroduceMentManager[] { Boot.Part<StoryBoyIntroduceObjMainMent>(intro.transform, "MainMent"),
+			Boot.Part<StoryBoyIntroduceObjIntroduceMent>(intro.transform, "IntroduceMent") };
+		foreach (StoryBoyIntroduceMentManager ment in intro.mentManager)
+		{
+			ment.jsonKey = ment.name;
+			ment.colorArr = new Color[7];
+		}
+
+		StoryPrologueNineteenObject nineteen = (StoryPrologueNineteenObject)units[14];
+		nineteen.mentTweener = Tweens(nineteen.mentLabel);
+		StoryBubbleScript bubble = (StoryBubbleScript)units[15];
+		bubble.bubbleClearTweener = Boot.Part<TweenAlpha>(bubble.bubbleRoot.transform, "Clear");
+		bubble.bubbleClearTweener.enabled = false;
+		bubble.bubbleClearTweener.onFinished.Add(new EventDelegate(bubble, "OnEndVisibleTweener"));
+
+		StoryPrologueEndObj end = (StoryPrologueEndObj)units[17];
+		PrologueMentUnit endMent = Boot.Part<PrologueMentUnit>(end.transform, "EndMent");
+		endMent.mentTweener = Tweens(endMent.mentLabel);
+		endMent.endCallObj = end.gameObject;
+		endMent.endCallMessage = "EndCurObject";
+		TweenAlpha illust = Boot.Part<TweenAlpha>(end.transform, "EndIllust");
+		illust.onFinished.Add(new EventDelegate(end, "OnEndTween"));
+		end.showObjArr = new[] { endMent.gameObject, illust.gameObject };
+		foreach (GameObject step in end.showObjArr)
+			step.SetActive(false);
+	}
+
+	static UITweener[] Tweens(UILabel[] labels)
+	{
+		return Array.ConvertAll(labels, label => (UITweener)label.gameObject.AddComponent<TweenAlpha>());
 	}
 
 	public static T Field<T>(object target, string name)
@@ -397,7 +461,7 @@ public class StoryTests : GameTest
 		units[1].OnSelectUnit();
 		Assert.Empty(Game.popupRoot.GetComponentsInChildren<CommonPop>());
 		units[0].OnSelectUnit();
-		Game.popupRoot.GetComponentsInChildren<CommonPop>()[0].OnOK();
+		Alert().OnOK();
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal("boy_1", PlayerPrefs.GetString("EndingStoryType"));
 		Assert.Equal("boy_1", PlayerPrefs.GetString("SelectEndingBoy"));
@@ -441,6 +505,61 @@ public class StoryTests : GameTest
 		Assert.Contains("CHARGE_GOLD_POP_CONFIRM", Alert().mentLabel.text);
 		Assert.Equal("500", Game.goodsManager.canBuyValue);
 		Assert.Null(PlayerPrefs.GetString("BuySelectionHint_boy_4", null));
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void PrologueRunsThroughItsPartsToTheEndObject()
+	{
+		SceneManager.RegisterScene(eScene.Scene_Prologue.ToString(), () => Boot.Scene<PrologueSceneManager>(eScene.Scene_Prologue, eScene.Scene_Story).gameObject.SetActive(true));
+		SceneManager.RegisterScene(eScene.Scene_WaitRoom.ToString(), () => new GameObject("WaitRoomMarker"));
+		Game.sceneManager.OnChangeScene(eScene.Scene_Prologue, true);
+		PlayerLoop.RunUntilIdle(600);
+		PrologueStart start = Shown<PrologueStart>();
+		Assert.Equal("Spring came early that year.", start.mentLabel[0].text);
+		start.OnNextForce();
+		start.OnNextForce();
+		PlayerLoop.Advance(3f);
+		Assert.Equal("A new school, a new start.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+
+		Next();
+		PlayerLoop.RunUntilIdle(600);
+		StoryPrologueNineteenObject nineteen = Shown<StoryPrologueNineteenObject>();
+		Assert.Equal("Nineteen: not a child, not yet grown up.", nineteen.mentLabel[0].text);
+		nineteen.OnNextForce();
+		Assert.Equal("Everything was about to change.", nineteen.mentLabel[1].text);
+		nineteen.OnNextForce();
+		PlayerLoop.Frames(2);
+
+		StoryBubbleScript bubble = Shown<StoryBubbleScript>();
+		Assert.Equal("Is that the new girl?", bubble.bubbleUnitArr[0].scriptLabel.text);
+		bubble.OnNextBtn();
+		bubble.OnNextBtn();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal("Welcome to our school!", bubble.bubbleUnitArr[1].scriptLabel.text);
+		bubble.OnNextBtn();
+		PlayerLoop.RunUntilIdle(600);
+
+		StoryBoyIntroduceObject intro = Shown<StoryBoyIntroduceObject>();
+		Assert.Equal("Class president, always on time.", string.Concat(Array.ConvertAll(intro.mentManager[1].mentLabelRoot.GetComponentsInChildren<UILabel>(), l => l.text)));
+		intro.OnNextClick();
+		PlayerLoop.RunUntilIdle(600);
+		intro.OnNextClick();
+		PlayerLoop.Frames(2);
+		Assert.Equal("Let's go.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+
+		Next();
+		PlayerLoop.RunUntilIdle(600);
+		PrologueMentUnit endMent = Shown<PrologueMentUnit>();
+		Assert.Equal("That was how my story began.", endMent.mentLabel[0].text);
+		endMent.OnNextForce();
+		endMent.OnNextForce();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.True(Shown<StoryPrologueEndObj>().illustCollider.enabled);
+		Shown<StoryPrologueEndObj>().OnEndObject();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal("True", PlayerPrefs.GetString("isCompletePrologue"));
+		Assert.NotNull(GameObject.Find("WaitRoomMarker"));
 		Assert.Empty(Debug.Exceptions);
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for Stan's Assets Android Native Google Play sign-in (GooglePlayConnection) and saved games
-// (GooglePlaySavedGamesManager), plain stand-in: sign-in succeeds; saved games keep the snapshots written in the run, so
+// (GooglePlaySavedGamesManager), plain stand-in: sign-in succeeds (a test may set GooglePlayConnection.FailSignInForTest
+// to have it answer a failed connection); saved games keep the snapshots written in the run, so
 // save then load gives them back, and an empty store answers empty. Answers come on the next frame through the events.
 using System;
 using System.Collections.Generic;
@@ -36,6 +37,9 @@ public class GooglePlayConnection : Singleton<GooglePlayConnection>
 
 	GPConnectionState state = GPConnectionState.STATE_DISCONNECTED;
 
+	/// Test switch: the next sign-ins fail (result code 4, SIGN_IN_REQUIRED) and the player stays disconnected.
+	public static bool FailSignInForTest;
+
 	public static GPConnectionState State { get { return Instance.state; } }
 
 	public void Connect()
@@ -45,6 +49,12 @@ public class GooglePlayConnection : Singleton<GooglePlayConnection>
 		state = GPConnectionState.STATE_CONNECTING;
 		NextFrame.Run(this, () =>
 		{
+			if (FailSignInForTest)
+			{
+				state = GPConnectionState.STATE_DISCONNECTED;
+				ActionConnectionResultReceived(new GooglePlayConnectionResult { code = 4 });
+				return;
+			}
 			state = GPConnectionState.STATE_CONNECTED;
 			ActionPlayerConnected();
 			ActionConnectionResultReceived(new GooglePlayConnectionResult { code = 0 });

@@ -500,6 +500,9 @@ public class StoryTests : GameTest
 		Assert.Equal("500", Game.goodsManager.canBuyValue);
 		Assert.Equal("true", PlayerPrefs.GetString("BuySelectionHint_boy_3"));
 		Assert.Equal("COMMON_HAVE_ITEM", units[2].haveStateLabel.text);
+		PlayerLoop.Frame();
+		units[2].OnBuyHintBtn();	// bought: a second tap asks nothing
+		Assert.Empty(Game.popupRoot.GetComponentsInChildren<CommonPop>());
 		units[3].OnBuyHintBtn();
 		Alert().OnOK();
 		Assert.Contains("CHARGE_GOLD_POP_CONFIRM", Alert().mentLabel.text);

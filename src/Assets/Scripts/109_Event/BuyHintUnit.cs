@@ -105,6 +105,7 @@ public class BuyHintUnit : MonoBehaviour
 
 		// set opend states
 		this.SetHaveStateObj( true ); 
+		this.m_IsBuyhint = true; 
 	}
 
 	/// <summary>

@@ -7,7 +7,7 @@ using CommonDefine;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
-public static class Boot
+public static partial class Boot
 {
 	const BindingFlags DeclaredFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 
@@ -18,7 +18,10 @@ public static class Boot
 		PelraRaLibrary.Register();
 		SceneManager.RegisterScene(eScene.Scene_Intro.ToString(), IntroScene);
 		SceneManager.RegisterScene(eScene.Scene_Main.ToString(), MainScene);
-		SceneManager.RegisterScene(eScene.Scene_ResourceDown.ToString(), () => Scene<ResourceDownSceneManager>(eScene.Scene_ResourceDown, eScene.Scene_Main).gameObject.SetActive(true));
+		SceneManager.RegisterScene(eScene.Scene_ResourceDown.ToString(), ResourceDownScene);
+		RegisterStory();
+		RegisterWaitRoom();
+		RegisterOtherScenes();
 
 		UnityEngine.Object.DontDestroyOnLoad(new GameObject("Main Camera").AddComponent<Camera>().gameObject);	// the UI camera lives on through scene loads
 		GameObject root = new GameObject("GameBase");
@@ -35,8 +38,11 @@ public static class Boot
 		gameBase.dataManager = dataManager;
 		gameBase.popupRoot = new GameObject("PopupRoot");
 		gameBase.popupRoot.transform.SetParent(root.transform);
+		gameBase.testPop = Part<TestPopup>(root.transform, "TestPop").gameObject;	// the test tools (story, goods, date), shown in test mode
+		Part<TestScene>(gameBase.testPop.transform, "TestScene");
 		Fill(gameBase);
 		Fill(dataManager.goodsData);
+		gameBase.SDKManager.inAppManager.boyTicketPop = BoyTicketPrefab();	// a ticket bought outside the wait room
 		Part<BecomeOfferwallAds>(root.transform, "BecomeOfferwallAds");
 		Part<CouponID>(root.transform, "CouponID").packageName = "com.gggg.tierglobal";
 		Part<CouponManager>(root.transform, "CouponManager");
@@ -68,12 +74,45 @@ public static class Boot
 		intro.gameObject.SetActive(true);
 	}
 
+	/// The brand cover scene (no eScene of its own, not a back target): the logo animation's last frame calls OnEndAni, which
+	/// loads the intro. The start goes to the intro through GameBase (RSDKManager), so Start does not lay the cover out.
+	public static BrandCoverSceneManager BrandCover()
+	{
+		BrandCoverSceneManager cover = Scene<BrandCoverSceneManager>(eScene.Undefine, eScene.Scene_Intro);
+		Set(cover, "m_IsSaveBackScene", false);
+		BrandAniController ani = Part<BrandAniController>(cover.transform, "BrandAni");
+		ani.sceneMng = cover;
+		Animator animator = ani.gameObject.AddComponent<Animator>();
+		animator.states.Add(Clip("BrandLogo", 2f, "OnEndAni"));
+		animator.defaultState = "BrandLogo";
+		cover.gameObject.SetActive(true);
+		return cover;
+	}
+
 	static void MainScene()
 	{
 		MainSceneManager main = Scene<MainSceneManager>(eScene.Scene_Main, eScene.Scene_WaitRoom);
-		main.makeNameObj.transform.SetParent(main.makeNameRoot.transform, false);	// the name screen shows with its root
+		main.makeNameObj.transform.SetParent(main.makeNameRoot.transform, false);	// the name screen shows with its root, and goes with it
+		main.makeNameObj.deactiveObj = main.makeNameRoot;
+		main.makeNameObj.prevLayerObj = null;
 		Part<TimeEventCheckManager>(main.transform, "TimeEventCheckManager");
+		main.settingPop.popupSize = new[] { new Vector2(600, 500), new Vector2(600, 700) };	// per eLoginType: CloudLogin has no cloud button
+		Part<SettingNameChanger>(main.settingPop.transform, "SettingNameChanger");
+		// MainSceneManager.eMainPop order; the book and goods ads open by themselves.
+		main.popupMng.m_CurScenePopup = new RPopupController[] { Prefab<BookAdPop>("BookAdPop", ("isStartPopup", true)),
+			Prefab<PrevADPop>("PrevADPop", ("rewardKey", "prevAdReward")), Prefab<CharacterGoodsPop>("CharacterGoodsPop", ("isStartPopup", true),
+			("goodsSpriteArr", new Texture[] { new Texture2D(2, 2), new Texture2D(2, 2) }), ("adURLArr", new[] { "http://goods.example/1", "http://goods.example/2" }),
+			("adTitleKeyArr", new[] { "GOODS_1", "GOODS_2" })) };
+		Button(main.transform, "ChargeInduceBtn", GameBase.Instance.popupManager, "OpenPopupForce", Part<ChargeInducePop>(null, "ChargeInducePop"), false);
 		main.gameObject.SetActive(true);
+	}
+
+	/// The download scene: a stop on the way, not a back target.
+	static void ResourceDownScene()
+	{
+		ResourceDownSceneManager down = Scene<ResourceDownSceneManager>(eScene.Scene_ResourceDown, eScene.Scene_Main);
+		Set(down, "m_IsSaveBackScene", false);
+		down.gameObject.SetActive(true);
 	}
 
 	/// BC21ADLib's ad windows as its code reads them: hidden until an ad shows, the image a RawImage child (alert: Window/Image),
@@ -151,9 +190,10 @@ public static class Boot
 				Type fieldType = field.FieldType;
 				if (fieldType.IsArray && Wirable(fieldType.GetElementType()) && ((Array)field.GetValue(component)).Length == 0)
 				{
-					// The inspector's lists: a few entries each, enough for the indexes the code reads.
-					Array array = Array.CreateInstance(fieldType.GetElementType(), ArrayLength);
-					for (int i = 0; i < ArrayLength; i++)
+					// The inspector's lists: a few entries each, enough for the indexes the code reads; the heroine's parts one each.
+					int length = component is GirlObjectUnit && field.Name == "girlPartArr" ? GirlParts : ArrayLength;
+					Array array = Array.CreateInstance(fieldType.GetElementType(), length);
+					for (int i = 0; i < length; i++)
 						array.SetValue(New(component, field.Name + i, fieldType.GetElementType(), depth), i);
 					field.SetValue(component, array);
 				}
@@ -169,6 +209,65 @@ public static class Boot
 	}
 
 	public const int ArrayLength = 8;
+
+	/// The heroine's sprite parts: one per GirlObjectUnit.eGirlParts.
+	static readonly int GirlParts = Enum.GetNames(typeof(GirlObjectUnit).GetNestedType("eGirlParts", BindingFlags.NonPublic)).Length;
+
+	/// A T under parent (a prefab asset when parent is null) whose listed inspector fields are set before the rest is wired.
+	public static T Make<T>(Transform parent, string name, params (string field, object value)[] fields) where T : Component
+	{
+		GameObject go = parent == null ? GameObject.CreatePrefab(name) : new GameObject(name);
+		if (parent != null)
+			go.transform.SetParent(parent, false);
+		T c = go.AddComponent<T>();
+		foreach (var f in fields)
+			Set(c, f.field, f.value);
+		Fill(c);
+		return c;
+	}
+
+	public static T Prefab<T>(string name, params (string field, object value)[] fields) where T : Component
+	{
+		return Make<T>(null, name, fields);
+	}
+
+	/// An NGUI button whose On Click calls target.method(args), as the inspector wires it.
+	public static UIButton Button(Transform parent, string name, MonoBehaviour target, string method, params object[] args)
+	{
+		UIButton button = Make<UIButton>(parent, name);
+		button.onClick.Add(new EventDelegate(target, method) { parameters = Array.ConvertAll(args, a => new EventDelegate.Parameter(a)) });
+		return button;
+	}
+
+	/// An animation clip of `length` seconds that raises `evt` at its end.
+	public static AnimationClip Clip(string name, float length, string evt)
+	{
+		AnimationClip clip = new AnimationClip(name, length);
+		clip.AddEvent(length, evt);
+		return clip;
+	}
+
+	/// Unity serialization never leaves an inspector list null: an unset one is empty.
+	public static void Serialized(GameObject root)
+	{
+		foreach (MonoBehaviour component in root.GetComponentsInChildren<MonoBehaviour>(true))
+			for (Type type = component.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+				foreach (FieldInfo field in type.GetFields(DeclaredFields))
+					if (field.FieldType.IsArray && field.GetValue(component) == null && (field.IsPublic || field.IsDefined(typeof(SerializeField))))
+						field.SetValue(component, Array.CreateInstance(field.FieldType.GetElementType(), 0));
+	}
+
+	/// Reads an inspector field, private ones too.
+	public static T Field<T>(object target, string name)
+	{
+		for (Type type = target.GetType(); type != null; type = type.BaseType)
+		{
+			FieldInfo field = type.GetField(name, DeclaredFields);
+			if (field != null)
+				return (T)field.GetValue(target);
+		}
+		throw new MissingFieldException(name);
+	}
 
 	static bool Wirable(Type type)
 	{

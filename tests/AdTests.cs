@@ -38,7 +38,7 @@ public class AdTests : GameTest
 		Assert.True(Lib.front.activeSelf);
 		Assert.Equal(AdServer.ImageSize, Lib.front.transform.GetChild(0).GetComponent<RawImage>().texture.width);
 		Assert.True(new Texture2D(2, 2).LoadImage(File.ReadAllBytes(Cached("front1.png"))));
-		WebRequest post = WebHosts.Requests.Last(r => r.Method == "POST" && r.Url.Host == "uniad.example");
+		WebRequest post = WebHosts.Requests.Last(r => r.Method == "POST" && r.Url.Host == "uniad.example" && r.Form["type"] == "CPM");
 		Assert.Equal("F1|CPM|KO|" + PelraRaPlugin.DOMAIN_7DAY, post.Form["code"] + "|" + post.Form["type"] + "|" + post.Form["lang"] + "|" + post.Form["appCode"]);
 		Assert.EndsWith("F1", DM.GetData("front", ""));
 		Assert.Equal(string.Empty, PelraRaLibrary.Banner);
@@ -104,29 +104,19 @@ public class AdTests : GameTest
 
 	T Opened<T>() where T : RPopupController { return Game.popupRoot.GetComponentsInChildren<T>().LastOrDefault(); }
 
-	void AutoOpen(params RPopupController[] popups)
+	MainSceneManager Main()
 	{
-		GameObject holder = new GameObject("ScenePopupManager");
-		holder.SetActive(false);
-		ScenePopupManager manager = holder.AddComponent<ScenePopupManager>();
-		manager.m_CurScenePopup = popups;
-		foreach (RPopupController popup in popups) popup.isStartPopup = true;
-		holder.SetActive(true);
+		Game.sceneManager.OnChangeScene(CommonDefine.eScene.Scene_Main);
 		PlayerLoop.RunUntilIdle(600);
+		return MainSceneManager.Instance;
 	}
 
-	// J39 popups: the book and goods ads open by themselves, open their pages and, with "hide today" checked, stay shut
-	// until the server day changes; without the ad contract they never open. PrevADPop's link saves its reward flag.
+	// J39 popups: the main menu's book and goods ads open by themselves, open their pages and, with "hide today" checked, stay
+	// shut until the server day changes; without the ad contract they never open. PrevADPop's link saves its reward flag.
 	[Fact]
 	public void AdPopupsOpenTheirPagesAndHideForTheDay()
 	{
-		BookAdPop book = Boot.Part<BookAdPop>(null, "BookAdPop");
-		CharacterGoodsPop goods = Boot.Part<CharacterGoodsPop>(null, "CharacterGoodsPop");
-		goods.goodsSpriteArr = new Texture[] { new Texture2D(2, 2), new Texture2D(2, 2) };
-		goods.adURLArr = new[] { "http://goods.example/1", "http://goods.example/2" };
-		goods.adTitleKeyArr = new[] { "GOODS_1", "GOODS_2" };
-
-		AutoOpen(book);
+		Main();
 		BookAdPop openBook = Opened<BookAdPop>();
 		Assert.False(openBook.checkBox.value);
 		openBook.GoNetwork();
@@ -135,7 +125,6 @@ public class AdTests : GameTest
 		Game.popupManager.RemoveForceCurPop();
 		PlayerLoop.RunUntilIdle(600);
 
-		AutoOpen(goods);
 		CharacterGoodsPop openGoods = Opened<CharacterGoodsPop>();
 		openGoods.OnNextAD();
 		openGoods.OnGoADPage();
@@ -146,28 +135,31 @@ public class AdTests : GameTest
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal("True|True", DM.GetData("isShowBook", "") + "|" + DM.GetData("isShowGoods", ""));
 
-		AutoOpen(book, goods);
+		Main();
 		Assert.Null(Opened<BookAdPop>());
 		Assert.Null(Opened<CharacterGoodsPop>());
 
 		BillingServer.TimeOffset = TimeSpan.FromDays(1);
 		Game.conditionManager.OnNetworkOK();
 		PlayerLoop.RunUntilIdle(600);
-		AutoOpen(book);
+		Main();
+		for (int i = 0; i < 5 && Opened<BookAdPop>() == null; i++)	// the day's event rewards come first
+		{
+			Game.popupManager.RemoveForceCurPop();
+			PlayerLoop.RunUntilIdle(600);
+		}
 		Assert.NotNull(Opened<BookAdPop>());
 		Assert.Equal("False", DM.GetData("isShowBook", ""));
+		Game.popupManager.RemoveForceCurPop();
 		Game.popupManager.RemoveForceCurPop();
 		PlayerLoop.RunUntilIdle(600);
 
 		PelraRaPlugin.Instance.isInitSuccess = false;
-		AutoOpen(book, goods);
+		Main().OnGoPrevAD();
 		Assert.Null(Opened<BookAdPop>());
 		Assert.Null(Opened<CharacterGoodsPop>());
 
-		Game.popupManager.OpenPopupForce(Boot.Part<PrevADPop>(null, "PrevADPop"));
-		PlayerLoop.RunUntilIdle(600);
 		PrevADPop prev = Opened<PrevADPop>();
-		prev.rewardKey = "prevAdReward";
 		prev.GoNetwork();
 		Assert.StartsWith("https://ref.ad-brix.com/", Application.OpenedURLs.Last());
 		Assert.Equal("true", DM.GetData("prevAdReward", ""));

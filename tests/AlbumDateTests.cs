@@ -2,34 +2,12 @@ using System;
 using System.Linq;
 using CommonDefine;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
-/// J31-J35: the album, mini-story, record, date and his-room scenes, laid out as their scene files hold them. Story scripts are
-/// the story scene's: these tests stop at the hand-off (story data set, Scene_Story loaded).
+/// J31-J35: the album, mini-story, record, date and his-room scenes as host lays them out, reached as a user reaches them;
+/// the stories they open are read through the story scene.
 public class AlbumDateTests : GameTest
 {
-	public AlbumDateTests()
-	{
-		foreach (eScene s in new[] { eScene.Scene_Story, eScene.Scene_Gotya, eScene.Scene_WaitRoom, eScene.Scene_Prologue })
-			SceneManager.RegisterScene(s.ToString(), () => Root<RSceneController>(s).gameObject.SetActive(true));
-		SceneManager.RegisterScene(eScene.Scene_Album.ToString(), AlbumScene);
-	}
-
-	static T Root<T>(eScene scene) where T : RSceneController
-	{
-		T root = Boot.Scene<T>(scene, eScene.Scene_WaitRoom);
-		Boot.Part<Camera>(root.transform, "UICamera");
-		return root;
-	}
-
-	/// The scene's prefab for a part the scene instantiates (the wired stand-in child is set aside).
-	static T Prefab<T>(T wired) where T : Component
-	{
-		wired.gameObject.SetActive(false);
-		return GachaTests.Prefab<T>(typeof(T).Name);
-	}
-
 	CommonPop Alert()
 	{
 		CommonPop[] open = UnityEngine.Object.FindObjectsOfType<CommonPop>();
@@ -42,35 +20,39 @@ public class AlbumDateTests : GameTest
 		PlayerLoop.RunUntilIdle(300);
 	}
 
-	// ---- J31 album ----
-
-	static void AlbumScene()
+	/// The wait room (its package popup closed, my room's first-visit and chapter-unlock alerts seen), then a tap on its button
+	/// in the given place.
+	void WaitRoomTap(WaitPlaceManager.eWaitPlaceType place, string button)
 	{
-		AlbumSceneManager album = Root<AlbumSceneManager>(eScene.Scene_Album);
-		AlbumChapterSelectController chapters = (AlbumChapterSelectController)typeof(AlbumSceneManager).GetField("m_ChapterSelectPage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(album);
-		chapters.chapterUnit = Prefab(chapters.chapterUnit);
-		chapters.chapterUnit.UIColor = new Color[2];
-		AlbumStoryController stories = (AlbumStoryController)typeof(AlbumSceneManager).GetField("m_StorySelectPage", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(album);
-		stories.storyBtnUnit = Prefab(stories.storyBtnUnit);
-		stories.storyBtnUnit.btnColor = new Color[2];
-		stories.fullIllustObj.showIllustTweenAni = stories.fullIllustObj.gameObject.AddComponent<TweenAlpha>();
-		stories.fullIllustObj.gameObject.SetActive(false);
-		foreach (AlbumPuzzleController puzzle in stories.puzzleCtrl)
-			for (int i = 0; i < puzzle.puzzleUnit.Length; i++)
-			{
-				puzzle.puzzleUnit[i]._puzzleCharacterType = (eCharacterType)(i % 6);
-				puzzle.puzzleUnit[i].diableTweener = puzzle.puzzleUnit[i].gameObject.AddComponent<TweenAlpha>();
-			}
-		OtherAlbumController other = Boot.Part<OtherAlbumController>(album.transform, "OtherAlbum");
-		other.albumUnitArr[1].thisAlbumType = eAlbumType.Album_Twenty;
-		album.gameObject.SetActive(true);
+		Game.dataManager.SaveLocalData("MyRoomFirst", "true");
+		Game.dataManager.SaveCurData("NextAlbumOpenIndex", "-1");
+		Go(eScene.Scene_WaitRoom);
+		UnityEngine.Object.FindObjectOfType<PackagePop>().OnClosePopup();
+		WaitRoomSceneManager.Instance.waitRoomManager.OnChangeTapBtn(place);
+		PlayerLoop.RunUntilIdle(300);
+		WaitRoomSceneManager.Instance.GetComponentsInChildren<UIButton>().First(b => b.name == button).gameObject.SendMessage("OnClick");
+		PlayerLoop.RunUntilIdle(300);
 	}
+
+	/// Reads the opened story through the story scene: the cover closed, the last line (`last`) shown, then its end.
+	void ReadStory(string last)
+	{
+		StorySceneManager story = StorySceneManager.Instance;
+		story.coverMng.OnClose();
+		PlayerLoop.Frames(2);
+		story.OnNextEpisodePageBtn();
+		PlayerLoop.Frames(2);
+		Assert.Equal(last, Boot.Field<UILabel>(story.scriptMng, "m_ScriptLabel").text);
+		story.OnNextEpisodePageBtn();
+		PlayerLoop.RunUntilIdle(300);
+	}
+
+	// ---- J31 album ----
 
 	AlbumSceneManager OpenAlbum(bool twenty = false)
 	{
-		MemoryAlbumSelectPop select = Boot.Part<MemoryAlbumSelectPop>(null, "MemoryAlbumSelectPop");
-		Game.popupManager.OpenPopupForce(select);
-		select = UnityEngine.Object.FindObjectOfType<MemoryAlbumSelectPop>();
+		WaitRoomTap(WaitPlaceManager.eWaitPlaceType.MyRoom, "AlbumBtn");
+		MemoryAlbumSelectPop select = UnityEngine.Object.FindObjectOfType<MemoryAlbumSelectPop>();
 		if (twenty) select.OnTwentyBtn(); else select.OnNineteenBtn();
 		PlayerLoop.RunUntilIdle(300);
 		return AlbumSceneManager.Instance;
@@ -93,7 +75,7 @@ public class AlbumDateTests : GameTest
 		AlbumChapterUnit[] chapters = Chapters(album);
 		Assert.Equal(2, chapters.Length);
 		Assert.False(chapters[0].lockObj.activeSelf);
-		Assert.True(chapters[1].lockObj.activeSelf);
+		Assert.False(chapters[1].lockObj.activeSelf);	// my room's vintage furniture scores past its 10%
 
 		Game.goodsManager.SetGoodsValue(eGoodsType.AlbumKey, "2");
 		chapters[0].OnGoStoryPage();
@@ -112,6 +94,8 @@ public class AlbumDateTests : GameTest
 		Assert.Equal(eScriptType.Album_Nineteen, story.scriptType);
 		Assert.Equal("boy_2", story.storyInfo.StoryKey);
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
+		ReadStory("I remember every moment.");
+		Assert.Equal(eScene.Scene_Album, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
 	}
 
@@ -120,9 +104,6 @@ public class AlbumDateTests : GameTest
 	{
 		AlbumSceneManager album = OpenAlbum();
 		AlbumChapterUnit[] chapters = Chapters(album);
-		chapters[1].OnGoStoryPage();
-		Assert.Contains("DECO_ALERT_POP", Alert().mentLabel.text);
-
 		chapters[0].OnGoStoryPage();
 		AlbumStoryUnits[] stories = Stories(album);
 		stories[2].OnGoStoryBtn();
@@ -143,6 +124,7 @@ public class AlbumDateTests : GameTest
 		Assert.Single(Chapters(AlbumSceneManager.Instance));
 
 		Chapters(AlbumSceneManager.Instance)[0].OnGoStoryPage();
+		Assert.Contains("DECO_ALERT_POP", Alert().mentLabel.text);
 		Alert().OnOK();
 		PlayerLoop.RunUntilIdle(300);
 		Assert.Equal(eScene.Scene_Gotya, Game.sceneManager.curScene.curSceneType);
@@ -152,8 +134,11 @@ public class AlbumDateTests : GameTest
 	[Fact]
 	public void AlbumInducePopShowsTheBoyAndHisLine()
 	{
-		Game.dataManager.UIdata.albumInduceIndex = 1;
-		Game.popupManager.OpenPopupForce(Boot.Part<AlbumInducePop>(null, "AlbumInducePop"));
+		Game.dataManager.UIdata.albumInduceIndex = 1;	// as a story's end leaves it
+		Game.dataManager.SaveLocalData("MyRoomFirst", "true");
+		Go(eScene.Scene_WaitRoom);
+		WaitRoomSceneManager.Instance.waitRoomManager.OnChangeTapBtn(WaitPlaceManager.eWaitPlaceType.MyRoom);
+		PlayerLoop.RunUntilIdle(300);
 		AlbumInducePop pop = UnityEngine.Object.FindObjectOfType<AlbumInducePop>();
 		Assert.Equal("ALBUM_INDUCE_1", pop.induceInfoLabel.text);
 		Assert.Equal(eCharacterType.boy_2, pop.boyRoot.GetComponentInChildren<BoyObjectUnit>().thisCharacterType);
@@ -163,33 +148,8 @@ public class AlbumDateTests : GameTest
 
 	// ---- J34 dates ----
 
-	static SelectDateSceneManager DateScene()
-	{
-		SelectDateSceneManager date = Root<SelectDateSceneManager>(eScene.Scene_SelectDate);
-		DateStoryInfoController info = date.storyInfoCtrl;
-		info.boyBtnUnit = Prefab(info.boyBtnUnit);
-		DateTipBoxController tip = info.GetComponentInChildren<DateTipBoxController>(true);
-		tip.illustFileNameHeaderArr = new[] { "date_n1_{0}", "date_n2_{0}", "date_s1_{0}", "date_s2_{0}" };
-		tip.showBtnTypeList.AddRange(new[] { eDateType.NormalDate_1, eDateType.NormalDate_2, eDateType.SpecialDate_1, eDateType.SpecialDate_2 });
-		DatePreviewController preview = tip.GetComponentInChildren<DatePreviewController>(true);
-		preview.dateScriptUnit = Prefab(preview.dateScriptUnit);
-		preview.gameObject.SetActive(false);
-		DateCoupleLookUnit look = info.coupleLookCtrl.coupleLookUnit = Prefab(info.coupleLookCtrl.coupleLookUnit);
-		look.frameSpriteName = look.priceTagSpriteName = new[] { "off", "on", "worn" };
-		Boot.Part<DateSelectController>(date.transform, "DateSelect");
-		Boot.Part<DateShowCharacterController>(date.transform, "DateCharacter").changeTweener = date.gameObject.AddComponent<TweenAlpha>();
-		foreach (GirlObjectUnit girl in date.GetComponentsInChildren<GirlObjectUnit>(true))
-			girl.girlPartArr = Enumerable.Range(0, 13).Select(i => Boot.Part<UI2DSprite>(girl.transform, "Part" + i)).ToArray();
-		// The scene manager's SceneEnable runs after the scene's parts are enabled.
-		date.enabled = false;
-		date.gameObject.SetActive(true);
-		date.enabled = true;
-		return date;
-	}
-
 	DateTipBoxController OpenDates(eCharacterType boy, eDateType type)
 	{
-		SceneManager.RegisterScene(eScene.Scene_SelectDate.ToString(), () => DateScene());
 		Go(eScene.Scene_SelectDate);
 		SelectDateSceneManager date = (SelectDateSceneManager)Game.sceneManager.curScene;
 		date.storyInfoCtrl.OnSelectBoyBtn(boy);
@@ -210,6 +170,10 @@ public class AlbumDateTests : GameTest
 		Assert.Equal("Datas/DateData/DateStory/NormalDate_2_boy_2", story.loadFilePath);
 		Assert.Equal(eScriptType.NormalDate_2, story.scriptType);
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
+		ReadStory("I'd like that.");
+		UnityEngine.Object.FindObjectOfType<StoryDateObject>().OnGoDatePage();
+		PlayerLoop.RunUntilIdle(300);
+		Assert.Equal(eScene.Scene_SelectDate, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
 	}
 
@@ -248,34 +212,12 @@ public class AlbumDateTests : GameTest
 
 	// ---- J35 his room ----
 
-	static void HisRoomScene()
-	{
-		HisRoomSceneManager room = Root<HisRoomSceneManager>(eScene.Scene_HisRoom);
-		room.curScenePopArr[0] = ChoiceHisRoom();
-		room.itemUnit = Prefab(room.itemUnit);
-		room.itemUnit.spinoffAccIndexArr = new[] { 0 };
-		room.itemUnit.canWearAccType = new[] { eBoyLookType.DefaultLook, eBoyLookType.SpinOffLook };
-		SpinOffStoryManager stories = room.storyMng;
-		stories.tipMent.showTweener = stories.tipMent.gameObject.AddComponent<TweenAlpha>();
-		stories.spinOffStoryUnit = new SpinOffStoryUnit[2];
-		for (int i = 0; i < 2; i++)
-		{
-			SpinOffStoryUnit unit = stories.spinOffStoryUnit[i] = Boot.Part<SpinOffStoryUnit>(stories.transform, "Story" + i);
-			Boot.Set(unit, "m_StoryIndex", i);
-			unit.tipMent = stories.tipMent;
-		}
-		room.gameObject.SetActive(true);
-	}
-
-	static ChoiceHisRoomPop ChoiceHisRoom()
-	{
-		return Boot.Part<ChoiceHisRoomPop>(null, "ChoiceHisRoomPop");
-	}
-
 	ChoiceHisRoomPop EnterRoom(eCharacterType boy)
 	{
-		SceneManager.RegisterScene(eScene.Scene_HisRoom.ToString(), HisRoomScene);
-		Game.popupManager.OpenPopupForce(ChoiceHisRoom());
+		if (Game.sceneManager.curScene is HisRoomSceneManager room)
+			room.OnChangeOtherRoomBtn();
+		else
+			WaitRoomTap(WaitPlaceManager.eWaitPlaceType.OutSide, "HisRoomBtn");
 		ChoiceHisRoomPop pop = UnityEngine.Object.FindObjectOfType<ChoiceHisRoomPop>();
 		pop.unitRoot.GetComponentInChildren<ChoiceHisRoomUnit>().OnSelectUnit(boy);
 		pop.OnEnterHisRoom();
@@ -308,6 +250,10 @@ public class AlbumDateTests : GameTest
 		Assert.Equal("Datas/SpinOffStory/SpinOffStory_boy_3_1", story.loadFilePath);
 		Assert.Equal("boy_3_1", story.storyInfo.StoryKey);
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
+		ReadStory("I'm glad you showed me.");
+		UnityEngine.Object.FindObjectOfType<StorySpinOffObject>().OnGoSpinOffPage();
+		PlayerLoop.RunUntilIdle(300);
+		Assert.Equal(eScene.Scene_HisRoom, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
 	}
 
@@ -331,29 +277,9 @@ public class AlbumDateTests : GameTest
 
 	// ---- J32 mini-stories ----
 
-	static void MiniStoryScene()
-	{
-		MiniStorySceneManager mini = Root<MiniStorySceneManager>(eScene.Scene_MiniStory);
-		foreach (MiniStoryPageController wired in mini.pageGroupArr)
-			wired.gameObject.SetActive(false);
-		MiniStoryPageController list = Boot.Part<MiniStoryPageController>(mini.transform, "StoryListPage");
-		list.pageType = MiniStorySceneManager.ePageType.WaitRoom;
-		StoryUnitController units = Boot.Part<StoryUnitController>(list.transform, "StoryUnits");
-		units.storyUnit = Prefab(units.storyUnit);
-		mini.miniStoryPageCtrl.pageType = MiniStorySceneManager.ePageType.MiniStory;
-		mini.pageGroupArr = new[] { list, mini.miniStoryPageCtrl };
-		for (int i = 0; i < mini.miniStoryPageCtrl.characterUnit.Length; i++)
-			mini.miniStoryPageCtrl.characterUnit[i].curTransIndex = i;
-		foreach (MiniStoryScriptUnit unit in mini.GetComponentsInChildren<MiniStoryScriptUnit>(true))
-			unit.speechTweenAni = unit.gameObject.AddComponent<TweenAlpha>();
-		mini.miniStoryPageCtrl.camCtrl.cameraTweener = mini.miniStoryPageCtrl.camCtrl.gameObject.AddComponent<TweenPosition>();
-		mini.gameObject.SetActive(true);
-	}
-
 	MiniStoryBtnUnit[] OpenMiniStories(int attendDays)
 	{
 		Game.dataManager.SaveCurData(UIData.SPECIAL_ATTEND_DAY_CHECK, attendDays.ToString());
-		SceneManager.RegisterScene(eScene.Scene_MiniStory.ToString(), MiniStoryScene);
 		Go(eScene.Scene_MiniStory);
 		return MiniStorySceneManager.Instance.GetComponentInChildren<StoryUnitController>().unitRoot.GetComponentsInChildren<MiniStoryBtnUnit>();
 	}
@@ -389,29 +315,8 @@ public class AlbumDateTests : GameTest
 
 	// ---- J33 record gallery ----
 
-	static void RecordScene()
-	{
-		RecordSceneManager record = Root<RecordSceneManager>(eScene.Scene_Record);
-		RecordShowIllustObj show = Boot.Part<RecordShowIllustObj>(record.transform, "ShowIllust");
-		foreach (RecordDateBoyAlbumUnit unit in record.dateMng.albumMng.albumUnit)
-		{
-			unit.showIllustObj = show;
-			unit.illustFileName = new[] { "illust_lock", "illust_open" };
-			unit.fullIllustFileNameHeader = "happy_{0}";
-		}
-		record.dateMng.albumMng.albumUnit[0].illustType = eScriptType.HappyEnding;
-		RecordSelectBoyManager boys = Boot.Part<RecordSelectBoyManager>(record.transform, "SelectBoy");
-		boys.boyBtnUnit = Prefab(boys.boyBtnUnit);
-		boys.selectBoyMng.sdTweener = boys.selectBoyMng.gameObject.AddComponent<TweenAlpha>();
-		RecordMinicutController minicuts = Boot.Part<RecordMinicutController>(record.transform, "Minicuts");
-		minicuts.minicutUnit = Prefab(minicuts.minicutUnit);
-		minicuts.minicutUnit.showIllustObj = show;
-		record.gameObject.SetActive(true);
-	}
-
 	RecordSceneManager OpenRecord()
 	{
-		SceneManager.RegisterScene(eScene.Scene_Record.ToString(), RecordScene);
 		Go(eScene.Scene_Record);
 		return (RecordSceneManager)Game.sceneManager.curScene;
 	}
@@ -452,20 +357,40 @@ public class AlbumDateTests : GameTest
 	{
 		RecordSceneManager record = OpenRecord();
 		RecordDateBoyAlbumUnit illust = record.dateMng.albumMng.albumUnit[0];
-		illust.showIllustObj.illustRoot.SetActive(false);
 		illust.OnSelectIllust();
 		Assert.False(illust.showIllustObj.illustRoot.activeSelf);
 		record.OnShowNormalEnding();
 		Assert.Contains("NORMAL_ENDING_ALERT", Alert().mentLabel.text);
 		record.ShowPrologue();
 		PlayerLoop.RunUntilIdle(300);
-		Assert.Equal(eScene.Scene_Prologue, Game.sceneManager.curScene.curSceneType);
+		Assert.Equal(eScriptType.Prologue, Game.dataManager.storyData.storyResourceData.scriptType);	// the prologue scene hands it to the story scene
 
 		Game.dataManager.SaveCurData(StoryData.IS_COMPLETE_ENDING, "true");
 		OpenRecord().OnShowNormalEnding();
 		PlayerLoop.RunUntilIdle(300);
 		Assert.Equal(eScriptType.NormalEnding, Game.dataManager.storyData.storyResourceData.scriptType);
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
+	public void BackFromTheRecordReachedThroughTheDownloadGoesToTheMainMenu()
+	{
+		Game.dataManager.SaveCurData("GirlFirstlName", "Kim");
+		Go(eScene.Scene_Main);
+		while (!Game.popupManager.IsNullList())	// the main menu's ads, closed
+		{
+			Game.backManager.GoBackPage();
+			PlayerLoop.RunUntilIdle(300);
+		}
+		((MainSceneManager)Game.sceneManager.curScene).OnChangeScene(eScene.Scene_Record);
+		PlayerLoop.Frames(3);
+		Assert.Equal(eScene.Scene_ResourceDown, Game.sceneManager.curScene.curSceneType);
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(eScene.Scene_Record, Game.sceneManager.curScene.curSceneType);
+		Game.sceneManager.curScene.OnBackButton();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(eScene.Scene_Main, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
 	}
 }

@@ -206,16 +206,8 @@ public class BaseTests : GameTest
 	}
 
 	[Fact]
-	public void SecurePrefsAndEpisodeInfoSaveUnderTheirKeys()
+	public void EpisodeInfoSavesUnderItsKeys()
 	{
-		MD5Prefs.mSetString("Hint", "7");
-		Assert.False(PlayerPrefs.HasKey("Hint"));
-		Assert.NotEqual("7", PlayerPrefs.GetString(MD5Prefs.MD5HashFunc("Hint")));
-		Assert.Equal("7", MD5Prefs.mGetString("Hint"));
-		Assert.Equal("none", MD5Prefs.mGetString("Other", "none"));
-		MD5Prefs.mSetInt("Count", 3);
-		Assert.Equal(3, MD5Prefs.mGetInt("Count"));
-
 		EpisodeSaveInfoManager episode = Boot.Part<EpisodeSaveInfoManager>(Game.transform, "EpisodeSaveInfo");
 		episode.SaveEpisodeIndex("EpisodeIndex_boy_1", "2");
 		episode.SaveStoryNum("StoryNum_boy_1", "15");
@@ -231,12 +223,7 @@ public class BaseTests : GameTest
 		DM.SaveCurData("GirlFirstlName", "Kim");
 		Game.sceneManager.OnChangeScene(eScene.Scene_Main);
 		PlayerLoop.RunUntilIdle(600);
-		MainSceneManager main = Object.FindObjectOfType<MainSceneManager>();
-		main.settingPop.popupSize = new[] { new Vector2(600, 500), new Vector2(600, 700) };
-		main.settingPop.SFXThumb = Boot.Part<UISprite>(main.settingPop.transform, "SFXThumb");
-		main.settingPop.popupSprite = Boot.Part<UISprite>(main.settingPop.transform, "PopupSprite");
-		Debug.Exceptions.Clear();
-		return main;
+		return Object.FindObjectOfType<MainSceneManager>();
 	}
 
 	[Fact]

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using BundleManager;
 using CommonDefine;
 using UnityEngine;
@@ -12,29 +11,23 @@ public class CharacterTests : GameTest
 	public CharacterTests()
 	{
 		Debug.Exceptions.Clear();
-		// The character prefabs with their inspector lists, as the game ships them under Resources.
-		Resources.Register("Prefabs/Character/Girl/girl", () =>
-		{
-			GirlObjectUnit unit = GameObject.CreatePrefab("girl").AddComponent<GirlObjectUnit>();
-			unit.girlPartArr = new UI2DSprite[13];
-			for (int i = 0; i < unit.girlPartArr.Length; i++)
-				unit.girlPartArr[i] = Boot.Part<UI2DSprite>(unit.transform, "part" + i);
-			unit.setItemTypeArr = new[] { eGirlLookType.CoupleLook, eGirlLookType.SpecialLook };
-			unit.couplePoseTypeArr = new[] { eCouplePoseType.ShoulderCouple };
-			unit.coupleArmPose = new List<eCouplePoseType> { eCouplePoseType.ShoulderCouple };
-			unit.objectPose = new List<eCouplePoseType> { eCouplePoseType.ShoulderCouple };
-			Boot.Fill(unit);
-			return unit.gameObject;
-		});
-		Resources.Register("Prefabs/Character/NPC/Jin", () =>
-		{
-			NPCObjectUnit unit = GameObject.CreatePrefab("Jin").AddComponent<NPCObjectUnit>();
-			unit.poseArr = new[] { Boot.Part<NPCPoseUnit>(unit.transform, "DefaultPose"), null };
-			return unit.gameObject;
-		});
 		Game.StartCoroutine(new BundleLogic().LoadBundles());
 		PlayerLoop.RunUntilIdle(300);
+		// The closet: the wait room's cloth cabinet.
+		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
+		PlayerLoop.RunUntilIdle(600);
+		WaitRoomSceneManager.Instance.outSideContents.OnClothCabinet();
+		PlayerLoop.RunUntilIdle(600);
 		girl = Object.Instantiate(Game.dataManager.characterData.GetGirlUnit());
+	}
+
+	/// She owns the look's part (a set: all its parts) and taps it in the closet (five units per eGirlNormalLookType, in eNormalLookParts order).
+	void Wear(eGirlNormalLookType look, eNormalLookParts part)
+	{
+		for (eNormalLookParts owned = eNormalLookParts.Acc; owned <= eNormalLookParts.Bottom; owned++)
+			if (part == eNormalLookParts.Set || part == owned)
+				Game.dataManager.SaveCurData(string.Format(CharacterData.HAVE_GIRL_LOOK, look, owned), "true");
+		WaitRoomSceneManager.Instance.outSideContents.GetComponentsInChildren<CabinetMyLookUnit>()[5 * (int)look + (int)part].OnSelectItem();
 	}
 
 	UI2DSprite Part(int index) { return girl.girlPartArr[index]; }
@@ -59,7 +52,7 @@ public class CharacterTests : GameTest
 		Assert.False(girl.emotionMarkCtrl.emotionMarks[0].activeSelf);
 
 		// Wearing the Fairy set in the closet redraws her in its parts, with its deco.
-		EventManager.EVENT_SELECT_MY_LOOK_ITEM(eGirlNormalLookType.Fairy, eNormalLookParts.Set, true);
+		Wear(eGirlNormalLookType.Fairy, eNormalLookParts.Set);
 		Assert.Equal(eGirlLookType.NormalLook, character.GetSavedGirlLookType());
 		Assert.True(girl.lookGroupArr[0].activeSelf);
 		Assert.Equal("g1_hair_1.png", Sprite(Part(4)));
@@ -78,11 +71,11 @@ public class CharacterTests : GameTest
 	[Fact]
 	public void TakenOffAccessoryIsHidden()
 	{
-		EventManager.EVENT_SELECT_MY_LOOK_ITEM(eGirlNormalLookType.Premium, eNormalLookParts.Acc, true);
+		Wear(eGirlNormalLookType.Premium, eNormalLookParts.Acc);
 		Assert.True(Part(10).gameObject.activeSelf);
 		Assert.Equal("g1_acc_2.png", Sprite(Part(10)));
 
-		EventManager.EVENT_SELECT_MY_LOOK_ITEM(eGirlNormalLookType.Premium, eNormalLookParts.Acc, true);
+		Wear(eGirlNormalLookType.Premium, eNormalLookParts.Acc);
 		Assert.Equal(string.Empty, Game.dataManager.characterData.GetGirlNormalLookWearDataArr()[1]);
 		Assert.False(Part(10).gameObject.activeSelf);
 		Assert.Equal("g1_hair_0.png", Sprite(Part(4)));

@@ -1,11 +1,9 @@
 using System;
 using CommonDefine;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
-/// J30: the gacha scene (Scene_Gotya), laid out as its scene file holds it: five prize managers with equal rates, a turtle
-/// and egg animations whose clips carry the animation events the game's handlers rely on.
+/// J30: the gacha scene (Scene_Gotya) as host lays it out.
 public class GachaTests : GameTest
 {
 	GotyaSceneManager scene;
@@ -13,45 +11,9 @@ public class GachaTests : GameTest
 	public GachaTests()
 	{
 		UnityEngine.Random.InitState(30);
-		SceneManager.RegisterScene(eScene.Scene_Gotya.ToString(), () => scene = GotyaScene());
 		Game.sceneManager.OnChangeScene(eScene.Scene_Gotya);
 		PlayerLoop.RunUntilIdle(300);
-	}
-
-	public static AnimationClip Clip(string name, float length, string evt)
-	{
-		AnimationClip clip = new AnimationClip(name, length);
-		clip.AddEvent(length, evt);
-		return clip;
-	}
-
-	public static T Prefab<T>(string name) where T : Component
-	{
-		T part = GameObject.CreatePrefab(name).AddComponent<T>();
-		Boot.Fill(part);
-		return part;
-	}
-
-	static GotyaSceneManager GotyaScene()
-	{
-		GotyaSceneManager gotya = Boot.Scene<GotyaSceneManager>(eScene.Scene_Gotya, eScene.Scene_WaitRoom);
-		GotyaResultController result = gotya.gotyaResultCtrl;
-		gotya.turtleActionCtrl = result.turtleActionCtrl;
-		Animator turtle = gotya.turtleActionCtrl.turAni = gotya.turtleActionCtrl.gameObject.AddComponent<Animator>();
-		turtle.states.Add(Clip("ResutEggAni", 1f, "EndResultAction"));
-		result.m_EggResultObj = Prefab<EggResultAniController>("EggResult");
-		Animator egg = result.m_EggResultObj.eggResultAni = result.m_EggResultObj.gameObject.AddComponent<Animator>();
-		egg.states.Add(Clip("EggResult", 1f, "OnEndEggAction"));
-		egg.states.Add(Clip("EndEggEffect", 1f, "OnEndEggAction"));
-		result.resultItemObj = Prefab<GotyaResultItem>("GotyaResultItem");
-		result.gotyaItemArr = new GotyaItemController[] { gotya.albumKeyMngr, gotya.decoItemMngr, gotya.inviteTicketMngr, gotya.specialClothMngr, gotya.interiorMngr };
-		for (int i = 0; i < result.gotyaItemArr.Length; i++)
-			Boot.Set(result.gotyaItemArr[i], "gotyaRateInfo", new GotyaRateInfo { gotyaItemType = (eGotyaItemType)i, gotyaRate = "20" });
-		Boot.Part<Camera>(gotya.transform, "UICamera");
-		gotya.bonusCtrl.timerMinute = 10;
-		gotya.bonusCtrl.btnStateObjArr = new[] { new GameObject("Enable"), new GameObject("Disable") };
-		gotya.gameObject.SetActive(true);
-		return gotya;
+		scene = (GotyaSceneManager)Game.sceneManager.curScene;
 	}
 
 	/// Every prize the player owns, of all five kinds.

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using CommonDefine;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 /// Rewards, like points, attendance, missions and limited offers (J25-J29), on the server time of the billing stand-in.
@@ -10,29 +9,36 @@ public class RewardTests : GameTest
 {
 	static void Idle() { PlayerLoop.RunUntilIdle(600); }
 
-	/// An inactive holder: parts whose OnEnable reads their inspector references are wired before it goes on.
-	static GameObject Room()
+	/// Into the wait room as from the main menu (again: the popups left closed, the scene loaded anew); returns its T popup if one opened.
+	T WaitRoom<T>() where T : Component
 	{
-		GameObject room = new GameObject("Room");
-		room.SetActive(false);
-		return room;
+		while (!Game.popupManager.IsNullList())
+			Game.popupManager.RemoveForceCurPop();
+		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
+		Idle();
+		return Shown<T>();
 	}
 
-	static void Reenable(Component part)
+	static T Part<T>() where T : Component
 	{
-		part.gameObject.SetActive(false);
-		part.gameObject.SetActive(true);
+		return WaitRoomSceneManager.Instance.GetComponentInChildren<T>(true);
+	}
+
+	void Tap(string button)
+	{
+		WaitRoomSceneManager.Instance.GetComponentsInChildren<UIButton>().First(b => b.name == button).gameObject.SendMessage("OnClick");
+		Idle();
+	}
+
+	/// To my room and back outside: what is outside shows anew.
+	static void BackOutside()
+	{
+		WaitRoomSceneManager.Instance.waitRoomManager.OnChangeTapBtn(WaitPlaceManager.eWaitPlaceType.MyRoom);
+		WaitRoomSceneManager.Instance.waitRoomManager.OnChangeTapBtn(WaitPlaceManager.eWaitPlaceType.OutSide);
 	}
 
 	DataManager DM { get { return Game.dataManager; } }
 	int Gold { get { return int.Parse(Game.goodsManager.canBuyValue); } }
-
-	T Open<T>(T popup) where T : RPopupController
-	{
-		Game.popupManager.OpenPopupForce(popup);
-		Idle();
-		return Shown<T>();
-	}
 
 	T Shown<T>() where T : Component
 	{
@@ -51,23 +57,6 @@ public class RewardTests : GameTest
 		BillingServer.TimeOffset = TimeSpan.FromDays(days);
 		Game.conditionManager.OnNetworkOK();
 		Idle();
-	}
-
-	/// A scene's popup list with one start popup, checked when the scene starts.
-	T ScenePopup<T>() where T : RPopupController
-	{
-		T prefab = Boot.Part<T>(null, typeof(T).Name);
-		prefab.isStartPopup = true;
-		ScenePopupManager scenePopups = Boot.Part<ScenePopupManager>(null, "ScenePopups");
-		scenePopups.m_CurScenePopup = new RPopupController[] { prefab };
-		Idle();
-		return Shown<T>();
-	}
-
-	/// The heroine's 13 body-part sprites, as her prefab holds them.
-	static void WithParts(GirlObjectUnit girl)
-	{
-		girl.girlPartArr = Enumerable.Range(0, 13).Select(i => Boot.Part<UI2DSprite>(girl.transform, "Part" + i)).ToArray();
 	}
 
 	/// Runs frames until a T popup shows (a reward list waits on its popups, so the loop is never idle meanwhile).
@@ -113,13 +102,7 @@ public class RewardTests : GameTest
 		Assert.Single(CloseRewardPops());
 		Assert.Equal("Couple_boy_2", DM.GetData("rewardPack", ""));
 
-		// the wait room's heroine (dressed by the listener's events) and the listener
-		GameObject room = Room();
-		WithParts(Boot.Part<GirlObjectUnit>(room.transform, "Girl"));
-		WithParts(Boot.Part<WaitRoomPrizeRewardListener>(room.transform, "PrizeRewardListener").changeLookPopObj.girlUnitData);
-		room.SetActive(true);
-		Idle();
-		Shown<ChangeLookPop>().OnClosePopup();
+		WaitRoom<ChangeLookPop>().OnClosePopup();
 		Idle();
 		Assert.True(DM.characterData.IsHaveBoyItem(eCharacterType.boy_2, eBoyLookType.CoupleLook, 1));
 		Assert.Equal(eCharacterType.boy_2, DM.characterData.GetCoupleLookBoy());
@@ -142,7 +125,7 @@ public class RewardTests : GameTest
 		for (int i = 0; i < 6; i++)
 			DM.UIdata.SaveSpecialAttendancePlus();
 		int gold = Gold;
-		DailyAttendancePop pop = ScenePopup<DailyAttendancePop>();
+		DailyAttendancePop pop = WaitRoom<DailyAttendancePop>();
 		Assert.NotNull(pop);
 		Assert.Equal(gold + 300, Gold);
 		Assert.Equal(Game.conditionManager.Date.ToString(), DM.GetData("DailyAttendDay", ""));
@@ -153,9 +136,9 @@ public class RewardTests : GameTest
 		Game.popupManager.RemoveForceCurPop();
 		Idle();
 
-		Assert.Null(ScenePopup<DailyAttendancePop>());	// same server day: not queued
+		Assert.Null(WaitRoom<DailyAttendancePop>());	// same server day: not queued
 		ServerDaysLater(1);
-		Assert.NotNull(ScenePopup<DailyAttendancePop>());
+		Assert.NotNull(WaitRoom<DailyAttendancePop>());
 		Assert.Equal(gold + 900, Gold);
 		Assert.Empty(Debug.Exceptions);
 	}
@@ -165,24 +148,20 @@ public class RewardTests : GameTest
 	public void AttendanceBeforeFiveSpecialDaysNotQueuedAndSpecialDayUnit()
 	{
 		int gold = Gold;
-		Assert.Null(ScenePopup<DailyAttendancePop>());
+		Assert.Null(WaitRoom<DailyAttendancePop>());
 		Assert.Equal(gold, Gold);
 
 		AttendanceUnit day2 = XmlParser.Read<AttendanceUnit>("Datas/SpecialAttendanceData")[1];
-		GameObject room = Room();
-		SpecialAttendanceUnit unit = Boot.Part<SpecialAttendanceUnit>(room.transform, "SpecialAttendanceUnit");
-		unit.UIColor = new[] { Color.black, Color.white, Color.black, Color.white };
-		unit.newDayMarkTweener = Boot.Part<TweenScale>(unit.transform, "NewDayMark");
-		unit.characterSprite = Boot.Part<UISprite>(unit.transform, "Character");
-		room.SetActive(true);
+		SpecialAttendanceUnit unit = UnityEngine.Object.Instantiate(Boot.SpecialAttendanceUnitPrefab());
 		unit.SetUnit(day2, 2, true, true);
 		Assert.Equal("SD_boy_2", unit.characterSprite.spriteName);
 		Assert.Equal("X1", unit.prizeValue.text);
 		Assert.True(unit.getPrizeCompleteObj.activeSelf);
 		Assert.True(unit.newDayMarkTweener.enabled);
 
-		SceneManager.RegisterScene(eScene.Scene_MiniStory.ToString(), () => Boot.Scene<RSceneController>(eScene.Scene_MiniStory, eScene.Scene_WaitRoom).gameObject.SetActive(true));
-		Open(Boot.Part<MiniStoryAttendCompletePop>(null, "MiniStoryAttendCompletePop")).OnGoToMiniStoryBtn();
+		WaitRoomSceneManager.Instance.waitRoomManager.OnChangeTapBtn(WaitPlaceManager.eWaitPlaceType.MyRoom);
+		Tap("MiniStoryAttendBtn");
+		Shown<MiniStoryAttendCompletePop>().OnGoToMiniStoryBtn();
 		Idle();
 		Assert.Equal(eScene.Scene_MiniStory, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
@@ -192,11 +171,10 @@ public class RewardTests : GameTest
 	[Fact]
 	public void LikePointBarsAttractionAlertAndToasts()
 	{
-		GameObject room = Room();
-		AttractionObjectController bar = Boot.Part<AttractionObjectController>(room.transform, "AttractionBar");
-		bar.changeAttractionValueAlert.showTween = Boot.Part<TweenScale>(bar.transform, "ShowTween");
-		bar.changeAttractionValueAlert.alertValueLabel = Boot.Part<UILabel>(bar.transform, "AlertValue");
-		room.SetActive(true);
+		DM.storyData.isShowEndingToast = true;
+		WaitRoom<PackagePop>();
+		Assert.False(DM.storyData.isShowEndingToast);	// the ending toast shown
+		AttractionObjectController bar = Part<AttractionObjectController>();
 		DM.characterData.SaveCharacterAttractiveForce(eCharacterType.boy_1, 1000);
 		DM.characterData.SaveCharacterAttractiveForce(eCharacterType.boy_2, 1000);
 		DM.characterData.SetGirlAttractionValue(500, true);
@@ -204,24 +182,20 @@ public class RewardTests : GameTest
 		Assert.Equal("50 %", bar.changeAttractionValueAlert.attractionPercent.text);
 		Assert.Equal(0.5f, bar.changeAttractionValueAlert.progressBar.value);
 
-		LikePointCheckPopup prefab = Boot.Part<LikePointCheckPopup>(null, "LikePointCheckPopup");
-		prefab.boyUnit.typeColorArr = new[] { Color.black, Color.white, Color.black, Color.white };
-		prefab.boyUnit.curAttractiveType = Boot.Part<UILabel>(prefab.boyUnit.transform, "AttractiveType");
-		LikePointCheckUnit[] units = Open(prefab).unitRoot.GetComponentsInChildren<LikePointCheckUnit>();
+		Tap("LikePointBtn");
+		LikePointCheckUnit[] units = Shown<LikePointCheckPopup>().unitRoot.GetComponentsInChildren<LikePointCheckUnit>();
 		Assert.Equal(6, units.Length);
 		Assert.Equal("100", units[0].attractiveValue.text);	// (1000 + 500) / 1500
 		Assert.NotEqual("LIKE_POINT_TYPE_2", units[0].curAttractiveType.text);
 		Assert.Equal("94", units[1].attractiveValue.text);	// 1500 / 1600: below 100 % -> naff
 		Assert.Equal("LIKE_POINT_TYPE_2", units[1].curAttractiveType.text);
 
-		DM.storyData.isShowEndingToast = true;
-		Boot.Part<WaitRoomEndingAlertToastPop>(null, "EndingToast");
-		WaitRoomGoldToastPop goldToast = Boot.Part<WaitRoomGoldToastPop>(null, "GoldToast");
-		goldToast.SetGoldToast("500", null, "OnEndToast");
+		MyRoomCheckToastAlert toasts = Part<MyRoomCheckToastAlert>();
+		WaitRoomGoldToastPop goldToast = UnityEngine.Object.Instantiate(toasts.goldToastPop);
+		goldToast.SetGoldToast("500", toasts.gameObject, "OnEndToast");
 		Assert.Equal("GET_GOLD_VALUE_ALERT", goldToast.goldLabel.text);
 		goldToast.OnEndShowTween();
 		Idle();
-		Assert.False(DM.storyData.isShowEndingToast);
 		Assert.True(goldToast == null);
 		Assert.Empty(Debug.Exceptions);
 	}
@@ -230,12 +204,9 @@ public class RewardTests : GameTest
 	[Fact]
 	public void DailyOfferwallMissionGoldMarkAndNextDayReset()
 	{
-		GameObject room = Room();
-		WaitRoomDailyMissionChecker checker = Boot.Part<WaitRoomDailyMissionChecker>(room.transform, "MissionChecker");
-		room.SetActive(true);
-		DailyMissionPop prefab = Boot.Part<DailyMissionPop>(null, "DailyMissionPop");
-		Game.popupManager.OpenPopupForce(prefab);
-		PlayerLoop.Frames(3);
+		WaitRoom<PackagePop>();
+		WaitRoomDailyMissionChecker checker = Part<WaitRoomDailyMissionChecker>();
+		Tap("DailyMissionBtn");
 		DailyMissionPop pop = Shown<DailyMissionPop>();
 		Assert.True(pop.stateBtnArr[0].activeSelf);	// do the mission
 		Assert.False(checker.newMark.activeSelf);
@@ -253,8 +224,7 @@ public class RewardTests : GameTest
 		Assert.False(checker.newMark.activeSelf);
 
 		ServerDaysLater(1);
-		Game.popupManager.OpenPopupForce(prefab);
-		PlayerLoop.Frames(3);
+		Tap("DailyMissionBtn");
 		Assert.True(Shown<DailyMissionPop>().stateBtnArr[0].activeSelf);
 		Assert.Equal(0, DM.characterData.GetMissionCount(eSpecialRewardType.OfferWall));
 		Assert.False(DM.characterData.IsGetDailyReward(eSpecialRewardType.OfferWall));
@@ -265,10 +235,9 @@ public class RewardTests : GameTest
 	[Fact]
 	public void SpecialVideoMissionPaysOnlyAFinishedTier()
 	{
-		SpecialRewardPop prefab = Boot.Part<SpecialRewardPop>(null, "SpecialRewardPop");
-		prefab.missionUnit.completeStateSpriteName = new[] { "mission_off", "mission_on" };
-		prefab.missionUnit.goldStateSpriteName = new[] { "gold_off", "gold_on" };
-		SpecialRewardMissionUnit unit = Open(prefab).specialRewardRoot.GetComponentsInChildren<SpecialRewardMissionUnit>()[0];
+		WaitRoom<PackagePop>();
+		Tap("SpecialRewardBtn");
+		SpecialRewardMissionUnit unit = Shown<SpecialRewardPop>().specialRewardRoot.GetComponentsInChildren<SpecialRewardMissionUnit>()[0];
 		Assert.True(unit.showVideoAdBtn.activeSelf);	// the MovAds mission
 		int gold = Gold;
 		unit.OnGetCompleteReward();	// 0/3
@@ -298,26 +267,25 @@ public class RewardTests : GameTest
 		Game.SDKManager.inAppManager.InAppPurchase("ilzzin2_pk_everygold");
 		CloseRewardPops();
 		Idle();
-		GameObject room = Room();
-		EverydayGoldEvent ev = Boot.Part<EverydayGoldEvent>(room.transform, "EverydayGold");
-		room.SetActive(true);
+		WaitRoom<PackagePop>();
+		EverydayGoldEvent ev = Part<EverydayGoldEvent>();
 		Assert.True(ev.eventObj.activeSelf);
 		Assert.True(ev.goldGetAlertGroup.activeSelf);
 
 		int gold = Gold;
 		ev.OnGoldReward();
 		ev.OnGoldReward();
-		Reenable(ev);
+		BackOutside();
 		ev.OnGoldReward();
 		Assert.Equal(gold + 5000, Gold);
 		Assert.False(ev.goldGetAlertGroup.activeSelf);
 
 		ServerDaysLater(1);
-		Reenable(ev);
+		BackOutside();
 		ev.OnGoldReward();
 		Assert.Equal(gold + 10000, Gold);
 		ServerDaysLater(15);
-		Reenable(ev);
+		BackOutside();
 		Assert.False(ev.eventObj.activeSelf);
 		Assert.Empty(Debug.Exceptions);
 	}
@@ -327,29 +295,23 @@ public class RewardTests : GameTest
 	[Fact]
 	public void PackagePopHiddenForTheDayAndLimitedOfferEnds()
 	{
-		PackagePop pop = Open(Boot.Part<PackagePop>(null, "PackagePop"));
+		PackagePop pop = WaitRoom<PackagePop>();
 		pop.OnDontShowTodayCheck(true);
 		pop.OnClosePopup();
 		Idle();
-		Assert.Null(ScenePopup<PackagePop>());
+		Assert.Null(WaitRoom<PackagePop>());
 		ServerDaysLater(1);
-		pop = ScenePopup<PackagePop>();
+		pop = WaitRoom<PackagePop>();
 		Assert.NotNull(pop);
 		Assert.Equal("False", DM.GetData("isShowPK", ""));
 
-		GameObject room = Room();
-		EventTimerCheck timer = Boot.Part<EventTimerCheck>(room.transform, "LimitedTimer");
-		Boot.Set(timer, "INAPP_KEY", "ilzzin2_pk_boyticket");	// sold for 3 days
-		timer.curObj = pop.selectTapGroup[0].gameObject;
-		timer.eventEndCallObj = pop.gameObject;
-		timer.eventEndCallFunc = "OnEndLimitedEvent";
-		timer.timeInfoLabelLocalizeKey = "LIMITED_TIME_ALERT";
-		room.SetActive(true);
+		EventTimerCheck timer = pop.GetComponentInChildren<EventTimerCheck>();	// the boy-ticket offer, sold for 3 days
 		Assert.True(timer.curObj.activeSelf);
 		Assert.NotEqual("", DM.GetData("BoyTicketPK", ""));
 
 		ServerDaysLater(4);
-		Reenable(timer);
+		pop = WaitRoom<PackagePop>();
+		timer = pop.GetComponentInChildren<EventTimerCheck>();
 		Assert.False(timer.curObj.activeSelf);
 		Assert.True(pop.tapGroup[(int)PackagePop.eTapGroup.StoryTap].activeSelf);
 		Assert.Empty(Debug.Exceptions);

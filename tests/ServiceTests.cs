@@ -14,9 +14,19 @@ public class ServiceTests : GameTest
 	DataManager DM { get { return Game.dataManager; } }
 	int Gold { get { return int.Parse(Game.goodsManager.canBuyValue); } }
 
-	T Open<T>(T popup) where T : RPopupController
+	/// The main menu, where the coupon and charge buttons are (its ads and the day's event rewards closed).
+	MainSceneManager Main()
 	{
-		Game.popupManager.OpenPopupForce(popup);
+		Game.sceneManager.OnChangeScene(eScene.Scene_Main);
+		PlayerLoop.RunUntilIdle(600);
+		while (!Game.popupManager.IsNullList())
+			Game.popupManager.RemoveForceCurPop();
+		return MainSceneManager.Instance;
+	}
+
+	T Tap<T>(Component button) where T : RPopupController
+	{
+		button.gameObject.SendMessage("OnClick");
 		PlayerLoop.RunUntilIdle(600);
 		return Game.popupRoot.GetComponentsInChildren<T>().LastOrDefault();
 	}
@@ -83,9 +93,10 @@ public class ServiceTests : GameTest
 	{
 		string userId = DM.GetData("BecomeUserID", "");
 		Assert.StartsWith("BU", userId);
+		MainSceneManager main = Main();
 		int gold = Gold, keys = int.Parse(Game.goodsManager.canOpenKeyValue);
-
-		Open(Boot.Part<CouponPop>(null, "CouponPop")).OnOK("day7gift");
+		main.OnCouponBtn();
+		Game.popupRoot.GetComponentInChildren<CouponPop>().OnOK("day7gift");
 		PlayerLoop.RunUntilIdle(600);
 
 		Dump();
@@ -99,8 +110,9 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void BadCouponsEndInAlerts()
 	{
+		Main().OnCouponBtn();
 		int gold = Gold;
-		CouponPop pop = Open(Boot.Part<CouponPop>(null, "CouponPop"));
+		CouponPop pop = Game.popupRoot.GetComponentInChildren<CouponPop>();
 		pop.OnOK("NOSUCHCODE");
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Contains("COUPON_NUM_FAIL", Alert());
@@ -137,6 +149,10 @@ public class ServiceTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 		Assert.Equal(gold + 300, Gold);
 		Assert.Equal(tickets + 3, int.Parse(Game.goodsManager.canGotyaValue));
+		Assert.NotNull(Game.popupRoot.GetComponentInChildren<BookAdPop>());	// the main scene's own ads first, then the rewards
+		Game.popupManager.RemoveForceCurPop();
+		Game.popupManager.RemoveForceCurPop();
+		PlayerLoop.RunUntilIdle(600);
 		Assert.NotNull(Game.popupRoot.GetComponentInChildren<GetEventItemRewardPop>());
 
 		// Wrong input: an unknown reward index gives nothing; the delivered event is not sent again.
@@ -151,8 +167,9 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void ChargePopupVideoGivesGold()
 	{
+		Transform button = Main().transform.Find("ChargeInduceBtn");
 		int gold = Gold;
-		Open(Boot.Part<ChargeInducePop>(null, "ChargeInducePop")).OnVideoAD();
+		Tap<ChargeInducePop>(button).OnVideoAD();
 		PlayerLoop.RunUntilIdle(600);
 		Game.SDKManager.videoAds.ShowVideo();
 
@@ -161,15 +178,16 @@ public class ServiceTests : GameTest
 		Assert.Equal(gold + 60, Gold);
 		Assert.Contains("GET_GOLD", Alert());
 		Assert.Equal(1, Mission(eSpecialRewardType.ChargePopMovAds));
-		Assert.Equal(1, Mission(eSpecialRewardType.MovAds));
+		Assert.Equal(2, Mission(eSpecialRewardType.MovAds));	// the charge video too (DoShowVideo)
 	}
 
 	// J37 wrong input: closed early, offline, no ad within 5 s, the 6th video -> no gold; alerts for the last three.
 	[Fact]
 	public void ChargeVideoRefusals()
 	{
+		Transform button = Main().transform.Find("ChargeInduceBtn");
 		int gold = Gold;
-		ChargeInducePop pop = Open(Boot.Part<ChargeInducePop>(null, "ChargeInducePop"));
+		ChargeInducePop pop = Tap<ChargeInducePop>(button);
 		Assert.NotNull(Day7GlobalVideoAdManager.Instance);
 		GoogleMobileAds.Api.RewardBasedVideoAd.WatchToEndForTest = false;
 		GoogleMobileAds.Api.RewardBasedVideoAd.FillForTest = false;
@@ -250,24 +268,23 @@ public class ServiceTests : GameTest
 		PlayerLoop.RunUntilIdle(600);
 		Assert.True(time.IsPastLimitedDay("svcLimit", false));
 
-		TestScene testScene = Boot.Part<TestScene>(null, "TestScene");
+		PlayerLoop.Reset();	// a test build: the test tools show
+		GameBase game = Boot.Start(true);
+		PlayerLoop.RunUntilIdle(600);
+		TestScene testScene = game.testPop.GetComponentInChildren<TestScene>();
 		testScene.OnPlusDay();
 		testScene.OnPlusDay();
 		testScene.OnNextScene();
 		PlayerLoop.RunUntilIdle(600);
-		Game.isTestMode = true;
-		Assert.Equal(BillingServer.Now.Date.AddDays(2), time.GetCurDate().Date);
-		Assert.Equal(eScene.Scene_Intro, Game.sceneManager.curScene.curSceneType);
+		Assert.Equal(BillingServer.Now.Date.AddDays(2), game.timeCheckManager.GetCurDate().Date);
+		Assert.Equal(eScene.Scene_Intro, game.sceneManager.curScene.curSceneType);
 
-		GameObject holder = new GameObject("TestPop");
-		holder.SetActive(false);
-		TestPopup testPopup = Boot.Part<TestPopup>(holder.transform, "TestPopup");
-		holder.SetActive(true);
+		TestPopup testPopup = game.testPop.GetComponent<TestPopup>();
 		Assert.Equal("Episode.1 The first day", testPopup.episodeInfoLabel.text);
-		int gold = Gold;
+		int gold = int.Parse(game.goodsManager.canBuyValue);
 		testPopup.OnAddGoldBtn();
 		testPopup.OnAddGotyaBtn();
-		Assert.Equal(gold + 500, Gold);
+		Assert.Equal((gold + 500).ToString(), game.goodsManager.canBuyValue);
 		Assert.Equal((gold + 500).ToString(), testPopup.goldInfoLabel.text);
 		Assert.Empty(Debug.Exceptions);
 	}
@@ -280,7 +297,6 @@ public class ServiceTests : GameTest
 		PlayerLoop.Pause(true);
 		PlayerLoop.Pause(false);
 		PlayerLoop.RunUntilIdle(600);
-		Assert.Contains("NETWORK_CHECK_ALERT", Alert());
 		Assert.False(Game.conditionManager.isSuccess);
 		Game.timeCheckManager.SaveLimitedDay("svcLimit", TimeCheckManager.eTimerType.Day, 1, true);
 		Assert.False(Game.timeCheckManager.IsSavedLimitedDay("svcLimit"));

@@ -77,16 +77,7 @@ public class StartTests : GameTest
 	[Fact]
 	public void BrandCoverAnimationEndLoadsTheIntroAndDropsTheCover()
 	{
-		// The cover scene: its root (no eScene of its own) and the logo animation whose last frame calls OnEndAni.
-		BrandCoverSceneManager cover = Boot.Scene<BrandCoverSceneManager>(eScene.Undefine, eScene.Scene_Intro);
-		BrandAniController ani = Boot.Part<BrandAniController>(cover.transform, "BrandAni");
-		ani.sceneMng = cover;
-		AnimationClip clip = new AnimationClip("BrandLogo", 2f);
-		clip.AddEvent(2f, "OnEndAni");
-		Animator animator = ani.gameObject.AddComponent<Animator>();
-		animator.states.Add(clip);
-		animator.defaultState = clip.name;
-		cover.gameObject.SetActive(true);
+		BrandCoverSceneManager cover = Boot.BrandCover();
 
 		PlayerLoop.Advance(1.5f);
 		Assert.Same(cover, Game.sceneManager.curScene);
@@ -181,11 +172,6 @@ public class StartMenuTests : GameTest
 		return UnityEngine.Object.FindObjectOfType<T>();
 	}
 
-	static void Plain(eScene scene)
-	{
-		SceneManager.RegisterScene(scene.ToString(), () => Boot.Scene<RSceneController>(scene, eScene.Scene_Main).gameObject.SetActive(true));
-	}
-
 	static void Escape()
 	{
 		Input.PressKey(KeyCode.Escape);
@@ -193,17 +179,19 @@ public class StartMenuTests : GameTest
 		PlayerLoop.RunUntilIdle(600);
 	}
 
+	/// The main menu, its ads (and the day's event rewards) closed.
 	MainSceneManager GoMain()
 	{
 		Game.sceneManager.OnChangeScene(eScene.Scene_Main);
 		PlayerLoop.RunUntilIdle(600);
+		while (!Game.popupManager.IsNullList())
+			Game.popupManager.RemoveForceCurPop();
 		return Find<MainSceneManager>();
 	}
 
 	[Fact]
 	public void NamingTheHeroineSavesTheNameThenGoesOn()
 	{
-		Plain(eScene.Scene_Prologue);
 		MainSceneManager main = GoMain();
 		main.OnChangeScene(eScene.Scene_WaitRoom);
 		Assert.True(main.makeNameRoot.activeSelf);
@@ -218,13 +206,11 @@ public class StartMenuTests : GameTest
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal("Kim", PlayerPrefs.GetString("GirlFirstlName"));
 		Assert.Equal("Minji", PlayerPrefs.GetString("GirlLastlName"));
-		Assert.Equal(eScene.Scene_Prologue, Game.sceneManager.curScene.curSceneType);
+		Assert.Equal(eScriptType.Prologue, Game.dataManager.storyData.storyResourceData.scriptType);	// the prologue scene hands on to its story
+		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
 
-		GameObject settingPop = new GameObject("SettingPopup");
-		settingPop.SetActive(false);
-		SettingNameChanger changer = Boot.Part<SettingNameChanger>(settingPop.transform, "SettingNameChanger");
-		settingPop.SetActive(true);
-		changer.OnOKBtn("", "Yuna");
+		GoMain().OnSettingPopBtn();
+		Find<SettingNameChanger>().OnOKBtn("", "Yuna");
 		Find<CommonPop>().OnOK();
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal("Kim", PlayerPrefs.GetString("GirlFirstlName"));
@@ -236,47 +222,40 @@ public class StartMenuTests : GameTest
 	[Fact]
 	public void MainMenuDownloadsFirstThenThePrologueThenGoesStraight()
 	{
-		Plain(eScene.Scene_Prologue);
-		Plain(eScene.Scene_Record);
 		Game.dataManager.SaveCurData("GirlFirstlName", "Kim");
 		MainSceneManager main = GoMain();
-		main.OnChangeScene(eScene.Scene_WaitRoom);
+		main.OnChangeScene(eScene.Scene_Record);
 		PlayerLoop.Frames(3);
 		Assert.Equal(eScene.Scene_ResourceDown, Game.sceneManager.curScene.curSceneType);
 		PlayerLoop.RunUntilIdle(600);
-		Assert.Equal(eScene.Scene_Prologue, Game.sceneManager.curScene.curSceneType);
-
-		GoMain().OnGoRecordSceneBtn();
-		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal(eScene.Scene_Record, Game.sceneManager.curScene.curSceneType);
-		GoMain().OnChangeScene(eScene.Scene_Record);
+		Escape();	// the download scene is no stop on the way back
+		Assert.Equal(eScene.Scene_Main, Game.sceneManager.curScene.curSceneType);
+
+		Find<MainSceneManager>().OnChangeScene(eScene.Scene_WaitRoom);
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(eScriptType.Prologue, Game.dataManager.storyData.storyResourceData.scriptType);	// the prologue scene hands on to its story
+		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
+		GoMain().OnGoRecordSceneBtn();
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal(eScene.Scene_Record, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
 	}
 
 	[Fact]
-	public void EscapeClosesThePopupThenTheLayerThenTheScene()
+	public void EscapeClosesThePopupThenTheNameScreenThenTheScene()
 	{
-		Plain(eScene.Scene_Record);
-		Game.sceneManager.OnChangeScene(eScene.Scene_Record);
-		PlayerLoop.RunUntilIdle(600);
-		Transform scene = Game.sceneManager.curScene.transform;
-		RLayerController prev = Boot.Part<RLayerController>(scene, "PrevLayer");
-		prev.gameObject.SetActive(false);
-		RLayerController layer = Boot.Part<RLayerController>(scene, "Layer");
-		layer.prevLayerObj = prev;
-		layer.deactiveObj = layer.gameObject;
-		Game.popupManager.CreateCommonPopup(scene.gameObject, "", "", "COMMON_ALERT", "X", "COMMON_OK");
+		MainSceneManager main = GoMain();
+		main.OnChangeScene(eScene.Scene_WaitRoom);	// no name yet: the name screen
+		Game.popupManager.CreateCommonPopup(main.gameObject, "", "", "COMMON_ALERT", "X", "COMMON_OK");
 		PlayerLoop.RunUntilIdle(600);
 
 		Escape();
 		Assert.True(Game.popupManager.IsNullList());
-		Assert.Contains(layer, Game.layerManager.layerList);
+		Assert.Contains(main.makeNameObj, Game.layerManager.layerList);
 
 		Escape();
-		Assert.False(layer.gameObject.activeSelf);
-		Assert.True(prev.gameObject.activeSelf);
+		Assert.False(main.makeNameRoot.activeSelf);
 		Assert.Empty(Game.layerManager.layerList);
 
 		Escape();
@@ -303,7 +282,6 @@ public class StartMenuTests : GameTest
 			EventManager.EVENT_ESCAPE -= onEscape;
 		}
 
-		Plain(eScene.Scene_Record);
 		Game.sceneManager.OnChangeScene(eScene.Scene_Main, true);
 		Game.sceneManager.OnChangeScene(eScene.Scene_Record);
 		PlayerLoop.RunUntilIdle(600);

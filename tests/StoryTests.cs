@@ -1,183 +1,7 @@
 using System;
-using System.Collections.Generic;
-using System.Reflection;
 using CommonDefine;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
-
-/// The story scene as its inspector lays it out: StorySceneManager with its managers, one object prefab per
-/// StoryObjectManager animation type and one end panel per StoryEndObjectManager type.
-public static class StoryScene
-{
-	public static void Register()
-	{
-		// The characters' prefabs, wired as in the project.
-		foreach (eCharacterType who in Enum.GetValues(typeof(eCharacterType)))
-		{
-			eCharacterType type = who;
-			if (type < eCharacterType.Jin)
-				Resources.Register("Prefabs/Character/Boy/" + type, () => Prefabs<BoyObjectUnit>(typeof(BoyObjectUnit))[0]);
-			else if (type != eCharacterType.girl)
-				Resources.Register("Prefabs/Character/NPC/" + type, () => Prefabs<NPCObjectUnit>(typeof(NPCObjectUnit))[0]);
-		}
-		Resources.Register("Prefabs/Character/Girl/girl", () =>
-		{
-			GirlObjectUnit girl = Prefabs<GirlObjectUnit>(typeof(GirlObjectUnit))[0];
-			int parts = Enum.GetNames(typeof(GirlObjectUnit).GetNestedType("eGirlParts", BindingFlags.NonPublic)).Length;
-			girl.girlPartArr = new UI2DSprite[parts];
-			for (int i = 0; i < parts; i++)
-				girl.girlPartArr[i] = Boot.Part<UI2DSprite>(girl.transform, "Part" + i);
-			return girl;
-		});
-		SceneManager.RegisterScene(eScene.Scene_Story.ToString(), () => Build().gameObject.SetActive(true));
-	}
-
-	static StorySceneManager Build()
-	{
-		StorySceneManager story = Boot.Scene<StorySceneManager>(eScene.Scene_Story, eScene.Scene_WaitRoom);
-		story.End_StoryResetType = new[] { eScriptType.Prologue, eScriptType.Ending };
-		story.dontUseSkipBtnObj = new[] { eStoryObjectType.Selection, eStoryObjectType.Competition, eStoryObjectType.Illust_End };
-		story.dontUseSkipBtnScript = new[] { eScriptType.Prologue };
-		story.DontUseTopBarScriptType = new[] { eScriptType.Prologue };
-		story.scriptLikePointBonusValue = Array.ConvertAll(Enum.GetNames(typeof(eScriptType)), n => "0");
-		story.coverMng.inputUIInfo = Array.ConvertAll((eScriptType[])Enum.GetValues(typeof(eScriptType)),
-			t => new CoverUIInfo { scriptType = t, isShowCover = t != eScriptType.Prologue, isShowPrefab = t == eScriptType.Episode });
-		story.objectMng.characterActiveFalseObjArr = new[] { eStoryObjectType.Message_Friend, eStoryObjectType.MiniCut, eStoryObjectType.Illust_End, eStoryObjectType.Prologue };
-		story.objectMng.scriptGroupActiveFalseObjArr = new[] { eStoryObjectType.Message_Friend, eStoryObjectType.Illust_End, eStoryObjectType.Prologue };
-		story.objectMng.noMentGroupArr = new[] { eStoryObjectType.Selection, eStoryObjectType.Answer, eStoryObjectType.Message_Friend, eStoryObjectType.Illust_End, eStoryObjectType.Prologue, eStoryObjectType.Competition };
-		story.objectMng.noUseScreenUI = new[] { eStoryObjectType.Illust_End, eStoryObjectType.Prologue };
-		// StoryObjectManager.eAniObjectType order.
-		story.objectMng.storyObjUnitArr = Prefabs<StoryObjectUnit>(typeof(StoryDoorObject), typeof(StoryDoorObject), typeof(StoryObjectUnit),
-			typeof(StoryObjectUnit), typeof(StoryObjectUnit), typeof(StoryImageCutObject), typeof(StoryImageCutObject), typeof(StoryIllustObjectUnit),
-			typeof(StoryCompetitionObject), typeof(PrologueGroupController), typeof(StoryBoxMentObject), typeof(StoryHeartOpenScreenEffect),
-			typeof(StorySchoolLookWholeBody), typeof(StoryBoyIntroduceObject), typeof(StoryPrologueNineteenObject), typeof(StoryBubbleScript),
-			typeof(StoryForceLookBoyObject), typeof(StoryPrologueEndObj), typeof(StoryIllustObjectUnit), typeof(StoryObjectUnit));
-		Prologue(story.objectMng.storyObjUnitArr);
-		// StoryEndObjectManager.eEndObj order.
-		story.storyEndObjMng.endObjArr = Prefabs<StoryEndObjectController>(typeof(StorySpinOffObject), typeof(StoryDateObject),
-			typeof(LikePointUpObject), typeof(StoryEndGotyaTicketPop), typeof(StoryEndGetGoldPop), typeof(StoryReviewObject));
-		Transform tweens = story.transform;
-		story.characterMng.showTweener = new UITweener[] { Boot.Part<TweenAlpha>(tweens, "ShowTween") };
-		Boot.Set(story.bgMng, "m_BGTweener", new UITweener[] { Boot.Part<TweenAlpha>(tweens, "BGOn"), Boot.Part<TweenAlpha>(tweens, "BGOff") });
-		story.bgMng.sideBGTweener = Boot.Part<TweenAlpha>(tweens, "SideBG");
-		StoryCameraController cam = story.objectMng.storyCamController;
-		cam.cameraTweener = Boot.Part<TweenPosition>(cam.transform, "Shake");
-		cam.cameraTweener.enabled = false;
-		cam.cameraTweener.onFinished.Add(new EventDelegate(cam, "OnCameraShkeEnd"));
-		// Boot.Fill shares one label among a hierarchy; the script box has its own two.
-		Boot.Set(story.scriptMng, "m_ScriptLabel", Boot.Part<UILabel>(story.scriptMng.transform, "Script"));
-		Boot.Set(story.scriptMng, "m_NameLabel", Boot.Part<UILabel>(story.scriptMng.transform, "Name"));
-		eStoryObjectType[] messages = { eStoryObjectType.Message_Me, eStoryObjectType.Message_Friend, eStoryObjectType.Message_Image_Me, eStoryObjectType.Message_Image_Friend };
-		eStoryObjectType[] noScript = { eStoryObjectType.Selection, eStoryObjectType.Selection_Date, eStoryObjectType.Illust_End, eStoryObjectType.Prologue };
-		Boot.Set(story.messageMng, "m_ThisObjType", messages);
-		Boot.Set(story.selectionMng, "m_ThisObjType", new[] { eStoryObjectType.Selection, eStoryObjectType.Selection_Date });
-		Boot.Set(story.phoneStateCtrl, "m_ThisObjType", new[] { eStoryObjectType.Message_Ring_Receive, eStoryObjectType.Message_Ring_Send, eStoryObjectType.Calling_Ring });
-		Boot.Set(story.scriptMng, "m_ThisObjType", Array.FindAll((eStoryObjectType[])Enum.GetValues(typeof(eStoryObjectType)), t => Array.IndexOf(noScript, t) < 0 && Array.IndexOf(messages, t) < 0));
-		foreach (MessageObj message in story.messageMng.messageContents.messageObjs)
-			foreach (string label in new[] { "messageLabel", "nameLabel", "anchorLabel" })
-				Boot.Set(message, label, Boot.Part<UILabel>(message.transform, label));
-		story.characterMng.girlUnitData = Game().dataManager.characterData.GetGirlUnit();
-		Field<UI2DSprite>(story.bgMng, "m_BGSprite").sprite2D = Resources.Load<Sprite>("bg_1");
-		Serialized(story.gameObject);
-		return story;
-	}
-
-	/// The prologue prefabs' parts: the group's three units, the tweens and animation each one waits on, the boys' introduction
-	/// and the end object's two steps (its closing lines, then the illustration).
-	static void Prologue(StoryObjectUnit[] units)
-	{
-		PrologueGroupController group = (PrologueGroupController)units[9];
-		PrologueStart start = Boot.Part<PrologueStart>(group.transform, "Start");
-		start.mentTweener = Tweens(start.mentLabel);
-		start.illustTweener = Boot.Part<TweenAlpha>(start.transform, "Illust");
-		start.groupAlphaTweener = Boot.Part<TweenAlpha>(start.transform, "GroupAlpha");
-		start.groupAlphaTweener.enabled = false;
-		start.groupAlphaTweener.onFinished.Add(new EventDelegate(start, "OnEndPanelVisibleTween"));
-		IntroTitleController title = Boot.Part<IntroTitleController>(group.transform, "Title");
-		Animator titleAni = Boot.Part<PrologueAniController>(title.transform, "TitleAni").gameObject.AddComponent<Animator>();
-		AnimationClip clip = new AnimationClip("Title", 2f);
-		clip.AddEvent(0.5f, "ChangeMusic");
-		clip.AddEvent(2f, "EndTitleAni");
-		titleAni.states.Add(clip);
-		titleAni.defaultState = clip.name;
-		HeartScreentEffectObject heart = Boot.Part<HeartScreentEffectObject>(group.transform, "Heart");
-		heart.maskInitVector = new Vector4(0f, 0f, 300f, 300f);
-		group.prologueUnitArr = new PrologueUnit[] { start, title, heart };
-		foreach (PrologueUnit unit in group.prologueUnitArr)
-			unit.gameObject.SetActive(false);
-
-		StoryBoyIntroduceObject intro = (StoryBoyIntroduceObject)units[13];
-		intro.boyTypeArr = new[] { eCharacterType.boy_1, eCharacterType.boy_2 };
-		intro.BGColor = intro.starColor = new[] { Color.white, Color.black };
-		intro.mentManager = new StoryBoyIntroduceMentManager[] { Boot.Part<StoryBoyIntroduceObjMainMent>(intro.transform, "MainMent"),
-			Boot.Part<StoryBoyIntroduceObjIntroduceMent>(intro.transform, "IntroduceMent") };
-		foreach (StoryBoyIntroduceMentManager ment in intro.mentManager)
-		{
-			ment.jsonKey = ment.name;
-			ment.colorArr = new Color[7];
-		}
-
-		StoryPrologueNineteenObject nineteen = (StoryPrologueNineteenObject)units[14];
-		nineteen.mentTweener = Tweens(nineteen.mentLabel);
-		StoryBubbleScript bubble = (StoryBubbleScript)units[15];
-		bubble.bubbleClearTweener = Boot.Part<TweenAlpha>(bubble.bubbleRoot.transform, "Clear");
-		bubble.bubbleClearTweener.enabled = false;
-		bubble.bubbleClearTweener.onFinished.Add(new EventDelegate(bubble, "OnEndVisibleTweener"));
-
-		StoryPrologueEndObj end = (StoryPrologueEndObj)units[17];
-		PrologueMentUnit endMent = Boot.Part<PrologueMentUnit>(end.transform, "EndMent");
-		endMent.mentTweener = Tweens(endMent.mentLabel);
-		endMent.endCallObj = end.gameObject;
-		endMent.endCallMessage = "EndCurObject";
-		TweenAlpha illust = Boot.Part<TweenAlpha>(end.transform, "EndIllust");
-		illust.onFinished.Add(new EventDelegate(end, "OnEndTween"));
-		end.showObjArr = new[] { endMent.gameObject, illust.gameObject };
-		foreach (GameObject step in end.showObjArr)
-			step.SetActive(false);
-	}
-
-	static UITweener[] Tweens(UILabel[] labels)
-	{
-		return Array.ConvertAll(labels, label => (UITweener)label.gameObject.AddComponent<TweenAlpha>());
-	}
-
-	public static T Field<T>(object target, string name)
-	{
-		for (Type type = target.GetType(); type != null; type = type.BaseType)
-		{
-			FieldInfo field = type.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (field != null)
-				return (T)field.GetValue(target);
-		}
-		throw new MissingFieldException(name);
-	}
-
-	static GameBase Game() { return GameBase.Instance; }
-
-	static T[] Prefabs<T>(params Type[] types) where T : Component
-	{
-		T[] prefabs = new T[types.Length];
-		for (int i = 0; i < types.Length; i++)
-		{
-			GameObject go = GameObject.CreatePrefab(types[i].Name + i);
-			prefabs[i] = (T)go.AddComponent(types[i]);
-			Boot.Fill(prefabs[i]);
-			Serialized(go);
-		}
-		return prefabs;
-	}
-
-	/// Unity serialization never leaves an inspector list null: an unset one is empty.
-	public static void Serialized(GameObject root)
-	{
-		foreach (MonoBehaviour component in root.GetComponentsInChildren<MonoBehaviour>(true))
-			for (Type type = component.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
-				foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (field.FieldType.IsArray && field.GetValue(component) == null && (field.IsPublic || field.IsDefined(typeof(SerializeField))))
-						field.SetValue(component, Array.CreateInstance(field.FieldType.GetElementType(), 0));
-	}
-}
 
 public class StoryTests : GameTest
 {
@@ -186,19 +10,15 @@ public class StoryTests : GameTest
 
 	public StoryTests()
 	{
-		StoryScene.Register();
 		PlayerPrefs.SetString(CharacterData.GIRL_NAME, "Sora");
 	}
 
-	static StoryInfo Info(string file, int row)
+	/// The wait room's episode button: the current episode row, or the ending popup once all are done.
+	void Episode()
 	{
-		return XmlParser.Read<StoryInfo>(file)[row];
-	}
-
-	void Open(eScriptType type, string path, StoryInfo info)
-	{
-		SD.SetStoryResourceData(type, path, eStoryInfoType.SpecialEpisodeStoryInfo, info);
-		Game.sceneManager.OnChangeScene(eScene.Scene_Story, true);
+		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
+		PlayerLoop.RunUntilIdle(600);
+		WaitRoomSceneManager.Instance.OnEpisodeBtn();
 		PlayerLoop.RunUntilIdle(600);
 	}
 
@@ -220,21 +40,21 @@ public class StoryTests : GameTest
 	[Fact]
 	public void EpisodeIsReadPageByPage()
 	{
-		Open(eScriptType.Episode, "Datas/EpisodeData/Episode_1", Info("Datas/EpisodeStoryInfo", 0));
+		Episode();
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
 		Story.coverMng.OnClose();
 		PlayerLoop.Frames(2);
-		Assert.Equal("Good morning, Sora.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Assert.Equal("Good morning, Sora.", Boot.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
 		Assert.Equal("bg_classroom", PlayerPrefs.GetString("Episode_BGFile_Episode_1"));
 		Next();
 		Assert.Equal("1", PlayerPrefs.GetString("StoryIndex_Episode_1_1"));
-		StorySelectionContents[] choices = StoryScene.Field<GameObject>(Story.selectionMng, "m_SelectionRoot").GetComponentsInChildren<StorySelectionContents>();
+		StorySelectionContents[] choices = Boot.Field<GameObject>(Story.selectionMng, "m_SelectionRoot").GetComponentsInChildren<StorySelectionContents>();
 		Assert.Equal(3, choices.Length);
 		choices[1].OnSelectSelection();
 		PlayerLoop.Frames(2);
-		Assert.Equal("Oh... all right.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Assert.Equal("Oh... all right.", Boot.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
 		Next();
-		MessageObj message = StoryScene.Field<GameObject>(Story.messageMng, "messageListRoot").GetComponentInChildren<StoryMessageContents>().messageObjs[1];
+		MessageObj message = Boot.Field<GameObject>(Story.messageMng, "messageListRoot").GetComponentInChildren<StoryMessageContents>().messageObjs[1];
 		Assert.Equal("Sora, see you at noon!", message.messageLabel.text);
 		Next();
 		Assert.Equal("3", PlayerPrefs.GetString("RecordMinicutArr"));
@@ -248,11 +68,11 @@ public class StoryTests : GameTest
 	[Fact]
 	public void EndPanelsGiveTheRewardsAndCloseTheStory()
 	{
-		Open(eScriptType.Episode, "Datas/EpisodeData/Episode_1", Info("Datas/EpisodeStoryInfo", 0));
+		Episode();
 		Story.coverMng.OnClose();
 		Next();
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1000");
-		StoryScene.Field<GameObject>(Story.selectionMng, "m_SelectionRoot").GetComponentsInChildren<StorySelectionContents>()[0].OnSelectSelection();
+		Boot.Field<GameObject>(Story.selectionMng, "m_SelectionRoot").GetComponentsInChildren<StorySelectionContents>()[0].OnSelectSelection();
 		Next(5);
 		LikePointUpObject likePanel = Shown<LikePointUpObject>();
 		likePanel.OnClosePointUpObj();
@@ -276,19 +96,23 @@ public class StoryTests : GameTest
 		Assert.Equal("True", PlayerPrefs.GetString("Reward_Episode_1_LikePoint"));
 		Assert.Equal("1", PlayerPrefs.GetString("EpisodeCurStoryNum"));
 		Assert.Equal("true", PlayerPrefs.GetString("alreadyShow_Episode_1"));
-		Assert.Equal(eScene.Scene_Intro, Game.sceneManager.curScene.curSceneType);
+		Assert.Equal(eScene.Scene_WaitRoom, Game.sceneManager.curScene.curSceneType);
+		// The same button now plays the next row: the competition.
+		WaitRoomSceneManager.Instance.OnEpisodeBtn();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal("Competition_1", SD.storyResourceData.fileName);
 		Assert.Empty(Debug.Exceptions);
 	}
 
 	StorySelectionContents[] Choices()
 	{
-		return StoryScene.Field<GameObject>(Story.selectionMng, "m_SelectionRoot").GetComponentsInChildren<StorySelectionContents>();
+		return Boot.Field<GameObject>(Story.selectionMng, "m_SelectionRoot").GetComponentsInChildren<StorySelectionContents>();
 	}
 
 	[Fact]
 	public void OnlyASeenStoryCanBeSkippedToItsNextChoice()
 	{
-		Open(eScriptType.Episode, "Datas/EpisodeData/Episode_1", Info("Datas/EpisodeStoryInfo", 0));
+		Episode();
 		Story.coverMng.OnClose();
 		Next();
 		Assert.False(Story.skipBtnMng.btnObj.activeSelf);
@@ -306,7 +130,7 @@ public class StoryTests : GameTest
 	[Fact]
 	public void BackKeyAsksBeforeLeavingTheStory()
 	{
-		Open(eScriptType.Episode, "Datas/EpisodeData/Episode_1", Info("Datas/EpisodeStoryInfo", 0));
+		Episode();
 		while (!Game.popupManager.IsNullList())
 			Game.popupManager.RemoveForceCurPop();
 		Story.coverMng.OnClose();
@@ -326,7 +150,7 @@ public class StoryTests : GameTest
 			pops[pops.Length - 1].OnOK();
 			PlayerLoop.RunUntilIdle(600);
 		}
-		Assert.Equal(eScene.Scene_Intro, Game.sceneManager.curScene.curSceneType);
+		Assert.Equal(eScene.Scene_WaitRoom, Game.sceneManager.curScene.curSceneType);
 		Assert.Equal("0", PlayerPrefs.GetString("StoryIndex_Episode_1_1"));
 		Assert.Empty(Debug.Exceptions);
 	}
@@ -334,7 +158,7 @@ public class StoryTests : GameTest
 	[Fact]
 	public void PaidChoiceNeedsEnoughGoldAndIsPaidOnce()
 	{
-		Open(eScriptType.Episode, "Datas/EpisodeData/Episode_1", Info("Datas/EpisodeStoryInfo", 0));
+		Episode();
 		Story.coverMng.OnClose();
 		Next();
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "100");
@@ -358,7 +182,7 @@ public class StoryTests : GameTest
 	[Fact]
 	public void HintIsBoughtWithGoldOrThreeAds()
 	{
-		Open(eScriptType.Episode, "Datas/EpisodeData/Episode_1", Info("Datas/EpisodeStoryInfo", 0));
+		Episode();
 		Story.coverMng.OnClose();
 		Next();
 		Story.selectionMng.OnBuyHint();
@@ -381,16 +205,16 @@ public class StoryTests : GameTest
 		Shown<StorySelectionBuyPop>().OnBuyCurBoySelection();
 		Assert.Equal("0", Game.goodsManager.canBuyValue);
 		Assert.Equal("True", PlayerPrefs.GetString("BuySelectionHint_boy_1"));
-		Assert.Equal("btn_p15_2", StoryScene.Field<UISprite>(Choices()[0], "m_SelectionBG").spriteName);
+		Assert.Equal("btn_p15_2", Boot.Field<UISprite>(Choices()[0], "m_SelectionBG").spriteName);
 		Assert.Empty(Debug.Exceptions);
 	}
 
 	[Fact]
 	public void CompetitionIsWonOnlyAboveTheRivalsAttraction()
 	{
-		StoryInfo info = Info("Datas/EpisodeStoryInfo", 1);
+		SD.SetCurEpisodeNum(1);
 		Game.dataManager.characterData.SetGirlAttractionValue(200, false);
-		Open(eScriptType.Competition, "Datas/EpisodeData/Competition_1", info);
+		Episode();
 		Story.coverMng.OnClose();
 		Next();
 		Shown<StoryCompetitionObject>().OnStoryContinue();
@@ -403,23 +227,21 @@ public class StoryTests : GameTest
 		Assert.Equal("0", PlayerPrefs.GetString("CurScriptGold_Competition_2", "0"));
 
 		Game.dataManager.characterData.SetGirlAttractionValue(400, false);
-		SD.SetStoryResourceData(eScriptType.Competition, "Datas/EpisodeData/Competition_1", eStoryInfoType.SpecialEpisodeStoryInfo, info);
-		Story.storyDataMng.InitStorySceneInfo(true);
-		Story.SetStoryStart();
+		Episode();
+		Story.coverMng.OnClose();
 		Next();
 		Shown<StoryCompetitionObject>().OnStoryContinue();
 		PlayerLoop.Frames(2);
 		Assert.Equal("Competition_1_Win", SD.storyResourceData.fileName);
 		Assert.Equal("100", PlayerPrefs.GetString("CurScriptGold_Competition_2"));
 		Assert.Equal("10,5", PlayerPrefs.GetString("GetStoryLikePoint_Competition_2"));
-		Assert.Equal("You were wonderful, Sora.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Assert.Equal("You were wonderful, Sora.", Boot.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
 		Assert.Empty(Debug.Exceptions);
 	}
 
 	[Fact]
 	public void PrologueSkipLeadsToTheWaitRoomOnlyTheFirstTime()
 	{
-		SceneManager.RegisterScene(eScene.Scene_Prologue.ToString(), () => Boot.Scene<PrologueSceneManager>(eScene.Scene_Prologue, eScene.Scene_Story).gameObject.SetActive(true));
 		Game.sceneManager.OnChangeScene(eScene.Scene_Prologue, true);
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
@@ -427,13 +249,12 @@ public class StoryTests : GameTest
 		Story.OnPrologueSkipOK();
 		Assert.Equal("True", PlayerPrefs.GetString("isCompletePrologue"));
 		PlayerLoop.RunUntilIdle(600);
-		Assert.Null(GameObject.Find("Scene_Story"));
+		Assert.Equal(eScene.Scene_WaitRoom, Game.sceneManager.curScene.curSceneType);
 		Game.sceneManager.OnChangeScene(eScene.Scene_Prologue, true);
 		PlayerLoop.RunUntilIdle(600);
-		SceneManager.RegisterScene(eScene.Scene_Record.ToString(), () => new GameObject("RecordMarker"));
 		Story.OnPrologueSkipOK();
 		PlayerLoop.RunUntilIdle(600);
-		Assert.NotNull(GameObject.Find("RecordMarker"));
+		Assert.Equal(eScene.Scene_Record, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
 	}
 
@@ -444,16 +265,17 @@ public class StoryTests : GameTest
 		CD.SetGirlAttractionValue(100, false);
 		CD.SaveCharacterAttractiveForce(eCharacterType.boy_1, 1400f);
 		CD.SaveCharacterAttractiveForce(eCharacterType.boy_2, 1400f);
-		Game.popupManager.OpenPopupForce(Boot.Part<StoryEndingDissuadePop>(null, "EndingDissuadePop"));
+		SD.SetCurEpisodeNum(3);	// all episode rows done
+		Episode();
 		Shown<StoryEndingDissuadePop>().OnGoNextStoryBtn();
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal("boy_1", PlayerPrefs.GetString("HappyEndingBoyArr"));
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
 		Story.coverMng.OnClose();
 		PlayerLoop.Frames(2);
-		Assert.Equal("Sora, I kept waiting for today.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Assert.Equal("Sora, I kept waiting for today.", Boot.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
 		Next();
-		Assert.Equal("Graduation day. Everyone came to say goodbye.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Assert.Equal("Graduation day. Everyone came to say goodbye.", Boot.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
 		Next();
 		PlayerLoop.RunUntilIdle(600);
 		StoryEndingSelectUnit[] units = Shown<StoryEndingSelectPop>().unitRoot.GetComponentsInChildren<StoryEndingSelectUnit>();
@@ -467,7 +289,7 @@ public class StoryTests : GameTest
 		Assert.Equal("boy_1", PlayerPrefs.GetString("SelectEndingBoy"));
 		Story.coverMng.OnClose();
 		PlayerLoop.Frames(2);
-		Assert.Equal("Stay with me, Sora. Always.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Assert.Equal("Stay with me, Sora. Always.", Boot.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
 		Next(2);
 		Shown<StoryEndGotyaTicketPop>().OnOkBtn();
 		PlayerLoop.RunUntilIdle(600);
@@ -489,7 +311,9 @@ public class StoryTests : GameTest
 	[Fact]
 	public void WaitRoomHintIsBoughtPerBoyWithEnoughGold()
 	{
-		Boot.Scene<WaitRoomSceneManager>(eScene.Scene_WaitRoom, eScene.Scene_Main).OnOpenBuyHintPop();
+		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
+		PlayerLoop.RunUntilIdle(600);
+		WaitRoomSceneManager.Instance.OnOpenBuyHintPop();
 		PlayerLoop.Frames(2);
 		BuyHintUnit[] units = Shown<WaitRoomBuyHintSelectionPop>().unitRoot.GetComponentsInChildren<BuyHintUnit>();
 		Assert.Equal(6, units.Length);
@@ -514,8 +338,6 @@ public class StoryTests : GameTest
 	[Fact]
 	public void PrologueRunsThroughItsPartsToTheEndObject()
 	{
-		SceneManager.RegisterScene(eScene.Scene_Prologue.ToString(), () => Boot.Scene<PrologueSceneManager>(eScene.Scene_Prologue, eScene.Scene_Story).gameObject.SetActive(true));
-		SceneManager.RegisterScene(eScene.Scene_WaitRoom.ToString(), () => new GameObject("WaitRoomMarker"));
 		Game.sceneManager.OnChangeScene(eScene.Scene_Prologue, true);
 		PlayerLoop.RunUntilIdle(600);
 		PrologueStart start = Shown<PrologueStart>();
@@ -523,7 +345,7 @@ public class StoryTests : GameTest
 		start.OnNextForce();
 		start.OnNextForce();
 		PlayerLoop.Advance(3f);
-		Assert.Equal("A new school, a new start.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Assert.Equal("A new school, a new start.", Boot.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
 
 		Next();
 		PlayerLoop.RunUntilIdle(600);
@@ -549,7 +371,7 @@ public class StoryTests : GameTest
 		PlayerLoop.RunUntilIdle(600);
 		intro.OnNextClick();
 		PlayerLoop.Frames(2);
-		Assert.Equal("Let's go.", StoryScene.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Assert.Equal("Let's go.", Boot.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
 
 		Next();
 		PlayerLoop.RunUntilIdle(600);
@@ -562,7 +384,7 @@ public class StoryTests : GameTest
 		Shown<StoryPrologueEndObj>().OnEndObject();
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal("True", PlayerPrefs.GetString("isCompletePrologue"));
-		Assert.NotNull(GameObject.Find("WaitRoomMarker"));
+		Assert.Equal(eScene.Scene_WaitRoom, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
 	}
 }

@@ -1,147 +1,16 @@
 using System.Linq;
 using CommonDefine;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class WaitRoomTests : GameTest
 {
-
-	/// The wait-room scene as its inspector wires it: the two places under WaitPlaceManager, both off until it picks one.
-	static WaitRoomSceneManager WaitRoom()
-	{
-		WaitRoomSceneManager w = Boot.Scene<WaitRoomSceneManager>(eScene.Scene_WaitRoom, eScene.Scene_Main);
-		WaitPlaceManager places = w.waitRoomManager;
-		foreach (WaitPlaceController extra in w.waitRoomManager.GetComponentsInChildren<WaitPlaceController>(true))
-			extra.gameObject.SetActive(false);
-		Boot.Set(places, "m_WaitPlaceObjs", new WaitPlaceController[] { w.myRoomContents, w.outSideContents });
-		places.toggleObjs = places.toggleObjs.Take(2).ToArray();
-		for (int i = 0; i < 2; i++)
-		{
-			places.toggleObjs[i].waitPlaceType = (WaitPlaceManager.eWaitPlaceType)i;
-			Boot.Set(places.toggleObjs[i], "m_Color", new[] { Color.white, Color.black });
-		}
-		w.inviteBoyMng.girlPosX = new[] { 0f, -150f };
-		ClothCabinet(w.outSideContents);
-		Make<ChangingObjByEpisode>(w.outSideContents.transform, "EpisodeBG", ("bgNameArr", new[] { "bg_spring", "bg_summer", "bg_autumn", "bg_winter" }));
-		foreach (GirlObjectUnit girl in w.GetComponentsInChildren<GirlObjectUnit>(true))
-			Girl(girl);
-		w.myRoomContents.placeType = WaitPlaceManager.eWaitPlaceType.MyRoom;
-		w.outSideContents.placeType = WaitPlaceManager.eWaitPlaceType.OutSide;
-		Make<MentBubbleManager>(w.outSideContents.transform, "MentBubble", ("m_GirlBubbleContents", Bubble(w.outSideContents.transform, "Girl")),
-			("m_BoyBubbleContents", Bubble(w.outSideContents.transform, "Boy")));
-		MyRoom(w.myRoomContents);
-		w.myRoomContents.gameObject.SetActive(false);
-		w.outSideContents.gameObject.SetActive(false);
-		w.gameObject.SetActive(true);
-		return w;
-	}
-
-	static MentBubbleContents Bubble(Transform parent, string name)
-	{
-		Transform shown = Make<Transform>(parent, name + "Bubble");
-		UILabel label = Make<UILabel>(shown, name + "Ment");
-		MentBubbleContents bubble = Make<MentBubbleContents>(parent, name, ("m_MentLabel", label), ("m_CurObjRoot", shown.gameObject));
-		TypewriterEffect typer = label.gameObject.AddComponent<TypewriterEffect>();
-		typer.onFinished.Add(new EventDelegate(bubble.OnEndTypeWritterEffect));
-		Boot.Set(bubble, "m_TypeWriterEffect", typer);
-		return bubble;
-	}
-
-	/// A T under parent (a prefab asset when parent is null) whose listed inspector fields are set before the rest is wired.
-	static T Make<T>(Transform parent, string name, params (string field, object value)[] fields) where T : Component
-	{
-		GameObject go = parent == null ? GameObject.CreatePrefab(name) : new GameObject(name);
-		if (parent != null)
-			go.transform.SetParent(parent, false);
-		T c = go.AddComponent<T>();
-		foreach (var f in fields)
-			Boot.Set(c, f.field, f.value);
-		Boot.Fill(c);
-		return c;
-	}
-
-	static T Prefab<T>(string name, params (string field, object value)[] fields) where T : Component
-	{
-		return Make<T>(null, name, fields);
-	}
-
-	static Transform[] Children(Transform parent, string name, int count)
-	{
-		return Enumerable.Range(0, count).Select(i => Make<Transform>(parent, name + i)).ToArray();
-	}
-
-	static UISprite BedDeco(Transform room)
-	{
-		UISprite bed = Make<UISprite>(room, "BedDeco");
-		bed.atlas = Make<UIAtlas>(room, "Atlas");
-		return bed;
-	}
-
-	/// Her sprite parts: one per GirlObjectUnit.eGirlParts (13).
-	static void Girl(GirlObjectUnit girl)
-	{
-		girl.girlPartArr = Enumerable.Range(0, 13).Select(i => Boot.Part<UI2DSprite>(girl.transform, "Part" + i)).ToArray();
-	}
-
-	/// The cloth cabinet: her looks, then the boys' couple, spin-off and special looks (each tab a cabinet of look groups per boy).
-	static void ClothCabinet(OutSideContents outside)
-	{
-		ClothCabinetManager cloth = outside.clothCabinetMngr;
-		cloth.selectTweener = new UITweener[] { Make<TweenAlpha>(cloth.transform, "Disappear"), Make<TweenAlpha>(cloth.transform, "Appear") };
-		Boot.Fill(cloth);
-		Transform lists = cloth.cabinetObj.transform;
-		BuyItemConfirmPop buy = Prefab<BuyItemConfirmPop>("BuyItemConfirmPop");
-		ChangeLookPop changed = Prefab<ChangeLookPop>("ChangeLookPop");
-		Girl(changed.girlUnitData);
-		MyLookCabinet myLook = Make<MyLookCabinet>(lists, "MyLook", ("myLookUnit", Prefab<CabinetMyLookUnit>("MyLookUnit", ("colorArr", Colors), ("buyItemConfirmPop", buy), ("changeLookPopObj", changed))));
-		ShopLookGroupUnit Group<T>(eBoyLookType type, ShopLookUnit.eItemBuyType buyType) where T : ShopLookUnit
-		{
-			return Prefab<ShopLookGroupUnit>(type + "Group", ("curBoyLookType", type), ("shopLookUnit", Prefab<T>(type + "Unit", ("buyItemConfirmPop", buy), ("changeLookPop", changed),
-				("curBuyType", buyType), ("frameSpriteTypeArr", Frames))));
-		}
-		LookCabinetController[] boys = {
-			Make<CoupleLookCabinet>(lists, "CoupleLook", ("lookGroupUnit", Group<CoupleLookShopUnit>(eBoyLookType.CoupleLook, ShopLookUnit.eItemBuyType.gold))),
-			Make<SpinOffLookCabinet>(lists, "SpinOffLook", ("lookGroupUnit", Group<SpinOffShopUnit>(eBoyLookType.SpinOffLook, ShopLookUnit.eItemBuyType.gold))),
-			Make<SpecialLookCabinet>(lists, "SpecialLook", ("lookGroupUnit", Group<SpecialLookShopUnit>(eBoyLookType.SpecialLook, ShopLookUnit.eItemBuyType.gotya)),
-				("girlSpecialLookGroupUnit", Prefab<GirlSpecialLookGroupUnit>("GirlSpecialGroup", ("girlSpecialLookShopUnit", Prefab<GirlSpecialLookShopUnit>("GirlSpecialUnit",
-					("buyItemConfirmPop", buy), ("changeLookPop", changed), ("frameSpriteTypeArr", Frames)))))) };
-		ClothRoomTapUnit[] taps = Enumerable.Range(0, 4).Select(i => Make<ClothRoomTapUnit>(lists, "Tap" + i, ("tapType", (ClothRoomTapController.eTapType)i), ("tapTitleColor", Colors))).ToArray();
-		Make<ClothRoomTapController>(lists, "Taps", ("tapUnitArr", taps), ("cabinetObjArr", new[] { myLook.gameObject }.Concat(boys.Select(b => b.gameObject)).ToArray()));
-	}
-
-	static readonly ShopLookUnit.eFrameSpriteType[] Frames = { ShopLookUnit.eFrameSpriteType.greenFrame, ShopLookUnit.eFrameSpriteType.blueFrame, ShopLookUnit.eFrameSpriteType.pinkFrame };
-
-	static readonly Color[] Colors = { Color.white, Color.black, Color.black, Color.white };
-
-	/// My room: the deco cabinet (item and interior lists, as the tap controller shows them), the room's items and furniture, the deco score.
-	static void MyRoom(MyRoomContents room)
-	{
-		MyRoomDecoCabinetManager cabinet = room.myRoomDecoManager.decoCabinetObj;
-		cabinet.selectTweener = new UITweener[] { Make<TweenAlpha>(cabinet.transform, "Disappear"), Make<TweenAlpha>(cabinet.transform, "Appear") };
-		Boot.Fill(cabinet);
-		Transform lists = cabinet.cabinetObj.transform;
-		MyRoomItemDecoCabinet items = Make<MyRoomItemDecoCabinet>(lists, "Items", ("dataFilePath", "JsonDatas/MyRoomItemDecoValueData"),
-			("itemListUnit", Prefab<MyRoomDecoItemListUnit>("ItemUnit", ("UIColor", Colors))));
-		MyRoomInteriorDecoCabinet interiors = Make<MyRoomInteriorDecoCabinet>(lists, "Interiors", ("dataFilePath", "JsonDatas/MyRoomInteriorDecoValueData"),
-			("interiorListUnit", Prefab<MyRoomDecoInteriorListUnit>("InteriorUnit", ("UIColor", Colors))));
-		MyRoomDecoTapUnit[] taps = { Make<MyRoomDecoTapUnit>(lists, "ItemTap", ("tapTitleColor", Colors)), Make<MyRoomDecoTapUnit>(lists, "InteriorTap", ("tapType", MyRoomDecoTapController.eTapType.interior), ("tapTitleColor", Colors)) };
-		Make<MyRoomDecoTapController>(lists, "Taps", ("tapUnitArr", taps), ("cabinetObjArr", new[] { items.gameObject, interiors.gameObject }));
-		MyRoomDecoItem roomItems = Make<MyRoomDecoItem>(room.transform, "RoomItems", ("effectPosArr", Children(room.transform, "ItemPos", 20)));
-		roomItems.itemArr = Children(roomItems.transform, "Item", 20).Select(t => t.gameObject).ToArray();
-		Make<MyRoomDecoInterior>(room.transform, "Interior", ("interiorCabinet", interiors), ("effectPosArr", Children(room.transform, "FurniturePos", 5)),
-			("soundEffectArr", new string[5]), ("bedDeco", BedDeco(room.transform)), ("interiorSpriteArr", Enumerable.Range(0, 5).Select(i => Make<UISprite>(room.transform, "Furniture" + i)).ToArray()));
-		Make<MyRoomNewMiniStoryChecker>(room.transform, "MiniStoryMark");
-		Make<MyRoomShowController>(room.transform, "ShowCtrl", ("characterObj", room.girlRoot));
-		Make<DecoSlider>(lists, "DecoSlider");
-	}
-
+	/// Into the wait room as from the main menu; its package offer, shown on entry, closed.
 	WaitRoomSceneManager Enter()
 	{
-		SceneManager.RegisterScene(eScene.Scene_WaitRoom.ToString(), () => WaitRoom());
-		foreach (eScene s in new[] { eScene.Scene_Gotya, eScene.Scene_Album, eScene.Scene_SelectDate })
-			SceneManager.RegisterScene(s.ToString(), () => Boot.Scene<RSceneController>(s, eScene.Scene_Main).gameObject.SetActive(true));
 		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
+		Run();
+		Pop<PackagePop>().OnClosePopup();
 		Run();
 		return WaitRoomSceneManager.Instance;
 	}
@@ -156,6 +25,12 @@ public class WaitRoomTests : GameTest
 	static void Run()
 	{
 		PlayerLoop.RunUntilIdle(600);
+	}
+
+	static void Tap(string button)
+	{
+		WaitRoomSceneManager.Instance.GetComponentsInChildren<UIButton>().First(b => b.name == button).gameObject.SendMessage("OnClick");
+		Run();
 	}
 
 	string Alert()
@@ -188,9 +63,7 @@ public class WaitRoomTests : GameTest
 		Game.dataManager.SaveCurData("boy_2_isInvite", "true");
 		WaitRoomSceneManager w = Enter();
 		Assert.Equal("Who should I invite?", w.GetComponentsInChildren<UILabel>().First(l => l.name == "GirlMent").text);
-		InvitePop_CharacterManager prefab = Prefab<InvitePop_CharacterManager>("InvitePop", ("m_ContentsPrefab", Prefab<InvitePopupContents>("Boy")),
-			("m_InviteBoyInfo", new[] { new InvitePop_CharacterManager.InviteBoyInfo { boyType = eCharacterType.boy_1 }, new InvitePop_CharacterManager.InviteBoyInfo { boyType = eCharacterType.boy_2 } }));
-		Game.popupManager.OpenPopupForce(prefab);
+		Tap("InviteBtn");
 		InvitePop_CharacterManager pop = Game.popupRoot.GetComponentInChildren<InvitePop_CharacterManager>();
 		InvitePopupContents[] boys = pop.GetComponentsInChildren<InvitePopupContents>();
 		boys[0].OnInviteBtn();
@@ -200,7 +73,7 @@ public class WaitRoomTests : GameTest
 		Run();
 		Assert.Equal(eCharacterType.boy_2, Game.dataManager.characterData.GetCurInviteBoyType());
 		Assert.NotNull(w.inviteBoyMng.GetComponentInChildren<BoyObjectUnit>());
-		Game.popupManager.OpenPopupForce(prefab);
+		Tap("InviteBtn");
 		pop = Game.popupRoot.GetComponentInChildren<InvitePop_CharacterManager>();
 		pop.GetComponentsInChildren<InvitePopupContents>()[1].OnInviteBtn();
 		pop.OnClosePopup();
@@ -307,6 +180,29 @@ public class WaitRoomTests : GameTest
 	}
 
 	[Fact]
+	public void CouponAndPackLooksAreNotSoldForGoldAndOwnedPartIsWorn()
+	{
+		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "50000");
+		Game.dataManager.SaveCurData("HaveGirlLook_Fairy_Hair", "true");
+		int gold = Gold;
+		WaitRoomSceneManager w = Enter();
+		w.outSideContents.OnClothCabinet();
+		Run();
+		CabinetMyLookUnit[] units = w.outSideContents.GetComponentsInChildren<CabinetMyLookUnit>();
+		Assert.Equal("COUPON_ITEM", units[5 + (int)eNormalLookParts.Set].sellPriceLabel.text);
+		Assert.Equal("PACK_ITEM", units[10 + (int)eNormalLookParts.Hair].sellPriceLabel.text);
+		units[5 + (int)eNormalLookParts.Set].OnSelectItem();
+		Assert.Contains("COUPON_ITEM_POP", Alert());
+		units[10 + (int)eNormalLookParts.Hair].OnSelectItem();
+		Assert.True(Pop<PackagePop>().tapGroup[(int)PackagePop.eTapGroup.StoryTap].activeSelf);
+		Assert.Null(Pop<BuyItemConfirmPop>());
+		Assert.Equal(gold, Gold);
+		units[5 + (int)eNormalLookParts.Hair].OnSelectItem();
+		Assert.True(Game.dataManager.characterData.IsGirlWearLook(eGirlNormalLookType.Fairy, eNormalLookParts.Hair));
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
 	public void GirlLookBoughtWithGoldIsOwnedWornAndSharedForGold()
 	{
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "5000");
@@ -314,14 +210,14 @@ public class WaitRoomTests : GameTest
 		WaitRoomSceneManager w = Enter();
 		w.outSideContents.OnClothCabinet();
 		Run();
-		CabinetMyLookUnit fairyHair = w.outSideContents.GetComponentsInChildren<CabinetMyLookUnit>()[5 + (int)eNormalLookParts.Hair];
-		fairyHair.OnSelectItem();
+		CabinetMyLookUnit casualHair = w.outSideContents.GetComponentsInChildren<CabinetMyLookUnit>()[15 + (int)eNormalLookParts.Hair];
+		casualHair.OnSelectItem();
 		Pop<BuyItemConfirmPop>().OnOk();
 		Run();
 		CharacterData cd = Game.dataManager.characterData;
 		Assert.Equal(gold - 3000, Gold);
-		Assert.True(cd.IsHaveGirlLookItem(eGirlNormalLookType.Fairy, eNormalLookParts.Hair));
-		Assert.True(cd.IsGirlWearLook(eGirlNormalLookType.Fairy, eNormalLookParts.Hair));
+		Assert.True(cd.IsHaveGirlLookItem(eGirlNormalLookType.Casual, eNormalLookParts.Hair));
+		Assert.True(cd.IsGirlWearLook(eGirlNormalLookType.Casual, eNormalLookParts.Hair));
 		Assert.Equal(60f, cd.GetGirlAttractionValue());
 		Pop<ChangeLookPop>().OnShareTwitter();
 		Run();
@@ -333,19 +229,19 @@ public class WaitRoomTests : GameTest
 	[Fact]
 	public void GirlLookShortOfGoldOrSetWithOwnedPartIsNotBought()
 	{
-		Game.dataManager.SaveCurData("HaveGirlLook_Fairy_Hair", "true");
+		Game.dataManager.SaveCurData("HaveGirlLook_Casual_Hair", "true");
 		int gold = Gold;
 		WaitRoomSceneManager w = Enter();
 		w.outSideContents.OnClothCabinet();
 		Run();
 		CabinetMyLookUnit[] units = w.outSideContents.GetComponentsInChildren<CabinetMyLookUnit>();
-		units[5 + (int)eNormalLookParts.Set].OnSelectItem();
+		units[15 + (int)eNormalLookParts.Set].OnSelectItem();
 		Assert.Contains("CANNOT_BUY_DESC", Alert());
-		units[10 + (int)eNormalLookParts.Set].OnSelectItem();
+		units[15 + (int)eNormalLookParts.Top].OnSelectItem();
 		Pop<BuyItemConfirmPop>().OnOk();
 		Assert.Contains("CHARGE_GOLD_POP_CONFIRM", Alert());
 		Assert.Equal(gold, Gold);
-		Assert.False(Game.dataManager.characterData.IsHaveGirlLookItem(eGirlNormalLookType.Premium, eNormalLookParts.Set));
+		Assert.False(Game.dataManager.characterData.IsHaveGirlLookItem(eGirlNormalLookType.Casual, eNormalLookParts.Top));
 	}
 
 	[Fact]
@@ -408,17 +304,17 @@ public class WaitRoomTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
+	/// A boy ticket (bought or drawn) is offered on entering the wait room.
 	InviteTicketPop_CharacterManager OpenTicketPop()
 	{
-		InviteTicketPop_CharacterManager.InviteBoyInfo[] boys = Enumerable.Range(0, 6).Select(i => new InviteTicketPop_CharacterManager.InviteBoyInfo { boyType = (eCharacterType)i }).ToArray();
-		Game.popupManager.OpenPopupForce(Prefab<InviteTicketPop_CharacterManager>("BoyTicketPop", ("m_ContentsPrefab", Prefab<InviteTicketPopupContents>("Boy")), ("m_InviteBoyInfo", boys)));
+		Game.goodsManager.SetGoodsValue(eGoodsType.BoyTicket, "1");
+		Enter();
 		return Pop<InviteTicketPop_CharacterManager>();
 	}
 
 	[Fact]
 	public void InviteTicketUnlocksTheChosenBoy()
 	{
-		WaitRoomSceneManager w = Enter();
 		InviteTicketPop_CharacterManager pop = OpenTicketPop();
 		Assert.Equal("1", Game.goodsManager.boyTicketValue);
 		pop.GetComponentsInChildren<InviteTicketPopupContents>()[2].OnSelect();
@@ -433,40 +329,39 @@ public class WaitRoomTests : GameTest
 	[Fact]
 	public void InviteTicketWithNoBoyChosenAlerts()
 	{
-		Enter();
 		OpenTicketPop().OnUseInviteTiketOK();
 		Assert.Contains("INVITE_ALERT", Alert());
 		Assert.Equal("1", Game.goodsManager.boyTicketValue);
 	}
 
 	[Fact]
-	public void EventAndAlbumSharesGiveGoldOnceSignedIn()
+	public void SpinOffAccessoryBoughtSharedForGoldThenPutOffAndOn()
 	{
-		WaitRoomSceneManager w = Enter();
+		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1000");
 		int gold = Gold;
-		GameObject shares = new GameObject("Shares");
-		shares.SetActive(false);
-		TwitterShareUnit share = Make<TwitterShareUnit>(shares.transform, "TwitterShare", ("rewardValue", 30));
-		FullIllustController illust = Make<FullIllustController>(shares.transform, "FullIllust", ("shareValue", "20"), ("showIllustTweenAni", Make<TweenAlpha>(shares.transform, "ShowIllust")));
-		illust.gameObject.SetActive(false);
-		shares.SetActive(true);
-		share.OnShareTwitter();
+		WaitRoomSceneManager w = Enter();
+		w.outSideContents.OnClothCabinet();
 		Run();
-		Assert.Contains("TWITTER_LOGIN_FAIL", Alert());
-		Assert.Equal(gold, Gold);
-		share.OnShareTwitter();
+		w.outSideContents.GetComponentInChildren<ClothRoomTapController>().OnTapBtn(ClothRoomTapController.eTapType.hisLook);
 		Run();
-		Assert.Equal(gold + 30, Gold);
-		Assert.Equal("true", Game.dataManager.GetData("twitShareComplete", ""));
-		Assert.True(share.shareCompleteObj.activeSelf);
-		share.gameObject.SetActive(false);
-		illust.InitObject(illust.illustSprite, eAlbumType.Album_Twenty, 2);
-		illust.OnShareTwitter();
+		SpinOffShopUnit tie = w.outSideContents.GetComponentsInChildren<SpinOffShopUnit>()[0];
+		tie.OnSelectLookItem();
+		Pop<BuyItemConfirmPop>().OnOk();
 		Run();
-		Assert.Equal(gold + 50, Gold);
-		Assert.Equal("true", Game.dataManager.GetData("AlbumTW_1_2", ""));
-		Assert.False(illust.twitterBtn.activeSelf);
+		Assert.Equal(gold - 150, Gold);
+		Assert.True(Game.dataManager.characterData.IsWearSpinOffAcc(eCharacterType.boy_1));
+		Pop<ChangeLookPop>().OnShareTwitter();
+		Run();
+		Assert.Equal(gold - 150 + 50, Gold);
 		Assert.Contains("GET_GOLD", Alert());
+		Pop<ChangeLookPop>().OnClosePopup();
+		Run();
+		tie.OnSelectLookItem();	// bought: off and on again, not the buy popup
+		Assert.False(Game.dataManager.characterData.IsWearSpinOffAcc(eCharacterType.boy_1));
+		tie.OnSelectLookItem();
+		Assert.True(Game.dataManager.characterData.IsWearSpinOffAcc(eCharacterType.boy_1));
+		Assert.Null(Pop<BuyItemConfirmPop>());
+		Assert.Equal(gold - 100, Gold);
 		Assert.Empty(Debug.Exceptions);
 	}
 }

@@ -59,6 +59,14 @@ public class UIDragDropItem : MonoBehaviour
 {
 }
 
+/// A button: a tap (the UICamera's OnClick message) runs its On Click list.
+public class UIButton : MonoBehaviour
+{
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	void OnClick() { EventDelegate.Execute(onClick); }
+}
+
 public class UICamera : MonoBehaviour
 {
 	public bool useMouse = true;

@@ -1,7 +1,8 @@
 // Stand-in for the Android ad library com.become.library.PelraRaLibrary (Java), reached by PelraRaPlugin through AndroidJavaObject.
-// Register() hooks it into the engine stand-in. startLibrary succeeds (getInitLibrary 1 = ok, InitResultForTest 2 = failure),
+// Register() hooks it into the engine stand-in. startLibrary succeeds (getInitLibrary 1 = ok),
 // permission is granted (PermissionGranted), banner calls are recorded. The cross-promotion ad codes it hands out (getCPMData,
-// getLiveCPMData, getAlertData, getAppsData: a JSON array of code strings) come from AdCodes, keyed by call; none by default (tests set them).
+// getLiveCPMData, getAlertData, getAppsData: a JSON array of code strings) come from AdCodes, keyed by call (tests set them); without an
+// entry getAppsData lists the publisher's apps (AdServer.AppCodes), as the live library always does, and the others hand out none.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -9,7 +10,6 @@ public static class PelraRaLibrary
 {
 	public const string ClassName = "com.become.library.PelraRaLibrary";
 
-	public static int InitResultForTest = 1;
 	public static bool PermissionGranted = true;
 	public static string Offerwall = "TNK";
 	public static readonly List<string> Log = new List<string>();
@@ -34,7 +34,7 @@ public static class PelraRaLibrary
 				Language = (string)args[1];
 				Started = true;
 				return null;
-			case "getInitLibrary": return Started ? InitResultForTest : 0;
+			case "getInitLibrary": return Started ? 1 : 0;
 			case "endLibrary": Started = false; return null;
 			case "checkPermission": return PermissionGranted;
 			case "requestPermission": PermissionGranted = true; return null;
@@ -47,7 +47,8 @@ public static class PelraRaLibrary
 			case "getAlertData":
 			case "getAppsData":
 				string[] codes;
-				return AdCodes.TryGetValue(method, out codes) ? "[\"" + string.Join("\",\"", codes) + "\"]" : string.Empty;
+				if (!AdCodes.TryGetValue(method, out codes)) codes = method == "getAppsData" ? AdServer.AppCodes : null;
+				return codes != null ? "[\"" + string.Join("\",\"", codes) + "\"]" : string.Empty;
 			case "getAppCode": return Domain;
 			case "getAppVersion":
 			case "getOfferwallVersion":

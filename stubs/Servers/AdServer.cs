@@ -1,5 +1,6 @@
 // Stand-in for the cross-promotion ad server (POST http://uniad.example/adserver/init/excuteGetADList.ctv, form code/appCode/lang/type).
-// Answers {"data":[...]} with the ads of its table (code -> ad JSON object) whose codes were asked for; the table is empty by default.
+// Answers {"data":[...]} with the ads of its table (code -> ad JSON object) whose codes were asked for. As the live server, the table
+// always holds the publisher's own app ads (AppCodes, the codes the ad library lists in getAppsData); tests add more.
 // A GET of an image URL that one of its ads hands out (as written in the ad JSON) answers a small PNG (ImageSize square).
 using System;
 using System.Collections.Generic;
@@ -8,7 +9,19 @@ using UnityEngine;
 public static class AdServer
 {
 	public const int ImageSize = 4;
+	public static readonly string[] AppCodes = { "APP1", "APP2" };
 	public static readonly Dictionary<string, string> Ads = new Dictionary<string, string>();
+
+	static AdServer() { Reset(); }
+
+	public static void Reset()
+	{
+		Ads.Clear();
+		foreach (string code in AppCodes)
+			Ads[code] = "{\"code\":\"" + code + "\",\"package\":\"com.app." + code + "\",\"urlSchemes\":\"\",\"img\":[{\"Path\":\"http://uniad.example/img/"
+				+ code + ".png\"},{\"Path\":\"http://uniad.example/img/" + code + "big.png\"}],\"url\":\"http://store.example/" + code
+				+ "\",\"name\":\"App " + code + "\",\"content\":\"Play " + code + "\"}";
+	}
 
 	public static WebResponse Handle(WebRequest req)
 	{

@@ -17,7 +17,7 @@ public static class Servers
 	{
 		BillingServer.Reset();
 		CouponServer.Reset();
-		AdServer.Ads.Clear();
+		AdServer.Reset();
 	}
 
 	// A request argument: posted form field, else query-string parameter; missing = "".

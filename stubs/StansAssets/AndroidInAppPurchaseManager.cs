@@ -46,7 +46,6 @@ public class BillingResult
 	}
 
 	public bool IsSuccess { get { return Response == 0; } }
-	public bool IsFailure { get { return !IsSuccess; } }
 }
 
 public class AndroidInAppPurchaseManager : Singleton<AndroidInAppPurchaseManager>

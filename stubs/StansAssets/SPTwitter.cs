@@ -1,5 +1,5 @@
 // Stand-in for Stan's Assets Twitter (SPTwitter), plain stand-in: init and sign-in succeed; posting succeeds for a
-// signed-in user and hands back what was posted (also kept in LastPost / LastPostImage). Answers come on the next frame.
+// signed-in user and hands back what was posted. Answers come on the next frame.
 using System;
 using SA.Common.Pattern;
 using UnityEngine;
@@ -22,9 +22,6 @@ public class SPTwitter : Singleton<SPTwitter>
 	public event Action<TWResult> OnAuthCompleteAction = delegate { };
 	public event Action<TWResult> OnPostingCompleteAction = delegate { };
 
-	public static string LastPost { get; private set; }
-	public static Texture2D LastPostImage { get; private set; }
-
 	bool inited;
 	public bool IsAuthed { get; private set; }
 
@@ -42,11 +39,6 @@ public class SPTwitter : Singleton<SPTwitter>
 
 	public void Post(string status, Texture2D texture = null)
 	{
-		if (IsAuthed)
-		{
-			LastPost = status;
-			LastPostImage = texture;
-		}
 		bool posted = IsAuthed;
 		NextFrame.Run(this, () => OnPostingCompleteAction(new TWResult(posted, posted ? status : string.Empty)));
 	}

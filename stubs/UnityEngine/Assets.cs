@@ -162,29 +162,19 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type) { ScriptableObject o = (ScriptableObject)Activator.CreateInstance(type, true); o.name = ""; return o; }
 	}
 
-	/// A bundle of named assets: files in the bundle's folder when it has one (text -> TextAsset, PNG -> Texture2D/Sprite), else blank placeholders.
+	/// A bundle of named assets, all blank placeholders.
 	public class AssetBundle : Object
 	{
-		readonly string folder;
 		readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
 		/// Stand-in helper: a bundle of blank placeholder assets.
 		public AssetBundle(string name) { this.name = name; }
-		AssetBundle(string name, string folder) : this(name) { this.folder = folder; }
-		/// A bundle backed by a folder (or any existing file: then every asset is a placeholder); null when the path does not exist, as in Unity.
-		public static AssetBundle LoadFromFile(string path)
-		{
-			if (Directory.Exists(path)) return new AssetBundle(Path.GetFileName(path), path);
-			return File.Exists(path) ? new AssetBundle(Path.GetFileName(path)) : null;
-		}
 		public T LoadAsset<T>(string name) where T : Object { return (T)LoadAsset(name, typeof(T)); }
 		public Object LoadAsset(string name, Type type)
 		{
 			string key = type.FullName + ":" + name;
 			Object o;
 			if (cache.TryGetValue(key, out o)) return o;
-			string file = folder == null ? null : Path.Combine(folder, name);
-			if (file != null && !File.Exists(file)) return null;
-			o = Resources.MakeAsset(name, type, file == null ? null : File.ReadAllBytes(file));
+			o = Resources.MakeAsset(name, type, null);
 			if (o != null) cache[key] = o;
 			return o;
 		}

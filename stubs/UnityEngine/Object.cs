@@ -32,7 +32,6 @@ namespace UnityEngine
 			if (!Alive(obj)) return;
 			PlayerLoop.pendingDestroy.Add(obj);
 		}
-		public static void DestroyImmediate(Object obj) { if (Alive(obj)) obj.DestroyNow(); }
 		internal virtual void DestroyNow() { destroyed = true; }
 
 		public static void DontDestroyOnLoad(Object target)

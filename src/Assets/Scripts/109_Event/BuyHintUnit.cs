@@ -101,7 +101,7 @@ public class BuyHintUnit : MonoBehaviour
 		string adjust = buyhintadjusttoken[ (int)m_BoyType ].key.ToString().Trim(new char[]{'"'}); 
 
 		// Send retention
-		if( string.IsNullOrEmpty( GameBase.Instance.dataManager.characterData.GetCharacterInfo( m_BoyType ).HintAdjust ) ) BecomeOfferwallAds.Instance.SendRetention ( nameTagLabel.text );
+		BecomeOfferwallAds.Instance.SendRetention ( nameTagLabel.text );
 
 		// set opend states
 		this.SetHaveStateObj( true ); 

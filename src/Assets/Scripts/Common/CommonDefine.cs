@@ -47,7 +47,7 @@ namespace CommonDefine
 	}
 
 	// names = keys of JsonDatas/MyLookItemData, in order.
-	public enum eGirlNormalLookType { Basic, Fairy, Premium }
+	public enum eGirlNormalLookType { Basic, Fairy, Premium, Casual }
 
 	// names = keys of each look in JsonDatas/MyLookItemData; parts 1..4 are the wear slots (1 acc, 2 hair, 3 top, 4 bottom).
 	public enum eNormalLookParts { Set, Acc, Hair, Top, Bottom }

@@ -39,8 +39,9 @@ public class RLayerManager : MonoBehaviour
     {       
         if(!IsNullList())
         {
-            layerList[layerList.Count - 1].GoBackPrevLayer();
-            layerList.RemoveAt(layerList.Count - 1);
+            RLayerController layer = layerList[layerList.Count - 1];
+            layer.GoBackPrevLayer();
+            layerList.Remove(layer);    // the layer may have left the list on disable
             
         }
     }

@@ -60,6 +60,11 @@ public class RPopupController : MonoBehaviour
 
     public void PopupConditionCheck()
     {
+        for (int i = 0; i < m_PopupConditions.Length; i++)
+        {
+            if (!GameBase.Instance.dataManager.conditionData.CheckPopupCondition(m_PopupConditions[i], m_PrefKey))
+                return;
+        }
         if(CheckMenuallyConditionCheck())
         { 
 

@@ -200,7 +200,8 @@ public class RSDKManager : MonoBehaviour
 
     public void DoShowVideo(Action _showCompleteEvent, Action _closeEvent)
     {
-        Day7GlobalVideoAdManager.Instance.Day7VideoAdFinished = _showCompleteEvent;
+        m_VideoCompleteEvent = _showCompleteEvent;
+        Day7GlobalVideoAdManager.Instance.Day7VideoAdFinished = BecomeVideoAdsFinished;
         Day7GlobalVideoAdManager.Instance.Day7VideoAdClosed= _closeEvent;
         Day7GlobalVideoAdManager.Instance.ShowVideoAd();
     }

@@ -225,10 +225,7 @@ public class RGoodsManager : MonoBehaviour
     {
         get {
 
-            if(Convert.ToInt32(m_CanOpenKeyValue) < 0)
-            {
-                m_CanOpenKeyValue = GameBase.Instance.dataManager.GetData(CAN_OPEN_KEY_VALUE, "0");
-            }
+            m_CanOpenKeyValue = GameBase.Instance.dataManager.GetData(CAN_OPEN_KEY_VALUE, "0");
             
             return m_CanOpenKeyValue;
         }

@@ -456,7 +456,6 @@ public class BC21ADLib : MonoBehaviour {
   }
   
   void UpdateUIEnd() {
-    if (adInfo == null || adInfo.Length == 0) return;
     if (domain != Domain._1SEC) {
       StartCoroutine(CachingImg(adInfo[0].graphicImageURL, endGraphicImage[(int)orientation]));
       endGraphicImage[(int)orientation].GetComponent<Button>().onClick.RemoveAllListeners();

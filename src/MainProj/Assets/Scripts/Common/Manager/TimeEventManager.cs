@@ -41,7 +41,7 @@ public class TimeEventManager : MonoBehaviour
 		foreach (TimeEventInfo info in XmlParser.Read<TimeEventInfo>(EVENT_DATA_PATH))
 		{
 			string key = string.Format(RECEIVED_KEY, info.evtName);
-			if (PlayerPrefs.HasKey(key) || now < DateTime.Parse(info.StartDate) || now >= DateTime.Parse(info.EndDate))
+			if (Singleton<GameBase>.Instance.dataManager.GetData(key, "0") != "0" || now < DateTime.Parse(info.StartDate) || now >= DateTime.Parse(info.EndDate))
 			{
 				continue;
 			}
@@ -54,7 +54,7 @@ public class TimeEventManager : MonoBehaviour
 
 		foreach (KeyValuePair<string, List<DataServerEvent.Reward>> evt in eventDic)
 		{
-			PlayerPrefs.SetInt(string.Format(RECEIVED_KEY, evt.Key), 1);
+			Singleton<GameBase>.Instance.dataManager.SaveCurData(string.Format(RECEIVED_KEY, evt.Key), "1");
 			OnHasEvent(new DataServerEvent(evt.Key, evt.Value.ToArray()));
 		}
 	}

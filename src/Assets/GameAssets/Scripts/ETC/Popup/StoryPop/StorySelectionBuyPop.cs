@@ -71,7 +71,7 @@ public class StorySelectionBuyPop : RPopupController
 
     string message = string.Format(Localization.Get("BOY_HINT"),
       Singleton<GameBase>.Instance.dataManager.characterData.GetBoyName(this.boyType));
-    if (string.IsNullOrEmpty(Singleton<GameBase>.Instance.dataManager.characterData.GetCharacterInfo(this.boyType).HintAdjust)) BecomeOfferwallAds.Instance.SendRetention(message);
+    BecomeOfferwallAds.Instance.SendRetention(message);
     EventManager.EVENT_BUYHINT.Invoke(true);
     this.OnClosePopup();
   }

@@ -1,0 +1,139 @@
+using System.Linq;
+using CommonDefine;
+using UnityEngine;
+using Xunit;
+
+/// Parts that nothing joined (issue 19): start-popup conditions, album keys after a cloud restore, the video mission, a time
+/// event after a restore.
+public class JoinTests : GameTest
+{
+	static void Idle() { PlayerLoop.RunUntilIdle(600); }
+
+	DataManager DM { get { return Game.dataManager; } }
+	int Gold { get { return int.Parse(Game.goodsManager.canBuyValue); } }
+
+	T Shown<T>() where T : Component
+	{
+		return Game.popupRoot.GetComponentsInChildren<T>().LastOrDefault();
+	}
+
+	void Go(eScene scene)
+	{
+		Game.sceneManager.OnChangeScene(scene, true);
+		Idle();
+	}
+
+	/// A save of an earlier install in the cloud, then this install's own play (reinstalled: local data gone).
+	void CloudSaveThenReinstall()
+	{
+		GooglePlayConnection.Instance.Connect();
+		Idle();
+		DM.SaveCloud();
+		Idle();
+		PlayerPrefs.DeleteAll();
+	}
+
+	/// The login popup's cloud button, then "take the cloud's save".
+	void RestoreFromCloud()
+	{
+		LoginManager login = Object.FindObjectOfType<LoginManager>();
+		login.OnCloud();
+		Idle();
+		login.OnSaveCloudDataToLocal();
+		Idle();
+	}
+
+	// Item 1 (J06): a start popup shown while ShowCount < 1 opens at the first scene start and not at the next one.
+	[Fact]
+	public void ShowCountOneStartPopupOpensOnce()
+	{
+		GetEventItemRewardPop gift = Boot.Part<GetEventItemRewardPop>(null, "GiftPop");
+		gift.isStartPopup = true;
+		gift.getItemInfo = "Gift";
+		Boot.Set(gift, "m_PrefKey", "Gift");
+		Boot.Set(gift, "m_PopupConditions", new[] { new Conditions { conditionType = eCondition.ShowCount, count = 1 } });
+		// The scene's popup list (today laid out here: no host scene holds a conditioned start popup).
+		void SceneStart() { Boot.Part<ScenePopupManager>(Game.sceneManager.curScene.transform, "ScenePopupManager").m_CurScenePopup = new RPopupController[] { gift }; Idle(); }
+
+		SceneStart();
+		Assert.NotNull(Shown<GetEventItemRewardPop>());
+		Assert.Equal("1", DM.GetData("ShowCountGift"));
+		Shown<GetEventItemRewardPop>().OnClosePopup();
+		Idle();
+
+		Go(eScene.Scene_Intro);
+		SceneStart();
+		Assert.Null(Shown<GetEventItemRewardPop>());
+		Assert.Equal("1", DM.GetData("ShowCountGift"));
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	// Item 2 (J07, J08): the 10 album keys restored from the cloud are the ones the album shows and spends, not this install's 1.
+	[Fact]
+	public void KeysRestoredFromTheCloudAreShownAndSpent()
+	{
+		DM.SaveCurData(RGoodsManager.CAN_OPEN_KEY_VALUE, "10");
+		CloudSaveThenReinstall();
+		Game.goodsManager.SetGoodsValue(eGoodsType.AlbumKey, "1");
+		Assert.Equal("1", Game.goodsManager.canOpenKeyValue);
+
+		RestoreFromCloud();
+		Game.popupManager.OpenPopupForce(Boot.MemoryAlbumSelectPrefab());
+		Object.FindObjectOfType<MemoryAlbumSelectPop>().OnNineteenBtn();
+		Idle();
+		AlbumSceneManager album = AlbumSceneManager.Instance;
+		Assert.Equal("10", album.storyKeyCountLabel.text);
+		album.GetComponentInChildren<AlbumChapterSelectController>(true).unitRoot.GetComponentsInChildren<AlbumChapterUnit>()[0].OnGoStoryPage();
+		album.GetComponentInChildren<AlbumStoryController>(true).btnRoot.GetComponentsInChildren<AlbumStoryUnits>()[1].OnGoStoryBtn();
+		Assert.Contains("BUY_ALBUM_STORY_ALERT", Shown<CommonPop>().mentLabel.text);
+		Shown<CommonPop>().OnOK();
+		Assert.Equal("9", DM.GetData(RGoodsManager.CAN_OPEN_KEY_VALUE));
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	// Item 3 (J28, J37): three videos from the special mission's video button count MovAds 3, and its first tier pays.
+	[Fact]
+	public void ThreeMissionVideosCountAndPayTheTier()
+	{
+		Go(eScene.Scene_WaitRoom);
+		WaitRoomSceneManager.Instance.GetComponentsInChildren<UIButton>().First(b => b.name == "SpecialRewardBtn").gameObject.SendMessage("OnClick");
+		Idle();
+		SpecialRewardMissionUnit unit = Shown<SpecialRewardPop>().specialRewardRoot.GetComponentsInChildren<SpecialRewardMissionUnit>()[0];
+		Assert.True(unit.showVideoAdBtn.activeSelf);	// the MovAds mission
+		int gold = Gold;
+		for (int i = 0; i < 3; i++)
+		{
+			unit.OnShowVideoAds();
+			PlayerLoop.Advance(1f);	// the reward comes 0.5 s after the video closes
+			Idle();
+		}
+		Assert.Equal(3, DM.characterData.GetMissionCount(eSpecialRewardType.MovAds));
+		unit.OnGetCompleteReward();
+		Assert.Equal(gold + 300, Gold);
+		Assert.Equal(1, DM.characterData.GetSpecialRewardCompleteCount(eSpecialRewardType.MovAds));
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	// Item 5 (J41): the grand-open event received before the cloud save is not paid again after a restore of that save.
+	[Fact]
+	public void RestoreDoesNotPayAReceivedEventAgain()
+	{
+		int gold = Gold + 300;
+		Go(eScene.Scene_Main);
+		Assert.Equal(gold, Gold);
+		for (int i = 0; i < 10 && !Game.popupManager.IsNullList(); i++)	// the main scene's ads and the event's reward popups closed
+		{
+			Game.popupManager.RemoveForceCurPop();
+			Idle();
+		}
+		CloudSaveThenReinstall();
+		Go(eScene.Scene_Intro);
+		RestoreFromCloud();
+		Assert.Equal(gold, Gold);
+
+		Go(eScene.Scene_Main);
+		Assert.Equal(gold, Gold);
+		Assert.Null(Shown<GetEventItemRewardPop>());
+		Assert.Empty(Debug.Exceptions);
+	}
+}

@@ -19,9 +19,7 @@ public static partial class Boot
 		SceneManager.RegisterScene(eScene.Scene_Intro.ToString(), IntroScene);
 		SceneManager.RegisterScene(eScene.Scene_Main.ToString(), MainScene);
 		SceneManager.RegisterScene(eScene.Scene_ResourceDown.ToString(), ResourceDownScene);
-		RegisterStory();
-		RegisterWaitRoom();
-		RegisterOtherScenes();
+		RegisterScenes();
 
 		UnityEngine.Object.DontDestroyOnLoad(new GameObject("Main Camera").AddComponent<Camera>().gameObject);	// the UI camera lives on through scene loads
 		GameObject root = new GameObject("GameBase");
@@ -43,6 +41,10 @@ public static partial class Boot
 		Fill(gameBase);
 		Fill(dataManager.goodsData);
 		gameBase.SDKManager.inAppManager.boyTicketPop = BoyTicketPrefab();	// a ticket bought outside the wait room
+		// The charge popup's event tab: the Twitter share and the landing page, each paying once.
+		Transform eventTab = gameBase.goodsManager.goodsPop.chargeTapGroup[(int)eChargeType.eventPage].transform;
+		Make<TwitterShareUnit>(eventTab, "TwitterShare", ("rewardValue", 30));
+		Make<PageLandingUnit>(eventTab, "PageLanding", ("rewardKey", "landingReward"), ("landingURL", "https://page.example/"), ("rewardValue", "50"));
 		Part<BecomeOfferwallAds>(root.transform, "BecomeOfferwallAds");
 		Part<CouponID>(root.transform, "CouponID").packageName = "com.gggg.tierglobal";
 		Part<CouponManager>(root.transform, "CouponManager");

@@ -129,7 +129,7 @@ public class AdTests : GameTest
 		openGoods.OnNextAD();
 		openGoods.OnGoADPage();
 		Assert.Equal("http://goods.example/2", Application.OpenedURLs.Last());
-		Assert.Equal("GOODS_2", openGoods.adTitleLabel.text);
+		Assert.Equal(Localization.Get("GOODS_2"), openGoods.adTitleLabel.text);
 		openGoods.OnDontShowTodayCheck(true);
 		Game.popupManager.RemoveForceCurPop();
 		PlayerLoop.RunUntilIdle(600);

@@ -20,14 +20,20 @@ public class AlbumDateTests : GameTest
 		PlayerLoop.RunUntilIdle(300);
 	}
 
-	/// The wait room (its package popup closed, my room's first-visit and chapter-unlock alerts seen), then a tap on its button
-	/// in the given place.
+	/// The wait room, its start popups (special attendance, package) closed as the user closes them.
+	void WaitRoom()
+	{
+		Go(eScene.Scene_WaitRoom);
+		while (!Game.popupManager.IsNullList())
+			Game.popupManager.RemoveForceCurPop();
+	}
+
+	/// The wait room (my room's first-visit and chapter-unlock alerts seen), then a tap on its button in the given place.
 	void WaitRoomTap(WaitPlaceManager.eWaitPlaceType place, string button)
 	{
 		Game.dataManager.SaveLocalData("MyRoomFirst", "true");
 		Game.dataManager.SaveCurData("NextAlbumOpenIndex", "-1");
-		Go(eScene.Scene_WaitRoom);
-		UnityEngine.Object.FindObjectOfType<PackagePop>().OnClosePopup();
+		WaitRoom();
 		WaitRoomSceneManager.Instance.waitRoomManager.OnChangeTapBtn(place);
 		PlayerLoop.RunUntilIdle(300);
 		WaitRoomSceneManager.Instance.GetComponentsInChildren<UIButton>().First(b => b.name == button).gameObject.SendMessage("OnClick");
@@ -82,7 +88,7 @@ public class AlbumDateTests : GameTest
 		AlbumStoryUnits[] stories = Stories(album);
 		Assert.Equal(6, stories.Length);
 		stories[1].OnGoStoryBtn();
-		Assert.Contains("BUY_ALBUM_STORY_ALERT", Alert().mentLabel.text);
+		Assert.Contains("Use 1 album key to open Jiwoo's story?", Alert().mentLabel.text);
 		Alert().OnOK();
 		PlayerLoop.Advance(2f);
 		PlayerLoop.RunUntilIdle(300);
@@ -107,7 +113,7 @@ public class AlbumDateTests : GameTest
 		chapters[0].OnGoStoryPage();
 		AlbumStoryUnits[] stories = Stories(album);
 		stories[2].OnGoStoryBtn();
-		Assert.Contains("KEY_ALERT", Alert().mentLabel.text);
+		Assert.Contains(Localization.Get("KEY_ALERT"), Alert().mentLabel.text);
 		AlbumStoryController page = album.GetComponentInChildren<AlbumStoryController>(true);
 		page.OnShowFullIllust();
 		Assert.False(page.fullIllustObj.gameObject.activeSelf);
@@ -117,6 +123,15 @@ public class AlbumDateTests : GameTest
 		chapters[0].OnGoStoryPage();
 		page.OnShowFullIllust();
 		Assert.True(page.fullIllustObj.gameObject.activeSelf);
+		// J24: sharing it pays once signed in to Twitter (the first try signs in), then its button goes.
+		int gold = int.Parse(Game.goodsManager.canBuyValue);
+		page.fullIllustObj.OnShareTwitter();
+		PlayerLoop.RunUntilIdle(300);
+		page.fullIllustObj.OnShareTwitter();
+		PlayerLoop.RunUntilIdle(300);
+		Assert.Equal(gold + 20, int.Parse(Game.goodsManager.canBuyValue));
+		Assert.Equal("true", Game.dataManager.GetData("AlbumTW_0_1", ""));
+		Assert.False(page.fullIllustObj.twitterBtn.activeSelf);
 
 		album.GetComponentInChildren<OtherAlbumController>().OnGoOtherAlbumBtn(album.GetComponentInChildren<OtherAlbumController>().albumUnitArr[1]);
 		PlayerLoop.RunUntilIdle(300);
@@ -124,7 +139,7 @@ public class AlbumDateTests : GameTest
 		Assert.Single(Chapters(AlbumSceneManager.Instance));
 
 		Chapters(AlbumSceneManager.Instance)[0].OnGoStoryPage();
-		Assert.Contains("DECO_ALERT_POP", Alert().mentLabel.text);
+		Assert.Contains(Localization.Get("DECO_ALERT_POP"), Alert().mentLabel.text);
 		Alert().OnOK();
 		PlayerLoop.RunUntilIdle(300);
 		Assert.Equal(eScene.Scene_Gotya, Game.sceneManager.curScene.curSceneType);
@@ -136,11 +151,11 @@ public class AlbumDateTests : GameTest
 	{
 		Game.dataManager.UIdata.albumInduceIndex = 1;	// as a story's end leaves it
 		Game.dataManager.SaveLocalData("MyRoomFirst", "true");
-		Go(eScene.Scene_WaitRoom);
+		WaitRoom();
 		WaitRoomSceneManager.Instance.waitRoomManager.OnChangeTapBtn(WaitPlaceManager.eWaitPlaceType.MyRoom);
 		PlayerLoop.RunUntilIdle(300);
 		AlbumInducePop pop = UnityEngine.Object.FindObjectOfType<AlbumInducePop>();
-		Assert.Equal("ALBUM_INDUCE_1", pop.induceInfoLabel.text);
+		Assert.Equal(Localization.Get("ALBUM_INDUCE_1"), pop.induceInfoLabel.text);
 		Assert.Equal(eCharacterType.boy_2, pop.boyRoot.GetComponentInChildren<BoyObjectUnit>().thisCharacterType);
 		Assert.Equal(-1, Game.dataManager.UIdata.albumInduceIndex);
 		Assert.Empty(Debug.Exceptions);
@@ -188,7 +203,7 @@ public class AlbumDateTests : GameTest
 		Assert.Equal(2, preview.ScriptRoot.transform.childCount);
 
 		tip.OnGoDateBtn();
-		Assert.Contains("BUY_COUPLE_LOOK_ALERT", Alert().mentLabel.text);
+		Assert.Contains("Buy Couple look 1 first to go on this date.", Alert().mentLabel.text);
 
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "150");
 		DateCoupleLookUnit look = tip.transform.root.GetComponentInChildren<DateCoupleLookController>().coupleLookUnitRoot.GetComponentsInChildren<DateCoupleLookUnit>()[0];
@@ -200,7 +215,7 @@ public class AlbumDateTests : GameTest
 
 		look.OnSelectUnit();
 		tip.OnGoDateBtn();
-		Assert.Contains("WEAR_COUPLE_LOOK_ALERT", Alert().mentLabel.text);
+		Assert.Contains("Wear Couple look 1 to go on this date.", Alert().mentLabel.text);
 
 		look.OnSelectUnit();
 		tip.OnGoDateBtn();
@@ -236,7 +251,7 @@ public class AlbumDateTests : GameTest
 		SpinOffItemUnit[] items = room.spinOffUnitRoot.GetComponentsInChildren<SpinOffItemUnit>();
 		Assert.Equal(2, items.Length);
 
-		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "500");
+		Game.goodsManager.canBuyValue = "500";	// the wait room's special attendance paid 300 on the way
 		items[1].OnSelectItem();
 		UnityEngine.Object.FindObjectOfType<BuyItemConfirmPop>().OnOk();
 		Assert.Equal("200", Game.goodsManager.canBuyValue);
@@ -264,11 +279,11 @@ public class AlbumDateTests : GameTest
 		HisRoomSceneManager room = HisRoomSceneManager.Instance;
 		SpinOffStoryUnit story = room.storyMng.spinOffStoryUnit[1];
 		story.OnStoryBtn();
-		Assert.Equal("HIS_ROOM_TIP_3", room.storyMng.tipMent.tipMentLabel.text);
+		Assert.Equal(Localization.Get("HIS_ROOM_TIP_3"), room.storyMng.tipMent.tipMentLabel.text);
 		Game.dataManager.characterData.SaveSpinOffOpenStory(eCharacterType.boy_2, 1);
 		room.storyMng.tipMent.tipMentLabel.text = "";
 		story.OnStoryBtn();
-		Assert.Equal("HIS_ROOM_TIP_2", room.storyMng.tipMent.tipMentLabel.text);
+		Assert.Equal(Localization.Get("HIS_ROOM_TIP_2"), room.storyMng.tipMent.tipMentLabel.text);
 
 		EnterRoom(eCharacterType.boy_2);
 		Assert.Same(room, Game.sceneManager.curScene);
@@ -360,7 +375,7 @@ public class AlbumDateTests : GameTest
 		illust.OnSelectIllust();
 		Assert.False(illust.showIllustObj.illustRoot.activeSelf);
 		record.OnShowNormalEnding();
-		Assert.Contains("NORMAL_ENDING_ALERT", Alert().mentLabel.text);
+		Assert.Contains(Localization.Get("NORMAL_ENDING_ALERT"), Alert().mentLabel.text);
 		record.ShowPrologue();
 		PlayerLoop.RunUntilIdle(300);
 		Assert.Equal(eScriptType.Prologue, Game.dataManager.storyData.storyResourceData.scriptType);	// the prologue scene hands it to the story scene

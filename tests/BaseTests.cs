@@ -83,6 +83,13 @@ public class BaseTests : GameTest
 		PlayerLoop.RunUntilIdle(300);
 		Assert.Equal(0, OpenPopups());
 		Assert.True(Popups.IsNullList());
+
+		// The next scene start: the reward was shown its once; the event opens a second time of three.
+		Boot.Part<ScenePopupManager>(Game.sceneManager.curScene.transform, "ScenePopupManager2").m_CurScenePopup = new RPopupController[] { reward, bookAd, eventPop };
+		PlayerLoop.RunUntilIdle(300);
+		Assert.Null(Open<ItemRewardPop>());
+		Assert.NotNull(Open<GetEventItemRewardPop>());
+		Assert.Equal("2", DM.GetData("OpenCountEvent"));
 		Assert.Empty(Debug.Exceptions);
 	}
 

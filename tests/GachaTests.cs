@@ -69,7 +69,7 @@ public class GachaTests : GameTest
 		Game.goodsManager.SetGoodsValue(eGoodsType.GotyaTicket, "4");
 		scene.OnGotyaMultipleBtn();
 		PlayerLoop.Frame();
-		Assert.Contains("GOTYA_TICKET_ALERT", Alert().mentLabel.text);
+		Assert.Contains(Localization.Get("GOTYA_TICKET_ALERT"), Alert().mentLabel.text);
 		Assert.Equal(0, OwnedPrizes());
 		Alert().OnOK();
 		PlayerLoop.Frames(3);

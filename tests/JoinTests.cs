@@ -3,8 +3,8 @@ using CommonDefine;
 using UnityEngine;
 using Xunit;
 
-/// Parts that nothing joined (issue 19): start-popup conditions, album keys after a cloud restore, the video mission, a time
-/// event after a restore.
+/// Parts that nothing joined (issue 19): album keys after a cloud restore, the video mission, a time event after a restore
+/// (the start-popup conditions: BaseTests.ScenePopupsOpenInTurnAndCountTheirShowings).
 public class JoinTests : GameTest
 {
 	static void Idle() { PlayerLoop.RunUntilIdle(600); }
@@ -43,31 +43,6 @@ public class JoinTests : GameTest
 		Idle();
 	}
 
-	// Item 1 (J06): a start popup shown while ShowCount < 1 opens at the first scene start and not at the next one.
-	[Fact]
-	public void ShowCountOneStartPopupOpensOnce()
-	{
-		GetEventItemRewardPop gift = Boot.Part<GetEventItemRewardPop>(null, "GiftPop");
-		gift.isStartPopup = true;
-		gift.getItemInfo = "Gift";
-		Boot.Set(gift, "m_PrefKey", "Gift");
-		Boot.Set(gift, "m_PopupConditions", new[] { new Conditions { conditionType = eCondition.ShowCount, count = 1 } });
-		// The scene's popup list (today laid out here: no host scene holds a conditioned start popup).
-		void SceneStart() { Boot.Part<ScenePopupManager>(Game.sceneManager.curScene.transform, "ScenePopupManager").m_CurScenePopup = new RPopupController[] { gift }; Idle(); }
-
-		SceneStart();
-		Assert.NotNull(Shown<GetEventItemRewardPop>());
-		Assert.Equal("1", DM.GetData("ShowCountGift"));
-		Shown<GetEventItemRewardPop>().OnClosePopup();
-		Idle();
-
-		Go(eScene.Scene_Intro);
-		SceneStart();
-		Assert.Null(Shown<GetEventItemRewardPop>());
-		Assert.Equal("1", DM.GetData("ShowCountGift"));
-		Assert.Empty(Debug.Exceptions);
-	}
-
 	// Item 2 (J07, J08): the 10 album keys restored from the cloud are the ones the album shows and spends, not this install's 1.
 	[Fact]
 	public void KeysRestoredFromTheCloudAreShownAndSpent()
@@ -85,22 +60,26 @@ public class JoinTests : GameTest
 		Assert.Equal("10", album.storyKeyCountLabel.text);
 		album.GetComponentInChildren<AlbumChapterSelectController>(true).unitRoot.GetComponentsInChildren<AlbumChapterUnit>()[0].OnGoStoryPage();
 		album.GetComponentInChildren<AlbumStoryController>(true).btnRoot.GetComponentsInChildren<AlbumStoryUnits>()[1].OnGoStoryBtn();
-		Assert.Contains("BUY_ALBUM_STORY_ALERT", Shown<CommonPop>().mentLabel.text);
+		Assert.Contains("Use 1 album key to open Jiwoo's story?", Shown<CommonPop>().mentLabel.text);
 		Shown<CommonPop>().OnOK();
 		Assert.Equal("9", DM.GetData(RGoodsManager.CAN_OPEN_KEY_VALUE));
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// Item 3 (J28, J37): three videos from the special mission's video button count MovAds 3, and its first tier pays.
+	// Item 3 (J28, J37): three videos from the special mission's video button count MovAds 3, and only the finished tier pays.
 	[Fact]
 	public void ThreeMissionVideosCountAndPayTheTier()
 	{
 		Go(eScene.Scene_WaitRoom);
+		while (!Game.popupManager.IsNullList())	// the start popups, closed as the user closes them
+			Game.popupManager.RemoveForceCurPop();
 		WaitRoomSceneManager.Instance.GetComponentsInChildren<UIButton>().First(b => b.name == "SpecialRewardBtn").gameObject.SendMessage("OnClick");
 		Idle();
 		SpecialRewardMissionUnit unit = Shown<SpecialRewardPop>().specialRewardRoot.GetComponentsInChildren<SpecialRewardMissionUnit>()[0];
 		Assert.True(unit.showVideoAdBtn.activeSelf);	// the MovAds mission
 		int gold = Gold;
+		unit.OnGetCompleteReward();	// 0/3: nothing
+		Assert.Equal(gold, Gold);
 		for (int i = 0; i < 3; i++)
 		{
 			unit.OnShowVideoAds();
@@ -111,6 +90,7 @@ public class JoinTests : GameTest
 		unit.OnGetCompleteReward();
 		Assert.Equal(gold + 300, Gold);
 		Assert.Equal(1, DM.characterData.GetSpecialRewardCompleteCount(eSpecialRewardType.MovAds));
+		Assert.Equal("gold_off", unit.goldStateSprite.spriteName);	// next tier: 3/5
 		Assert.Empty(Debug.Exceptions);
 	}
 

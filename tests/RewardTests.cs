@@ -9,13 +9,16 @@ public class RewardTests : GameTest
 {
 	static void Idle() { PlayerLoop.RunUntilIdle(600); }
 
-	/// Into the wait room as from the main menu (again: the popups left closed, the scene loaded anew); returns its T popup if one opened.
+	/// Into the wait room as from the main menu (again: the popups left closed, the scene loaded anew); returns its T popup if one
+	/// opened (the day's special attendance popup, shown first, closed by the user to reach the next).
 	T WaitRoom<T>() where T : Component
 	{
 		while (!Game.popupManager.IsNullList())
 			Game.popupManager.RemoveForceCurPop();
 		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
 		Idle();
+		for (SpecialAttendancePop day; Shown<T>() == null && (day = Shown<SpecialAttendancePop>()) != null; Idle())
+			day.OnClosePopup();
 		return Shown<T>();
 	}
 
@@ -24,9 +27,9 @@ public class RewardTests : GameTest
 		return WaitRoomSceneManager.Instance.GetComponentInChildren<T>(true);
 	}
 
-	void Tap(string button)
+	void Tap(string button, Component root = null)
 	{
-		WaitRoomSceneManager.Instance.GetComponentsInChildren<UIButton>().First(b => b.name == button).gameObject.SendMessage("OnClick");
+		(root ?? WaitRoomSceneManager.Instance).GetComponentsInChildren<UIButton>().First(b => b.name == button).gameObject.SendMessage("OnClick");
 		Idle();
 	}
 
@@ -87,33 +90,39 @@ public class RewardTests : GameTest
 		int gold = Gold;
 		Singleton<CouponManager>.Instance.CouponCheck("DAY7GIFT");
 		string[] pops = CloseRewardPops();
-		Assert.Equal(new[] { "REWARD_GOLD|COUPON_REWARD_TITLE|", "REWARD_ALBUM_KEY|COUPON_REWARD_TITLE|" }, pops);
+		Assert.Equal(new[] { "300 gold|Coupon reward|", "2 album key(s)|Coupon reward|" }, pops);
 		Assert.Equal(gold + 300, Gold);
 		Assert.Equal("2", Game.goodsManager.canOpenKeyValue);
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// J25: a boy look reward is kept in `rewardPack` until the wait room's listener dresses him; owned again -> gold + alert.
+	// J25: look rewards (a boy's couple look, the Fairy set) are kept in `rewardPack` until the wait room's listener dresses them;
+	// owned again -> gold + ALREADY_REWARD_ALERT's text.
 	[Fact]
-	public void BoyLookRewardWornByWaitRoomListenerAndOwnedOneTurnsToGold()
+	public void LookRewardsWornByWaitRoomListenerAndOwnedOnesTurnToGold()
 	{
-		var boyLook = new System.Collections.Generic.List<RewardItemInfo> { new RewardItemInfo { canGetDataIndex = 5, getValue = 700 } };
-		Game.StartCoroutine(DM.goodsData.SetRewardItem(boyLook, true));
-		Assert.Single(CloseRewardPops());
-		Assert.Equal("Couple_boy_2", DM.GetData("rewardPack", ""));
+		var looks = new System.Collections.Generic.List<RewardItemInfo> { new RewardItemInfo { canGetDataIndex = 4, getValue = 500 },
+			new RewardItemInfo { canGetDataIndex = 5, getValue = 700 } };
+		Game.StartCoroutine(DM.goodsData.SetRewardItem(looks, true));
+		Assert.Equal(2, CloseRewardPops().Length);
+		Assert.Equal("FairyCoupon,Couple_boy_2", DM.GetData("rewardPack", ""));
 
-		WaitRoom<ChangeLookPop>().OnClosePopup();
+		WaitRoom<ChangeLookPop>().OnClosePopup();	// hers, then his
 		Idle();
+		Shown<ChangeLookPop>().OnClosePopup();
+		Idle();
+		Assert.True(DM.characterData.IsHaveGirlLookItem(eGirlNormalLookType.Fairy, eNormalLookParts.Set));
 		Assert.True(DM.characterData.IsHaveBoyItem(eCharacterType.boy_2, eBoyLookType.CoupleLook, 1));
 		Assert.Equal(eCharacterType.boy_2, DM.characterData.GetCoupleLookBoy());
 		Assert.Equal("", DM.GetData("rewardPack", ""));
 
 		int gold = Gold;
-		Game.StartCoroutine(DM.goodsData.SetRewardItem(boyLook, true));
+		Game.StartCoroutine(DM.goodsData.SetRewardItem(looks, true));
 		string[] pops = CloseRewardPops();
-		Assert.Equal(gold + 700, Gold);
-		Assert.Equal(2, pops.Length);
-		Assert.StartsWith("ALREADY_REWARD_ALERT", pops[1].Split('|')[2]);
+		Assert.Equal(gold + 1200, Gold);
+		Assert.Equal(new[] { "You already have Fairy set, so you get 500 gold instead.", "You already have Jiwoo's couple look 2, so you get 700 gold instead." },
+			pops.Skip(2).Select(p => p.Split('|')[2]));
+		Assert.Null(WaitRoom<ChangeLookPop>());	// not dressed again (the Fairy's pack key, saved again, is dropped here)
 		Assert.Equal("", DM.GetData("rewardPack", ""));
 		Assert.Empty(Debug.Exceptions);
 	}
@@ -132,7 +141,7 @@ public class RewardTests : GameTest
 		pop.OnShowAD();
 		Idle();
 		Assert.Equal(gold + 600, Gold);
-		Assert.Contains("AD_ALERT", Alert());
+		Assert.Contains(Localization.Get("AD_ALERT"), Alert());
 		Game.popupManager.RemoveForceCurPop();
 		Idle();
 
@@ -143,27 +152,39 @@ public class RewardTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// J27 wrong input: fewer than five special attendances -> no daily attendance popup; J27: a special attendance day's unit.
+	int[] Goods() { return new[] { Gold, int.Parse(Game.goodsManager.canGotyaValue), int.Parse(Game.goodsManager.canOpenKeyValue) }; }
+
+	// J27/J32 (+ wrong input): on each server day the special attendance popup opens once, counts the day and gives its row's prize
+	// (a unit per row, today's the last opened); its mini-story button leads to the mini-stories, unlocked one a day; the daily
+	// attendance popup is not queued until the count reaches 5, then opens after it.
 	[Fact]
-	public void AttendanceBeforeFiveSpecialDaysNotQueuedAndSpecialDayUnit()
+	public void SpecialAttendanceOnceADayUnlocksMiniStoriesThenDailyAttendance()
 	{
-		int gold = Gold;
-		Assert.Null(WaitRoom<DailyAttendancePop>());
-		Assert.Equal(gold, Gold);
+		int[][] prizes = { new[] { 300, 0, 0 }, new[] { 0, 1, 0 }, new[] { 500, 0, 0 }, new[] { 0, 0, 1 }, new[] { 700, 0, 0 }, new[] { 0, 2, 0 } };	// gold, tickets, keys
+		for (int day = 0; day < 6; day++)
+		{
+			ServerDaysLater(day);
+			int[] goods = Goods();
+			SpecialAttendancePop pop = WaitRoom<SpecialAttendancePop>();
+			Assert.Equal(goods.Zip(prizes[day], (had, prize) => had + prize), Goods());
+			SpecialAttendanceUnit[] units = pop.unitGrid.GetComponentsInChildren<SpecialAttendanceUnit>();
+			Assert.Equal(6, units.Length);
+			Assert.Equal(day + 1, units.Count(u => u.getPrizeCompleteObj.activeSelf));
+			Assert.Equal(new[] { day }, Enumerable.Range(0, 6).Where(i => units[i].newDayMarkTweener.tweenFactor > 0));	// only today's mark played
+			Assert.Equal("SD_boy_" + (day + 1), units[day].characterSprite.spriteName);
 
-		AttendanceUnit day2 = XmlParser.Read<AttendanceUnit>("Datas/SpecialAttendanceData")[1];
-		SpecialAttendanceUnit unit = UnityEngine.Object.Instantiate(Boot.SpecialAttendanceUnitPrefab());
-		unit.SetUnit(day2, 2, true, true);
-		Assert.Equal("SD_boy_2", unit.characterSprite.spriteName);
-		Assert.Equal("X1", unit.prizeValue.text);
-		Assert.True(unit.getPrizeCompleteObj.activeSelf);
-		Assert.True(unit.newDayMarkTweener.enabled);
-
-		WaitRoomSceneManager.Instance.waitRoomManager.OnChangeTapBtn(WaitPlaceManager.eWaitPlaceType.MyRoom);
-		Tap("MiniStoryAttendBtn");
-		Shown<MiniStoryAttendCompletePop>().OnGoToMiniStoryBtn();
-		Idle();
-		Assert.Equal(eScene.Scene_MiniStory, Game.sceneManager.curScene.curSceneType);
+			Tap("MiniStoryBtn", pop);
+			Shown<MiniStoryAttendCompletePop>().OnGoToMiniStoryBtn();
+			Idle();
+			Assert.Equal(eScene.Scene_MiniStory, Game.sceneManager.curScene.curSceneType);
+			Assert.Equal(day + 1, Game.sceneManager.curScene.GetComponentsInChildren<MiniStoryBtnUnit>()
+				.Count(b => b.spriteArr[(int)MiniStoryBtnUnit.eSpriteType.CharacterIcon].gameObject.activeSelf));
+			pop.OnClosePopup();	// the next start popup
+			Idle();
+			Assert.Equal(day == 5, Shown<DailyAttendancePop>() != null);
+			Assert.Null(WaitRoom<SpecialAttendancePop>());	// same server day: not again
+		}
+		Assert.Equal("5", DM.GetData("SpecialAttendDayCheck", ""));
 		Assert.Empty(Debug.Exceptions);
 	}
 
@@ -186,14 +207,14 @@ public class RewardTests : GameTest
 		LikePointCheckUnit[] units = Shown<LikePointCheckPopup>().unitRoot.GetComponentsInChildren<LikePointCheckUnit>();
 		Assert.Equal(6, units.Length);
 		Assert.Equal("100", units[0].attractiveValue.text);	// (1000 + 500) / 1500
-		Assert.NotEqual("LIKE_POINT_TYPE_2", units[0].curAttractiveType.text);
+		Assert.NotEqual(Localization.Get("LIKE_POINT_TYPE_2"), units[0].curAttractiveType.text);
 		Assert.Equal("94", units[1].attractiveValue.text);	// 1500 / 1600: below 100 % -> naff
-		Assert.Equal("LIKE_POINT_TYPE_2", units[1].curAttractiveType.text);
+		Assert.Equal(Localization.Get("LIKE_POINT_TYPE_2"), units[1].curAttractiveType.text);
 
 		MyRoomCheckToastAlert toasts = Part<MyRoomCheckToastAlert>();
 		WaitRoomGoldToastPop goldToast = UnityEngine.Object.Instantiate(toasts.goldToastPop);
 		goldToast.SetGoldToast("500", toasts.gameObject, "OnEndToast");
-		Assert.Equal("GET_GOLD_VALUE_ALERT", goldToast.goldLabel.text);
+		Assert.Equal("You got 500 gold!", goldToast.goldLabel.text);
 		goldToast.OnEndShowTween();
 		Idle();
 		Assert.True(goldToast == null);
@@ -228,33 +249,6 @@ public class RewardTests : GameTest
 		Assert.True(Shown<DailyMissionPop>().stateBtnArr[0].activeSelf);
 		Assert.Equal(0, DM.characterData.GetMissionCount(eSpecialRewardType.OfferWall));
 		Assert.False(DM.characterData.IsGetDailyReward(eSpecialRewardType.OfferWall));
-		Assert.Empty(Debug.Exceptions);
-	}
-
-	// J28 (+ wrong input): a special mission pays only a finished tier, then moves on to the next one.
-	[Fact]
-	public void SpecialVideoMissionPaysOnlyAFinishedTier()
-	{
-		WaitRoom<PackagePop>();
-		Tap("SpecialRewardBtn");
-		SpecialRewardMissionUnit unit = Shown<SpecialRewardPop>().specialRewardRoot.GetComponentsInChildren<SpecialRewardMissionUnit>()[0];
-		Assert.True(unit.showVideoAdBtn.activeSelf);	// the MovAds mission
-		int gold = Gold;
-		unit.OnGetCompleteReward();	// 0/3
-		Assert.Equal(gold, Gold);
-
-		for (int i = 0; i < 3; i++)
-		{
-			Game.SDKManager.videoAds.ShowVideo();
-			Idle();
-		}
-		unit.OnShowVideoAds();
-		Idle();
-		Assert.Equal("gold_on", unit.goldStateSprite.spriteName);
-		unit.OnGetCompleteReward();
-		Assert.Equal(gold + 300, Gold);
-		Assert.Equal(1, DM.characterData.GetSpecialRewardCompleteCount(eSpecialRewardType.MovAds));
-		Assert.Equal("gold_off", unit.goldStateSprite.spriteName);	// next tier: 3/5
 		Assert.Empty(Debug.Exceptions);
 	}
 

@@ -115,7 +115,7 @@ public class ServiceTests : GameTest
 		CouponPop pop = Game.popupRoot.GetComponentInChildren<CouponPop>();
 		pop.OnOK("NOSUCHCODE");
 		PlayerLoop.RunUntilIdle(600);
-		Assert.Contains("COUPON_NUM_FAIL", Alert());
+		Assert.Contains(Localization.Get("COUPON_NUM_FAIL"), Alert());
 
 		CouponServer.Used[DM.GetData("BecomeUserID", "") + "/DAY7GOLD"] = true;
 		pop.OnOK("DAY7GOLD");
@@ -124,12 +124,12 @@ public class ServiceTests : GameTest
 
 		Application.internetReachability = NetworkReachability.NotReachable;
 		pop.OnOK("DAY7GOLD");
-		Assert.Contains("NETWORK_CHECK_ALERT", Alert());
+		Assert.Contains(Localization.Get("NETWORK_CHECK_ALERT"), Alert());
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
 		DM.SaveCurData("BecomeUserID", "");
 		pop.OnOK("DAY7GOLD");
-		Assert.Contains("NETWORK_FAIL", Alert());
+		Assert.Contains(Localization.Get("NETWORK_FAIL"), Alert());
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Empty(Debug.Exceptions);
 		Assert.Equal(gold, Gold);
@@ -176,7 +176,7 @@ public class ServiceTests : GameTest
 		Dump();
 		Assert.Empty(Debug.Exceptions);
 		Assert.Equal(gold + 60, Gold);
-		Assert.Contains("GET_GOLD", Alert());
+		Assert.Contains("You got 60 gold!", Alert());
 		Assert.Equal(1, Mission(eSpecialRewardType.ChargePopMovAds));
 		Assert.Equal(2, Mission(eSpecialRewardType.MovAds));	// the charge video too (DoShowVideo)
 	}
@@ -197,7 +197,7 @@ public class ServiceTests : GameTest
 
 		Application.internetReachability = NetworkReachability.NotReachable;
 		pop.OnVideoAD();
-		Assert.Contains("NETWORK_CHECK_ALERT", Alert());
+		Assert.Contains(Localization.Get("NETWORK_CHECK_ALERT"), Alert());
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Game.popupManager.RemoveForceCurPop();
 		PlayerLoop.RunUntilIdle(600);
@@ -206,7 +206,7 @@ public class ServiceTests : GameTest
 		PlayerLoop.Advance(4f);
 		Assert.Null(Alert());
 		PlayerLoop.Advance(1.5f);
-		Assert.Contains("FREE_AD_ALERT", Alert());
+		Assert.Contains(Localization.Get("FREE_AD_ALERT"), Alert());
 		Game.popupManager.RemoveForceCurPop();
 		PlayerLoop.RunUntilIdle(600);
 
@@ -214,7 +214,7 @@ public class ServiceTests : GameTest
 		DM.characterData.SaveSpecialRewardMissionCount(eSpecialRewardType.ChargePopMovAds, 5);
 		pop.OnVideoAD();
 		PlayerLoop.RunUntilIdle(600);
-		Assert.Contains("FREE_AD_ALERT", Alert());
+		Assert.Contains(Localization.Get("FREE_AD_ALERT"), Alert());
 		Assert.Empty(Debug.Exceptions);
 		Assert.Equal(gold, Gold);
 	}
@@ -239,7 +239,7 @@ public class ServiceTests : GameTest
 		Assert.Equal(gold + 190, Gold);
 		Assert.Equal(0, TnkAd.Plugin.Points + IgaworksUnityAOS.IgaworksUnityPluginAOS.Adpopcorn.Points + Nas.Plugin.Points + TapjoyUnity.Tapjoy.Points);
 		Assert.Equal(4, Mission(eSpecialRewardType.OfferWall));
-		Assert.Contains("GET_GOLD", Alert());
+		Assert.Contains("You got 40 gold!", Alert());
 	}
 
 	// J38 wrong input: TNK reporting the same unspent total again, or Adpopcorn repeating a reward key, pays once.
@@ -304,26 +304,31 @@ public class ServiceTests : GameTest
 		Assert.False(Game.timeCheckManager.IsPastLimitedDayCheck("svcLimit", true));
 	}
 
+	// J24: the charge popup's event share pays once signed in to Twitter; the first try only signs in.
+	[Fact]
+	public void EventShareGivesGoldOnceSignedIn()
+	{
+		Main().OnEventBtn();
+		int gold = Gold;
+		TwitterShareUnit share = Game.popupRoot.GetComponentInChildren<TwitterShareUnit>();
+		share.OnShareTwitter();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Contains(Localization.Get("TWITTER_LOGIN_FAIL"), Alert());
+		Assert.Equal(gold, Gold);
+		share.OnShareTwitter();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(gold + 30, Gold);
+		Assert.Contains("You got 30 gold!", Alert());
+		Assert.Equal("true", DM.GetData("twitShareComplete", ""));
+		Assert.True(share.shareCompleteObj.activeSelf);
+		Assert.Empty(Debug.Exceptions);
+	}
+
 	// J39: the icon ad asks the ad library for its ad codes; the landing page opens its URL and pays once the flag is saved.
 	// Wrong input: once ad-free, no ad request is made and the banner is hidden.
 	[Fact]
 	public void AdsAskTheAdServerUntilAdFree()
 	{
-		int gold = Gold;
-		GameObject holder = new GameObject("ChargeTab");
-		holder.SetActive(false);
-		PageLandingUnit landing = Boot.Part<PageLandingUnit>(holder.transform, "PageLandingUnit");
-		landing.rewardKey = "landingReward";
-		landing.landingURL = "https://page.example/";
-		landing.rewardValue = "50";
-		holder.SetActive(true);
-		landing.OnLandingPage();
-		PlayerLoop.RunUntilIdle(600);
-		Assert.Equal(gold + 50, Gold);
-		Assert.Equal("true", DM.GetData("landingReward", ""));
-		Assert.Contains("https://page.example/", Application.OpenedURLs);
-		Assert.True(landing.completeObj.activeSelf);
-
 		Func<int> asks = () => PelraRaLibrary.Log.Count(l => l.StartsWith("get") && l.EndsWith("Data"));
 		int before = asks();
 		Game.SDKManager.iconAdView(true);
@@ -338,6 +343,16 @@ public class ServiceTests : GameTest
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal(before, asks());
 		Assert.Equal(string.Empty, PelraRaLibrary.Banner);
+
+		Main().OnEventBtn();	// the charge popup's event tab
+		int gold = Gold;
+		PageLandingUnit landing = Game.popupRoot.GetComponentInChildren<PageLandingUnit>();
+		landing.OnLandingPage();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(gold + 50, Gold);
+		Assert.Equal("true", DM.GetData("landingReward", ""));
+		Assert.Contains("https://page.example/", Application.OpenedURLs);
+		Assert.True(landing.completeObj.activeSelf);
 		Assert.Empty(Debug.Exceptions);
 	}
 }

@@ -40,7 +40,7 @@ public class StartTests : GameTest
 			WebHosts.Clear();
 			PlayerLoop.RunUntilIdle(600);
 			CommonPop alert = Find<CommonPop>();
-			Assert.Contains("NETWORK_CHECK_ALERT", alert.mentLabel.text);
+			Assert.Contains(Localization.Get("NETWORK_CHECK_ALERT"), alert.mentLabel.text);
 			Assert.False(game.conditionManager.isSuccess);
 			Assert.True(game.SDKManager.accessPermissionObj.activeSelf);
 			Assert.Null(game.sceneManager.curScene);
@@ -150,7 +150,7 @@ public class StartTests : GameTest
 		GooglePlayConnection.FailSignInForTest = true;	// the next start signs in to Google at the intro, and fails
 		Game.sceneManager.OnChangeScene(eScene.Scene_Intro);
 		PlayerLoop.RunUntilIdle(600);
-		Assert.Contains("ANDROID_LOGIN_FAIL", Find<CommonPop>().mentLabel.text);
+		Assert.Contains(Localization.Get("ANDROID_LOGIN_FAIL"), Find<CommonPop>().mentLabel.text);
 		Assert.False(Game.loadingObj.objRoot.activeSelf);
 		Assert.Empty(Debug.Exceptions);
 	}
@@ -196,12 +196,13 @@ public class StartMenuTests : GameTest
 		main.OnChangeScene(eScene.Scene_WaitRoom);
 		Assert.True(main.makeNameRoot.activeSelf);
 		main.makeNameObj.OnOKBtn("", "");
-		Assert.Contains("ALERT_NAME_NULL", Find<CommonPop>().mentLabel.text);
+		Assert.Contains(Localization.Get("ALERT_NAME_NULL"), Find<CommonPop>().mentLabel.text);
 		Assert.Equal("", PlayerPrefs.GetString("GirlFirstlName"));
 		Find<CommonPop>().OnOK();
 		PlayerLoop.RunUntilIdle(600);
 
 		main.makeNameObj.OnOKBtn("Kim", "Minji");
+		Assert.Contains("Is your name KimMinji?", Find<CommonPop>().mentLabel.text);
 		Find<CommonPop>().OnOK();
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal("Kim", PlayerPrefs.GetString("GirlFirstlName"));
@@ -215,7 +216,7 @@ public class StartMenuTests : GameTest
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal("Kim", PlayerPrefs.GetString("GirlFirstlName"));
 		Assert.Equal("Yuna", PlayerPrefs.GetString("GirlLastlName"));
-		Assert.Contains("CHANGE_NAME_COMPLETE", Find<CommonPop>().mentLabel.text);
+		Assert.Contains(Localization.Get("CHANGE_NAME_COMPLETE"), Find<CommonPop>().mentLabel.text);
 		Assert.Empty(Debug.Exceptions);
 	}
 

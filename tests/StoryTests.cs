@@ -13,11 +13,19 @@ public class StoryTests : GameTest
 		PlayerPrefs.SetString(CharacterData.GIRL_NAME, "Sora");
 	}
 
-	/// The wait room's episode button: the current episode row, or the ending popup once all are done.
-	void Episode()
+	/// The wait room, its start popups closed as the user closes them (the special attendance popup pays its 300 gold).
+	void WaitRoom()
 	{
 		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
 		PlayerLoop.RunUntilIdle(600);
+		while (!Game.popupManager.IsNullList())
+			Game.popupManager.RemoveForceCurPop();
+	}
+
+	/// The wait room's episode button: the current episode row, or the ending popup once all are done.
+	void Episode()
+	{
+		WaitRoom();
 		WaitRoomSceneManager.Instance.OnEpisodeBtn();
 		PlayerLoop.RunUntilIdle(600);
 	}
@@ -71,7 +79,7 @@ public class StoryTests : GameTest
 		Episode();
 		Story.coverMng.OnClose();
 		Next();
-		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1000");
+		Game.goodsManager.canBuyValue = "1000";
 		Boot.Field<GameObject>(Story.selectionMng, "m_SelectionRoot").GetComponentsInChildren<StorySelectionContents>()[0].OnSelectSelection();
 		Next(5);
 		LikePointUpObject likePanel = Shown<LikePointUpObject>();
@@ -131,13 +139,11 @@ public class StoryTests : GameTest
 	public void BackKeyAsksBeforeLeavingTheStory()
 	{
 		Episode();
-		while (!Game.popupManager.IsNullList())
-			Game.popupManager.RemoveForceCurPop();
 		Story.coverMng.OnClose();
 		Input.PressKey(KeyCode.Escape);
 		PlayerLoop.Frames(2);
 		CommonPop alert = Game.popupRoot.GetComponentsInChildren<CommonPop>()[Game.popupRoot.GetComponentsInChildren<CommonPop>().Length - 1];
-		Assert.Contains("STORY_END_STOP_ALERT", alert.mentLabel.text);
+		Assert.Contains(Localization.Get("STORY_END_STOP_ALERT"), alert.mentLabel.text);
 		alert.OnCancel();
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
@@ -161,15 +167,15 @@ public class StoryTests : GameTest
 		Episode();
 		Story.coverMng.OnClose();
 		Next();
-		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "100");
+		Game.goodsManager.canBuyValue = "100";
 		Choices()[0].OnSelectSelection();
 		PlayerLoop.Frames(2);
 		Assert.Equal(1, Story.storyDataMng.curPageIndex);
 		Assert.Equal("100", Game.goodsManager.canBuyValue);
-		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "500");
+		Game.goodsManager.canBuyValue = "500";
 		Choices()[0].OnSelectSelection();
 		PlayerLoop.Frames(2);
-		Assert.Equal("300", Game.goodsManager.canBuyValue);
+		Assert.Equal("200", Game.goodsManager.canBuyValue);
 		Assert.Equal("true", PlayerPrefs.GetString("IsBuyGoldSelection_Episode_1"));
 		Assert.Equal("1", PlayerPrefs.GetString("CurScriptGotyaTicket_Episode_1"));
 		Assert.Equal("20", PlayerPrefs.GetString("GetStoryLikePoint_Episode_1"));
@@ -187,7 +193,7 @@ public class StoryTests : GameTest
 		Next();
 		Story.selectionMng.OnBuyHint();
 		StorySelectionBuyPop pop = Shown<StorySelectionBuyPop>();
-		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1999");
+		Game.goodsManager.canBuyValue = "1999";
 		pop.OnBuyCurBoySelection();
 		Assert.Null(PlayerPrefs.GetString("BuySelectionHint_boy_1", null));
 		for (int i = 0; i < 3; i++)
@@ -200,7 +206,7 @@ public class StoryTests : GameTest
 		Story.selectionMng.OnBuyHint();
 		Shown<StorySelectionBuyPop>().OnShowAD();
 		CommonPop[] pops = Game.popupRoot.GetComponentsInChildren<CommonPop>();
-		Assert.Contains("SELECTION_AD_OVER", pops[pops.Length - 1].mentLabel.text);
+		Assert.Contains(Localization.Get("SELECTION_AD_OVER"), pops[pops.Length - 1].mentLabel.text);
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1");
 		Shown<StorySelectionBuyPop>().OnBuyCurBoySelection();
 		Assert.Equal("0", Game.goodsManager.canBuyValue);
@@ -311,25 +317,24 @@ public class StoryTests : GameTest
 	[Fact]
 	public void WaitRoomHintIsBoughtPerBoyWithEnoughGold()
 	{
-		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
-		PlayerLoop.RunUntilIdle(600);
+		WaitRoom();
 		WaitRoomSceneManager.Instance.OnOpenBuyHintPop();
 		PlayerLoop.Frames(2);
 		BuyHintUnit[] units = Shown<WaitRoomBuyHintSelectionPop>().unitRoot.GetComponentsInChildren<BuyHintUnit>();
 		Assert.Equal(6, units.Length);
-		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "2500");
+		Game.goodsManager.canBuyValue = "2500";
 		units[2].OnBuyHintBtn();
-		Assert.Contains("BUY_HINT_CONFIRM", Alert().mentLabel.text);
+		Assert.Contains("Buy Taeyang's choice hint?", Alert().mentLabel.text);
 		Alert().OnOK();
 		Assert.Equal("500", Game.goodsManager.canBuyValue);
 		Assert.Equal("true", PlayerPrefs.GetString("BuySelectionHint_boy_3"));
-		Assert.Equal("COMMON_HAVE_ITEM", units[2].haveStateLabel.text);
+		Assert.Equal(Localization.Get("COMMON_HAVE_ITEM"), units[2].haveStateLabel.text);
 		PlayerLoop.Frame();
 		units[2].OnBuyHintBtn();	// bought: a second tap asks nothing
 		Assert.Empty(Game.popupRoot.GetComponentsInChildren<CommonPop>());
 		units[3].OnBuyHintBtn();
 		Alert().OnOK();
-		Assert.Contains("CHARGE_GOLD_POP_CONFIRM", Alert().mentLabel.text);
+		Assert.Contains(Localization.Get("CHARGE_GOLD_POP_CONFIRM"), Alert().mentLabel.text);
 		Assert.Equal("500", Game.goodsManager.canBuyValue);
 		Assert.Null(PlayerPrefs.GetString("BuySelectionHint_boy_4", null));
 		Assert.Empty(Debug.Exceptions);

@@ -5,10 +5,12 @@ using Xunit;
 
 public class WaitRoomTests : GameTest
 {
-	/// Into the wait room as from the main menu; its package offer, shown on entry, closed.
+	/// Into the wait room as from the main menu; the start popups it shows in turn (the day's special attendance, the package offer) closed.
 	WaitRoomSceneManager Enter()
 	{
 		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
+		Run();
+		Pop<SpecialAttendancePop>().OnClosePopup();
 		Run();
 		Pop<PackagePop>().OnClosePopup();
 		Run();
@@ -49,7 +51,7 @@ public class WaitRoomTests : GameTest
 		Run();
 		Assert.True(w.myRoomContents.gameObject.activeSelf);
 		Assert.Equal("true", PlayerPrefs.GetString("MyRoomFirst"));
-		Assert.Contains("MY_ROOM_DESC_POP", Alert());
+		Assert.Contains(Localization.Get("MY_ROOM_DESC_POP"), Alert());
 		w.waitRoomManager.OnChangeTapBtn(WaitPlaceManager.eWaitPlaceType.MyRoom);
 		Assert.Single(Game.popupRoot.GetComponentsInChildren<CommonPop>());
 		w.myRoomContents.GetComponentInChildren<MyRoomShowController>().OnShowCtrlBtn();
@@ -88,7 +90,6 @@ public class WaitRoomTests : GameTest
 	{
 		Game.dataManager.SaveCurData("NextAlbumOpenIndex", "-1");	// every album chapter already open: no unlock alert over the cabinet
 		Game.dataManager.SaveCurData("DecoItemHaveList", "3,19");
-		Game.dataManager.SaveCurData("SpecialAttendDayCheck", "0");
 		MyRoomContents room = MyRoomTab(Enter());
 		room.OnDecoItem();
 		Run();
@@ -99,7 +100,7 @@ public class WaitRoomTests : GameTest
 		Assert.Equal("3", Game.dataManager.GetData("MyRoomSelectItem", ""));
 		Assert.True(room.GetComponentInChildren<MyRoomDecoItem>().itemArr[3].activeSelf);
 		Assert.True(units[3].curSelectObj.activeSelf);
-		Assert.True(room.GetComponentInChildren<MyRoomNewMiniStoryChecker>().newMark.activeSelf);
+		Assert.True(room.GetComponentInChildren<MyRoomNewMiniStoryChecker>().newMark.activeSelf);	// the first mini-story, unlocked by the entry's special attendance
 		room.GetComponentInChildren<MyRoomDecoItem>().OnTouchCat();
 		Assert.Empty(Debug.Exceptions);
 	}
@@ -131,32 +132,50 @@ public class WaitRoomTests : GameTest
 		room.OnDecoItem();
 		Run();
 		room.GetComponentsInChildren<MyRoomDecoInteriorListUnit>(true)[2 * 5].OnSelectInteriorItem();
-		Assert.Contains("GOTYA_DECO_ALERT", Alert());
+		Assert.Contains(Localization.Get("GOTYA_DECO_ALERT"), Alert());
 		room.GetComponentsInChildren<MyRoomDecoItemListUnit>()[0].OnSelectItem();
-		Assert.Contains("GOTYA_DECO_ALERT", Alert());
+		Assert.Contains(Localization.Get("GOTYA_DECO_ALERT"), Alert());
 		Assert.Equal("", Game.dataManager.GetData("MyRoomSelectItem", ""));
 		Game.popupRoot.GetComponentsInChildren<CommonPop>().Last().OnOK();
 		Run();
 		Assert.Equal(eScene.Scene_Gotya, Game.sceneManager.curScene.curSceneType);
 	}
 
+	NextAlbumOpenAlertPop AlbumAlert() { return Pop<NextAlbumOpenAlertPop>(); }
+
+	// J21: the deco score opens each chapter in turn (a key and an alert each) up to 100 %.
 	[Fact]
 	public void DecoScoreOpensAlbumChaptersWithAKeyEach()
 	{
-		Game.dataManager.SaveCurData("InteriorHaveItemList", "0_0,0_1,0_2,0_3,0_4");
+		Game.dataManager.SaveCurData("InteriorHaveItemList", "0_0,0_1,0_2,0_3,0_4,1_0,1_1,1_2,1_3,1_4");	// 200 of 700: 28 %
+		WaitRoomSceneManager w = Enter();
+		MyRoomContents room = MyRoomTab(w);
 		int keys = int.Parse(Game.goodsManager.canOpenKeyValue);
-		MyRoomContents room = MyRoomTab(Enter());
 		room.OnDecoItem();
 		PlayerLoop.Frames(5);	// each alert waits for its close
 		Assert.Equal("2", Game.dataManager.GetData("NextAlbumOpenIndex", ""));
 		Assert.True(room.openMark.activeSelf);
-		NextAlbumOpenAlertPop first = Game.popupRoot.GetComponentInChildren<NextAlbumOpenAlertPop>();
-		first.OnClosePopup();
+		Assert.Equal("Album 19 chapter 1 is now open! You got an album key.", AlbumAlert().descLabel.text);
+		Assert.False(AlbumAlert().isLastOpenPop);
+		AlbumAlert().OnClosePopup();
 		PlayerLoop.Frames(5);
-		NextAlbumOpenAlertPop last = Game.popupRoot.GetComponentsInChildren<NextAlbumOpenAlertPop>().Last();
-		Assert.True(last.isLastOpenPop);
+		Assert.Equal("Album 19 chapter 2 is now open! You got an album key.", AlbumAlert().descLabel.text);
+		Assert.True(AlbumAlert().isLastOpenPop);
 		Assert.Equal(keys + 2, int.Parse(Game.goodsManager.canOpenKeyValue));
-		last.OnGoAlbumPageBtn();
+		AlbumAlert().OnClosePopup();
+		room.myRoomDecoManager.decoCabinetObj.OnExitBtn();
+		w.waitRoomManager.OnChangeTapBtn(WaitPlaceManager.eWaitPlaceType.OutSide);
+		MyRoomTab(w);
+
+		// Everything owned: 100 %, the last chapter.
+		Game.dataManager.SaveCurData("InteriorHaveItemList", string.Join(",", Enumerable.Range(0, 25).Select(i => i / 5 + "_" + i % 5)));
+		Game.dataManager.SaveCurData("DecoItemHaveList", string.Join(",", Enumerable.Range(0, 20)));
+		room.OnDecoItem();
+		PlayerLoop.Frames(5);
+		Assert.Equal("-1", Game.dataManager.GetData("NextAlbumOpenIndex", ""));
+		Assert.Equal("Album 20 chapter 1 is now open! You got an album key.", AlbumAlert().descLabel.text);
+		Assert.Equal(keys + 3, int.Parse(Game.goodsManager.canOpenKeyValue));
+		AlbumAlert().OnGoAlbumPageBtn();
 		Run();
 		Assert.Equal(eScene.Scene_Album, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
@@ -184,15 +203,15 @@ public class WaitRoomTests : GameTest
 	{
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "50000");
 		Game.dataManager.SaveCurData("HaveGirlLook_Fairy_Hair", "true");
-		int gold = Gold;
 		WaitRoomSceneManager w = Enter();
+		int gold = Gold;
 		w.outSideContents.OnClothCabinet();
 		Run();
 		CabinetMyLookUnit[] units = w.outSideContents.GetComponentsInChildren<CabinetMyLookUnit>();
-		Assert.Equal("COUPON_ITEM", units[5 + (int)eNormalLookParts.Set].sellPriceLabel.text);
-		Assert.Equal("PACK_ITEM", units[10 + (int)eNormalLookParts.Hair].sellPriceLabel.text);
+		Assert.Equal(Localization.Get("COUPON_ITEM"), units[5 + (int)eNormalLookParts.Set].sellPriceLabel.text);
+		Assert.Equal(Localization.Get("PACK_ITEM"), units[10 + (int)eNormalLookParts.Hair].sellPriceLabel.text);
 		units[5 + (int)eNormalLookParts.Set].OnSelectItem();
-		Assert.Contains("COUPON_ITEM_POP", Alert());
+		Assert.Contains(Localization.Get("COUPON_ITEM_POP"), Alert());
 		units[10 + (int)eNormalLookParts.Hair].OnSelectItem();
 		Assert.True(Pop<PackagePop>().tapGroup[(int)PackagePop.eTapGroup.StoryTap].activeSelf);
 		Assert.Null(Pop<BuyItemConfirmPop>());
@@ -206,8 +225,8 @@ public class WaitRoomTests : GameTest
 	public void GirlLookBoughtWithGoldIsOwnedWornAndSharedForGold()
 	{
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "5000");
-		int gold = Gold;
 		WaitRoomSceneManager w = Enter();
+		int gold = Gold;
 		w.outSideContents.OnClothCabinet();
 		Run();
 		CabinetMyLookUnit casualHair = w.outSideContents.GetComponentsInChildren<CabinetMyLookUnit>()[15 + (int)eNormalLookParts.Hair];
@@ -222,7 +241,7 @@ public class WaitRoomTests : GameTest
 		Pop<ChangeLookPop>().OnShareTwitter();
 		Run();
 		Assert.Equal(gold - 3000 + 50, Gold);
-		Assert.Contains("GET_GOLD", Alert());
+		Assert.Contains("You got 50 gold!", Alert());
 		Assert.Empty(Debug.Exceptions);
 	}
 
@@ -230,16 +249,16 @@ public class WaitRoomTests : GameTest
 	public void GirlLookShortOfGoldOrSetWithOwnedPartIsNotBought()
 	{
 		Game.dataManager.SaveCurData("HaveGirlLook_Casual_Hair", "true");
-		int gold = Gold;
 		WaitRoomSceneManager w = Enter();
+		int gold = Gold;
 		w.outSideContents.OnClothCabinet();
 		Run();
 		CabinetMyLookUnit[] units = w.outSideContents.GetComponentsInChildren<CabinetMyLookUnit>();
 		units[15 + (int)eNormalLookParts.Set].OnSelectItem();
-		Assert.Contains("CANNOT_BUY_DESC", Alert());
+		Assert.Contains(Localization.Get("CANNOT_BUY_DESC"), Alert());
 		units[15 + (int)eNormalLookParts.Top].OnSelectItem();
 		Pop<BuyItemConfirmPop>().OnOk();
-		Assert.Contains("CHARGE_GOLD_POP_CONFIRM", Alert());
+		Assert.Contains(Localization.Get("CHARGE_GOLD_POP_CONFIRM"), Alert());
 		Assert.Equal(gold, Gold);
 		Assert.False(Game.dataManager.characterData.IsHaveGirlLookItem(eGirlNormalLookType.Casual, eNormalLookParts.Top));
 	}
@@ -248,8 +267,8 @@ public class WaitRoomTests : GameTest
 	public void CoupleLookBoughtWithGoldIsWornWithTheGirl()
 	{
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1000");
-		int gold = Gold;
 		WaitRoomSceneManager w = Enter();
+		int gold = Gold;
 		w.outSideContents.OnClothCabinet();
 		Run();
 		w.outSideContents.GetComponentInChildren<ClothRoomTapController>().OnTapBtn(ClothRoomTapController.eTapType.coupleLook);
@@ -299,17 +318,18 @@ public class WaitRoomTests : GameTest
 		w.outSideContents.GetComponentInChildren<ClothRoomTapController>().OnTapBtn(ClothRoomTapController.eTapType.specialLook);
 		Run();
 		w.outSideContents.GetComponentsInChildren<SpecialLookShopUnit>()[0].OnSelectLookItem();
-		Assert.Contains("GO_TO_GOTYA", Alert());
+		Assert.Contains(Localization.Get("GO_TO_GOTYA"), Alert());
 		Assert.Equal("false", Game.dataManager.GetData("HaveBoyLook_boy_1_SpecialLook_0", "false"));
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	/// A boy ticket (bought or drawn) is offered on entering the wait room.
+	/// A boy ticket (bought or drawn) is offered on entering the wait room, over its start popups.
 	InviteTicketPop_CharacterManager OpenTicketPop()
 	{
 		Game.goodsManager.SetGoodsValue(eGoodsType.BoyTicket, "1");
-		Enter();
-		return Pop<InviteTicketPop_CharacterManager>();
+		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
+		Run();
+		return Pop<InviteTicketPop_CharacterManager>();	// over the start popups
 	}
 
 	[Fact]
@@ -330,7 +350,7 @@ public class WaitRoomTests : GameTest
 	public void InviteTicketWithNoBoyChosenAlerts()
 	{
 		OpenTicketPop().OnUseInviteTiketOK();
-		Assert.Contains("INVITE_ALERT", Alert());
+		Assert.Contains(Localization.Get("INVITE_ALERT"), Alert());
 		Assert.Equal("1", Game.goodsManager.boyTicketValue);
 	}
 
@@ -338,8 +358,8 @@ public class WaitRoomTests : GameTest
 	public void SpinOffAccessoryBoughtSharedForGoldThenPutOffAndOn()
 	{
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1000");
-		int gold = Gold;
 		WaitRoomSceneManager w = Enter();
+		int gold = Gold;
 		w.outSideContents.OnClothCabinet();
 		Run();
 		w.outSideContents.GetComponentInChildren<ClothRoomTapController>().OnTapBtn(ClothRoomTapController.eTapType.hisLook);
@@ -353,7 +373,7 @@ public class WaitRoomTests : GameTest
 		Pop<ChangeLookPop>().OnShareTwitter();
 		Run();
 		Assert.Equal(gold - 150 + 50, Gold);
-		Assert.Contains("GET_GOLD", Alert());
+		Assert.Contains("You got 50 gold!", Alert());
 		Pop<ChangeLookPop>().OnClosePopup();
 		Run();
 		tie.OnSelectLookItem();	// bought: off and on again, not the buy popup

@@ -36,7 +36,7 @@ namespace UnityEngine.SceneManagement
 			else Debug.LogError("Scene '" + sceneName + "' is not registered: loaded empty");
 			List<GameObject> roots = new List<GameObject>();
 			foreach (GameObject go in GameObject.all)
-				if (!before.Contains(go) && !go.destroyed && go.transform.parent == null && !go.dontDestroy) roots.Add(go);
+				if (!before.Contains(go) && !go.destroyed && go.transform.parent == null && !go.dontDestroy && !go.IsAsset) roots.Add(go);	// prefab assets stay
 			loadedRoots[sceneName] = roots;
 		}
 

@@ -88,7 +88,7 @@ namespace UnityEngine
 			foreach (Coroutine co in coroutines.ToArray()) co.Stop();
 			coroutines.Clear();
 			pendingLoads.Clear();
-			GameObject.all.RemoveAll(go => go.destroyed);
+			GameObject.all.RemoveAll(go => go.destroyed || go.IsAsset);	// assets stay valid; only live objects need listing
 			SceneManagement.SceneManager.ResetScenes();
 			OnFrame = null;
 			Busy = 0;

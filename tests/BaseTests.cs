@@ -126,7 +126,6 @@ public class BaseTests : GameTest
 	public void ShortGoldPromptsAndOkOpensTheGoldShop()
 	{
 		RGoodsManager goods = Game.goodsManager;
-		Game.topBarManager.goodsContents.goldLabel = Boot.Part<UILabel>(Game.topBarManager.transform, "GoldLabel");
 		Game.topBarManager.SetTopBarGroup(true);
 		goods.SetGoodsValue(eGoodsType.Gold, "50");
 		Assert.Equal("50", PlayerPrefs.GetString(RGoodsManager.CAN_BUY_VALUE));

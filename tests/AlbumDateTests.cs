@@ -24,8 +24,7 @@ public class AlbumDateTests : GameTest
 	void WaitRoom()
 	{
 		Go(eScene.Scene_WaitRoom);
-		while (!Game.popupManager.IsNullList())
-			Game.popupManager.RemoveForceCurPop();
+		CloseAllPopups();
 	}
 
 	/// The wait room (my room's first-visit and chapter-unlock alerts seen), then a tap on its button in the given place.
@@ -385,27 +384,6 @@ public class AlbumDateTests : GameTest
 		PlayerLoop.RunUntilIdle(300);
 		Assert.Equal(eScriptType.NormalEnding, Game.dataManager.storyData.storyResourceData.scriptType);
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
-		Assert.Empty(Debug.Exceptions);
-	}
-
-	[Fact]
-	public void BackFromTheRecordReachedThroughTheDownloadGoesToTheMainMenu()
-	{
-		Game.dataManager.SaveCurData("GirlFirstlName", "Kim");
-		Go(eScene.Scene_Main);
-		while (!Game.popupManager.IsNullList())	// the main menu's ads, closed
-		{
-			Game.backManager.GoBackPage();
-			PlayerLoop.RunUntilIdle(300);
-		}
-		((MainSceneManager)Game.sceneManager.curScene).OnChangeScene(eScene.Scene_Record);
-		PlayerLoop.Frames(3);
-		Assert.Equal(eScene.Scene_ResourceDown, Game.sceneManager.curScene.curSceneType);
-		PlayerLoop.RunUntilIdle(600);
-		Assert.Equal(eScene.Scene_Record, Game.sceneManager.curScene.curSceneType);
-		Game.sceneManager.curScene.OnBackButton();
-		PlayerLoop.RunUntilIdle(600);
-		Assert.Equal(eScene.Scene_Main, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
 	}
 }

@@ -35,6 +35,13 @@ public abstract class GameTest : IDisposable
 		PlayerLoop.RunUntilIdle(600);
 	}
 
+	/// Closes the open and waiting popups, top first, as the user does.
+	protected void CloseAllPopups()
+	{
+		while (!Game.popupManager.IsNullList())
+			Game.popupManager.RemoveForceCurPop();
+	}
+
 	public void Dispose()
 	{
 		PlayerLoop.Reset();

@@ -71,8 +71,7 @@ public class JoinTests : GameTest
 	public void ThreeMissionVideosCountAndPayTheTier()
 	{
 		Go(eScene.Scene_WaitRoom);
-		while (!Game.popupManager.IsNullList())	// the start popups, closed as the user closes them
-			Game.popupManager.RemoveForceCurPop();
+		CloseAllPopups();	// the start popups, closed as the user closes them
 		WaitRoomSceneManager.Instance.GetComponentsInChildren<UIButton>().First(b => b.name == "SpecialRewardBtn").gameObject.SendMessage("OnClick");
 		Idle();
 		SpecialRewardMissionUnit unit = Shown<SpecialRewardPop>().specialRewardRoot.GetComponentsInChildren<SpecialRewardMissionUnit>()[0];

@@ -13,8 +13,7 @@ public class RewardTests : GameTest
 	/// opened (the day's special attendance popup, shown first, closed by the user to reach the next).
 	T WaitRoom<T>() where T : Component
 	{
-		while (!Game.popupManager.IsNullList())
-			Game.popupManager.RemoveForceCurPop();
+		CloseAllPopups();
 		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
 		Idle();
 		for (SpecialAttendancePop day; Shown<T>() == null && (day = Shown<SpecialAttendancePop>()) != null; Idle())

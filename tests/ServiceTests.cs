@@ -19,8 +19,7 @@ public class ServiceTests : GameTest
 	{
 		Game.sceneManager.OnChangeScene(eScene.Scene_Main);
 		PlayerLoop.RunUntilIdle(600);
-		while (!Game.popupManager.IsNullList())
-			Game.popupManager.RemoveForceCurPop();
+		CloseAllPopups();
 		return MainSceneManager.Instance;
 	}
 

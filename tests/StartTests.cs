@@ -184,8 +184,7 @@ public class StartMenuTests : GameTest
 	{
 		Game.sceneManager.OnChangeScene(eScene.Scene_Main);
 		PlayerLoop.RunUntilIdle(600);
-		while (!Game.popupManager.IsNullList())
-			Game.popupManager.RemoveForceCurPop();
+		CloseAllPopups();
 		return Find<MainSceneManager>();
 	}
 

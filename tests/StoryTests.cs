@@ -18,8 +18,7 @@ public class StoryTests : GameTest
 	{
 		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
 		PlayerLoop.RunUntilIdle(600);
-		while (!Game.popupManager.IsNullList())
-			Game.popupManager.RemoveForceCurPop();
+		CloseAllPopups();
 	}
 
 	/// The wait room's episode button: the current episode row, or the ending popup once all are done.

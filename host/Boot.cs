@@ -98,6 +98,12 @@ public static partial class Boot
 		main.makeNameObj.deactiveObj = main.makeNameRoot;
 		main.makeNameObj.prevLayerObj = null;
 		Part<TimeEventCheckManager>(main.transform, "TimeEventCheckManager");
+		// The main art strip: at the end of each scroll every unit moves on to the next illustration and the scroll plays again.
+		MainIllustController illust = Part<MainIllustController>(main.transform, "MainIllust");
+		for (int i = 0; i < illust.originSpriteArr.Length; i++)
+			illust.originSpriteArr[i].sprite2D = Resources.Load<Sprite>("main_illust_" + i);
+		illust.scrollTweener = Make<TweenPosition>(illust.transform, "Scroll", ("duration", 5f));
+		illust.scrollTweener.onFinished.Add(new EventDelegate(illust, "OnEndMovingScrolling"));
 		main.settingPop.popupSize = new[] { new Vector2(600, 500), new Vector2(600, 700) };	// per eLoginType: CloudLogin has no cloud button
 		Part<SettingNameChanger>(main.settingPop.transform, "SettingNameChanger");
 		// MainSceneManager.eMainPop order; the book and goods ads open by themselves.

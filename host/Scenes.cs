@@ -98,6 +98,13 @@ public static partial class Boot
 		foreach (MessageObj message in story.messageMng.messageContents.messageObjs)
 			foreach (string label in new[] { "messageLabel", "nameLabel", "anchorLabel" })
 				Set(message, label, Part<UILabel>(message.transform, label));
+		// Each choice button pops in as it shows.
+		StorySelectionContents choice = Field<StorySelectionContents>(story.selectionMng, "m_SelectionObj");
+		ButtonEffect popIn = choice.gameObject.AddComponent<ButtonEffect>();
+		TweenScale scale = choice.gameObject.AddComponent<TweenScale>();
+		scale.from = new Vector3(0.8f, 0.8f, 1f);
+		scale.enabled = false;
+		popIn.buttonTweener = scale;
 		story.characterMng.girlUnitData = GameBase.Instance.dataManager.characterData.GetGirlUnit();
 		Field<UI2DSprite>(story.bgMng, "m_BGSprite").sprite2D = Resources.Load<Sprite>("bg_1");
 		Serialized(story.gameObject);
@@ -188,6 +195,7 @@ public static partial class Boot
 	{
 		WaitRoomSceneManager w = Scene<WaitRoomSceneManager>(eScene.Scene_WaitRoom, eScene.Scene_Main);
 		WaitPlaceManager places = w.waitRoomManager;
+		Part<RParticleCam>(w.transform, "ParticleCam");	// my room's deco particles: off while a popup covers them
 		foreach (WaitPlaceController extra in w.waitRoomManager.GetComponentsInChildren<WaitPlaceController>(true))
 			extra.gameObject.SetActive(false);
 		Set(places, "m_WaitPlaceObjs", new WaitPlaceController[] { w.myRoomContents, w.outSideContents });

@@ -20,25 +20,6 @@ public class AlbumDateTests : GameTest
 		PlayerLoop.RunUntilIdle(300);
 	}
 
-	/// The wait room, its start popups (special attendance, package) closed as the user closes them.
-	void WaitRoom()
-	{
-		Go(eScene.Scene_WaitRoom);
-		CloseAllPopups();
-	}
-
-	/// The wait room (my room's first-visit and chapter-unlock alerts seen), then a tap on its button in the given place.
-	void WaitRoomTap(WaitPlaceManager.eWaitPlaceType place, string button)
-	{
-		Game.dataManager.SaveLocalData("MyRoomFirst", "true");
-		Game.dataManager.SaveCurData("NextAlbumOpenIndex", "-1");
-		WaitRoom();
-		WaitRoomSceneManager.Instance.waitRoomManager.OnChangeTapBtn(place);
-		PlayerLoop.RunUntilIdle(300);
-		WaitRoomSceneManager.Instance.GetComponentsInChildren<UIButton>().First(b => b.name == button).gameObject.SendMessage("OnClick");
-		PlayerLoop.RunUntilIdle(300);
-	}
-
 	/// Reads the opened story through the story scene: the cover closed, the last line (`last`) shown, then its end.
 	void ReadStory(string last)
 	{

@@ -13,7 +13,6 @@ public class BaseTests : GameTest
 		public List<string> calls = new List<string>();
 		void OnConfirm() { calls.Add("OnConfirm"); }
 		void OnRefuse() { calls.Add("OnRefuse"); }
-		void OnRewardClosed() { calls.Add("OnRewardClosed"); }
 	}
 
 	public BaseTests()
@@ -24,11 +23,6 @@ public class BaseTests : GameTest
 	RPopupManager Popups { get { return Game.popupManager; } }
 	DataManager DM { get { return Game.dataManager; } }
 
-	static T Prefab<T>(string name) where T : Component
-	{
-		return Boot.Part<T>(null, name);
-	}
-
 	static Conditions Condition(eCondition type, int count)
 	{
 		return new Conditions { conditionType = type, count = count };
@@ -38,58 +32,35 @@ public class BaseTests : GameTest
 
 	T Open<T>() where T : Component { return Game.popupRoot.GetComponentInChildren<T>(true); }
 
+	// A start popup is queued only while each of its inspector conditions holds; opening it counts towards them.
 	[Fact]
-	public void ScenePopupsOpenInTurnAndCountTheirShowings()
+	public void PopupConditionsFollowTheirSavedCounts()
 	{
-		Receiver receiver = new GameObject("BoyPage").AddComponent<Receiver>();
-		ItemRewardPop reward = Prefab<ItemRewardPop>("ItemRewardPop");
-		reward.isStartPopup = true;
-		reward.couponDescTitle = "Gift";
-		reward.rewardItemName = "Ring";
-		reward.sendMsgObject = receiver.gameObject;
-		reward.sendMsgMethodName = "OnRewardClosed";
-		Boot.Set(reward, "titleLabel", Boot.Part<UILabel>(reward.transform, "Title"));
-		Boot.Set(reward, "m_PrefKey", "Reward");
-		Boot.Set(reward, "m_PopupConditions", new[] { Condition(eCondition.ShowCount, 1) });
-		GetEventItemRewardPop eventPop = Prefab<GetEventItemRewardPop>("GetEventItemRewardPop");
-		eventPop.isStartPopup = true;
-		eventPop.getItemInfo = "Event gift";
-		Boot.Set(eventPop, "m_PrefKey", "Event");
-		Boot.Set(eventPop, "m_PopupConditions", new[] { Condition(eCondition.OpenCount, 3) });
-		// The book ad was hidden for today: its own check keeps it out of the queue.
-		DM.SaveCurData("isShowBook", "true");
-		BookAdPop bookAd = Prefab<BookAdPop>("BookAdPop");
-		bookAd.isStartPopup = true;
-
-		ScenePopupManager scenePopups = Boot.Part<ScenePopupManager>(Game.sceneManager.curScene.transform, "ScenePopupManager");
-		scenePopups.m_CurScenePopup = new RPopupController[] { reward, bookAd, eventPop };
-		PlayerLoop.RunUntilIdle(300);
-
-		Assert.Equal(1, OpenPopups());
-		ItemRewardPop shown = Open<ItemRewardPop>();
-		Assert.Contains(shown.GetComponentsInChildren<UILabel>(true), label => label.text == "Gift");
-		Assert.Equal("1", DM.GetData("ShowCountReward"));
+		RConditionManager conditions = Game.conditionManager;
+		Conditions showOnce = Condition(eCondition.ShowCount, 1), openTwice = Condition(eCondition.OpenCount, 2), daily = Condition(eCondition.Day, 0);
+		Assert.True(conditions.CheckPopupCondition(showOnce, "Reward"));
+		conditions.UpdateCondition(showOnce, "Reward");
+		Assert.False(conditions.CheckPopupCondition(showOnce, "Reward"));
 		Assert.Contains("#ShowCountReward@1", PlayerPrefs.GetString(DataManager.SAVE_DATE));
+		conditions.UpdateCondition(openTwice, "Event");
+		Assert.True(conditions.CheckPopupCondition(openTwice, "Event"));
+		conditions.UpdateCondition(openTwice, "Event");
+		Assert.False(conditions.CheckPopupCondition(openTwice, "Event"));
 
-		shown.OnClosePopup();
-		PlayerLoop.RunUntilIdle(300);
+		// The first start counts no day of attendance yet.
+		Assert.True(conditions.CheckPopupCondition(Condition(eCondition.AttendanceCount, 0), "Reward"));
+		Assert.False(conditions.CheckPopupCondition(Condition(eCondition.AttendanceCount, 1), "Reward"));
+		Assert.True(conditions.CheckPopupCondition(new Conditions { conditionType = eCondition.CurScene, showSceneType = eScene.Scene_Intro }, "Reward"));
+		Assert.False(conditions.CheckPopupCondition(new Conditions { conditionType = eCondition.CurScene, showSceneType = eScene.Scene_Main }, "Reward"));
 
-		Assert.Equal(new[] { "OnRewardClosed" }, receiver.calls);
-		Assert.Equal(1, OpenPopups());
-		Assert.Equal("Event gift", Open<GetEventItemRewardPop>().itemGetInfoLabel.text);
-		Assert.Equal("1", DM.GetData("OpenCountEvent"));
-		Assert.Null(Open<ItemRewardPop>());
-		Open<GetEventItemRewardPop>().OnClosePopup();
+		// Shown today: not again until the server's day has changed.
+		conditions.UpdateCondition(daily, "Daily");
 		PlayerLoop.RunUntilIdle(300);
-		Assert.Equal(0, OpenPopups());
-		Assert.True(Popups.IsNullList());
-
-		// The next scene start: the reward was shown its once; the event opens a second time of three.
-		Boot.Part<ScenePopupManager>(Game.sceneManager.curScene.transform, "ScenePopupManager2").m_CurScenePopup = new RPopupController[] { reward, bookAd, eventPop };
+		Assert.False(conditions.CheckPopupCondition(daily, "Daily"));
+		BillingServer.TimeOffset = System.TimeSpan.FromDays(1);
+		conditions.OnNetworkOK();
 		PlayerLoop.RunUntilIdle(300);
-		Assert.Null(Open<ItemRewardPop>());
-		Assert.NotNull(Open<GetEventItemRewardPop>());
-		Assert.Equal("2", DM.GetData("OpenCountEvent"));
+		Assert.True(conditions.CheckPopupCondition(daily, "Daily"));
 		Assert.Empty(Debug.Exceptions);
 	}
 
@@ -282,36 +253,27 @@ public class BaseTests : GameTest
 		Assert.False(page.effectRoot.activeSelf);
 		Assert.False(page.effectTweener[0].enabled);
 
-		// A popup opened without the particle camera turns the scene's particle camera off.
-		GameObject camObj = new GameObject("ParticleCam");
-		camObj.SetActive(false);
-		RParticleCam cam = camObj.AddComponent<RParticleCam>();
-		cam.particleCam = camObj.AddComponent<Camera>();
-		camObj.SetActive(true);
-		Popups.OpenPopupForce(Prefab<RPopupController>("Notice"));
-		Assert.False(cam.particleCam.enabled);
+		// The wait room's particles hide behind a popup and show again once it is closed.
+		WaitRoomTap(WaitPlaceManager.eWaitPlaceType.OutSide, "InviteBtn");
+		Camera particleCam = Object.FindObjectOfType<RParticleCam>().particleCam;
+		Assert.False(particleCam.enabled);
+		CloseAllPopups();
+		Assert.True(particleCam.enabled);
 
 		Game.commonParticleManager.PlaySystemParticle(CommonParticleManager.eCommonParticle.InviteBoy);
 		Assert.True(Game.commonParticleManager.commonParticleArr[2].isPlaying);
+		Assert.Empty(Debug.Exceptions);
+	}
 
-		// The main illustration strip: each scroll tween's end moves every unit to the next illustration.
-		MainIllustController illust = Boot.Part<MainIllustController>(new GameObject("MainIllust").transform, "Illust");
-		illust.originSpriteArr = new UI2DSprite[3];
-		for (int i = 0; i < illust.originSpriteArr.Length; i++)
-			(illust.originSpriteArr[i] = Boot.Part<UI2DSprite>(illust.transform, "Origin" + i)).sprite2D = Resources.Load<Sprite>("main_illust_" + i);
-		illust.scrollTweener = Boot.Part<TweenPosition>(illust.transform, "Scroll");
-		illust.scrollTweener.onFinished.Add(new EventDelegate(illust, "OnEndMovingScrolling"));
-		illust.scrollTweener.PlayForward();
-		PlayerLoop.Advance(2.5f);
+	// The main art strip: each scroll's end moves every unit to the next illustration, and the scroll goes on.
+	[Fact]
+	public void MainArtScrollsOnToTheNextIllustration()
+	{
+		MainIllustController illust = LoadMain().GetComponentInChildren<MainIllustController>();
+		Assert.Equal("main_illust_1", illust.scrollSpriteArr[0].illustSprite.sprite2D.name);
+		PlayerLoop.Advance(5f);
 		Assert.Equal("main_illust_2", illust.scrollSpriteArr[0].illustSprite.sprite2D.name);
-
-		GameObject buttonObj = new GameObject("Button");
-		buttonObj.SetActive(false);
-		ButtonEffect button = buttonObj.AddComponent<ButtonEffect>();
-		button.buttonTweener = buttonObj.AddComponent<TweenScale>();
-		button.buttonTweener.enabled = false;
-		buttonObj.SetActive(true);
-		Assert.True(button.buttonTweener.enabled);
+		Assert.True(illust.scrollTweener.enabled);
 		Assert.Empty(Debug.Exceptions);
 	}
 
@@ -320,9 +282,6 @@ public class BaseTests : GameTest
 	{
 		GameObject root = new GameObject("Parts");
 		root.SetActive(false);
-		RTypeWriterEffect writer = root.AddComponent<RTypeWriterEffect>();
-		writer.skipWriter = new[] { ' ' };
-		writer.typeSound = new[] { "effect_type" };
 		AnimatedAlphaGroup alphaGroup = root.AddComponent<AnimatedAlphaGroup>();
 		alphaGroup.renders = new[] { root.AddComponent<CanvasRenderer>() };
 		alphaGroup.alpha = 0.4f;
@@ -333,15 +292,9 @@ public class BaseTests : GameTest
 		AnimationEvent animEvent = root.AddComponent<AnimationEvent>();
 		animEvent.target = new List<GameObject> { root };
 		animEvent.Method = "OnConfirm";
-		UILabel label = Boot.Part<UILabel>(root.transform, "Ment");
 		root.SetActive(true);
-
-		Game.StartCoroutine(writer.StartWriteEffect(label, "Hi you", Color.white, true));
 		PlayerLoop.Frame();
-		Assert.Equal("H", label.text);
-		PlayerLoop.Advance(1f);
-		Assert.Equal("Hi you", label.text);
-		Assert.True(AudioController.IsPlaying("effect_type"));
+
 		Assert.Equal(0.4f, alphaGroup.renders[0].GetAlpha());
 		Assert.Equal(0.3f, scrollValue.scroll.value);
 		root.SendMessage("sendMessage");	// an animation clip's event

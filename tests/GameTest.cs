@@ -42,6 +42,26 @@ public abstract class GameTest : IDisposable
 			Game.popupManager.RemoveForceCurPop();
 	}
 
+	/// The wait room, its start popups (special attendance, package) closed as the user closes them (attendance pays its gold).
+	protected void WaitRoom()
+	{
+		Game.sceneManager.OnChangeScene(CommonDefine.eScene.Scene_WaitRoom);
+		PlayerLoop.RunUntilIdle(600);
+		CloseAllPopups();
+	}
+
+	/// The wait room (my room's first-visit and chapter-unlock alerts seen), then a tap on its button in the given place.
+	protected void WaitRoomTap(WaitPlaceManager.eWaitPlaceType place, string button)
+	{
+		Game.dataManager.SaveLocalData("MyRoomFirst", "true");
+		Game.dataManager.SaveCurData("NextAlbumOpenIndex", "-1");
+		WaitRoom();
+		WaitRoomSceneManager.Instance.waitRoomManager.OnChangeTapBtn(place);
+		PlayerLoop.RunUntilIdle(300);
+		System.Array.Find(WaitRoomSceneManager.Instance.GetComponentsInChildren<UIButton>(), b => b.name == button).gameObject.SendMessage("OnClick");
+		PlayerLoop.RunUntilIdle(300);
+	}
+
 	public void Dispose()
 	{
 		PlayerLoop.Reset();

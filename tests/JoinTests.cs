@@ -53,7 +53,7 @@ public class JoinTests : GameTest
 		Assert.Equal("1", Game.goodsManager.canOpenKeyValue);
 
 		RestoreFromCloud();
-		Game.popupManager.OpenPopupForce(Boot.MemoryAlbumSelectPrefab());
+		WaitRoomTap(WaitPlaceManager.eWaitPlaceType.MyRoom, "AlbumBtn");
 		Object.FindObjectOfType<MemoryAlbumSelectPop>().OnNineteenBtn();
 		Idle();
 		AlbumSceneManager album = AlbumSceneManager.Instance;

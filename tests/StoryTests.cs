@@ -13,14 +13,6 @@ public class StoryTests : GameTest
 		PlayerPrefs.SetString(CharacterData.GIRL_NAME, "Sora");
 	}
 
-	/// The wait room, its start popups closed as the user closes them (the special attendance popup pays its 300 gold).
-	void WaitRoom()
-	{
-		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom);
-		PlayerLoop.RunUntilIdle(600);
-		CloseAllPopups();
-	}
-
 	/// The wait room's episode button: the current episode row, or the ending popup once all are done.
 	void Episode()
 	{
@@ -166,6 +158,7 @@ public class StoryTests : GameTest
 		Episode();
 		Story.coverMng.OnClose();
 		Next();
+		Assert.True(Choices()[0].GetComponent<ButtonEffect>().buttonTweener.enabled);	// each choice pops in
 		Game.goodsManager.canBuyValue = "100";
 		Choices()[0].OnSelectSelection();
 		PlayerLoop.Frames(2);

@@ -1,7 +1,8 @@
 // Small replacement of NGUI (Tasharen) written for this project: UITweener and the tweens the game uses.
 // A tween advances in Update (driven by the engine's player loop) by delta time / duration after its delay, samples
 // animationCurve (linear 0..1 by default) and applies the value. A Once tween that reaches its end applies the final
-// value, disables itself and fires onFinished; while it runs it counts in PlayerLoop.Busy so RunUntilIdle waits for it.
+// value, disables itself and fires onFinished; while it runs it counts in PlayerLoop.Busy so RunUntilIdle waits for it,
+// unless its onFinished plays it again: that is an endless loop, and from then on nothing waits for it.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -22,7 +23,7 @@ public abstract class UITweener : MonoBehaviour
 	float mDelayLeft;
 	float mFactor;
 	float mDirection = 1f;
-	bool mBusy;
+	bool mBusy, mEndless;
 
 	public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); } }
 	public float amountPerDelta { get { return (duration > 0f ? 1f / duration : 1000f) * mDirection; } }
@@ -34,13 +35,13 @@ public abstract class UITweener : MonoBehaviour
 		PlayerLoop.Busy += busy ? 1 : -1;
 	}
 
-	protected virtual void OnEnable() { if (style == Style.Once) SetBusy(true); }
+	protected virtual void OnEnable() { if (style == Style.Once && !mEndless) SetBusy(true); }
 	protected virtual void OnDisable() { SetBusy(false); }
 	protected virtual void OnDestroy() { SetBusy(false); }
 
 	protected virtual void Update()
 	{
-		SetBusy(style == Style.Once && isActiveAndEnabled);
+		SetBusy(style == Style.Once && isActiveAndEnabled && !mEndless);
 		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
 		if (!mStarted) { mStarted = true; mDelayLeft = delay; delta = 0f; }
 		if (mDelayLeft > 0f) { mDelayLeft -= delta; if (mDelayLeft > 0f) return; delta = -mDelayLeft; mDelayLeft = 0f; }
@@ -66,6 +67,7 @@ public abstract class UITweener : MonoBehaviour
 			current = this;
 			EventDelegate.Execute(onFinished);
 			current = prev;
+			if (enabled) { mEndless = true; SetBusy(false); }
 		}
 		else Sample(mFactor, false);
 	}

@@ -252,7 +252,8 @@ public static partial class Boot
 		Button(outside, "SpecialRewardBtn", popups, "OpenPopupForce", special, false);
 		Button(outside, "DailyMissionBtn", w.outSideContents, "OnDailyMissionPopOpen");
 		Button(outside, "HisRoomBtn", popups, "OpenPopupForce", hisRoom, false);
-		Button(w.myRoomContents.transform, "AlbumBtn", w.myRoomContents, "OnMemoryAlbum");
+		foreach (string[] b in new[] { new[] { "AlbumBtn", "OnMemoryAlbum" }, new[] { "GotyaBtn", "OnGotYa" }, new[] { "RecordBtn", "OnMemoryBox" }, new[] { "MiniStoryBtn", "OnMiniStory" } })
+			Button(w.myRoomContents.transform, b[0], w.myRoomContents, b[1]);
 		w.myRoomContents.gameObject.SetActive(false);
 		w.outSideContents.gameObject.SetActive(false);
 		w.gameObject.SetActive(true);

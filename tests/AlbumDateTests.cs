@@ -274,8 +274,7 @@ public class AlbumDateTests : GameTest
 
 	MiniStoryBtnUnit[] OpenMiniStories(int attendDays)
 	{
-		Game.dataManager.SaveCurData(UIData.SPECIAL_ATTEND_DAY_CHECK, attendDays.ToString());
-		Go(eScene.Scene_MiniStory);
+		WaitRoomTap(WaitPlaceManager.eWaitPlaceType.MyRoom, "MiniStoryBtn", () => Game.dataManager.SaveCurData(UIData.SPECIAL_ATTEND_DAY_CHECK, attendDays.ToString()));
 		return MiniStorySceneManager.Instance.GetComponentInChildren<StoryUnitController>().unitRoot.GetComponentsInChildren<MiniStoryBtnUnit>();
 	}
 
@@ -312,7 +311,7 @@ public class AlbumDateTests : GameTest
 
 	RecordSceneManager OpenRecord()
 	{
-		Go(eScene.Scene_Record);
+		WaitRoomTap(WaitPlaceManager.eWaitPlaceType.MyRoom, "RecordBtn");
 		return (RecordSceneManager)Game.sceneManager.curScene;
 	}
 

@@ -7,16 +7,17 @@ using Xunit;
 public class GachaTests : GameTest
 {
 	GotyaSceneManager scene;
+	int ownedBefore;
 
 	public GachaTests()
 	{
 		UnityEngine.Random.InitState(30);
-		Game.sceneManager.OnChangeScene(eScene.Scene_Gotya);
-		PlayerLoop.RunUntilIdle(300);
+		WaitRoomTap(WaitPlaceManager.eWaitPlaceType.MyRoom, "GotyaBtn");
+		ownedBefore = OwnedPrizes();
 		scene = (GotyaSceneManager)Game.sceneManager.curScene;
 	}
 
-	/// Every prize the player owns, of all five kinds.
+	/// The prizes of all five kinds the player has won here (the wait room gave some before).
 	int OwnedPrizes()
 	{
 		DataManager dm = Game.dataManager;
@@ -31,7 +32,7 @@ public class GachaTests : GameTest
 		}
 		for (int i = 0; i < 3; i++)
 			if (dm.characterData.IsHaveGirlSpecialLook(i)) count++;
-		return count;
+		return count - ownedBefore;
 	}
 
 	CommonPop Alert()

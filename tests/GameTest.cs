@@ -51,15 +51,23 @@ public abstract class GameTest : IDisposable
 	}
 
 	/// The wait room (my room's first-visit and chapter-unlock alerts seen), then a tap on its button in the given place.
-	protected void WaitRoomTap(WaitPlaceManager.eWaitPlaceType place, string button)
+	protected void WaitRoomTap(WaitPlaceManager.eWaitPlaceType place, string button, Action beforeTap = null)
 	{
 		Game.dataManager.SaveLocalData("MyRoomFirst", "true");
 		Game.dataManager.SaveCurData("NextAlbumOpenIndex", "-1");
 		WaitRoom();
+		if (beforeTap != null)
+			beforeTap();
 		WaitRoomSceneManager.Instance.waitRoomManager.OnChangeTapBtn(place);
 		PlayerLoop.RunUntilIdle(300);
-		System.Array.Find(WaitRoomSceneManager.Instance.GetComponentsInChildren<UIButton>(), b => b.name == button).gameObject.SendMessage("OnClick");
-		PlayerLoop.RunUntilIdle(300);
+		Tap(button);
+	}
+
+	/// A tap on the named NGUI button of the wait room (or of root).
+	protected static void Tap(string button, Component root = null)
+	{
+		Array.Find((root ?? WaitRoomSceneManager.Instance).GetComponentsInChildren<UIButton>(), b => b.name == button).gameObject.SendMessage("OnClick");
+		PlayerLoop.RunUntilIdle(600);
 	}
 
 	public void Dispose()

@@ -70,10 +70,8 @@ public class JoinTests : GameTest
 	[Fact]
 	public void ThreeMissionVideosCountAndPayTheTier()
 	{
-		Go(eScene.Scene_WaitRoom);
-		CloseAllPopups();	// the start popups, closed as the user closes them
-		WaitRoomSceneManager.Instance.GetComponentsInChildren<UIButton>().First(b => b.name == "SpecialRewardBtn").gameObject.SendMessage("OnClick");
-		Idle();
+		WaitRoom();
+		Tap("SpecialRewardBtn");
 		SpecialRewardMissionUnit unit = Shown<SpecialRewardPop>().specialRewardRoot.GetComponentsInChildren<SpecialRewardMissionUnit>()[0];
 		Assert.True(unit.showVideoAdBtn.activeSelf);	// the MovAds mission
 		int gold = Gold;

@@ -26,12 +26,6 @@ public class RewardTests : GameTest
 		return WaitRoomSceneManager.Instance.GetComponentInChildren<T>(true);
 	}
 
-	void Tap(string button, Component root = null)
-	{
-		(root ?? WaitRoomSceneManager.Instance).GetComponentsInChildren<UIButton>().First(b => b.name == button).gameObject.SendMessage("OnClick");
-		Idle();
-	}
-
 	/// To my room and back outside: what is outside shows anew.
 	static void BackOutside()
 	{

@@ -29,12 +29,6 @@ public class WaitRoomTests : GameTest
 		PlayerLoop.RunUntilIdle(600);
 	}
 
-	static void Tap(string button)
-	{
-		WaitRoomSceneManager.Instance.GetComponentsInChildren<UIButton>().First(b => b.name == button).gameObject.SendMessage("OnClick");
-		Run();
-	}
-
 	string Alert()
 	{
 		CommonPop pop = Game.popupRoot.GetComponentsInChildren<CommonPop>().LastOrDefault();

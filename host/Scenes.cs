@@ -252,8 +252,10 @@ public static partial class Boot
 		Button(outside, "SpecialRewardBtn", popups, "OpenPopupForce", special, false);
 		Button(outside, "DailyMissionBtn", w.outSideContents, "OnDailyMissionPopOpen");
 		Button(outside, "HisRoomBtn", popups, "OpenPopupForce", hisRoom, false);
-		foreach (string[] b in new[] { new[] { "AlbumBtn", "OnMemoryAlbum" }, new[] { "GotyaBtn", "OnGotYa" }, new[] { "RecordBtn", "OnMemoryBox" }, new[] { "MiniStoryBtn", "OnMiniStory" } })
-			Button(w.myRoomContents.transform, b[0], w.myRoomContents, b[1]);
+		Button(w.myRoomContents.transform, "AlbumBtn", w.myRoomContents, "OnMemoryAlbum");
+		Button(w.myRoomContents.transform, "GotyaBtn", w.myRoomContents, "OnGotYa");
+		Button(w.myRoomContents.transform, "RecordBtn", w.myRoomContents, "OnMemoryBox");
+		Button(w.myRoomContents.transform, "MiniStoryBtn", w.myRoomContents, "OnMiniStory");
 		w.myRoomContents.gameObject.SetActive(false);
 		w.outSideContents.gameObject.SetActive(false);
 		w.gameObject.SetActive(true);

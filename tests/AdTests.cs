@@ -106,8 +106,7 @@ public class AdTests : GameTest
 
 	MainSceneManager Main()
 	{
-		Game.sceneManager.OnChangeScene(CommonDefine.eScene.Scene_Main);
-		PlayerLoop.RunUntilIdle(600);
+		Go(CommonDefine.eScene.Scene_Main);
 		return MainSceneManager.Instance;
 	}
 

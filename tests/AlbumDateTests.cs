@@ -14,12 +14,6 @@ public class AlbumDateTests : GameTest
 		return open[open.Length - 1];
 	}
 
-	void Go(eScene scene)
-	{
-		Game.sceneManager.OnChangeScene(scene);
-		PlayerLoop.RunUntilIdle(300);
-	}
-
 	/// Reads the opened story through the story scene: the cover closed, the last line (`last`) shown, then its end.
 	void ReadStory(string last)
 	{

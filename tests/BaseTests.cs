@@ -198,8 +198,7 @@ public class BaseTests : GameTest
 	MainSceneManager LoadMain()
 	{
 		DM.SaveCurData("GirlFirstlName", "Kim");
-		Game.sceneManager.OnChangeScene(eScene.Scene_Main);
-		PlayerLoop.RunUntilIdle(600);
+		Go(eScene.Scene_Main);
 		return Object.FindObjectOfType<MainSceneManager>();
 	}
 

@@ -14,8 +14,7 @@ public class CharacterTests : GameTest
 		Game.StartCoroutine(new BundleLogic().LoadBundles());
 		PlayerLoop.RunUntilIdle(300);
 		// The closet: the wait room's cloth cabinet.
-		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
-		PlayerLoop.RunUntilIdle(600);
+		Go(eScene.Scene_WaitRoom, true);
 		WaitRoomSceneManager.Instance.outSideContents.OnClothCabinet();
 		PlayerLoop.RunUntilIdle(600);
 		girl = Object.Instantiate(Game.dataManager.characterData.GetGirlUnit());

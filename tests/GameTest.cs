@@ -42,11 +42,17 @@ public abstract class GameTest : IDisposable
 			Game.popupManager.RemoveForceCurPop();
 	}
 
+	/// Changes to the scene and runs until it has loaded and settled.
+	protected void Go(CommonDefine.eScene scene, bool destroyPrev = false)
+	{
+		Game.sceneManager.OnChangeScene(scene, destroyPrev);
+		PlayerLoop.RunUntilIdle(600);
+	}
+
 	/// The wait room, its start popups (special attendance, package) closed as the user closes them (attendance pays its gold).
 	protected void WaitRoom()
 	{
-		Game.sceneManager.OnChangeScene(CommonDefine.eScene.Scene_WaitRoom);
-		PlayerLoop.RunUntilIdle(600);
+		Go(CommonDefine.eScene.Scene_WaitRoom);
 		CloseAllPopups();
 	}
 

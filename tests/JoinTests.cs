@@ -17,12 +17,6 @@ public class JoinTests : GameTest
 		return Game.popupRoot.GetComponentsInChildren<T>().LastOrDefault();
 	}
 
-	void Go(eScene scene)
-	{
-		Game.sceneManager.OnChangeScene(scene, true);
-		Idle();
-	}
-
 	/// A save of an earlier install in the cloud, then this install's own play (reinstalled: local data gone).
 	void CloudSaveThenReinstall()
 	{
@@ -96,7 +90,7 @@ public class JoinTests : GameTest
 	public void RestoreDoesNotPayAReceivedEventAgain()
 	{
 		int gold = Gold + 300;
-		Go(eScene.Scene_Main);
+		Go(eScene.Scene_Main, true);
 		Assert.Equal(gold, Gold);
 		for (int i = 0; i < 10 && !Game.popupManager.IsNullList(); i++)	// the main scene's ads and the event's reward popups closed
 		{
@@ -104,11 +98,11 @@ public class JoinTests : GameTest
 			Idle();
 		}
 		CloudSaveThenReinstall();
-		Go(eScene.Scene_Intro);
+		Go(eScene.Scene_Intro, true);
 		RestoreFromCloud();
 		Assert.Equal(gold, Gold);
 
-		Go(eScene.Scene_Main);
+		Go(eScene.Scene_Main, true);
 		Assert.Equal(gold, Gold);
 		Assert.Null(Shown<GetEventItemRewardPop>());
 		Assert.Empty(Debug.Exceptions);

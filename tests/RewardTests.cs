@@ -14,8 +14,7 @@ public class RewardTests : GameTest
 	T WaitRoom<T>() where T : Component
 	{
 		CloseAllPopups();
-		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
-		Idle();
+		Go(eScene.Scene_WaitRoom, true);
 		for (SpecialAttendancePop day; Shown<T>() == null && (day = Shown<SpecialAttendancePop>()) != null; Idle())
 			day.OnClosePopup();
 		return Shown<T>();

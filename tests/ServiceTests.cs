@@ -17,8 +17,7 @@ public class ServiceTests : GameTest
 	/// The main menu, where the coupon and charge buttons are (its ads and the day's event rewards closed).
 	MainSceneManager Main()
 	{
-		Game.sceneManager.OnChangeScene(eScene.Scene_Main);
-		PlayerLoop.RunUntilIdle(600);
+		Go(eScene.Scene_Main);
 		CloseAllPopups();
 		return MainSceneManager.Instance;
 	}
@@ -141,8 +140,7 @@ public class ServiceTests : GameTest
 	public void TimeEventRewardsOnceOnMainScene()
 	{
 		int gold = Gold, tickets = int.Parse(Game.goodsManager.canGotyaValue);
-		Game.sceneManager.OnChangeScene(eScene.Scene_Main, false);
-		PlayerLoop.RunUntilIdle(600);
+		Go(eScene.Scene_Main);
 
 		Dump();
 		Assert.Empty(Debug.Exceptions);
@@ -156,8 +154,7 @@ public class ServiceTests : GameTest
 
 		// Wrong input: an unknown reward index gives nothing; the delivered event is not sent again.
 		Singleton<TimeEventManager>.Instance.OnHasEvent(new DataServerEvent("Odd", new[] { new DataServerEvent.Reward { compIdx = 7, compCnt = 99 } }));
-		Game.sceneManager.OnChangeScene(eScene.Scene_Main, false);
-		PlayerLoop.RunUntilIdle(600);
+		Go(eScene.Scene_Main);
 		Assert.Equal(gold + 300, Gold);
 		Assert.Equal(tickets + 3, int.Parse(Game.goodsManager.canGotyaValue));
 	}

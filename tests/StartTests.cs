@@ -148,8 +148,7 @@ public class StartTests : GameTest
 		Assert.Equal(eScene.Scene_Main, Game.sceneManager.curScene.curSceneType);
 
 		GooglePlayConnection.FailSignInForTest = true;	// the next start signs in to Google at the intro, and fails
-		Game.sceneManager.OnChangeScene(eScene.Scene_Intro);
-		PlayerLoop.RunUntilIdle(600);
+		Go(eScene.Scene_Intro);
 		Assert.Contains(Localization.Get("ANDROID_LOGIN_FAIL"), Find<CommonPop>().mentLabel.text);
 		Assert.False(Game.loadingObj.objRoot.activeSelf);
 		Assert.Empty(Debug.Exceptions);
@@ -182,8 +181,7 @@ public class StartMenuTests : GameTest
 	/// The main menu, its ads (and the day's event rewards) closed.
 	MainSceneManager GoMain()
 	{
-		Game.sceneManager.OnChangeScene(eScene.Scene_Main);
-		PlayerLoop.RunUntilIdle(600);
+		Go(eScene.Scene_Main);
 		CloseAllPopups();
 		return Find<MainSceneManager>();
 	}
@@ -283,8 +281,7 @@ public class StartMenuTests : GameTest
 		}
 
 		Game.sceneManager.OnChangeScene(eScene.Scene_Main, true);
-		Game.sceneManager.OnChangeScene(eScene.Scene_Record);
-		PlayerLoop.RunUntilIdle(600);
+		Go(eScene.Scene_Record);
 		Assert.Equal(eScene.Scene_Main, Game.sceneManager.curScene.curSceneType);
 	}
 }

@@ -240,16 +240,14 @@ public class StoryTests : GameTest
 	[Fact]
 	public void PrologueSkipLeadsToTheWaitRoomOnlyTheFirstTime()
 	{
-		Game.sceneManager.OnChangeScene(eScene.Scene_Prologue, true);
-		PlayerLoop.RunUntilIdle(600);
+		Go(eScene.Scene_Prologue, true);
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
 		Assert.NotNull(Shown<PrologueGroupController>());
 		Story.OnPrologueSkipOK();
 		Assert.Equal("True", PlayerPrefs.GetString("isCompletePrologue"));
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal(eScene.Scene_WaitRoom, Game.sceneManager.curScene.curSceneType);
-		Game.sceneManager.OnChangeScene(eScene.Scene_Prologue, true);
-		PlayerLoop.RunUntilIdle(600);
+		Go(eScene.Scene_Prologue, true);
 		Story.OnPrologueSkipOK();
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal(eScene.Scene_Record, Game.sceneManager.curScene.curSceneType);
@@ -335,8 +333,7 @@ public class StoryTests : GameTest
 	[Fact]
 	public void PrologueRunsThroughItsPartsToTheEndObject()
 	{
-		Game.sceneManager.OnChangeScene(eScene.Scene_Prologue, true);
-		PlayerLoop.RunUntilIdle(600);
+		Go(eScene.Scene_Prologue, true);
 		PrologueStart start = Shown<PrologueStart>();
 		Assert.Equal("Spring came early that year.", start.mentLabel[0].text);
 		start.OnNextForce();

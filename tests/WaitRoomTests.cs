@@ -8,8 +8,7 @@ public class WaitRoomTests : GameTest
 	/// Into the wait room as from the main menu; the start popups it shows in turn (the day's special attendance, the package offer) closed.
 	WaitRoomSceneManager Enter()
 	{
-		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
-		Run();
+		Go(eScene.Scene_WaitRoom, true);
 		Pop<SpecialAttendancePop>().OnClosePopup();
 		Run();
 		Pop<PackagePop>().OnClosePopup();
@@ -321,8 +320,7 @@ public class WaitRoomTests : GameTest
 	InviteTicketPop_CharacterManager OpenTicketPop()
 	{
 		Game.goodsManager.SetGoodsValue(eGoodsType.BoyTicket, "1");
-		Game.sceneManager.OnChangeScene(eScene.Scene_WaitRoom, true);
-		Run();
+		Go(eScene.Scene_WaitRoom, true);
 		return Pop<InviteTicketPop_CharacterManager>();	// over the start popups
 	}
 

@@ -23,6 +23,20 @@ public class WaitRoomTests : GameTest
 		return w.myRoomContents;
 	}
 
+	/// The wait room's cloth cabinet, opened from outside, on the given tab.
+	OutSideContents ClothCabinet(ClothRoomTapController.eTapType tab = ClothRoomTapController.eTapType.myLook)
+	{
+		OutSideContents outside = Enter().outSideContents;
+		outside.OnClothCabinet();
+		Run();
+		if (tab != ClothRoomTapController.eTapType.myLook)
+		{
+			outside.GetComponentInChildren<ClothRoomTapController>().OnTapBtn(tab);
+			Run();
+		}
+		return outside;
+	}
+
 	static void Run()
 	{
 		PlayerLoop.RunUntilIdle(600);
@@ -196,11 +210,9 @@ public class WaitRoomTests : GameTest
 	{
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "50000");
 		Game.dataManager.SaveCurData("HaveGirlLook_Fairy_Hair", "true");
-		WaitRoomSceneManager w = Enter();
+		OutSideContents outside = ClothCabinet();
 		int gold = Gold;
-		w.outSideContents.OnClothCabinet();
-		Run();
-		CabinetMyLookUnit[] units = w.outSideContents.GetComponentsInChildren<CabinetMyLookUnit>();
+		CabinetMyLookUnit[] units = outside.GetComponentsInChildren<CabinetMyLookUnit>();
 		Assert.Equal(Localization.Get("COUPON_ITEM"), units[5 + (int)eNormalLookParts.Set].sellPriceLabel.text);
 		Assert.Equal(Localization.Get("PACK_ITEM"), units[10 + (int)eNormalLookParts.Hair].sellPriceLabel.text);
 		units[5 + (int)eNormalLookParts.Set].OnSelectItem();
@@ -218,11 +230,9 @@ public class WaitRoomTests : GameTest
 	public void GirlLookBoughtWithGoldIsOwnedWornAndSharedForGold()
 	{
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "5000");
-		WaitRoomSceneManager w = Enter();
+		OutSideContents outside = ClothCabinet();
 		int gold = Gold;
-		w.outSideContents.OnClothCabinet();
-		Run();
-		CabinetMyLookUnit casualHair = w.outSideContents.GetComponentsInChildren<CabinetMyLookUnit>()[15 + (int)eNormalLookParts.Hair];
+		CabinetMyLookUnit casualHair = outside.GetComponentsInChildren<CabinetMyLookUnit>()[15 + (int)eNormalLookParts.Hair];
 		casualHair.OnSelectItem();
 		Pop<BuyItemConfirmPop>().OnOk();
 		Run();
@@ -242,11 +252,9 @@ public class WaitRoomTests : GameTest
 	public void GirlLookShortOfGoldOrSetWithOwnedPartIsNotBought()
 	{
 		Game.dataManager.SaveCurData("HaveGirlLook_Casual_Hair", "true");
-		WaitRoomSceneManager w = Enter();
+		OutSideContents outside = ClothCabinet();
 		int gold = Gold;
-		w.outSideContents.OnClothCabinet();
-		Run();
-		CabinetMyLookUnit[] units = w.outSideContents.GetComponentsInChildren<CabinetMyLookUnit>();
+		CabinetMyLookUnit[] units = outside.GetComponentsInChildren<CabinetMyLookUnit>();
 		units[15 + (int)eNormalLookParts.Set].OnSelectItem();
 		Assert.Contains(Localization.Get("CANNOT_BUY_DESC"), Alert());
 		units[15 + (int)eNormalLookParts.Top].OnSelectItem();
@@ -260,13 +268,9 @@ public class WaitRoomTests : GameTest
 	public void CoupleLookBoughtWithGoldIsWornWithTheGirl()
 	{
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1000");
-		WaitRoomSceneManager w = Enter();
+		OutSideContents outside = ClothCabinet(ClothRoomTapController.eTapType.coupleLook);
 		int gold = Gold;
-		w.outSideContents.OnClothCabinet();
-		Run();
-		w.outSideContents.GetComponentInChildren<ClothRoomTapController>().OnTapBtn(ClothRoomTapController.eTapType.coupleLook);
-		Run();
-		w.outSideContents.GetComponentsInChildren<CoupleLookShopUnit>()[0].OnSelectLookItem();
+		outside.GetComponentsInChildren<CoupleLookShopUnit>()[0].OnSelectLookItem();
 		Pop<BuyItemConfirmPop>().OnOk();
 		Run();
 		CharacterData cd = Game.dataManager.characterData;
@@ -288,12 +292,8 @@ public class WaitRoomTests : GameTest
 	public void OwnedGirlSpecialLookIsWorn()
 	{
 		Game.dataManager.SaveCurData("HaveGirlSpecialLook_1", "true");
-		WaitRoomSceneManager w = Enter();
-		w.outSideContents.OnClothCabinet();
-		Run();
-		w.outSideContents.GetComponentInChildren<ClothRoomTapController>().OnTapBtn(ClothRoomTapController.eTapType.specialLook);
-		Run();
-		w.outSideContents.GetComponentsInChildren<GirlSpecialLookShopUnit>()[(int)eGirlSpecialLookType.Swimsuit].OnSelectItem();
+		OutSideContents outside = ClothCabinet(ClothRoomTapController.eTapType.specialLook);
+		outside.GetComponentsInChildren<GirlSpecialLookShopUnit>()[(int)eGirlSpecialLookType.Swimsuit].OnSelectItem();
 		Run();
 		CharacterData cd = Game.dataManager.characterData;
 		Assert.Equal(eGirlLookType.SpecialLook, cd.GetSavedGirlLookType());
@@ -305,12 +305,8 @@ public class WaitRoomTests : GameTest
 	[Fact]
 	public void GachaOnlyBoyLookNotOwnedSendsToGacha()
 	{
-		WaitRoomSceneManager w = Enter();
-		w.outSideContents.OnClothCabinet();
-		Run();
-		w.outSideContents.GetComponentInChildren<ClothRoomTapController>().OnTapBtn(ClothRoomTapController.eTapType.specialLook);
-		Run();
-		w.outSideContents.GetComponentsInChildren<SpecialLookShopUnit>()[0].OnSelectLookItem();
+		OutSideContents outside = ClothCabinet(ClothRoomTapController.eTapType.specialLook);
+		outside.GetComponentsInChildren<SpecialLookShopUnit>()[0].OnSelectLookItem();
 		Assert.Contains(Localization.Get("GO_TO_GOTYA"), Alert());
 		Assert.Equal("false", Game.dataManager.GetData("HaveBoyLook_boy_1_SpecialLook_0", "false"));
 		Assert.Empty(Debug.Exceptions);
@@ -350,13 +346,9 @@ public class WaitRoomTests : GameTest
 	public void SpinOffAccessoryBoughtSharedForGoldThenPutOffAndOn()
 	{
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1000");
-		WaitRoomSceneManager w = Enter();
+		OutSideContents outside = ClothCabinet(ClothRoomTapController.eTapType.hisLook);
 		int gold = Gold;
-		w.outSideContents.OnClothCabinet();
-		Run();
-		w.outSideContents.GetComponentInChildren<ClothRoomTapController>().OnTapBtn(ClothRoomTapController.eTapType.hisLook);
-		Run();
-		SpinOffShopUnit tie = w.outSideContents.GetComponentsInChildren<SpinOffShopUnit>()[0];
+		SpinOffShopUnit tie = outside.GetComponentsInChildren<SpinOffShopUnit>()[0];
 		tie.OnSelectLookItem();
 		Pop<BuyItemConfirmPop>().OnOk();
 		Run();

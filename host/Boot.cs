@@ -104,6 +104,8 @@ public static partial class Boot
 			illust.originSpriteArr[i].sprite2D = Resources.Load<Sprite>("main_illust_" + i);
 		illust.scrollTweener = Make<TweenPosition>(illust.transform, "Scroll", ("duration", 5f));
 		illust.scrollTweener.onFinished.Add(new EventDelegate(illust, "OnEndMovingScrolling"));
+		Set(main, "bannerEventURL", "https://event.example/banner");
+		main.settingPop.personalInfoURL = "https://privacy.example/";
 		main.settingPop.popupSize = new[] { new Vector2(600, 500), new Vector2(600, 700) };	// per eLoginType: CloudLogin has no cloud button
 		Part<SettingNameChanger>(main.settingPop.transform, "SettingNameChanger");
 		// MainSceneManager.eMainPop order; the book and goods ads open by themselves.

@@ -55,6 +55,7 @@ public static partial class Boot
 	static StorySceneManager StorySceneLayout()
 	{
 		StorySceneManager story = Scene<StorySceneManager>(eScene.Scene_Story, eScene.Scene_WaitRoom);
+		Set(story, "m_IsSaveBackScene", false);	// not a back target: its own back leaves it
 		story.End_StoryResetType = new[] { eScriptType.Prologue, eScriptType.Ending };
 		story.dontUseSkipBtnObj = new[] { eStoryObjectType.Selection, eStoryObjectType.Competition, eStoryObjectType.Illust_End };
 		story.dontUseSkipBtnScript = new[] { eScriptType.Prologue };
@@ -75,7 +76,10 @@ public static partial class Boot
 			typeof(StorySchoolLookWholeBody), typeof(StoryBoyIntroduceObject), typeof(StoryPrologueNineteenObject), typeof(StoryBubbleScript),
 			typeof(StoryForceLookBoyObject), typeof(StoryPrologueEndObj), typeof(StoryIllustObjectUnit), typeof(StoryObjectUnit));
 		Prologue(story.objectMng.storyObjUnitArr);
-		// StoryEndObjectManager.eEndObj order.
+		// StoryEndObjectManager.eEndObj order; none shows until the manager opens it.
+		foreach (StoryEndObjectController wired in story.storyEndObjMng.endObjArr)
+			wired.gameObject.SetActive(false);
+		story.likePointUpObj.gameObject.SetActive(false);
 		story.storyEndObjMng.endObjArr = Prefabs<StoryEndObjectController>(typeof(StorySpinOffObject), typeof(StoryDateObject),
 			typeof(LikePointUpObject), typeof(StoryEndGotyaTicketPop), typeof(StoryEndGetGoldPop), typeof(StoryReviewObject));
 		Transform tweens = story.transform;
@@ -206,6 +210,8 @@ public static partial class Boot
 			Set(places.toggleObjs[i], "m_Color", new[] { Color.white, Color.black });
 		}
 		w.inviteBoyMng.girlPosX = new[] { 0f, -150f };
+		w.inviteBoyMng.girlUnit.gameObject.SetActive(false);	// the heroine is the girl prefab
+		w.inviteBoyMng.girlUnit = w.myRoomContents.girlUnit = GameBase.Instance.dataManager.characterData.GetGirlUnit();
 		ChangeLookPop changed = Prefab<ChangeLookPop>("ChangeLookPop");
 		ClothCabinet(w.outSideContents, changed);
 		Transform outside = w.outSideContents.transform;
@@ -219,6 +225,13 @@ public static partial class Boot
 		Make<WaitRoomEndingAlertToastPop>(outside, "EndingToast").gameObject.SetActive(GameBase.Instance.dataManager.storyData.isShowEndingToast);	// after an ending
 		Make<WaitRoomPrizeRewardListener>(w.transform, "PrizeRewardListener", ("changeLookPopObj", changed));
 		MyRoom(w.myRoomContents);
+		// The back key: an open cabinet closes its list (it adds itself as it opens); the places are tabs, so back leaves the scene.
+		foreach (RLayerController layer in w.GetComponentsInChildren<RLayerController>(true))
+		{
+			layer.prevLayerObj = null;
+			layer.deactiveObj = null;
+			layer.isDontUseAutoAddLayer = true;
+		}
 
 		// The scene's popups: the start popups first (the special attendance popup joins them), the boy-ticket popup at [12]
 		// (WaitRoomPrizeRewardListener opens it by index); the buttons open those only the inspector opens.

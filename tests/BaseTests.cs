@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using CommonDefine;
 using SaveDataManager;
 using UnityEngine;
@@ -223,6 +224,8 @@ public class BaseTests : GameTest
 		Assert.Equal("0.3", PlayerPrefs.GetString("SfxVolume"));
 		Assert.Equal("False", PlayerPrefs.GetString("VibrateState"));
 		Assert.False(setting.viberateToggle.toggleUnitArr[0].selectObj.activeSelf);
+		setting.OnPersonalInfoLinkBtn();
+		Assert.Equal("https://privacy.example/", Application.OpenedURLs.Last());
 		Assert.Empty(Debug.Exceptions);
 	}
 
@@ -268,7 +271,10 @@ public class BaseTests : GameTest
 	[Fact]
 	public void MainArtScrollsOnToTheNextIllustration()
 	{
-		MainIllustController illust = LoadMain().GetComponentInChildren<MainIllustController>();
+		MainSceneManager main = LoadMain();
+		main.OnBannerEvent();
+		Assert.Equal("https://event.example/banner", Application.OpenedURLs.Last());
+		MainIllustController illust = main.GetComponentInChildren<MainIllustController>();
 		Assert.Equal("main_illust_1", illust.scrollSpriteArr[0].illustSprite.sprite2D.name);
 		PlayerLoop.Advance(5f);
 		Assert.Equal("main_illust_2", illust.scrollSpriteArr[0].illustSprite.sprite2D.name);

@@ -69,6 +69,14 @@ public abstract class GameTest : IDisposable
 		Tap(button);
 	}
 
+	/// The back key, and what it starts run to its end.
+	protected static void Escape()
+	{
+		Input.PressKey(KeyCode.Escape);
+		PlayerLoop.Frame();
+		PlayerLoop.RunUntilIdle(600);
+	}
+
 	/// A tap on the named NGUI button of the wait room (or of root).
 	protected static void Tap(string button, Component root = null)
 	{

@@ -171,13 +171,6 @@ public class StartMenuTests : GameTest
 		return UnityEngine.Object.FindObjectOfType<T>();
 	}
 
-	static void Escape()
-	{
-		Input.PressKey(KeyCode.Escape);
-		PlayerLoop.Frame();
-		PlayerLoop.RunUntilIdle(600);
-	}
-
 	/// The main menu, its ads (and the day's event rewards) closed.
 	MainSceneManager GoMain()
 	{
@@ -206,6 +199,11 @@ public class StartMenuTests : GameTest
 		Assert.Equal("Minji", PlayerPrefs.GetString("GirlLastlName"));
 		Assert.Equal(eScriptType.Prologue, Game.dataManager.storyData.storyResourceData.scriptType);	// the prologue scene hands on to its story
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
+		StorySceneManager.Instance.OnPrologueSkipOK();
+		PlayerLoop.RunUntilIdle(600);
+		CloseAllPopups();	// the wait room's start popups
+		Escape();	// back from the wait room: the main menu, not the story
+		Assert.Equal(eScene.Scene_Main, Game.sceneManager.curScene.curSceneType);
 
 		GoMain().OnSettingPopBtn();
 		Find<SettingNameChanger>().OnOKBtn("", "Yuna");

@@ -292,6 +292,7 @@ public class WaitRoomTests : GameTest
 	public void OwnedGirlSpecialLookIsWorn()
 	{
 		Game.dataManager.SaveCurData("HaveGirlSpecialLook_1", "true");
+		Game.StartCoroutine(new BundleManager.BundleLogic().LoadBundles());	// as the main menu does before the wait room
 		OutSideContents outside = ClothCabinet(ClothRoomTapController.eTapType.specialLook);
 		outside.GetComponentsInChildren<GirlSpecialLookShopUnit>()[(int)eGirlSpecialLookType.Swimsuit].OnSelectItem();
 		Run();
@@ -299,6 +300,8 @@ public class WaitRoomTests : GameTest
 		Assert.Equal(eGirlLookType.SpecialLook, cd.GetSavedGirlLookType());
 		Assert.Equal(eGirlSpecialLookType.Swimsuit, cd.GetSavedSpecialLookType());
 		Assert.NotNull(Pop<ChangeLookPop>());
+		GirlObjectUnit girl = Assert.Single(outside.GetComponentsInChildren<GirlObjectUnit>());	// the girl prefab, dressed in it
+		Assert.Equal("g1_set_swimsuit.png", girl.girlPartArr[3].sprite2D.name);
 		Assert.Empty(Debug.Exceptions);
 	}
 

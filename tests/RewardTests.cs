@@ -88,15 +88,27 @@ public class RewardTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// J25: look rewards (a boy's couple look, the Fairy set) are kept in `rewardPack` until the wait room's listener dresses them;
-	// owned again -> gold + ALREADY_REWARD_ALERT's text.
+	/// The code typed in the main menu's coupon popup.
+	void Coupon(string code)
+	{
+		Go(eScene.Scene_Main);
+		CloseAllPopups();
+		MainSceneManager.Instance.OnCouponBtn();
+		Shown<CouponPop>().OnOK(code);
+	}
+
+	// J25: look rewards (the Fairy set by coupon FAIRYSET, a boy's couple look) are kept in `rewardPack` until the wait room's
+	// listener dresses them; owned again -> gold + ALREADY_REWARD_ALERT's text; the coupon again -> refused as used.
 	[Fact]
 	public void LookRewardsWornByWaitRoomListenerAndOwnedOnesTurnToGold()
 	{
 		var looks = new System.Collections.Generic.List<RewardItemInfo> { new RewardItemInfo { canGetDataIndex = 4, getValue = 500 },
 			new RewardItemInfo { canGetDataIndex = 5, getValue = 700 } };
-		Game.StartCoroutine(DM.goodsData.SetRewardItem(looks, true));
-		Assert.Equal(2, CloseRewardPops().Length);
+		Coupon("FAIRYSET");
+		Assert.Single(CloseRewardPops());
+		Assert.Equal("FairyCoupon", DM.GetData("rewardPack", ""));
+		Game.StartCoroutine(DM.goodsData.SetRewardItem(looks.GetRange(1, 1), true));
+		Assert.Single(CloseRewardPops());
 		Assert.Equal("FairyCoupon,Couple_boy_2", DM.GetData("rewardPack", ""));
 
 		WaitRoom<ChangeLookPop>().OnClosePopup();	// hers, then his
@@ -116,6 +128,11 @@ public class RewardTests : GameTest
 			pops.Skip(2).Select(p => p.Split('|')[2]));
 		Assert.Null(WaitRoom<ChangeLookPop>());	// not dressed again (the Fairy's pack key, saved again, is dropped here)
 		Assert.Equal("", DM.GetData("rewardPack", ""));
+		CloseAllPopups();
+		Coupon("FAIRYSET");
+		Idle();
+		Assert.Contains("이미 사용한 쿠폰입니다.", Alert());
+		Assert.Equal(gold + 1200, Gold);
 		Assert.Empty(Debug.Exceptions);
 	}
 

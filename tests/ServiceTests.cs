@@ -150,7 +150,14 @@ public class ServiceTests : GameTest
 		Game.popupManager.RemoveForceCurPop();
 		Game.popupManager.RemoveForceCurPop();
 		PlayerLoop.RunUntilIdle(600);
-		Assert.NotNull(Game.popupRoot.GetComponentInChildren<GetEventItemRewardPop>());
+		// One popup on show at a time, each with its own reward's texts.
+		foreach (string text in new[] { "300 gold|그랜드 오픈 기념 골드 선물", "3 gacha ticket(s)|그랜드 오픈 기념 가챠 티켓 선물" })
+		{
+			GetEventItemRewardPop reward = Assert.Single(UnityEngine.Object.FindObjectsOfType<GetEventItemRewardPop>());
+			Assert.Equal(text, reward.itemGetInfoLabel.text + "|" + reward.itemDescLabel.text);
+			reward.OnClosePopup();
+			PlayerLoop.RunUntilIdle(600);
+		}
 
 		// Wrong input: an unknown reward index gives nothing; the delivered event is not sent again.
 		Singleton<TimeEventManager>.Instance.OnHasEvent(new DataServerEvent("Odd", new[] { new DataServerEvent.Reward { compIdx = 7, compCnt = 99 } }));

@@ -43,6 +43,7 @@ public class StoryTests : GameTest
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
 		Story.coverMng.OnClose();
 		PlayerLoop.Frames(2);
+		Assert.Null(Shown<StoryEndObjectController>());	// no end panel before the end
 		Assert.Equal("Good morning, Sora.", Boot.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
 		Assert.Equal("bg_classroom", PlayerPrefs.GetString("Episode_BGFile_Episode_1"));
 		Next();
@@ -100,6 +101,24 @@ public class StoryTests : GameTest
 		WaitRoomSceneManager.Instance.OnEpisodeBtn();
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal("Competition_1", SD.storyResourceData.fileName);
+
+		// Episode_1 again from the main menu, the review given: no review panel, OK on the last panel frees the back key, and
+		// back from the wait room is the main menu.
+		Go(eScene.Scene_Main);
+		SD.SetCurEpisodeNum(0);
+		Episode();
+		Story.coverMng.OnClose();
+		Next();
+		Choices()[0].OnSelectSelection();
+		Next(5);
+		PlayerLoop.Advance(1.4f);
+		for (StoryEndObjectController panel; (panel = Shown<StoryEndObjectController>()) != null; PlayerLoop.Frames(2))
+			panel.OnOkBtn();
+		Assert.Null(Shown<StoryReviewObject>());
+		PlayerLoop.RunUntilIdle(600);
+		CloseAllPopups();
+		Escape();
+		Assert.Equal(eScene.Scene_Main, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
 	}
 
@@ -133,20 +152,14 @@ public class StoryTests : GameTest
 		Story.coverMng.OnClose();
 		Input.PressKey(KeyCode.Escape);
 		PlayerLoop.Frames(2);
-		CommonPop alert = Game.popupRoot.GetComponentsInChildren<CommonPop>()[Game.popupRoot.GetComponentsInChildren<CommonPop>().Length - 1];
-		Assert.Contains(Localization.Get("STORY_END_STOP_ALERT"), alert.mentLabel.text);
-		alert.OnCancel();
+		Assert.Contains(Localization.Get("STORY_END_STOP_ALERT"), Alert().mentLabel.text);
+		Alert().OnCancel();
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
 		Input.PressKey(KeyCode.Escape);
 		PlayerLoop.Frames(2);
-		// The story is in the back list once more, so it asks again.
-		for (int i = 0; i < 2; i++)
-		{
-			CommonPop[] pops = Game.popupRoot.GetComponentsInChildren<CommonPop>();
-			pops[pops.Length - 1].OnOK();
-			PlayerLoop.RunUntilIdle(600);
-		}
+		Alert().OnOK();	// asked once: the story is no back target
+		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal(eScene.Scene_WaitRoom, Game.sceneManager.curScene.curSceneType);
 		Assert.Equal("0", PlayerPrefs.GetString("StoryIndex_Episode_1_1"));
 		Assert.Empty(Debug.Exceptions);

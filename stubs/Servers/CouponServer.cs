@@ -27,6 +27,7 @@ public static class CouponServer
 		Coupons["DAY7TICKET"] = new[] { new Reward { compIdx = 1, compCnt = 3, compDesc = "뽑기 티켓 3장" } };
 		Coupons["DAY7GIFT"] = new[] { new Reward { compIdx = 0, compCnt = 300, compDesc = "골드 300" },
 			new Reward { compIdx = 2, compCnt = 2, compDesc = "열쇠 2개" } };
+		Coupons["FAIRYSET"] = new[] { new Reward { compIdx = 3, compCnt = 1000, compDesc = "요정 세트" } };	// CouponData row 3: the Fairy set (1000 gold if owned)
 		Used.Clear();
 	}
 

@@ -72,10 +72,16 @@ public class TimeEventCheckManager : MonoBehaviour
 
     private void OpenRewardPop(string _spriteName, string _desc, string _itemKeyHeader, int _count, string _audio ="")
     {
-        rewardPop.iconSpriteName = _spriteName;
-        rewardPop.itemDesc = _desc;
-        rewardPop.getItemInfo = string.Format(Localization.Get(_itemKeyHeader), _count);
-        rewardPop.audioSound = _audio;
-        Singleton<GameBase>.Instance.popupManager.AddPopup(rewardPop);
+        // Each reward waits as its own copy, hidden under the popup manager, until the manager shows a copy of it.
+        GameObject holder = new GameObject("RewardPop");
+        holder.SetActive(false);
+        holder.transform.parent = Singleton<GameBase>.Instance.popupManager.transform;
+        GetEventItemRewardPop pop = Instantiate(rewardPop);
+        pop.transform.parent = holder.transform;
+        pop.iconSpriteName = _spriteName;
+        pop.itemDesc = _desc;
+        pop.getItemInfo = string.Format(Localization.Get(_itemKeyHeader), _count);
+        pop.audioSound = _audio;
+        Singleton<GameBase>.Instance.popupManager.AddPopup(pop);
     }
 }

@@ -49,6 +49,14 @@ public abstract class GameTest : IDisposable
 		PlayerLoop.RunUntilIdle(600);
 	}
 
+	/// The main menu, its ads (and the day's event rewards) closed.
+	protected MainSceneManager MainMenu()
+	{
+		Go(CommonDefine.eScene.Scene_Main);
+		CloseAllPopups();
+		return MainSceneManager.Instance;
+	}
+
 	/// The wait room, its start popups (special attendance, package) closed as the user closes them (attendance pays its gold).
 	protected void WaitRoom()
 	{

@@ -91,9 +91,7 @@ public class RewardTests : GameTest
 	/// The code typed in the main menu's coupon popup.
 	void Coupon(string code)
 	{
-		Go(eScene.Scene_Main);
-		CloseAllPopups();
-		MainSceneManager.Instance.OnCouponBtn();
+		MainMenu().OnCouponBtn();
 		Shown<CouponPop>().OnOK(code);
 	}
 

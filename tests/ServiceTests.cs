@@ -15,13 +15,6 @@ public class ServiceTests : GameTest
 	int Gold { get { return int.Parse(Game.goodsManager.canBuyValue); } }
 
 	/// The main menu, where the coupon and charge buttons are (its ads and the day's event rewards closed).
-	MainSceneManager Main()
-	{
-		Go(eScene.Scene_Main);
-		CloseAllPopups();
-		return MainSceneManager.Instance;
-	}
-
 	T Tap<T>(Component button) where T : RPopupController
 	{
 		button.gameObject.SendMessage("OnClick");
@@ -91,7 +84,7 @@ public class ServiceTests : GameTest
 	{
 		string userId = DM.GetData("BecomeUserID", "");
 		Assert.StartsWith("BU", userId);
-		MainSceneManager main = Main();
+		MainSceneManager main = MainMenu();
 		int gold = Gold, keys = int.Parse(Game.goodsManager.canOpenKeyValue);
 		main.OnCouponBtn();
 		Game.popupRoot.GetComponentInChildren<CouponPop>().OnOK("day7gift");
@@ -108,7 +101,7 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void BadCouponsEndInAlerts()
 	{
-		Main().OnCouponBtn();
+		MainMenu().OnCouponBtn();
 		int gold = Gold;
 		CouponPop pop = Game.popupRoot.GetComponentInChildren<CouponPop>();
 		pop.OnOK("NOSUCHCODE");
@@ -170,7 +163,7 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void ChargePopupVideoGivesGold()
 	{
-		Transform button = Main().transform.Find("ChargeInduceBtn");
+		Transform button = MainMenu().transform.Find("ChargeInduceBtn");
 		int gold = Gold;
 		Tap<ChargeInducePop>(button).OnVideoAD();
 		PlayerLoop.RunUntilIdle(600);
@@ -188,7 +181,7 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void ChargeVideoRefusals()
 	{
-		Transform button = Main().transform.Find("ChargeInduceBtn");
+		Transform button = MainMenu().transform.Find("ChargeInduceBtn");
 		int gold = Gold;
 		ChargeInducePop pop = Tap<ChargeInducePop>(button);
 		Assert.NotNull(Day7GlobalVideoAdManager.Instance);
@@ -311,7 +304,7 @@ public class ServiceTests : GameTest
 	[Fact]
 	public void EventShareGivesGoldOnceSignedIn()
 	{
-		Main().OnEventBtn();
+		MainMenu().OnEventBtn();
 		int gold = Gold;
 		TwitterShareUnit share = Game.popupRoot.GetComponentInChildren<TwitterShareUnit>();
 		share.OnShareTwitter();
@@ -347,7 +340,7 @@ public class ServiceTests : GameTest
 		Assert.Equal(before, asks());
 		Assert.Equal(string.Empty, PelraRaLibrary.Banner);
 
-		Main().OnEventBtn();	// the charge popup's event tab
+		MainMenu().OnEventBtn();	// the charge popup's event tab
 		int gold = Gold;
 		PageLandingUnit landing = Game.popupRoot.GetComponentInChildren<PageLandingUnit>();
 		landing.OnLandingPage();

@@ -171,18 +171,10 @@ public class StartMenuTests : GameTest
 		return UnityEngine.Object.FindObjectOfType<T>();
 	}
 
-	/// The main menu, its ads (and the day's event rewards) closed.
-	MainSceneManager GoMain()
-	{
-		Go(eScene.Scene_Main);
-		CloseAllPopups();
-		return Find<MainSceneManager>();
-	}
-
 	[Fact]
 	public void NamingTheHeroineSavesTheNameThenGoesOn()
 	{
-		MainSceneManager main = GoMain();
+		MainSceneManager main = MainMenu();
 		main.OnChangeScene(eScene.Scene_WaitRoom);
 		Assert.True(main.makeNameRoot.activeSelf);
 		main.makeNameObj.OnOKBtn("", "");
@@ -205,7 +197,7 @@ public class StartMenuTests : GameTest
 		Escape();	// back from the wait room: the main menu, not the story
 		Assert.Equal(eScene.Scene_Main, Game.sceneManager.curScene.curSceneType);
 
-		GoMain().OnSettingPopBtn();
+		MainMenu().OnSettingPopBtn();
 		Find<SettingNameChanger>().OnOKBtn("", "Yuna");
 		Find<CommonPop>().OnOK();
 		PlayerLoop.RunUntilIdle(600);
@@ -219,7 +211,7 @@ public class StartMenuTests : GameTest
 	public void MainMenuDownloadsFirstThenThePrologueThenGoesStraight()
 	{
 		Game.dataManager.SaveCurData("GirlFirstlName", "Kim");
-		MainSceneManager main = GoMain();
+		MainSceneManager main = MainMenu();
 		main.OnChangeScene(eScene.Scene_Record);
 		PlayerLoop.Frames(3);
 		Assert.Equal(eScene.Scene_ResourceDown, Game.sceneManager.curScene.curSceneType);
@@ -232,7 +224,7 @@ public class StartMenuTests : GameTest
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal(eScriptType.Prologue, Game.dataManager.storyData.storyResourceData.scriptType);	// the prologue scene hands on to its story
 		Assert.Equal(eScene.Scene_Story, Game.sceneManager.curScene.curSceneType);
-		GoMain().OnGoRecordSceneBtn();
+		MainMenu().OnGoRecordSceneBtn();
 		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal(eScene.Scene_Record, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
@@ -241,7 +233,7 @@ public class StartMenuTests : GameTest
 	[Fact]
 	public void EscapeClosesThePopupThenTheNameScreenThenTheScene()
 	{
-		MainSceneManager main = GoMain();
+		MainSceneManager main = MainMenu();
 		main.OnChangeScene(eScene.Scene_WaitRoom);	// no name yet: the name screen
 		Game.popupManager.CreateCommonPopup(main.gameObject, "", "", "COMMON_ALERT", "X", "COMMON_OK");
 		PlayerLoop.RunUntilIdle(600);

@@ -10,7 +10,10 @@ public abstract class GameTest : IDisposable
 {
 	protected readonly GameBase Game;
 
-	protected GameTest()
+	protected GameTest() : this(RuntimePlatform.Android) { }
+
+	/// The game started on the given device (the Android ad library exists only on Android).
+	protected GameTest(RuntimePlatform platform)
 	{
 		PlayerLoop.Reset();
 		PlayerPrefs.FilePath = null;
@@ -20,11 +23,13 @@ public abstract class GameTest : IDisposable
 		AndroidInAppPurchaseManager.SetPurchaseAnswerForTest(false);
 		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		Application.QuitRequested = false;
+		Application.platform = platform;
 		GoogleMobileAds.Api.RewardBasedVideoAd.FillForTest = GoogleMobileAds.Api.RewardBasedVideoAd.WatchToEndForTest = true;
 		TnkAd.Plugin.Points = Nas.Plugin.Points = TapjoyUnity.Tapjoy.Points = IgaworksUnityAOS.IgaworksUnityPluginAOS.Adpopcorn.Points = 0;
 		PelraRaLibrary.AdCodes.Clear();
 		GooglePlayConnection.FailSignInForTest = false;
 		typeof(TwitterManager).GetField("IsTwitterAuntifivated", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		typeof(PelraRaPlugin).GetField("_android", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Debug.LogEnabled = false;
 		Debug.Exceptions.Clear();
 		// A fresh app start: the game's static event hubs hold no handlers of the last test's (destroyed) objects.

@@ -95,7 +95,7 @@ public class PelraRaPlugin : SA.Common.Pattern.Singleton<PelraRaPlugin>
                 keyCauly = string.Empty;
             }
 
-            Android.Call("initBannerView", new object[2] { keyCauly, keyAdmob });
+            if (Android != null) Android.Call("initBannerView", new object[2] { keyCauly, keyAdmob });
         }
 
         yield return new WaitForSeconds(3.0f);
@@ -341,11 +341,11 @@ public class PelraRaPlugin : SA.Common.Pattern.Singleton<PelraRaPlugin>
 
     public bool checkPermission()
     {
-        return Android.Call<bool>("checkPermission");
+        return Android == null || Android.Call<bool>("checkPermission");
     }
 
     public void requestPermission()
     {
-        Android.Call("requestPermission");
+        if (Android != null) Android.Call("requestPermission");
     }
 }

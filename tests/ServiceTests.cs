@@ -352,3 +352,25 @@ public class ServiceTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 }
+
+/// J37 on an iPhone.
+public class IOSServiceTests : GameTest
+{
+	public IOSServiceTests() : base(RuntimePlatform.IPhonePlayer) { }
+
+	// The charge popup's free video asks AdMob for the iOS ad unit and pays its 60 gold.
+	[Fact]
+	public void ChargeVideoUsesTheIOSAdUnit()
+	{
+		Transform button = MainMenu().transform.Find("ChargeInduceBtn");
+		int gold = int.Parse(Game.goodsManager.canBuyValue);
+		button.gameObject.SendMessage("OnClick");
+		PlayerLoop.RunUntilIdle(600);
+		Game.popupRoot.GetComponentsInChildren<ChargeInducePop>().Last().OnVideoAD();
+		PlayerLoop.RunUntilIdle(600);
+
+		Assert.Equal(Day7GlobalVideoAdManager.Instance.IOSVideoId, GoogleMobileAds.Api.RewardBasedVideoAd.AdUnitId);
+		Assert.Equal(gold + 60, int.Parse(Game.goodsManager.canBuyValue));
+		Assert.Empty(Debug.Exceptions);
+	}
+}

@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads Unity plugin (GoogleMobileAds.Api): a rewarded video that loads at once and,
 // when shown, opens, starts, rewards and closes. Test switches: FillForTest (false = no fill), WatchToEndForTest (false = closed early).
+// AdUnitId is the ad unit the last LoadAd asked for.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -28,6 +29,7 @@ namespace GoogleMobileAds.Api
 		public static bool FillForTest = true;
 		public static bool WatchToEndForTest = true;
 		public static int ShownCount;
+		public static string AdUnitId;
 
 		static readonly RewardBasedVideoAd instance = new RewardBasedVideoAd();
 		public static RewardBasedVideoAd Instance { get { return instance; } }
@@ -40,6 +42,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
+			AdUnitId = adUnitId;
 			loaded = FillForTest;
 			if (loaded)
 				OnAdLoaded?.Invoke(this, EventArgs.Empty);

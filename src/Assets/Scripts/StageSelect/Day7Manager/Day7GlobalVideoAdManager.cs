@@ -15,7 +15,7 @@ public class Day7GlobalVideoAdManager : Singleton<Day7GlobalVideoAdManager> {
 
 	private string mVideoAdUnitId {
 		get {
-			return AOSVideoId;
+			return Application.platform == RuntimePlatform.IPhonePlayer ? IOSVideoId : AOSVideoId;
 		}
 	}
 

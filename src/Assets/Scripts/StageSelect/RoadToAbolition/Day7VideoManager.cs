@@ -16,7 +16,7 @@ public class Day7VideoManager : Singleton<Day7VideoManager> {
 	
 	private string mVideoAdUnitId {
 		get {
-			return AOSVideoId;
+			return Application.platform == RuntimePlatform.IPhonePlayer ? IOSVideoId : AOSVideoId;
 
 		}
 	}

@@ -144,6 +144,7 @@ public static partial class Boot
 			Part<UnityEngine.UI.RawImage>(window.transform, "Image");
 		foreach (UnityEngine.UI.RawImage graphic in ad.endGraphicImage)
 			graphic.gameObject.AddComponent<UnityEngine.UI.Button>();
+		ad.icon[1].transform.GetChild(0).gameObject.AddComponent<UnityEngine.UI.Button>().onClick.AddListener(ad.OpenURLIngame);	// the in-game ad opens its page
 		foreach (GameObject[] windows in new[] { new[] { ad.front, ad.mid, ad.alert, ad.alert1sec }, ad.icon, ad.end, ad.end1sec })
 			foreach (GameObject window in windows)
 				window.SetActive(false);

@@ -102,6 +102,28 @@ public class AdTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
+	// J39: an in-game ad icon asked for while the app list shows keeps the list: its items still open their own pages, and the
+	// in-game icon opens the page of its own ad.
+	[Fact]
+	public void InGameIconLeavesTheAppList()
+	{
+		PelraRaLibrary.AdCodes["getAppsData"] = new[] { "A1", "A2", "A3" };
+		foreach (string code in PelraRaLibrary.AdCodes["getAppsData"])
+			AdServer.Ads[code] = Ad(code, Img(code + ".png"), Img(code + "big.png"));
+		Game.SDKManager.iconAdView(true);
+		PlayerLoop.RunUntilIdle(600);
+
+		BC21ADLib.ReqADIngameIcon(Vector2.zero);
+		PlayerLoop.RunUntilIdle(600);
+		string ingame = WebHosts.Requests.Last(r => r.Method == "POST" && r.Url.Host == "uniad.example").Form["code"];
+		Assert.True(Lib.icon[1].activeSelf);
+		Lib.iconParent.GetChild(2).GetComponent<Button>().onClick.Invoke();
+		Assert.Equal("http://store.example/A3", Application.OpenedURLs.Last());
+		Lib.icon[1].transform.GetChild(0).GetComponent<Button>().onClick.Invoke();
+		Assert.Equal("http://store.example/" + ingame, Application.OpenedURLs.Last());
+		Assert.Empty(Debug.Exceptions);
+	}
+
 	T Opened<T>() where T : RPopupController { return Game.popupRoot.GetComponentsInChildren<T>().LastOrDefault(); }
 
 	MainSceneManager Main()
@@ -162,6 +184,22 @@ public class AdTests : GameTest
 		prev.GoNetwork();
 		Assert.StartsWith("https://ref.ad-brix.com/", Application.OpenedURLs.Last());
 		Assert.Equal("true", DM.GetData("prevAdReward", ""));
+		Assert.Empty(Debug.Exceptions);
+	}
+}
+
+/// J01, J39 on an iPhone: the Android ad library is not there.
+public class IOSAdTests : GameTest
+{
+	public IOSAdTests() : base(RuntimePlatform.IPhonePlayer) { }
+
+	// The ad start ends without the library (no banner, no permission to ask) and the game goes on to the intro.
+	[Fact]
+	public void WithoutTheAndroidLibraryTheStartGoesOn()
+	{
+		Assert.False(PelraRaPlugin.Instance.isInitSuccess);
+		Assert.False(Game.SDKManager.accessPermissionObj.activeSelf);
+		Assert.Equal(CommonDefine.eScene.Scene_Intro, Game.sceneManager.curScene.curSceneType);
 		Assert.Empty(Debug.Exceptions);
 	}
 }

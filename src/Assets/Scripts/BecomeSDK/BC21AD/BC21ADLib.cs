@@ -50,6 +50,7 @@ public class BC21ADLib : MonoBehaviour {
   }
   ADInfo adInfoFrtMd;
   ADInfo adInfoAlert;
+  ADInfo adInfoIngame;
   ADInfo[] adInfo;
   
   Vector2 ingameADPos;
@@ -257,13 +258,14 @@ public class BC21ADLib : MonoBehaviour {
       WWW www = new WWW(url);
 	    yield return www;
       
-      if (www.responseHeaders["STATUS"].Contains("200") == false)
+      if (www.responseHeaders.Count > 0 && www.responseHeaders["STATUS"].Contains("200") == false)
       {
         print ("STATUS="+www.responseHeaders["STATUS"]);
       }
-	    if (www.error == null && www.texture != null && www.responseHeaders.Count > 0 && www.responseHeaders["STATUS"].Contains("200")) {
-        ri.texture = www.texture;
-        SaveFile(www.texture, fileName);
+      Texture2D tex = null;
+	    if (www.error == null && (tex = www.texture) != null && www.responseHeaders.Count > 0 && www.responseHeaders["STATUS"].Contains("200")) {
+        ri.texture = tex;
+        SaveFile(tex, fileName);
       }
       www.Dispose();
     }
@@ -325,10 +327,12 @@ public class BC21ADLib : MonoBehaviour {
     
     if (www.error != null) {
       Debug.LogError(www.error);
+      www.Dispose();
       yield break;
     }
   
     json = new JSONObject(www.text);
+    www.Dispose();
     
     switch (type) {
       case ADType.front:
@@ -345,12 +349,13 @@ public class BC21ADLib : MonoBehaviour {
       case ADType.icon:
       case ADType.ingame:
       case ADType.end:
-        adInfo = new ADInfo[json["data"].Count];
+        ADInfo[] list = new ADInfo[json["data"].Count];
         for (int i = 0; i < json["data"].Count; ++i) {
           var cpmObj = json["data"][i];
-          adInfo[i] = new ADInfo(i, type, cpmObj["code"].str, cpmObj["package"].str, cpmObj["urlSchemes"].str, cpmObj["img"][0]["Path"].str, cpmObj["url"].str
+          list[i] = new ADInfo(i, type, cpmObj["code"].str, cpmObj["package"].str, cpmObj["urlSchemes"].str, cpmObj["img"][0]["Path"].str, cpmObj["url"].str
                                  , cpmObj["name"].str, cpmObj["content"].str, cpmObj["img"][1]["Path"].str);
         }
+        if (type == ADType.ingame) adInfoIngame = list[0]; else adInfo = list;
       break;
     }
   }
@@ -444,7 +449,7 @@ public class BC21ADLib : MonoBehaviour {
       break;
       
       case ADType.ingame:
-        yield return StartCoroutine(CachingImg(adInfo[0].imageURL, icon[1].transform.GetChild(0).GetComponent<RawImage>()));
+        yield return StartCoroutine(CachingImg(adInfoIngame.imageURL, icon[1].transform.GetChild(0).GetComponent<RawImage>()));
         icon[1].SetActive(true);
         icon[1].transform.GetChild(0).localPosition = ingameADPos;
       break;
@@ -595,11 +600,13 @@ public class BC21ADLib : MonoBehaviour {
     saveTexture.Apply();
 
     Byte[] textureData = saveTexture.EncodeToPNG();
+    Destroy(saveTexture);
     File.WriteAllBytes(cachePath + fileName, textureData);
   }
   
   public void OpenURLFrtMd() { Application.OpenURL(adInfoFrtMd.link); PelraRaPlugin.Instance.appInstallReady(this.adInfoFrtMd.code, this.adInfoFrtMd.pkgName, ((STType)(int)this.adInfoFrtMd.type).ToString()); }
   public void OpenURLAlert() { Application.OpenURL(adInfoAlert.link); PelraRaPlugin.Instance.appInstallReady(this.adInfoAlert.code, this.adInfoAlert.pkgName, ((STType)(int)this.adInfoAlert.type).ToString()); }
+  public void OpenURLIngame() { Application.OpenURL(adInfoIngame.link); PelraRaPlugin.Instance.appInstallReady(this.adInfoIngame.code, this.adInfoIngame.pkgName, ((STType)(int)this.adInfoIngame.type).ToString()); }
   public void OpenURL(int idx = 0) { Application.OpenURL(adInfo[idx].link); PelraRaPlugin.Instance.appInstallReady(this.adInfo[idx].code, this.adInfo[idx].pkgName, ((STType)(int)this.adInfo[idx].type).ToString()); }
 
   public void NGUIUICameraInput(bool on) {

@@ -11,8 +11,8 @@ public class IOSContentsController : MonoBehaviour {
 
     private void HideiOSObj() {
 
-        for (int i = 0; i < iosShowObjArr.Length; i++) {
-            iosShowObjArr[i].SetActive(false);
+        for (int i = 0; i < iosHideObjArr.Length; i++) {
+            iosHideObjArr[i].SetActive(false);
         }
     }
 }

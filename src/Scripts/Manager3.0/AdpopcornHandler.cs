@@ -90,13 +90,13 @@ public class AdpopcornHandler : MonoBehaviour {
 			return;
 		}
 		
-		// save last reward key
-		oldRewardKey = rewardkey;
 		// Reward
 		if(tmpInt > 0)
 		{
 			if (BecomeOfferwallAds.Instance.GivePointForUser(tmpInt))
 			{
+				// save last reward key
+				oldRewardKey = rewardkey;
 				BecomeOfferwallAds.Instance.SendRetention("Adpopcorn");
 				//requests will set reward item
 				IgaworksUnityAOS.IgaworksUnityPluginAOS.Adpopcorn.didGiveRewardItem(cv, rewardkey);

@@ -61,7 +61,7 @@ public class BecomeOfferwallAds : MonoBehaviour {
 
 	public void ShowPopup(string popupKey)
 	{
-		_adpopcornHandler.ShowPopup (popupKey);
+		if (_adpopcornHandler != null) _adpopcornHandler.ShowPopup (popupKey);
 	}
 
 	public void ShowOfferwall1()
@@ -94,22 +94,22 @@ public class BecomeOfferwallAds : MonoBehaviour {
 	}
 	public void ShowOfferwallTnk()
 	{
-		_tnkHandler.ShowOfferwall ();
+		if (_tnkHandler != null) _tnkHandler.ShowOfferwall ();
 	}
 
 	public void ShowOfferwallAdpopcorn()
 	{
-		_adpopcornHandler.ShowOfferwall ();
+		if (_adpopcornHandler != null) _adpopcornHandler.ShowOfferwall ();
 	}
 
 	public void ShowOfferwallNas()
 	{
-		_nasHandler.ShowOfferwall ();
+		if (_nasHandler != null) _nasHandler.ShowOfferwall ();
 	}
 
 	public void ShowOfferwallTapjoy()
 	{
-		_tapjoyHandler.ShowOfferwall ();
+		if (_tapjoyHandler != null) _tapjoyHandler.ShowOfferwall ();
 	}
 
 	public void SendFirstTimeExperience(string name)

@@ -93,6 +93,35 @@ public class WaitRoomTests : GameTest
 	}
 
 	[Fact]
+	public void BoyChangedWhileChattingEndsTheOldChat()
+	{
+		foreach (string boy in new[] { "boy_2", "boy_3" })
+			Game.dataManager.SaveCurData(boy + "_isInvite", "true");
+		WaitRoomSceneManager w = Enter();
+		void Invite(int boy)
+		{
+			Tap("InviteBtn");
+			InvitePop_CharacterManager pop = Game.popupRoot.GetComponentInChildren<InvitePop_CharacterManager>();
+			pop.GetComponentsInChildren<InvitePopupContents>()[boy].OnInviteBtn();
+			pop.OnClosePopup();
+		}
+		Invite(2);
+		Run();
+		Invite(1);	// boy_3 -> boy_2: his chat starts (his line, then hers)
+		PlayerLoop.Frames(3);
+		UIButton inviteBtn = w.GetComponentsInChildren<UIButton>().First(b => b.name == "InviteBtn");
+		inviteBtn.gameObject.SendMessage("OnClick");	// back to boy_3 while boy_2 still speaks
+		InvitePop_CharacterManager again = Game.popupRoot.GetComponentInChildren<InvitePop_CharacterManager>();
+		again.GetComponentsInChildren<InvitePopupContents>()[2].OnInviteBtn();
+		again.OnClosePopup();
+		Run();
+		Assert.Equal(eCharacterType.boy_3, Game.dataManager.characterData.GetCurInviteBoyType());
+		Assert.Equal("Hi there.", w.GetComponentsInChildren<UILabel>().First(l => l.name == "BoyMent").text);
+		Assert.False(w.GetComponentsInChildren<UILabel>(true).First(l => l.name == "GirlMent").gameObject.activeInHierarchy);	// boy_3's chat is his line alone
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	[Fact]
 	public void OwnedDecoItemIsPlacedInTheRoom()
 	{
 		Game.dataManager.SaveCurData("NextAlbumOpenIndex", "-1");	// every album chapter already open: no unlock alert over the cabinet
@@ -265,6 +294,15 @@ public class WaitRoomTests : GameTest
 	}
 
 	[Fact]
+	public void SetWithAnOwnedPartShowsItCannotBeBought()
+	{
+		Game.dataManager.SaveCurData("HaveGirlLook_Casual_Hair", "true");
+		CabinetMyLookUnit set = ClothCabinet().GetComponentsInChildren<CabinetMyLookUnit>()[15 + (int)eNormalLookParts.Set];
+		Assert.Equal(Localization.Get("COMMON_CANNOT_BUY"), set.sellPriceLabel.text);
+		Assert.False(set.moneyUIObj.activeSelf);
+	}
+
+	[Fact]
 	public void CoupleLookBoughtWithGoldIsWornWithTheGirl()
 	{
 		Game.goodsManager.SetGoodsValue(eGoodsType.Gold, "1000");
@@ -334,6 +372,7 @@ public class WaitRoomTests : GameTest
 		Assert.Equal("0", Game.goodsManager.boyTicketValue);
 		Assert.Equal("true", Game.dataManager.GetData("boy_3_isInvite", ""));
 		Assert.Equal(eCharacterType.boy_3, Game.dataManager.characterData.GetCurInviteBoyType());
+		Assert.DoesNotContain(EventManager.EVENT_INVITEBOY.GetInvocationList(), h => h.Target is InviteTicketPop_CharacterManager);	// the closed popup hears no more invites
 		Assert.Empty(Debug.Exceptions);
 	}
 

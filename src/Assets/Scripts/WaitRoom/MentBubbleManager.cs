@@ -54,6 +54,7 @@ public class MentBubbleManager : MonoBehaviour {
 	
 	private void EventInviteBoy(bool _isChange){
 		
+		StopAllCoroutines();
 		InitBubble();
 		SetBubbleMentType();
 	}

@@ -188,6 +188,7 @@ public class CabinetMyLookUnit : MonoBehaviour
 				if (IsAlreadyHavePart ())
 				{
 					SetStateUI (false, SET_SPRITE, SET_TAG_SPRITE, "COMMON_CANNOT_BUY", false);
+					_isHave = true;
 				}
 				else
 				{

@@ -41,7 +41,7 @@ public class InviteTicketPop_CharacterManager : RPopupController {
 	}
 
 	private void EventInviteBoy(){
-		EventManager.EVENT_INVITEBOY += EventInviteBoy;
+		EventManager.EVENT_INVITEBOY -= EventInviteBoy;
 	}
 
 	private void ActionSelectInviteBoy(CommonDefine.eCharacterType _boyType){

@@ -25,6 +25,7 @@ public class LookCabinetController : MonoBehaviour {
 			tmpGroup.transform.localPosition = Vector3.zero;
 			tmpGroup.transform.localScale = Vector3.one;
 			tmpGroup.InitBoyLookUnit((CommonDefine.eCharacterType)i, scrollView);
+			unitList.Add(tmpGroup);
 		}
 		
 		listGrid.repositionNow = true;

@@ -314,6 +314,7 @@ public class GirlObjectUnit : CharacterObjectController {
     void SetAcc(string _saveDataIndex) {
         girlPartArr[(int)eGirlParts.Acc].gameObject.SetActive(!string.IsNullOrEmpty(_saveDataIndex));
         if (string.IsNullOrEmpty(_saveDataIndex)) {
+            InitDecoRoot(eGirlParts.Acc);
             return;
         }
 

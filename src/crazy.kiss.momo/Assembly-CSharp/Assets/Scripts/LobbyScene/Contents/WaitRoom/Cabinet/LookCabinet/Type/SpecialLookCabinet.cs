@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class SpecialLookCabinet : LookCabinetController
 {
 	public GirlSpecialLookGroupUnit girlSpecialLookGroupUnit;
-	private List<ShopLookGroupUnit> m_GirlSpecialUnitList = new List<ShopLookGroupUnit>();
+	private List<GirlSpecialLookGroupUnit> m_GirlSpecialUnitList = new List<GirlSpecialLookGroupUnit>();
 	protected override void InitIndivisual()
 	{
 		base.InitIndivisual();
@@ -19,6 +19,7 @@ public class SpecialLookCabinet : LookCabinetController
 			girlSpecialLookGroupUnit.transform.localPosition = UnityEngine.Vector3.zero;
 			girlSpecialLookGroupUnit.transform.localScale = UnityEngine.Vector3.one;
 			girlSpecialLookGroupUnit.InitLookUnit(this.scrollView);
+			this.m_GirlSpecialUnitList.Add(girlSpecialLookGroupUnit);
 		}
 		this.listGrid.repositionNow = true;
 	}

@@ -103,6 +103,7 @@ public class GirlSpecialLookShopUnit : MonoBehaviour {
 
                 DoChangeLookEffect();
 
+                GameBase.Instance.dataManager.SaveCloud();
                 return;
             }
             else

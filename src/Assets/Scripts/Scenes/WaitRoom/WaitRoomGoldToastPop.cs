@@ -16,6 +16,7 @@ public class WaitRoomGoldToastPop : MonoBehaviour
 	
 	public void OnEndShowTween()
 	{
+		endCallObj.SendMessage(sendEndMsg);
 		Destroy(gameObject);
 	}
 }

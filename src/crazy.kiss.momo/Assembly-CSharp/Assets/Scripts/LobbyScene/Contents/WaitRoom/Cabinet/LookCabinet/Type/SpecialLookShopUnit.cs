@@ -13,7 +13,7 @@ public class SpecialLookShopUnit : ShopLookUnit
 		if (_characterType.Equals(this.m_CharacterType))
 		{
 			bool flag = Singleton<GameBase>.Instance.dataManager.characterData.IsHaveBoySpecialLook(this.m_CharacterType, this.m_LookDataIndex);
-			if (!this.m_LookDataIndex.Equals(_lookIndex))
+			if (!this.m_LookDataIndex.Equals(_lookIndex) || !this.m_BoyLookType.Equals(_boyLookType))
 			{
 				this.SetStateUI(base.IsWearItem(this.m_CharacterType, this.m_BoyLookType, this.m_LookDataIndex), flag);
 			}
@@ -54,7 +54,7 @@ public class SpecialLookShopUnit : ShopLookUnit
 		else
 		{
 			this.stateLabel.text = Localization.Get("COMMON_PUT_ON", true);
-			this.SetFrameSprite(ShopLookUnit.eCurConsumeType.Wear);
+			this.SetFrameSprite(ShopLookUnit.eCurConsumeType.Have);
 		}
 	}
 	protected override void SetItemMenually(CommonDefine.eCharacterType _characterType, CommonDefine.eBoyLookType _boyLookType, int _lookIndex)

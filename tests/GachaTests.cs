@@ -64,6 +64,26 @@ public class GachaTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
+	// Wrong input: the redraw video closed before its end -> the first prize stays, the gacha buttons and the back key work again.
+	[Fact]
+	public void CancelledRedrawVideoFreesTheGachaAgain()
+	{
+		Game.goodsManager.SetGoodsValue(eGoodsType.GotyaTicket, "2");
+		scene.OnGotyaOnceBtn();
+		PlayerLoop.Advance(5f);
+		GoogleMobileAds.Api.RewardBasedVideoAd.WatchToEndForTest = false;
+		scene.gotyaResultCtrl.OnShowADBtn();
+		PlayerLoop.Advance(3f);
+
+		Assert.Equal(1, OwnedPrizes());
+		Assert.False(Game.backManager.isDontUseESC);
+		scene.OnGotyaOnceBtn();
+		PlayerLoop.Advance(5f);
+		Assert.Equal("0", Game.goodsManager.canGotyaValue);
+		Assert.Equal(2, OwnedPrizes());
+		Assert.Empty(Debug.Exceptions);
+	}
+
 	[Fact]
 	public void TooFewTicketsAlertsAndOffersTheChargeAndTapsDuringADrawAreIgnored()
 	{

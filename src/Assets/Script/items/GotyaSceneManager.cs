@@ -130,6 +130,8 @@ public class GotyaSceneManager : RSceneController {
     {
         eventMovComplete -= EventMovComplete;
         eventMovCancel -= EventMovCancel;
+        UseBtnEnable(true);
+        gotyaResultCtrl.OnOkBtn();
     }
 
     private void EventMovComplete()

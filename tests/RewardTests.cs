@@ -105,6 +105,7 @@ public class RewardTests : GameTest
 		Coupon("FAIRYSET");
 		Assert.Single(CloseRewardPops());
 		Assert.Equal("FairyCoupon", DM.GetData("rewardPack", ""));
+		Assert.True(DM.characterData.IsHaveGirlNormalItem(eGirlNormalLookType.Fairy, eNormalLookParts.Top));	// saved as granted (CanGetData row 4)
 		Game.StartCoroutine(DM.goodsData.SetRewardItem(looks.GetRange(1, 1), true));
 		Assert.Single(CloseRewardPops());
 		Assert.Equal("FairyCoupon,Couple_boy_2", DM.GetData("rewardPack", ""));

@@ -55,10 +55,15 @@ public class GoodsData : MonoBehaviour {
         else if (!string.IsNullOrEmpty(_addKeyAndValue)) {
             string[] curDataStr = _checkHaveValue.Split('/');
 
-            string originValue = Singleton<GameBase>.Instance.dataManager.GetData(curDataStr[0], "NULL");
+            string originValue = Singleton<GameBase>.Instance.dataManager.GetData(curDataStr[0], string.Empty);
 
             if (!string.IsNullOrEmpty(originValue)) {
                 string[] getValue = curDataStr[1].Split(',');
+                for (int i = 0; i < getValue.Length; i++) {
+                    if (!IsContainString(originValue.Split(','), getValue[i]))
+                        originValue += "," + getValue[i];
+                }
+                Singleton<GameBase>.Instance.dataManager.SaveCurData(curDataStr[0], originValue);
 
                     if (!string.IsNullOrEmpty(_waitRoomListenerKey)) {
                         Singleton<GameBase>.Instance.dataManager.UIdata.SaveRewardPackItem(_waitRoomListenerKey);

@@ -95,6 +95,8 @@ public class ServiceTests : GameTest
 		Assert.Equal(gold + 300, Gold);
 		Assert.Equal(keys + 2, int.Parse(Game.goodsManager.canOpenKeyValue));
 		Assert.True(CouponServer.Used[userId + "/DAY7GIFT"]);
+		// The user id and the code go to the coupon server over https only.
+		Assert.All(WebHosts.Requests.Where(r => r.Url.Host == "coupon.example"), r => Assert.Equal("https", r.Url.Scheme));
 	}
 
 	// J40 wrong input: an unknown or used code (after the retries), no network, no user id -> an alert each, no goods.

@@ -1,4 +1,4 @@
-// Stand-in for the game's coupon server (http://coupon.example/couponApi/...: excuteGenerateUser, excuteChkCoupon, excuteUseCoupon,
+// Stand-in for the game's coupon server (https://coupon.example/couponApi/...: excuteGenerateUser, excuteChkCoupon, excuteUseCoupon,
 // excuteUseCouponConf). Holds a small coupon list (code -> reward rows compIdx/compCnt/compDesc, compIdx = Datas/CouponData row);
 // each coupon is usable once per user: "NUC" = valid and unused, "IC" = unknown code, "AU" = already used.
 using System;

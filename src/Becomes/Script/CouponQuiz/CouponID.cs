@@ -59,7 +59,7 @@ public class CouponID : Singleton<CouponID>
     {
         try
         {
-            string url = "http://coupon.example/couponApi/init/excuteGenerateUser.ctv?packageNm=" + packageName;
+            string url = "https://coupon.example/couponApi/init/excuteGenerateUser.ctv?packageNm=" + packageName;
 
             WWW www = new WWW(url);
             yield return www;

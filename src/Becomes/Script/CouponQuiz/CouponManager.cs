@@ -44,7 +44,7 @@ public class CouponManager : Singleton<CouponManager>
     {
         string userId = Singleton<CouponID>.Instance.UserID;
         string packageName = Singleton<CouponID>.Instance.packageName;
-        string url = string.Format("http://coupon.example/couponApi/couponUs/excuteChkCoupon.ctv?userId={0}&packageNm={1}&couponNum={2}", userId, packageName, code);
+        string url = string.Format("https://coupon.example/couponApi/couponUs/excuteChkCoupon.ctv?userId={0}&packageNm={1}&couponNum={2}", userId, packageName, code);
         try
         {
             WWW www = new WWW(url);
@@ -148,7 +148,7 @@ public class CouponManager : Singleton<CouponManager>
     {
         string userId = Singleton<CouponID>.Instance.UserID;
         string packageName = Singleton<CouponID>.Instance.packageName;
-        string url = string.Format("http://coupon.example/couponApi/couponUs/excuteUseCoupon.ctv?userId={0}&packageNm={1}&couponNum={2}&certFlag=Y", userId, packageName, code);
+        string url = string.Format("https://coupon.example/couponApi/couponUs/excuteUseCoupon.ctv?userId={0}&packageNm={1}&couponNum={2}&certFlag=Y", userId, packageName, code);
         try
         {
             WWW www = new WWW(url);
@@ -253,7 +253,7 @@ public class CouponManager : Singleton<CouponManager>
     {
         string userId = Singleton<CouponID>.Instance.UserID;
         string packageName = Singleton<CouponID>.Instance.packageName;
-        string url = string.Format("http://coupon.example/couponApi/couponUs/excuteUseCouponConf.ctv?userId={0}&packageNm={1}&couponNum={2}", userId, packageName, code);
+        string url = string.Format("https://coupon.example/couponApi/couponUs/excuteUseCouponConf.ctv?userId={0}&packageNm={1}&couponNum={2}", userId, packageName, code);
         try
         {
             WWW www = new WWW(url);

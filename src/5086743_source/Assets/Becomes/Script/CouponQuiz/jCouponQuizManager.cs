@@ -8,10 +8,10 @@ using BecomeSDK;
 
 public class jCouponQuizManager : SA.Common.Pattern.Singleton<jCouponQuizManager>
 {
-    public static string ServerURL_Cert = "http://coupon.example/couponApi/couponUs/excuteChkCoupon.ctv";
-    public static string ServerURL_Check = "http://coupon.example/couponApi/couponUs/excuteUseCoupon.ctv";
-    public static string ServerURL_Confirm = "http://coupon.example/couponApi/couponUs/excuteUseCouponConf.ctv";
-    public static string ServerURL_Reg = "http://coupon.example/couponApi/init/excuteGenerateUser.ctv";
+    public static string ServerURL_Cert = "https://coupon.example/couponApi/couponUs/excuteChkCoupon.ctv";
+    public static string ServerURL_Check = "https://coupon.example/couponApi/couponUs/excuteUseCoupon.ctv";
+    public static string ServerURL_Confirm = "https://coupon.example/couponApi/couponUs/excuteUseCouponConf.ctv";
+    public static string ServerURL_Reg = "https://coupon.example/couponApi/init/excuteGenerateUser.ctv";
 
     public UIInput input_Coupon;
     private string currentAnswer = string.Empty;

@@ -49,13 +49,15 @@ public class CouponID : Singleton<CouponID>
         }
     }
 
-    public void getUserID(UnityEngine.Events.UnityAction callback)
+    public void getUserID(UnityEngine.Events.UnityAction callback, UnityEngine.Events.UnityAction failCallback = null)
     {
         StopAllCoroutines();
-        StartCoroutine(getUserID_process(callback));
+        getUserIDSuccess = false;
+        getUserIDRetry = 0;
+        StartCoroutine(getUserID_process(callback, failCallback));
     }
 
-    private IEnumerator getUserID_process(UnityEngine.Events.UnityAction SuccessCallback = null)
+    private IEnumerator getUserID_process(UnityEngine.Events.UnityAction SuccessCallback = null, UnityEngine.Events.UnityAction FailCallback = null)
     {
         try
         {
@@ -104,11 +106,13 @@ public class CouponID : Singleton<CouponID>
                 if (getUserIDRetry < retryTime)
                 {
                     getUserIDRetry++;
-                    StartCoroutine(getUserID_process(SuccessCallback));
+                    StartCoroutine(getUserID_process(SuccessCallback, FailCallback));
                 }
                 else
                 {
                     Debug.LogError("CouponID getUserID. over retry");
+                    if (FailCallback != null)
+                        FailCallback();
                 }
             }
         }

@@ -31,6 +31,10 @@ public class CouponManager : Singleton<CouponManager>
                 Singleton<CouponID>.Instance.getUserID(delegate()
                 {
                     CouponCheck(code);
+                }, delegate()
+                {
+                    if (Singleton<CouponManager>.Instance.OnFailed != null)
+                        Singleton<CouponManager>.Instance.OnFailed("ConnectionError", "통신 중 오류가 발생했습니다.");
                 });
             }
         }

@@ -52,8 +52,8 @@ public class ChargeInducePop : RPopupController {
             return;
         }
 
-        videoCompleteEvent  += VideoCompleteEvent;
-        videoCancelEvent    += VideoCancelEvent;
+        videoCompleteEvent  = VideoCompleteEvent;
+        videoCancelEvent    = VideoCancelEvent;
 
         Singleton<GameBase>.Instance.SDKManager.DoShowVideo(videoCompleteEvent, videoCancelEvent);
     }

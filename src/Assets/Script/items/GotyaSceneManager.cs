@@ -120,8 +120,8 @@ public class GotyaSceneManager : RSceneController {
 	
     public void OnGotyaByMov()
     {        
-        eventMovComplete += EventMovComplete;
-        eventMovCancel += EventMovCancel;
+        eventMovComplete = EventMovComplete;
+        eventMovCancel = EventMovCancel;
         Singleton<GameBase>.Instance.SDKManager.DoShowVideo(eventMovComplete , eventMovCancel);
 
     }

@@ -7,7 +7,7 @@ public class GotyaSceneTestRate : MonoBehaviour {
 
     public void OnChangeValue(string _value)
     {
-        rateValue = int.Parse(_value);
+        int.TryParse(_value, out rateValue);
         Debug.Log("rateValue" + rateValue);
     }
 

@@ -37,7 +37,7 @@ public class GotyaDailyBonusController : MonoBehaviour
         if (pauseStatus)
         {
             isPause = true;
-            StopCoroutine(timerCoroutine);
+            if (timerCoroutine != null) StopCoroutine(timerCoroutine);
         }
         else
         {

@@ -40,6 +40,7 @@ public class TestScene : MonoBehaviour
 
     public void OnMinusDay()
     {
+        if ((GetDateTime() - System.DateTime.MinValue).TotalDays < 1 - day) return;
         day--;
         m_SaveDate = GetDateTime().AddDays(day);
         SetCurDate();

@@ -83,7 +83,7 @@ public class CouponID : Singleton<CouponID>
 
             JSONObject json = new JSONObject(packet);
 
-            if (json == null)
+            if (json == null || json["code"] == null)
             {
                 Debug.Log("Failed Result:" + packet);
                 yield break;

@@ -71,7 +71,7 @@ public class CouponManager : Singleton<CouponManager>
 
             JSONObject json = new JSONObject(packet);
 
-            if (json == null)
+            if (json == null || json["code"] == null)
             {
                 Debug.Log("Failed Result:" + packet);
                 yield break;
@@ -175,7 +175,7 @@ public class CouponManager : Singleton<CouponManager>
 
             JSONObject json = new JSONObject(packet);
 
-            if (json == null)
+            if (json == null || json["code"] == null)
             {
                 Debug.Log("Failed Result:" + packet);
                 yield break;
@@ -280,7 +280,7 @@ public class CouponManager : Singleton<CouponManager>
 
             JSONObject json = new JSONObject(packet);
 
-            if (json == null)
+            if (json == null || json["code"] == null)
             {
                 Debug.Log("Failed Result:" + packet);
                 yield break;

@@ -31,6 +31,10 @@ public class CouponManager : Singleton<CouponManager>
                 Singleton<CouponID>.Instance.getUserID(delegate()
                 {
                     CouponCheck(code);
+                }, delegate()
+                {
+                    if (Singleton<CouponManager>.Instance.OnFailed != null)
+                        Singleton<CouponManager>.Instance.OnFailed("ConnectionError", "통신 중 오류가 발생했습니다.");
                 });
             }
         }
@@ -44,7 +48,7 @@ public class CouponManager : Singleton<CouponManager>
     {
         string userId = Singleton<CouponID>.Instance.UserID;
         string packageName = Singleton<CouponID>.Instance.packageName;
-        string url = string.Format("http://coupon.example/couponApi/couponUs/excuteChkCoupon.ctv?userId={0}&packageNm={1}&couponNum={2}", userId, packageName, code);
+        string url = string.Format("https://coupon.example/couponApi/couponUs/excuteChkCoupon.ctv?userId={0}&packageNm={1}&couponNum={2}", userId, packageName, code);
         try
         {
             WWW www = new WWW(url);
@@ -67,7 +71,7 @@ public class CouponManager : Singleton<CouponManager>
 
             JSONObject json = new JSONObject(packet);
 
-            if (json == null)
+            if (json == null || json["code"] == null)
             {
                 Debug.Log("Failed Result:" + packet);
                 yield break;
@@ -148,7 +152,7 @@ public class CouponManager : Singleton<CouponManager>
     {
         string userId = Singleton<CouponID>.Instance.UserID;
         string packageName = Singleton<CouponID>.Instance.packageName;
-        string url = string.Format("http://coupon.example/couponApi/couponUs/excuteUseCoupon.ctv?userId={0}&packageNm={1}&couponNum={2}&certFlag=Y", userId, packageName, code);
+        string url = string.Format("https://coupon.example/couponApi/couponUs/excuteUseCoupon.ctv?userId={0}&packageNm={1}&couponNum={2}&certFlag=Y", userId, packageName, code);
         try
         {
             WWW www = new WWW(url);
@@ -171,7 +175,7 @@ public class CouponManager : Singleton<CouponManager>
 
             JSONObject json = new JSONObject(packet);
 
-            if (json == null)
+            if (json == null || json["code"] == null)
             {
                 Debug.Log("Failed Result:" + packet);
                 yield break;
@@ -253,7 +257,7 @@ public class CouponManager : Singleton<CouponManager>
     {
         string userId = Singleton<CouponID>.Instance.UserID;
         string packageName = Singleton<CouponID>.Instance.packageName;
-        string url = string.Format("http://coupon.example/couponApi/couponUs/excuteUseCouponConf.ctv?userId={0}&packageNm={1}&couponNum={2}", userId, packageName, code);
+        string url = string.Format("https://coupon.example/couponApi/couponUs/excuteUseCouponConf.ctv?userId={0}&packageNm={1}&couponNum={2}", userId, packageName, code);
         try
         {
             WWW www = new WWW(url);
@@ -276,7 +280,7 @@ public class CouponManager : Singleton<CouponManager>
 
             JSONObject json = new JSONObject(packet);
 
-            if (json == null)
+            if (json == null || json["code"] == null)
             {
                 Debug.Log("Failed Result:" + packet);
                 yield break;

@@ -40,7 +40,7 @@ public class TestScene : MonoBehaviour
 
     public void OnMinusDay()
     {
-        if ((GetDateTime() - System.DateTime.MinValue).TotalDays < 1 - day) return;
+        if (GetDateTime().AddDays(day) < System.DateTime.MinValue.AddDays(1)) return;
         day--;
         m_SaveDate = GetDateTime().AddDays(day);
         SetCurDate();

@@ -109,10 +109,10 @@ public class EpisodeSaveInfoManager : MonoBehaviour
         }
         set
         {
-            if (!string.IsNullOrEmpty(this.m_SaveCurDataInfo.BGMFileName))
+            if (!string.IsNullOrEmpty(value))
             {
                 this.m_SaveCurDataInfo.BGMFileName = value;
-                Singleton<GameBase>.Instance.dataManager.SaveCurData(this.BGMFile, value);
+                Singleton<GameBase>.Instance.dataManager.storyData.SaveStoryBGMData(this.GetCurScriptType(), this.GetStoryNum(), value);
             }
         }
     }

@@ -420,7 +420,7 @@ public class StoryData : MonoBehaviour
 
     public void SaveStoryGold(string _gold)
     {
-        Singleton<GameBase>.Instance.goodsManager.SetGoodsValue(CommonDefine.eGoodsType.GOODS_MAXCOUNT, _gold);
+        Singleton<GameBase>.Instance.dataManager.SaveCurData(GET_STORY_GOLD, _gold);
     }
 
     public void ResetStoryGold()

@@ -38,7 +38,7 @@ public class AlbumStoryUnits : MonoBehaviour
         m_IsLock            = !_isBuy;
         btnSprite.spriteName = (m_IsLock && !_isDefaultStory) ? LOCK_BTN_SPRITE : UNLOCK_BTN_SPRITE;
         nameLabel.color     = (m_IsLock && !_isDefaultStory) ? btnColor[(int)eBtnType.Lock] : btnColor[(int)eBtnType.Unlock];
-        lockObject.SetActive(!_isDefaultStory);
+        lockObject.SetActive(m_IsLock && !_isDefaultStory);
         //라벨을 세팅
         m_CharacterName     = Localization.Get("BOY_NAME_"+(int)_charType);
         nameLabel.text = m_CharacterName;

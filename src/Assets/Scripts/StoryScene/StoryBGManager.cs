@@ -31,7 +31,7 @@ public class StoryBGManager : MonoBehaviour {
         if (_isSkip)
             return;
 
-        if (!string.Equals(m_BGSprite.sprite2D.name, prevFile) && !string.IsNullOrEmpty(bgNameArr[0]))
+        if (!string.Equals(m_BGSprite.sprite2D.name, bgNameArr[0]) && !string.IsNullOrEmpty(bgNameArr[0]))
         {
             TweenPlay(m_BGTweener[1]);
             ShowSideBG(bgNameArr.Length, bgNameArr);

@@ -34,7 +34,6 @@ public class StoryHeartOpenScreenEffect : StoryObjectUnit {
 	public void StartHeartEffect()
 	{
 		StartCoroutine(DelayTimer());
-		StartCoroutine(SetPanelSize());
 	}
 	
 	private IEnumerator DelayTimer()
@@ -47,5 +46,6 @@ public class StoryHeartOpenScreenEffect : StoryObjectUnit {
 			timer += delayTime;
 		}
 			
+		StartCoroutine(SetPanelSize());
 	}
 }

@@ -399,6 +399,7 @@ public class StoryObjectManager : MonoBehaviour
 		
 		bool	isNoMent		= false;
 		bool	isNoUseUI		= false;
+		bool	isNoScript		= false;
 		
 		for(int i = 0; i < curObjTypeStrArr.Length; ++i)
 		{
@@ -416,7 +417,10 @@ public class StoryObjectManager : MonoBehaviour
 			if(m_CharActiveFalseList.Contains(curObjType))
 				isCharEnable = false;
 			
-			scriptGroup.SetActive(!m_ScriptActiveFalseList.Contains(curObjType));
+			if(!isNoScript)
+				isNoScript = m_ScriptActiveFalseList.Contains(curObjType);
+			
+			scriptGroup.SetActive(!isNoScript);
 			
 			DoByObjType(curObjType, i);
 		}

@@ -257,8 +257,8 @@ public class DateTipBoxController : MonoBehaviour
 
     public void OnShowPreviewBtn()
     {
-        this.ActionMovAdComplete += this.EventMovAdComplete;
-        this.ActionMovAdCancel += this.EventMovAdCancel;
+        this.ActionMovAdComplete = this.EventMovAdComplete;
+        this.ActionMovAdCancel = this.EventMovAdCancel;
         Singleton<GameBase>.Instance.SDKManager.DoShowVideo(this.ActionMovAdComplete, this.ActionMovAdCancel);
     }
     private void EventMovAdComplete()

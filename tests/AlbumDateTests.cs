@@ -92,9 +92,12 @@ public class AlbumDateTests : GameTest
 		page.OnShowFullIllust();
 		Assert.False(page.fullIllustObj.gameObject.activeSelf);
 
+		Assert.True(stories[2].lockObject.activeSelf);
 		for (int boy = 1; boy < 6; boy++)
 			Game.dataManager.SaveCurData("ISBuyAlbumStory_Album_Nineteen_1_" + (eCharacterType)boy, "true");
 		chapters[0].OnGoStoryPage();
+		PlayerLoop.Frame();
+		Assert.False(Stories(album)[2].lockObject.activeSelf);	// a bought story shows no lock
 		page.OnShowFullIllust();
 		Assert.True(page.fullIllustObj.gameObject.activeSelf);
 		// J24: sharing it pays once signed in to Twitter (the first try signs in), then its button goes.

@@ -76,6 +76,10 @@ public static partial class Boot
 			typeof(StorySchoolLookWholeBody), typeof(StoryBoyIntroduceObject), typeof(StoryPrologueNineteenObject), typeof(StoryBubbleScript),
 			typeof(StoryForceLookBoyObject), typeof(StoryPrologueEndObj), typeof(StoryIllustObjectUnit), typeof(StoryObjectUnit));
 		Prologue(story.objectMng.storyObjUnitArr);
+		// The heart opening waits a second, then widens its mask.
+		StoryHeartOpenScreenEffect heartOpen = (StoryHeartOpenScreenEffect)story.objectMng.storyObjUnitArr[11];
+		heartOpen.delayTime = 1f;
+		heartOpen.maskInitVector = new Vector4(0f, 0f, 100f, 100f);
 		// StoryEndObjectManager.eEndObj order; none shows until the manager opens it.
 		foreach (StoryEndObjectController wired in story.storyEndObjMng.endObjArr)
 			wired.gameObject.SetActive(false);

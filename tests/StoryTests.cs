@@ -122,6 +122,29 @@ public class StoryTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
+	[Fact]
+	public void MessageLineHidesTheTextBoxAndTheHeartOpensAfterItsDelay()
+	{
+		SD.SetCurEpisodeNum(2);
+		Episode();
+		Story.coverMng.OnClose();
+		PlayerLoop.Frames(2);
+		Assert.Equal("Sora, shall we walk home together?", Boot.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Next();
+		// A friend's message with a shake: the message hides the text box, the shake does not bring it back.
+		Assert.False(Story.objectMng.scriptGroup.activeSelf);
+		Next();
+		// The heart opening waits its second before it opens and turns the page.
+		PlayerLoop.Advance(0.5f);
+		Assert.Equal(2, Story.storyDataMng.curPageIndex);
+		PlayerLoop.Advance(1f);
+		PlayerLoop.Frames(2);
+		Assert.Equal(3, Story.storyDataMng.curPageIndex);
+		Assert.True(Story.objectMng.scriptGroup.activeSelf);
+		Assert.Equal("Sure, let's go.", Boot.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Assert.Empty(Debug.Exceptions);
+	}
+
 	StorySelectionContents[] Choices()
 	{
 		return Boot.Field<GameObject>(Story.selectionMng, "m_SelectionRoot").GetComponentsInChildren<StorySelectionContents>();

@@ -328,7 +328,7 @@ public class BaseTests : GameTest
 		Boot.Set(contents, "assetName", "bg_room");
 		contents.isSettingEnable = true;
 		art.SetActive(true);
-		Assert.Equal("bg_room.png", artSprite.sprite2D.name);
+		Assert.Equal("bg_room", artSprite.sprite2D.name);
 		Assert.Empty(Debug.Exceptions);
 	}
 }

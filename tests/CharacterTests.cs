@@ -42,11 +42,11 @@ public class CharacterTests : GameTest
 		girl.SetEmotion(1);
 
 		Assert.Equal(eGirlLookType.SpecialLook, character.GetSavedGirlLookType());
-		Assert.Equal("g1_set_swimsuit.png", Sprite(Part(3)));
-		Assert.Equal("g1_arm_swimsuit.png", Sprite(Part(1)));
+		Assert.Equal("g1_set_swimsuit", Sprite(Part(3)));
+		Assert.Equal("g1_arm_swimsuit", Sprite(Part(1)));
 		Assert.True(girl.lookGroupArr[1].activeSelf);
 		Assert.False(girl.lookGroupArr[0].activeSelf);
-		Assert.Equal("g1_face_1.png", Sprite(Part(11)));
+		Assert.Equal("g1_face_1", Sprite(Part(11)));
 		Assert.True(girl.emotionMarkCtrl.emotionMarks[1].activeSelf);
 		Assert.False(girl.emotionMarkCtrl.emotionMarks[0].activeSelf);
 
@@ -54,15 +54,15 @@ public class CharacterTests : GameTest
 		Wear(eGirlNormalLookType.Fairy, eNormalLookParts.Set);
 		Assert.Equal(eGirlLookType.NormalLook, character.GetSavedGirlLookType());
 		Assert.True(girl.lookGroupArr[0].activeSelf);
-		Assert.Equal("g1_hair_1.png", Sprite(Part(4)));
-		Assert.Equal("g1_top_1.png", Sprite(Part(6)));
-		Assert.Equal("g1_acc_1.png", Sprite(Part(10)));
+		Assert.Equal("g1_hair_1", Sprite(Part(4)));
+		Assert.Equal("g1_top_1", Sprite(Part(6)));
+		Assert.Equal("g1_acc_1", Sprite(Part(10)));
 		Assert.Equal("deco_fairy_wing(Clone)", girl.normalPartsDecoRoot.transform.GetChild(0).name);
 
 		// An NPC without the asked pose shows its default pose.
 		NPCObjectUnit npc = Object.Instantiate(character.GetNPCUnit(eCharacterType.Jin));
 		npc.SetNPC(2, eOldType.SchoolLook);
-		Assert.Equal("Emotion_Default_Jin_2.png", Sprite(npc.poseArr[0].emotionSprite));
+		Assert.Equal("Emotion_Default_Jin_2", Sprite(npc.poseArr[0].emotionSprite));
 		Assert.True(npc.poseArr[0].gameObject.activeSelf);
 		Assert.Empty(Debug.Exceptions);
 	}
@@ -72,12 +72,12 @@ public class CharacterTests : GameTest
 	{
 		Wear(eGirlNormalLookType.Premium, eNormalLookParts.Acc);
 		Assert.True(Part(10).gameObject.activeSelf);
-		Assert.Equal("g1_acc_2.png", Sprite(Part(10)));
+		Assert.Equal("g1_acc_2", Sprite(Part(10)));
 
 		Wear(eGirlNormalLookType.Premium, eNormalLookParts.Acc);
 		Assert.Equal(string.Empty, Game.dataManager.characterData.GetGirlNormalLookWearDataArr()[1]);
 		Assert.False(Part(10).gameObject.activeSelf);
-		Assert.Equal("g1_hair_0.png", Sprite(Part(4)));
+		Assert.Equal("g1_hair_0", Sprite(Part(4)));
 		Assert.Empty(Debug.Exceptions);
 	}
 }

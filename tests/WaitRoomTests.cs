@@ -301,7 +301,7 @@ public class WaitRoomTests : GameTest
 		Assert.Equal(eGirlSpecialLookType.Swimsuit, cd.GetSavedSpecialLookType());
 		Assert.NotNull(Pop<ChangeLookPop>());
 		GirlObjectUnit girl = Assert.Single(outside.GetComponentsInChildren<GirlObjectUnit>());	// the girl prefab, dressed in it
-		Assert.Equal("g1_set_swimsuit.png", girl.girlPartArr[3].sprite2D.name);
+		Assert.Equal("g1_set_swimsuit", girl.girlPartArr[3].sprite2D.name);
 		Assert.Empty(Debug.Exceptions);
 	}
 

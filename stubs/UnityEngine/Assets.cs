@@ -162,7 +162,7 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type) { ScriptableObject o = (ScriptableObject)Activator.CreateInstance(type, true); o.name = ""; return o; }
 	}
 
-	/// A bundle of named assets, all blank placeholders.
+	/// A bundle of named assets, all blank placeholders; an asset is named, as in Unity, by its file name without the extension.
 	public class AssetBundle : Object
 	{
 		readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
@@ -174,7 +174,7 @@ namespace UnityEngine
 			string key = type.FullName + ":" + name;
 			Object o;
 			if (cache.TryGetValue(key, out o)) return o;
-			o = Resources.MakeAsset(name, type, null);
+			o = Resources.MakeAsset(Path.GetFileNameWithoutExtension(name), type, null);
 			if (o != null) cache[key] = o;
 			return o;
 		}

@@ -89,6 +89,8 @@ public static partial class Boot
 		Transform tweens = story.transform;
 		story.characterMng.showTweener = new UITweener[] { Part<TweenAlpha>(tweens, "ShowTween") };
 		Set(story.bgMng, "m_BGTweener", new UITweener[] { Part<TweenAlpha>(tweens, "BGOn"), Part<TweenAlpha>(tweens, "BGOff") });
+		// The background fades out, then the new one loads and fades in.
+		Field<UITweener[]>(story.bgMng, "m_BGTweener")[1].onFinished.Add(new EventDelegate(story.bgMng, "OnEndBGOFF"));
 		story.bgMng.sideBGTweener = Part<TweenAlpha>(tweens, "SideBG");
 		StoryCameraController cam = story.objectMng.storyCamController;
 		cam.cameraTweener = Part<TweenPosition>(cam.transform, "Shake");

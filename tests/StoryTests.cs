@@ -123,14 +123,21 @@ public class StoryTests : GameTest
 	}
 
 	[Fact]
-	public void MessageLineHidesTheTextBoxAndTheHeartOpensAfterItsDelay()
+	public void SideBackgroundStaysAMessageHidesTheTextBoxAndTheHeartOpensAfterItsDelay()
 	{
 		SD.SetCurEpisodeNum(2);
+		Game.StartCoroutine(new BundleManager.BundleLogic().LoadBundles());	// as the main menu does before the wait room
 		Episode();
 		Story.coverMng.OnClose();
-		PlayerLoop.Frames(2);
+		PlayerLoop.RunUntilIdle(600);
 		Assert.Equal("Sora, shall we walk home together?", Boot.Field<UILabel>(Story.scriptMng, "m_ScriptLabel").text);
+		Assert.Equal("bg_street", Boot.Field<UI2DSprite>(Story.bgMng, "m_BGSprite").sprite2D.name);
+		Assert.Equal("bg_park", Boot.Field<UI2DSprite>(Story.bgMng, "m_SideBGSprite").sprite2D.name);
+		Assert.True(Story.bgMng.sideBGRoot.activeSelf);
 		Next();
+		// The same background with its side one: no fade-out and in again.
+		Assert.False(Boot.Field<UITweener[]>(Story.bgMng, "m_BGTweener")[1].enabled);
+		Assert.Equal("bg_street", Boot.Field<UI2DSprite>(Story.bgMng, "m_BGSprite").sprite2D.name);
 		// A friend's message with a shake: the message hides the text box, the shake does not bring it back.
 		Assert.False(Story.objectMng.scriptGroup.activeSelf);
 		Next();

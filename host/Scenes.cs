@@ -76,6 +76,10 @@ public static partial class Boot
 			typeof(StorySchoolLookWholeBody), typeof(StoryBoyIntroduceObject), typeof(StoryPrologueNineteenObject), typeof(StoryBubbleScript),
 			typeof(StoryForceLookBoyObject), typeof(StoryPrologueEndObj), typeof(StoryIllustObjectUnit), typeof(StoryObjectUnit));
 		Prologue(story.objectMng.storyObjUnitArr);
+		// The heart opening waits a second, then widens its mask.
+		StoryHeartOpenScreenEffect heartOpen = (StoryHeartOpenScreenEffect)story.objectMng.storyObjUnitArr[11];
+		heartOpen.delayTime = 1f;
+		heartOpen.maskInitVector = new Vector4(0f, 0f, 100f, 100f);
 		// StoryEndObjectManager.eEndObj order; none shows until the manager opens it.
 		foreach (StoryEndObjectController wired in story.storyEndObjMng.endObjArr)
 			wired.gameObject.SetActive(false);
@@ -85,6 +89,8 @@ public static partial class Boot
 		Transform tweens = story.transform;
 		story.characterMng.showTweener = new UITweener[] { Part<TweenAlpha>(tweens, "ShowTween") };
 		Set(story.bgMng, "m_BGTweener", new UITweener[] { Part<TweenAlpha>(tweens, "BGOn"), Part<TweenAlpha>(tweens, "BGOff") });
+		// The background fades out, then the new one loads and fades in.
+		Field<UITweener[]>(story.bgMng, "m_BGTweener")[1].onFinished.Add(new EventDelegate(story.bgMng, "OnEndBGOFF"));
 		story.bgMng.sideBGTweener = Part<TweenAlpha>(tweens, "SideBG");
 		StoryCameraController cam = story.objectMng.storyCamController;
 		cam.cameraTweener = Part<TweenPosition>(cam.transform, "Shake");

@@ -31,6 +31,9 @@ public abstract class GameTest : IDisposable
 		foreach (FieldInfo field in typeof(EventManager).GetFields(BindingFlags.Public | BindingFlags.Static))
 			field.SetValue(null, null);
 		typeof(BundleManager.BundleLogic).GetField("OnCompleteLoad", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+		foreach (Type type in typeof(GameBase).Assembly.GetTypes())	// no singleton is left quitting by an earlier test's quit
+			if (type.BaseType != null && type.BaseType.IsGenericType && type.BaseType.GetGenericTypeDefinition() == typeof(Singleton<>))
+				type.BaseType.GetField("applicationIsQuitting").SetValue(null, false);
 		Game = Boot.Start();
 		PlayerLoop.RunUntilIdle(600);
 	}

@@ -251,6 +251,23 @@ public class StartMenuTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
+	// J05: the main menu makes the managers it asks for; the intro, left, drops its login handler; the record scene's hidden
+	// tab leaves the layer list, so the back key leaves the scene.
+	[Fact]
+	public void LeftSceneCleansUpAndHiddenLayersLeaveTheBackList()
+	{
+		MainSceneManager main = MainMenu();
+		Assert.NotNull(Find<TimeEventManager>());
+		Assert.DoesNotContain(EventManager.EVENT_LOGIN_COMPLETE?.GetInvocationList() ?? new Delegate[0], d => d.Target is IntroSceneManager);
+		main.OnGoRecordSceneBtn();
+		PlayerLoop.RunUntilIdle(600);
+		Assert.Equal(eScene.Scene_Record, Game.sceneManager.curScene.curSceneType);
+		Assert.DoesNotContain(Game.layerManager.layerList, layer => !layer.isActiveAndEnabled);
+		Escape();
+		Assert.Equal(eScene.Scene_Main, Game.sceneManager.curScene.curSceneType);
+		Assert.Empty(Debug.Exceptions);
+	}
+
 	[Fact]
 	public void EscapeWhileLockedAndChangeDuringAChangeAreIgnored()
 	{

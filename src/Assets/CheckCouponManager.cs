@@ -21,7 +21,7 @@ public class CheckCouponManager : MonoBehaviour
 
 	void OnDisable()
 	{
-		if(Camera.current == null)
+		if(Singleton<CouponManager>.applicationIsQuitting)
 		{
 			return;
 		}

@@ -1,18 +1,8 @@
-// Stand-in for Unity's UnityEngine.Camera (engine stand-in): current = an enabled camera on an active object of the loaded scene, else null.
+// Stand-in for Unity's UnityEngine.Camera (engine stand-in): nothing renders, so no camera render callback runs and current is null, as in Unity outside them.
 namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public static Camera current
-		{
-			get
-			{
-				foreach (GameObject go in GameObject.Live())
-					if (go.activeInHierarchy)
-						foreach (Component c in go.components)
-							if (c is Camera && ((Camera)c).isActiveAndEnabled) return (Camera)c;
-				return null;
-			}
-		}
+		public static Camera current { get { return null; } }
 	}
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;			// set up a list
 public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 {
 	private static T _instance;
+	public static bool applicationIsQuitting;
 	
 	public static T Instance 
 	{ 
@@ -17,9 +18,9 @@ public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 				{
 					string name = typeof(T).ToString();
 					
-					if ( Camera.current == null )
+					if ( applicationIsQuitting )
 					{
-						Debug.Log("CAMERA IS INACTIVE");
+						Debug.Log("APPLICATION IS QUITTING");
 						return null;
 					}
 					
@@ -42,6 +43,7 @@ public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	public virtual void OnApplicationQuit()  
 	{
 		_instance = null;
+		applicationIsQuitting = true;
 	}
 
 	protected void SetParent(string parentGOName)

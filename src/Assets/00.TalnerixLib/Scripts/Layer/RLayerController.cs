@@ -31,7 +31,7 @@ public class RLayerController : MonoBehaviour
     #region ********** [Public] Memeber Method ********** 
     public virtual void DoDisable() {
 
-        if (Camera.current == null)
+        if (GameBase.applicationIsQuitting)
         {
             return;
         }

@@ -33,7 +33,7 @@ public class RSceneController : MonoBehaviour
 
     private void OnDisable()
     {
-        if (Camera.current == null)
+        if (GameBase.applicationIsQuitting)
         {
             return;
         }

@@ -65,6 +65,35 @@ public class BaseTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
+	// A condition set by SetPopupCondition is the one the checks read.
+	[Fact]
+	public void SetPopupConditionIsReadByTheChecks()
+	{
+		RConditionManager conditions = Game.conditionManager;
+		conditions.SetPopupCondition(eCondition.ShowCount, "Notice", "1");
+		Assert.False(conditions.CheckPopupCondition(Condition(eCondition.ShowCount, 1), "Notice"));
+		conditions.UpdateCondition(Condition(eCondition.ShowCount, 2), "Notice");
+		Assert.False(conditions.CheckPopupCondition(Condition(eCondition.ShowCount, 2), "Notice"));
+	}
+
+	// A popup marked for manual pop is listed once: closing it opens the one waiting behind it.
+	[Fact]
+	public void ManualPopPopupClosesAndTheNextOneOpens()
+	{
+		Receiver receiver = new GameObject("Target").AddComponent<Receiver>();
+		Popups.commonPopupObj.isMenuallyPop = true;
+		Popups.CreateCommonPopup(receiver.gameObject, "OnConfirm", "", "COMMON_ALERT", "First", "COMMON_OK");
+		Popups.AddPopup(Popups.commonPopupObj);
+		Open<CommonPop>().OnOK();
+		PlayerLoop.Frame();
+		Assert.Equal(1, OpenPopups());
+		Open<CommonPop>().OnOK();
+		PlayerLoop.Frame();
+		Assert.Equal(0, OpenPopups());
+		Assert.True(Popups.IsNullList());
+		Assert.Equal(new[] { "OnConfirm", "OnConfirm" }, receiver.calls);
+	}
+
 	[Fact]
 	public void CommonPopCallsItsTargetOnOkAndCancel()
 	{
@@ -329,6 +358,23 @@ public class BaseTests : GameTest
 		contents.isSettingEnable = true;
 		art.SetActive(true);
 		Assert.Equal("bg_room.png", artSprite.sprite2D.name);
+		Assert.Empty(Debug.Exceptions);
+	}
+
+	// The bundle loader hands out a sprite on its own object and sets the caller's target to the bundle's asset.
+	[Fact]
+	public void BundleLoaderGivesAUsableSpriteAndSetsTheTarget()
+	{
+		Game.StartCoroutine(new BundleManager.BundleLogic().LoadBundles());
+		PlayerLoop.RunUntilIdle(300);
+		UI2DSprite sprite = Game.bundleManager.GetSpriteBundle("bg_room", BundleManager.BundleName.bg);
+		Assert.True(sprite != null);
+		Assert.Equal("bg_room.png", sprite.sprite2D.name);
+
+		UI2DSprite target = sprite;
+		Game.bundleManager.SetResourceBundle(ref target, "bg_room", BundleManager.BundleName.bg);
+		Assert.NotSame(sprite, target);
+		Assert.Equal("bg_room.png", target.name);
 		Assert.Empty(Debug.Exceptions);
 	}
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Object (engine stand-in): name, Destroy (deferred to the end of the frame), Instantiate
-// (deep copy of serialized state with references inside the copied hierarchy re-pointed), Find*, DontDestroyOnLoad, null-equality of destroyed objects.
+// (deep copy of serialized state with references inside the copied hierarchy re-pointed), Find*, DontDestroyOnLoad, null-equality of destroyed objects
+// and of components made with new (on no GameObject).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -15,10 +16,10 @@ namespace UnityEngine
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
-		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
+		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && !Alive(this)); }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 
-		static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
+		static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed && !(o is Component && ((Component)o).m_GameObject == null); }
 		public static bool operator ==(Object a, Object b)
 		{
 			if (!Alive(a) || !Alive(b)) return !Alive(a) && !Alive(b);

@@ -44,7 +44,7 @@ public class RPopupController : MonoBehaviour
     {
         UpdateCondition();
         GameBase.Instance.pageEffectManager.SetParticleCamEnable(isUseParticleCam);
-        if (isMenuallyPop)
+        if (isMenuallyPop && !isOpenPopup)
         {
             GameBase.Instance.popupManager.InsertForceMenuallyPopup(this);
         }

@@ -278,9 +278,8 @@ public class RConditionManager : MonoBehaviour
     public string GetConditionKey(CommonDefine.eCondition _condition, string _prefKey)
     {
         StringBuilder builder = new StringBuilder();
-        builder.Append(_prefKey);
-        builder.Append("_");
         builder.Append(_condition.ToString());
+        builder.Append(_prefKey);
 
         return builder.ToString();
     }

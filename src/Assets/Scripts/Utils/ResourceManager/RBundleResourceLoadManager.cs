@@ -12,7 +12,7 @@ public class RBundleResourceLoadManager : MonoBehaviour
 
         string resPath = string.Format("{0}{1}", _bundleName, ".png");
 
-        UI2DSprite sprite = new UI2DSprite();
+        UI2DSprite sprite;
         if (bundleMng == null)
         {
             Debug.Log("bundleManager is Null! BundleType : " + _bundleType);
@@ -25,12 +25,13 @@ public class RBundleResourceLoadManager : MonoBehaviour
         }
         else
         {
+            sprite = new GameObject(_bundleName).AddComponent<UI2DSprite>();
             sprite.sprite2D = bundleMng.LoadAsset<Sprite>(resPath);
             return sprite;
         }
     }
 
-    public void SetResourceBundle<T>(T _targetObj , string _bundlename , BundleManager.BundleName _bundleType) where T : MonoBehaviour
+    public void SetResourceBundle<T>(ref T _targetObj , string _bundlename , BundleManager.BundleName _bundleType) where T : MonoBehaviour
     {
         bundleMng = BundleManager.BundleLogic.getAssetBundle(_bundleType);
 
@@ -55,7 +56,7 @@ public class RBundleResourceLoadManager : MonoBehaviour
         }
         else
         {
-            curTarget =  bundleMng.LoadAsset<T>(resPath);
+            _targetObj =  bundleMng.LoadAsset<T>(resPath);
             return;
         }
     }

@@ -53,7 +53,7 @@ public class RTypeWriterEffect : MonoBehaviour {
 					AudioController.Play(typeSound[ranNum]);
 				}
 			}
-			if ( _isUseChar )
+			if ( _isUseChar && mentCount < mentArr.Length )
 			{
 				if ( m_SkipList.Contains(mentArr[mentCount]) == false )
 				{

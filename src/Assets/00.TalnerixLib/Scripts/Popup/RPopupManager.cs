@@ -43,7 +43,7 @@ public class RPopupManager : MonoBehaviour
             m_ShowPopupList.RemoveAt(0);
         }
 
-        if(GetCurPopupCount() <= 0)
+        if(GetCurPopupCount() <= 1)
         {
             popupDepth = 0;
         }

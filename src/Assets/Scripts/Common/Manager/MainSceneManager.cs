@@ -72,7 +72,7 @@ public class MainSceneManager : RSceneController
     public override void SceneDisable()
     {
         base.SceneDisable();
-        if (bundleMa.CacheCheck()) // without the cache the download scene's load still ends in GoNextScene
+        if (bundleMa.CacheCheck() || m_ForceNextScene.Equals(CommonDefine.eScene.Undefine)) // without the cache the download scene's load still ends in GoNextScene to the target
             BundleLogic.OnCompleteLoad -= new EventDelegate.Callback(GoNextScene);
     }
 

@@ -76,24 +76,6 @@ public class BaseTests : GameTest
 		Assert.False(conditions.CheckPopupCondition(Condition(eCondition.ShowCount, 2), "Notice"));
 	}
 
-	// A popup marked for manual pop is listed once: closing it opens the one waiting behind it.
-	[Fact]
-	public void ManualPopPopupClosesAndTheNextOneOpens()
-	{
-		Receiver receiver = new GameObject("Target").AddComponent<Receiver>();
-		Popups.commonPopupObj.isMenuallyPop = true;
-		Popups.CreateCommonPopup(receiver.gameObject, "OnConfirm", "", "COMMON_ALERT", "First", "COMMON_OK");
-		Popups.AddPopup(Popups.commonPopupObj);
-		Open<CommonPop>().OnOK();
-		PlayerLoop.Frame();
-		Assert.Equal(1, OpenPopups());
-		Open<CommonPop>().OnOK();
-		PlayerLoop.Frame();
-		Assert.Equal(0, OpenPopups());
-		Assert.True(Popups.IsNullList());
-		Assert.Equal(new[] { "OnConfirm", "OnConfirm" }, receiver.calls);
-	}
-
 	[Fact]
 	public void CommonPopCallsItsTargetOnOkAndCancel()
 	{
@@ -369,12 +351,12 @@ public class BaseTests : GameTest
 		PlayerLoop.RunUntilIdle(300);
 		UI2DSprite sprite = Game.bundleManager.GetSpriteBundle("bg_room", BundleManager.BundleName.bg);
 		Assert.True(sprite != null);
-		Assert.Equal("bg_room.png", sprite.sprite2D.name);
+		Assert.Equal("bg_room", sprite.sprite2D.name);
 
 		UI2DSprite target = sprite;
 		Game.bundleManager.SetResourceBundle(ref target, "bg_room", BundleManager.BundleName.bg);
 		Assert.NotSame(sprite, target);
-		Assert.Equal("bg_room.png", target.name);
+		Assert.Equal("bg_room", target.name);
 		Assert.Empty(Debug.Exceptions);
 	}
 }

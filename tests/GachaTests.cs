@@ -64,16 +64,21 @@ public class GachaTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// Wrong input: the redraw video closed before its end -> the first prize stays, the gacha buttons and the back key work again.
-	[Fact]
-	public void CancelledRedrawVideoFreesTheGachaAgain()
+	// Wrong input: the redraw video closed before its end, or no video at all (offline) -> the first prize stays, the gacha
+	// buttons and the back key work again.
+	[Theory]
+	[InlineData(true)]
+	[InlineData(false)]
+	public void CancelledRedrawVideoFreesTheGachaAgain(bool online)
 	{
 		Game.goodsManager.SetGoodsValue(eGoodsType.GotyaTicket, "2");
 		scene.OnGotyaOnceBtn();
 		PlayerLoop.Advance(5f);
 		GoogleMobileAds.Api.RewardBasedVideoAd.WatchToEndForTest = false;
+		if (!online) Application.internetReachability = NetworkReachability.NotReachable;
 		scene.gotyaResultCtrl.OnShowADBtn();
 		PlayerLoop.Advance(3f);
+		Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
 		Assert.Equal(1, OwnedPrizes());
 		Assert.False(Game.backManager.isDontUseESC);

@@ -83,6 +83,7 @@ public class Day7GlobalVideoAdManager : Singleton<Day7GlobalVideoAdManager> {
 	public void ShowVideoAd() {
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
 			Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(gameObject, string.Empty, string.Empty, Localization.Get("COMMON_ALERT"), Localization.Get("NETWORK_CHECK_ALERT"), Localization.Get("COMMON_OK"), string.Empty, false, false);
+			if (Day7VideoAdClosed != null) Day7VideoAdClosed();
 			return;
 		}
 		Singleton<GameBase>.Instance.loadingObj.SetLoading(true);
@@ -103,6 +104,7 @@ public class Day7GlobalVideoAdManager : Singleton<Day7GlobalVideoAdManager> {
 				Singleton<GameBase>.Instance.loadingObj.SetLoading(false);
 				Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(gameObject, string.Empty, string.Empty, Localization.Get("COMMON_ALERT"), Localization.Get("FREE_AD_ALERT"), Localization.Get("COMMON_OK"), string.Empty, false, false);
 				LoadRewardBasedVideo();
+				if (Day7VideoAdClosed != null) Day7VideoAdClosed();
 				yield break;
 			}
 

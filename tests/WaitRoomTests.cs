@@ -98,9 +98,9 @@ public class WaitRoomTests : GameTest
 		foreach (string boy in new[] { "boy_2", "boy_3" })
 			Game.dataManager.SaveCurData(boy + "_isInvite", "true");
 		WaitRoomSceneManager w = Enter();
-		void Invite(int boy)
+		void Invite(int boy)	// the invite button, the boy picked and the popup closed, with no time passing
 		{
-			Tap("InviteBtn");
+			w.GetComponentsInChildren<UIButton>().First(b => b.name == "InviteBtn").gameObject.SendMessage("OnClick");
 			InvitePop_CharacterManager pop = Game.popupRoot.GetComponentInChildren<InvitePop_CharacterManager>();
 			pop.GetComponentsInChildren<InvitePopupContents>()[boy].OnInviteBtn();
 			pop.OnClosePopup();
@@ -109,11 +109,7 @@ public class WaitRoomTests : GameTest
 		Run();
 		Invite(1);	// boy_3 -> boy_2: his chat starts (his line, then hers)
 		PlayerLoop.Frames(3);
-		UIButton inviteBtn = w.GetComponentsInChildren<UIButton>().First(b => b.name == "InviteBtn");
-		inviteBtn.gameObject.SendMessage("OnClick");	// back to boy_3 while boy_2 still speaks
-		InvitePop_CharacterManager again = Game.popupRoot.GetComponentInChildren<InvitePop_CharacterManager>();
-		again.GetComponentsInChildren<InvitePopupContents>()[2].OnInviteBtn();
-		again.OnClosePopup();
+		Invite(2);	// back to boy_3 while boy_2 still speaks
 		Run();
 		Assert.Equal(eCharacterType.boy_3, Game.dataManager.characterData.GetCurInviteBoyType());
 		Assert.Equal("Hi there.", w.GetComponentsInChildren<UILabel>().First(l => l.name == "BoyMent").text);

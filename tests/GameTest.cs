@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -98,6 +99,14 @@ public abstract class GameTest : IDisposable
 	{
 		Array.Find((root ?? WaitRoomSceneManager.Instance).GetComponentsInChildren<UIButton>(), b => b.name == button).gameObject.SendMessage("OnClick");
 		PlayerLoop.RunUntilIdle(600);
+	}
+
+	/// The popup a tap on the button opens (the main menu's coupon and charge buttons, its ads and the day's event rewards closed).
+	protected T Tap<T>(Component button) where T : RPopupController
+	{
+		button.gameObject.SendMessage("OnClick");
+		PlayerLoop.RunUntilIdle(600);
+		return Game.popupRoot.GetComponentsInChildren<T>().LastOrDefault();
 	}
 
 	public void Dispose()

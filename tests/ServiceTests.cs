@@ -14,13 +14,6 @@ public class ServiceTests : GameTest
 	DataManager DM { get { return Game.dataManager; } }
 	int Gold { get { return int.Parse(Game.goodsManager.canBuyValue); } }
 
-	/// The main menu, where the coupon and charge buttons are (its ads and the day's event rewards closed).
-	T Tap<T>(Component button) where T : RPopupController
-	{
-		button.gameObject.SendMessage("OnClick");
-		PlayerLoop.RunUntilIdle(600);
-		return Game.popupRoot.GetComponentsInChildren<T>().LastOrDefault();
-	}
 
 	string Alert()
 	{
@@ -366,9 +359,7 @@ public class IOSServiceTests : GameTest
 	{
 		Transform button = MainMenu().transform.Find("ChargeInduceBtn");
 		int gold = int.Parse(Game.goodsManager.canBuyValue);
-		button.gameObject.SendMessage("OnClick");
-		PlayerLoop.RunUntilIdle(600);
-		Game.popupRoot.GetComponentsInChildren<ChargeInducePop>().Last().OnVideoAD();
+		Tap<ChargeInducePop>(button).OnVideoAD();
 		PlayerLoop.RunUntilIdle(600);
 
 		Assert.Equal(Day7GlobalVideoAdManager.Instance.IOSVideoId, GoogleMobileAds.Api.RewardBasedVideoAd.AdUnitId);

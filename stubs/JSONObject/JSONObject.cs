@@ -1,6 +1,5 @@
-// Stand-in for the JSONObject library (Defective-style JSON tree) the game uses as BecomeSDK.JSONObject (and, in some files,
-// under the name MelviRia.JSONObject: those callers now name BecomeSDK.JSONObject). Reading and printing are done by
-// System.Text.Json through MelviRia.JSONText.
+// Stand-in for the JSONObject library (Defective-style JSON tree) the game uses as BecomeSDK.JSONObject. Reading and
+// printing are done by System.Text.Json through JSONText.
 using System.Collections.Generic;
 
 namespace BecomeSDK
@@ -21,7 +20,7 @@ namespace BecomeSDK
 
 		public JSONObject(string text)
 		{
-			MelviRia.JSONText.Parse(text, this);
+			JSONText.Parse(text, this);
 		}
 
 		public int Count
@@ -61,7 +60,7 @@ namespace BecomeSDK
 
 		public override string ToString()
 		{
-			return MelviRia.JSONText.Print(this);
+			return JSONText.Print(this);
 		}
 	}
 }

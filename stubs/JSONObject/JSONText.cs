@@ -1,15 +1,11 @@
 // Stand-in for the JSONObject library's text reader/writer: turns JSON text into a BecomeSDK.JSONObject tree and back,
-// handing the work to System.Text.Json. It lives in namespace MelviRia because the game's files know this same JSON
-// library under two names (BecomeSDK and MelviRia; 20 files import MelviRia): the tree type is BecomeSDK's, its text
-// side is MelviRia's, so both namespaces exist and both are this library.
+// handing the work to System.Text.Json.
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
-using BecomeSDK;
-
-namespace MelviRia
+namespace BecomeSDK
 {
 	public static class JSONText
 	{

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using MelviRia; 
 using BecomeSDK;
 
 public class ConversationSet{

@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Text.RegularExpressions;
-using MelviRia;
 using BecomeSDK;
 using System;
 using System.Text;

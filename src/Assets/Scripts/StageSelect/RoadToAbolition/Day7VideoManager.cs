@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections;
-using MelviRia;
 using GoogleMobileAds.Api;
 
 public class Day7VideoManager : Singleton<Day7VideoManager> {

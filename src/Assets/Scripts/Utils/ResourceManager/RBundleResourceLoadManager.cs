@@ -1,5 +1,4 @@
 using UnityEngine;
-using MelviRia;
 
 public class RBundleResourceLoadManager : MonoBehaviour
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using MelviRia; 
 using BecomeSDK;
 
 public class MyLookCabinet : LookCabinetController {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using MelviRia;
 using BecomeSDK;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using MelviRia;
 
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using MelviRia;
 
 /// <summary>
 /// My room new mini story checker.

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using MelviRia;
 
 /// <summary>
 /// My room deco interior list unit.

@@ -4,7 +4,6 @@ using UnityEngine;
 using System.Collections.Generic;
 
 using UnityEngine.SceneManagement;
-using MelviRia;
 using BecomeSDK;
 
 /// <summary>

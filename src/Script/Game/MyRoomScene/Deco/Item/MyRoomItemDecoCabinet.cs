@@ -3,7 +3,6 @@ using System.Text;
 using UnityEngine;
 using System.Collections.Generic;
 
-using MelviRia;
 
 /// <summary>
 /// My room item deco cabinet.

@@ -426,7 +426,7 @@ public static partial class Boot
 		page.prevLayerObj = under;
 	}
 
-	/// J30: five prize managers with equal rates, a turtle and egg animations whose clips carry the events the game's handlers rely on.
+	/// Five prize managers with equal rates, a turtle and egg animations whose clips carry the events the game's handlers rely on.
 	static void GotyaScene()
 	{
 		GotyaSceneManager gotya = Scene<GotyaSceneManager>(eScene.Scene_Gotya, eScene.Scene_WaitRoom);
@@ -447,7 +447,7 @@ public static partial class Boot
 		gotya.gameObject.SetActive(true);
 	}
 
-	/// J31: chapter and story pages with their unit prefabs, the puzzles (one piece per boy), the other-album switch.
+	/// Chapter and story pages with their unit prefabs, the puzzles (one piece per boy), the other-album switch.
 	static void AlbumScene()
 	{
 		AlbumSceneManager album = Scene<AlbumSceneManager>(eScene.Scene_Album, eScene.Scene_WaitRoom);
@@ -473,7 +473,7 @@ public static partial class Boot
 		album.gameObject.SetActive(true);
 	}
 
-	/// J34: boy buttons, date tips with illust names and previews, couple looks, the date and character controllers.
+	/// Boy buttons, date tips with illust names and previews, couple looks, the date and character controllers.
 	static void DateScene()
 	{
 		SelectDateSceneManager date = Scene<SelectDateSceneManager>(eScene.Scene_SelectDate, eScene.Scene_WaitRoom);
@@ -495,7 +495,7 @@ public static partial class Boot
 		date.enabled = true;
 	}
 
-	/// J35: the room choice popup, the spin-off item prefab, two spin-off stories sharing the tip.
+	/// The room choice popup, the spin-off item prefab, two spin-off stories sharing the tip.
 	static void HisRoomScene()
 	{
 		HisRoomSceneManager room = Scene<HisRoomSceneManager>(eScene.Scene_HisRoom, eScene.Scene_WaitRoom);
@@ -515,7 +515,7 @@ public static partial class Boot
 		room.gameObject.SetActive(true);
 	}
 
-	/// J32: the story list page and the story page (characters in their places, speech tweens, camera shake).
+	/// The story list page and the story page (characters in their places, speech tweens, camera shake).
 	static void MiniStoryScene()
 	{
 		MiniStorySceneManager mini = Scene<MiniStorySceneManager>(eScene.Scene_MiniStory, eScene.Scene_WaitRoom);
@@ -536,7 +536,7 @@ public static partial class Boot
 		mini.gameObject.SetActive(true);
 	}
 
-	/// J33: the boys' illust album (one shared full-view), boy buttons, episode minicuts.
+	/// The boys' illust album (one shared full-view), boy buttons, episode minicuts.
 	static void RecordScene()
 	{
 		RecordSceneManager record = Scene<RecordSceneManager>(eScene.Scene_Record, eScene.Scene_WaitRoom);

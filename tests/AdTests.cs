@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// J39 cross-promotion ads (BC21ADLib on the host's ad canvas, ad codes from the PelraRa library stand-in, ads from the ad server stand-in) and ad popups.
+/// Cross-promotion ads (BC21ADLib on the host's ad canvas, ad codes from the PelraRa library stand-in, ads from the ad server stand-in) and ad popups.
 public class AdTests : GameTest
 {
 
@@ -23,7 +23,7 @@ public class AdTests : GameTest
 
 	static string Cached(string file) { return Path.Combine(Application.temporaryCachePath, file); }
 
-	// J39: the library check after boot asks the ad server for the front ad, downloads and caches its image and shows it;
+	// The library check after boot asks the ad server for the front ad, downloads and caches its image and shows it;
 	// closing it (after the library's timer) hides it and shows the main banner through the close delegate.
 	[Fact]
 	public void FrontAdShowsAndClosingItShowsTheBanner()
@@ -53,7 +53,7 @@ public class AdTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// J39: the icon ad lists every app ad (downloaded image, cached image without a request, unreachable image left blank);
+	// The icon ad lists every app ad (downloaded image, cached image without a request, unreachable image left blank);
 	// tapping one opens its store page; back with no scene to return to shows the end ad, back again closes it.
 	// Wrong input: once ad-free, back quits at once.
 	[Fact]
@@ -102,7 +102,7 @@ public class AdTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// J39: an in-game ad icon asked for while the app list shows keeps the list: its items still open their own pages, and the
+	// An in-game ad icon asked for while the app list shows keeps the list: its items still open their own pages, and the
 	// in-game icon opens the page of its own ad.
 	[Fact]
 	public void InGameIconLeavesTheAppList()
@@ -132,7 +132,7 @@ public class AdTests : GameTest
 		return MainSceneManager.Instance;
 	}
 
-	// J39 popups: the main menu's book and goods ads open by themselves, open their pages and, with "hide today" checked, stay
+	// Popups: the main menu's book and goods ads open by themselves, open their pages and, with "hide today" checked, stay
 	// shut until the server day changes; without the ad contract they never open. PrevADPop's link saves its reward flag.
 	[Fact]
 	public void AdPopupsOpenTheirPagesAndHideForTheDay()
@@ -188,7 +188,7 @@ public class AdTests : GameTest
 	}
 }
 
-/// J01, J39 on an iPhone: the Android ad library is not there.
+/// Start and cross-promotion ads on an iPhone: the Android ad library is not there.
 public class IOSAdTests : GameTest
 {
 	public IOSAdTests() : base(RuntimePlatform.IPhonePlayer) { }

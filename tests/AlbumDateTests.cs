@@ -4,7 +4,7 @@ using CommonDefine;
 using UnityEngine;
 using Xunit;
 
-/// J31-J35: the album, mini-story, record, date and his-room scenes as host lays them out, reached as a user reaches them;
+/// The album, mini-story, record, date and his-room scenes as host lays them out, reached as a user reaches them;
 /// the stories they open are read through the story scene.
 public class AlbumDateTests : GameTest
 {
@@ -27,7 +27,7 @@ public class AlbumDateTests : GameTest
 		PlayerLoop.RunUntilIdle(300);
 	}
 
-	// ---- J31 album ----
+	// ---- album ----
 
 	AlbumSceneManager OpenAlbum(bool twenty = false)
 	{
@@ -100,7 +100,7 @@ public class AlbumDateTests : GameTest
 		Assert.False(Stories(album)[2].lockObject.activeSelf);	// a bought story shows no lock
 		page.OnShowFullIllust();
 		Assert.True(page.fullIllustObj.gameObject.activeSelf);
-		// J24: sharing it pays once signed in to Twitter (the first try signs in), then its button goes.
+		// Sharing it pays once signed in to Twitter (the first try signs in), then its button goes.
 		int gold = int.Parse(Game.goodsManager.canBuyValue);
 		page.fullIllustObj.OnShareTwitter();
 		PlayerLoop.RunUntilIdle(300);
@@ -138,7 +138,7 @@ public class AlbumDateTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// ---- J34 dates ----
+	// ---- dates ----
 
 	DateTipBoxController OpenDates(eCharacterType boy, eDateType type)
 	{
@@ -202,7 +202,7 @@ public class AlbumDateTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// ---- J35 his room ----
+	// ---- his room ----
 
 	ChoiceHisRoomPop EnterRoom(eCharacterType boy)
 	{
@@ -267,7 +267,7 @@ public class AlbumDateTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// ---- J32 mini-stories ----
+	// ---- mini-stories ----
 
 	MiniStoryBtnUnit[] OpenMiniStories(int attendDays)
 	{
@@ -304,7 +304,7 @@ public class AlbumDateTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// ---- J33 record gallery ----
+	// ---- record gallery ----
 
 	RecordSceneManager OpenRecord()
 	{

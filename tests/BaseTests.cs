@@ -5,7 +5,7 @@ using SaveDataManager;
 using UnityEngine;
 using Xunit;
 
-/// Popups, currency, save data, settings and library parts (J06-J09, J44).
+/// Popups, currency, save data, settings and library parts.
 public class BaseTests : GameTest
 {
 	/// The object a popup calls back (a scene object with the handler a designer named in the inspector).

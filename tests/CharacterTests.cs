@@ -3,7 +3,7 @@ using CommonDefine;
 using UnityEngine;
 using Xunit;
 
-/// The heroine and NPCs drawn in their looks, poses and emotions (J43).
+/// The heroine and NPCs drawn in their looks, poses and emotions.
 public class CharacterTests : GameTest
 {
 	GirlObjectUnit girl;

@@ -3,7 +3,7 @@ using CommonDefine;
 using UnityEngine;
 using Xunit;
 
-/// J30: the gacha scene (Scene_Gotya) as host lays it out.
+/// The gacha scene (Scene_Gotya) as host lays it out.
 public class GachaTests : GameTest
 {
 	GotyaSceneManager scene;

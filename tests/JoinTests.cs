@@ -3,7 +3,7 @@ using CommonDefine;
 using UnityEngine;
 using Xunit;
 
-/// Parts that nothing joined (issue 19): album keys after a cloud restore, the video mission, a time event after a restore
+/// Parts that meet across features: album keys after a cloud restore, the video mission, a time event after a restore
 /// (the start-popup conditions: BaseTests.ScenePopupsOpenInTurnAndCountTheirShowings).
 public class JoinTests : GameTest
 {
@@ -37,7 +37,7 @@ public class JoinTests : GameTest
 		Idle();
 	}
 
-	// Item 2 (J07, J08): the 10 album keys restored from the cloud are the ones the album shows and spends, not this install's 1.
+	// The 10 album keys restored from the cloud are the ones the album shows and spends, not this install's 1.
 	[Fact]
 	public void KeysRestoredFromTheCloudAreShownAndSpent()
 	{
@@ -60,7 +60,7 @@ public class JoinTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// Item 3 (J28, J37): three videos from the special mission's video button count MovAds 3, and only the finished tier pays.
+	// Three videos from the special mission's video button count MovAds 3, and only the finished tier pays.
 	[Fact]
 	public void ThreeMissionVideosCountAndPayTheTier()
 	{
@@ -85,7 +85,7 @@ public class JoinTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// Item 5 (J41): the grand-open event received before the cloud save is not paid again after a restore of that save.
+	// The grand-open event received before the cloud save is not paid again after a restore of that save.
 	[Fact]
 	public void RestoreDoesNotPayAReceivedEventAgain()
 	{

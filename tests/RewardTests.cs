@@ -4,7 +4,7 @@ using CommonDefine;
 using UnityEngine;
 using Xunit;
 
-/// Rewards, like points, attendance, missions and limited offers (J25-J29), on the server time of the billing stand-in.
+/// Rewards, like points, attendance, missions and limited offers, on the server time of the billing stand-in.
 public class RewardTests : GameTest
 {
 	static void Idle() { PlayerLoop.RunUntilIdle(600); }
@@ -75,7 +75,7 @@ public class RewardTests : GameTest
 		return texts.ToArray();
 	}
 
-	// J25 (through J40's coupon server): coupon rewards map compIdx -> CouponData -> CanGetData rows and are given, one popup each.
+	// Coupon rewards map compIdx -> CouponData -> CanGetData rows and are given, one popup each.
 	[Fact]
 	public void CouponRewardsMapToCanGetDataRowsAndAreGiven()
 	{
@@ -95,7 +95,7 @@ public class RewardTests : GameTest
 		Shown<CouponPop>().OnOK(code);
 	}
 
-	// J25: look rewards (the Fairy set by coupon FAIRYSET, a boy's couple look) are kept in `rewardPack` until the wait room's
+	// Look rewards (the Fairy set by coupon FAIRYSET, a boy's couple look) are kept in `rewardPack` until the wait room's
 	// listener dresses them; owned again -> gold + ALREADY_REWARD_ALERT's text; the coupon again -> refused as used.
 	[Fact]
 	public void LookRewardsWornByWaitRoomListenerAndOwnedOnesTurnToGold()
@@ -135,7 +135,7 @@ public class RewardTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// J27: after five special attendances, the daily attendance popup opens once a day and gives its goods; the ad doubles it.
+	// After five special attendances, the daily attendance popup opens once a day and gives its goods; the ad doubles it.
 	[Fact]
 	public void DailyAttendanceGivesGoodsOncePerServerDayAndAdDoubles()
 	{
@@ -162,7 +162,7 @@ public class RewardTests : GameTest
 
 	int[] Goods() { return new[] { Gold, int.Parse(Game.goodsManager.canGotyaValue), int.Parse(Game.goodsManager.canOpenKeyValue) }; }
 
-	// J27/J32 (+ wrong input): on each server day the special attendance popup opens once, counts the day and gives its row's prize
+	// Wrong input too: on each server day the special attendance popup opens once, counts the day and gives its row's prize
 	// (a unit per row, today's the last opened); its mini-story button leads to the mini-stories, unlocked one a day; the daily
 	// attendance popup is not queued until the count reaches 5, then opens after it.
 	[Fact]
@@ -196,7 +196,7 @@ public class RewardTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// J26: like points per boy = (boy + girl attraction) / max; a girl attraction change shows the wait room's alert; toasts.
+	// Like points per boy = (boy + girl attraction) / max; a girl attraction change shows the wait room's alert; toasts.
 	[Fact]
 	public void LikePointBarsAttractionAlertAndToasts()
 	{
@@ -229,7 +229,7 @@ public class RewardTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// J28: the daily offerwall mission: do it (offerwall points), take its gold, the wait room's mark follows; a new server day resets it.
+	// The daily offerwall mission: do it (offerwall points), take its gold, the wait room's mark follows; a new server day resets it.
 	[Fact]
 	public void DailyOfferwallMissionGoldMarkAndNextDayReset()
 	{
@@ -260,7 +260,7 @@ public class RewardTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// J29 (+ wrong input): the bought everyday-gold pass pays 5000 once per server day (twice, or back on screen -> nothing) for 14 days.
+	// Wrong input too: the bought everyday-gold pass pays 5000 once per server day (twice, or back on screen -> nothing) for 14 days.
 	[Fact]
 	public void EverydayGoldPaysOncePerServerDayForFourteenDays()
 	{
@@ -292,7 +292,7 @@ public class RewardTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// J29: "don't show today" hides the auto package popup for the server day; a limited offer ends after its sell days and
+	// "Don't show today" hides the auto package popup for the server day; a limited offer ends after its sell days and
 	// tells the package popup, which moves to its story tab.
 	[Fact]
 	public void PackagePopHiddenForTheDayAndLimitedOfferEnds()

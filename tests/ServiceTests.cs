@@ -26,7 +26,7 @@ public class ServiceTests : GameTest
 		foreach (Exception e in Debug.Exceptions) output.WriteLine(e.ToString());
 	}
 
-	// J36: a paid purchase verified by the billing server gives its items, its flags and the ad-free flag.
+	// A paid purchase verified by the billing server gives its items, its flags and the ad-free flag.
 	[Fact]
 	public void PaidPurchaseVerifiedByServerGivesRewardAndRemovesAds()
 	{
@@ -48,7 +48,7 @@ public class ServiceTests : GameTest
 		Assert.Empty(AndroidInAppPurchaseManager.Client.Inventory.Purchases);
 	}
 
-	// J36 wrong input: the store left unpaid, or paid but refused by the billing server (retried) -> no reward, no flags.
+	// Wrong input: the store left unpaid, or paid but refused by the billing server (retried) -> no reward, no flags.
 	[Fact]
 	public void UnpaidOrUnverifiedPurchaseGivesNothing()
 	{
@@ -71,7 +71,7 @@ public class ServiceTests : GameTest
 		Assert.Single(AndroidInAppPurchaseManager.Client.Inventory.Purchases);
 	}
 
-	// J40: a coupon typed in the coupon popup is checked, used and confirmed by the coupon server; its rows become goods.
+	// A coupon typed in the coupon popup is checked, used and confirmed by the coupon server; its rows become goods.
 	[Fact]
 	public void CouponFromPopupIsCheckedUsedAndGivesItsRewards()
 	{
@@ -92,7 +92,7 @@ public class ServiceTests : GameTest
 		Assert.All(WebHosts.Requests.Where(r => r.Url.Host == "coupon.example"), r => Assert.Equal("https", r.Url.Scheme));
 	}
 
-	// J40 wrong input: an unknown or used code (after the retries), no network, no user id -> an alert each, no goods.
+	// Wrong input: an unknown or used code (after the retries), no network, no user id -> an alert each, no goods.
 	[Fact]
 	public void BadCouponsEndInAlerts()
 	{
@@ -123,7 +123,7 @@ public class ServiceTests : GameTest
 
 	int Mission(eSpecialRewardType type) { return DM.characterData.GetMissionCount(type); }
 
-	// J41: entering the main scene delivers the server-time event once: its gold and tickets, with reward popups.
+	// Entering the main scene delivers the server-time event once: its gold and tickets, with reward popups.
 	[Fact]
 	public void TimeEventRewardsOnceOnMainScene()
 	{
@@ -154,7 +154,7 @@ public class ServiceTests : GameTest
 		Assert.Equal(tickets + 3, int.Parse(Game.goodsManager.canGotyaValue));
 	}
 
-	// J37: the charge popup's free video (AdMob stand-in) gives 60 gold and counts; a Unity Ads video counts the MovAds mission.
+	// The charge popup's free video (AdMob stand-in) gives 60 gold and counts; a Unity Ads video counts the MovAds mission.
 	[Fact]
 	public void ChargePopupVideoGivesGold()
 	{
@@ -172,7 +172,7 @@ public class ServiceTests : GameTest
 		Assert.Equal(2, Mission(eSpecialRewardType.MovAds));	// the charge video too (DoShowVideo)
 	}
 
-	// J37 wrong input: closed early, offline, no ad within 5 s, the 6th video -> no gold; alerts for the last three.
+	// Wrong input: closed early, offline, no ad within 5 s, the 6th video -> no gold; alerts for the last three.
 	[Fact]
 	public void ChargeVideoRefusals()
 	{
@@ -210,7 +210,7 @@ public class ServiceTests : GameTest
 		Assert.Equal(gold, Gold);
 	}
 
-	// J38: each of the four offerwalls pays its points as gold, spends them at the provider and counts the mission.
+	// Each of the four offerwalls pays its points as gold, spends them at the provider and counts the mission.
 	[Fact]
 	public void OfferwallPointsBecomeGold()
 	{
@@ -233,7 +233,7 @@ public class ServiceTests : GameTest
 		Assert.Contains("You got 40 gold!", Alert());
 	}
 
-	// J38 wrong input: TNK reporting the same unspent total again, or Adpopcorn repeating a reward key, pays once.
+	// Wrong input: TNK reporting the same unspent total again, or Adpopcorn repeating a reward key, pays once.
 	[Fact]
 	public void OfferwallRepeatsPayOnce()
 	{
@@ -246,7 +246,7 @@ public class ServiceTests : GameTest
 		Assert.Equal(gold + 95, Gold);
 	}
 
-	// J42: a limit saved on server time passes once the server clock moves past it; test mode runs on TestScene's date.
+	// A limit saved on server time passes once the server clock moves past it; test mode runs on TestScene's date.
 	[Fact]
 	public void LimitsFollowServerTimeAndTestDate()
 	{
@@ -280,7 +280,7 @@ public class ServiceTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// J42 wrong input: without server time nothing is saved and no limit counts as past.
+	// Wrong input: without server time nothing is saved and no limit counts as past.
 	[Fact]
 	public void NoServerTimeNoLimits()
 	{
@@ -295,7 +295,7 @@ public class ServiceTests : GameTest
 		Assert.False(Game.timeCheckManager.IsPastLimitedDayCheck("svcLimit", true));
 	}
 
-	// J24: the charge popup's event share pays once signed in to Twitter; the first try only signs in.
+	// The charge popup's event share pays once signed in to Twitter; the first try only signs in.
 	[Fact]
 	public void EventShareGivesGoldOnceSignedIn()
 	{
@@ -315,7 +315,7 @@ public class ServiceTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// J39: the icon ad asks the ad library for its ad codes; the landing page opens its URL and pays once the flag is saved.
+	// The icon ad asks the ad library for its ad codes; the landing page opens its URL and pays once the flag is saved.
 	// Wrong input: once ad-free, no ad request is made and the banner is hidden.
 	[Fact]
 	public void AdsAskTheAdServerUntilAdFree()
@@ -348,7 +348,7 @@ public class ServiceTests : GameTest
 	}
 }
 
-/// J37 on an iPhone.
+/// Videos on an iPhone.
 public class IOSServiceTests : GameTest
 {
 	public IOSServiceTests() : base(RuntimePlatform.IPhonePlayer) { }

@@ -251,7 +251,7 @@ public class StartMenuTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// J05: the main menu makes the managers it asks for; the intro, left, drops its login handler; the record scene's hidden
+	// The main menu makes the managers it asks for; the intro, left, drops its login handler; the record scene's hidden
 	// tab leaves the layer list, so the back key leaves the scene.
 	[Fact]
 	public void LeftSceneCleansUpAndHiddenLayersLeaveTheBackList()

@@ -175,7 +175,7 @@ public class WaitRoomTests : GameTest
 
 	NextAlbumOpenAlertPop AlbumAlert() { return Pop<NextAlbumOpenAlertPop>(); }
 
-	// J21: the deco score opens each chapter in turn (a key and an alert each) up to 100 %.
+	// The deco score opens each chapter in turn (a key and an alert each) up to 100 %.
 	[Fact]
 	public void DecoScoreOpensAlbumChaptersWithAKeyEach()
 	{

@@ -208,7 +208,7 @@ public static partial class Boot
 						array.SetValue(New(component, field.Name + i, fieldType.GetElementType(), depth), i);
 					field.SetValue(component, array);
 				}
-				else if (Wirable(fieldType) && (UnityEngine.Object)(field.GetValue(component) as UnityEngine.Object) == null)
+				else if (Wirable(fieldType) && (field.GetValue(component) as UnityEngine.Object) == null)
 				{
 					// Each label/sprite field is its own widget; managers and other parts are shared.
 					Component existing = typeof(Component).IsAssignableFrom(fieldType) && fieldType != typeof(Transform) && !typeof(UIWidget).IsAssignableFrom(fieldType)

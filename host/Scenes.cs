@@ -23,9 +23,8 @@ public static partial class Boot
 	static void RegisterStory()
 	{
 		// The characters' prefabs, wired as in the project.
-		foreach (eCharacterType who in Enum.GetValues(typeof(eCharacterType)))
+		foreach (eCharacterType type in Enum.GetValues(typeof(eCharacterType)))
 		{
-			eCharacterType type = who;
 			if (type < eCharacterType.Jin)
 				Resources.Register("Prefabs/Character/Boy/" + type, () => Prefabs<BoyObjectUnit>(typeof(BoyObjectUnit))[0]);
 			else if (type != eCharacterType.girl)

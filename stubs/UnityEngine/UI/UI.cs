@@ -1,4 +1,4 @@
-// Stand-in for Unity's uGUI (UnityEngine.UI; engine stand-in): the components BC21ADLib and the Varistar2 UI scripts use, as plain state.
+// Stand-in for Unity's uGUI (UnityEngine.UI; engine stand-in): the components BC21ADLib and AnimatedScrollbarValue use, as plain state.
 using System;
 using UnityEngine.Events;
 

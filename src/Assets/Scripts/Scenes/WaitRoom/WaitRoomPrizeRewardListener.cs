@@ -5,7 +5,7 @@ using CommonDefine;
 public class WaitRoomPrizeRewardListener : MonoBehaviour
 {
 	public ChangeLookPop changeLookPopObj;
-	private const string DATE_TITLE_FILEPATH = "JsonDatas/MyLookItemData";
+	private const string LOOK_ITEM_FILEPATH = "JsonDatas/MyLookItemData";
 	private const string ATTRACTION_VALUE = "AttractionValue";
 
 	private string m_CurItemKey;
@@ -88,7 +88,7 @@ public class WaitRoomPrizeRewardListener : MonoBehaviour
 			if(!DoRewardRabbitItem("ShowEvent")) ShowEvent();
 			break;
 		case "FairyCoupon":
-			if(!DeReawrdFairyItem("ShowEvent")) ShowEvent();
+			if(!DoRewardFairyItem("ShowEvent")) ShowEvent();
 			break;
 		case "Couple_boy_2":
 			break;
@@ -123,10 +123,10 @@ public class WaitRoomPrizeRewardListener : MonoBehaviour
 			DoRewardRabbitItem("InitRewardItemCheck");
 			break;
 		case "FairyCoupon":
-			DeReawrdFairyItem("InitRewardItemCheck");
+			DoRewardFairyItem("InitRewardItemCheck");
 			break;
 		case "Couple_boy_2":
-			DeReawrdCoupleLook("InitRewardItemCheck");
+			DoRewardCoupleLook("InitRewardItemCheck");
 			break;
 		default:
 			InitRewardItemCheck();
@@ -136,7 +136,7 @@ public class WaitRoomPrizeRewardListener : MonoBehaviour
 	
 	#endregion
 	
-	private bool DeReawrdFairyItem(string _sendMessageFunc)
+	private bool DoRewardFairyItem(string _sendMessageFunc)
 	{
 		if(Singleton<GameBase>.Instance.dataManager.characterData.IsHaveGirlLookItem(eGirlNormalLookType.Fairy, eNormalLookParts.Set))
 		{
@@ -161,7 +161,7 @@ public class WaitRoomPrizeRewardListener : MonoBehaviour
 		return true;
 	}
 	
-	private bool DeReawrdCoupleLook(string _sendMessageFunc)
+	private bool DoRewardCoupleLook(string _sendMessageFunc)
 	{
 		if(Singleton<GameBase>.Instance.dataManager.characterData.IsHaveBoyItem(eCharacterType.boy_2, eBoyLookType.CoupleLook, 1))
 		{
@@ -178,7 +178,7 @@ public class WaitRoomPrizeRewardListener : MonoBehaviour
 		Singleton<GameBase>.Instance.dataManager.characterData.SaveCoupleLookBoy(eCharacterType.boy_2);
 
 		eGirlCoupleLookType girlCoupleLook;
-		string girlCoupleKey = string.Format("{0}_{1}", eCharacterType.boy_2, (int)1);
+		string girlCoupleKey = string.Format("{0}_{1}", eCharacterType.boy_2, 1);
 		girlCoupleLook = (eGirlCoupleLookType)System.Enum.Parse(typeof(eGirlCoupleLookType), girlCoupleKey);
 		
 		Singleton<GameBase>.Instance.dataManager.characterData.SaveGirlCoupleLook(girlCoupleLook);
@@ -247,7 +247,7 @@ public class WaitRoomPrizeRewardListener : MonoBehaviour
 	
 	private float GetLookAttractionValue(eGirlNormalLookType _lookType, eNormalLookParts _lookParts)
 	{
-		JSONObject jsonData = Singleton<GameBase>.Instance.dataManager.GetJsonData(DATE_TITLE_FILEPATH);
+		JSONObject jsonData = Singleton<GameBase>.Instance.dataManager.GetJsonData(LOOK_ITEM_FILEPATH);
 		
 		string attractionStr = jsonData[_lookType.ToString()][_lookParts.ToString()][ATTRACTION_VALUE].str.Trim('"');
 		

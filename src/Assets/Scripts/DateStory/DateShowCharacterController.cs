@@ -73,8 +73,7 @@ public class DateShowCharacterController : MonoBehaviour
             this.LoadGirlPrefabs();
         }
 
-        var girlOldType = CommonDefine.eOldType.Default;
-        this.m_GirlUnit.SetChangeGirlPose(CommonDefine.eGirlLookType.NowLook, CommonDefine.eCouplePoseType.Normal, girlOldType);
+        this.m_GirlUnit.SetChangeGirlPose(CommonDefine.eGirlLookType.NowLook, CommonDefine.eCouplePoseType.Normal, CommonDefine.eOldType.Default);
 
         this.m_GirlUnit.SetEmotion(0);
     }

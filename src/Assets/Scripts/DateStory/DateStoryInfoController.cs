@@ -22,12 +22,12 @@ public class DateStoryInfoController : MonoBehaviour
     {
         for (int i = 0; i < 6; i++ )
         {
-            var _prefab = Instantiate(this.boyBtnUnit);
-            _prefab.gameObject.SetActive(true);
-            _prefab.SetBoyInfo((CommonDefine.eCharacterType)i);
-            _prefab.transform.parent = this.btnRoot.transform;
-            _prefab.transform.localPosition = Vector3.zero;
-            _prefab.transform.localScale = Vector3.one;
+            var boyBtn = Instantiate(this.boyBtnUnit);
+            boyBtn.gameObject.SetActive(true);
+            boyBtn.SetBoyInfo((CommonDefine.eCharacterType)i);
+            boyBtn.transform.parent = this.btnRoot.transform;
+            boyBtn.transform.localPosition = Vector3.zero;
+            boyBtn.transform.localScale = Vector3.one;
         }
 
         this.btnGrid.repositionNow = true;

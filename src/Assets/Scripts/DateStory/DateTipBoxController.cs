@@ -218,10 +218,10 @@ public class DateTipBoxController : MonoBehaviour
     private bool IsHaveCurSelectSpecialDateLook()
     {
         var curSelectLookIndex = this.GetCoupleLookIndex(this.m_CurDateType);
-        var dontHaveLookKey = string.Format("HaveBoyLook_{0}_{1}_{2}", this.m_CurBoyType, CommonDefine.eBoyLookType.CoupleLook, curSelectLookIndex);
+        var haveLookKey = string.Format("HaveBoyLook_{0}_{1}_{2}", this.m_CurBoyType, CommonDefine.eBoyLookType.CoupleLook, curSelectLookIndex);
 
-        var isDontHaveSpecialLook = Singleton<GameBase>.Instance.dataManager.GetData(dontHaveLookKey, "false");
-        return System.Convert.ToBoolean(isDontHaveSpecialLook);
+        var isHaveSpecialLook = Singleton<GameBase>.Instance.dataManager.GetData(haveLookKey, "false");
+        return System.Convert.ToBoolean(isHaveSpecialLook);
     }
 
     private int GetCoupleLookIndex(CommonDefine.eDateType _selectDateType)

@@ -97,7 +97,7 @@ public class AlbumStoryController : RLayerController
         for (int i = 0; i < 6; i++)
         {
             //버튼 오브젝트를 생성한다.
-            AlbumStoryUnits btnUnit = Instantiate(storyBtnUnit) as AlbumStoryUnits;
+            AlbumStoryUnits btnUnit = Instantiate(storyBtnUnit);
             //버튼 오브젝트를 활성화한다.
             btnUnit.gameObject.SetActive(true);
             //버튼 오브젝트의 부모를 버튼 그룹으로 한다.

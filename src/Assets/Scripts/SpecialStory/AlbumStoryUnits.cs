@@ -70,7 +70,7 @@ public class AlbumStoryUnits : MonoBehaviour
     // 앨범 퍼즐 구매 여부
     private void OnBuyAlbumStoryOK()
     {
-        string albumKeyName = string.Format("ISBuyAlbumStory_{0}_{1}_{2}", Singleton<GameBase>.Instance.dataManager.UIdata.curAlbumType, m_CurChapterPage, (CommonDefine.eCharacterType)m_CharType); // 아이템 열쇠 
+        string albumKeyName = string.Format("ISBuyAlbumStory_{0}_{1}_{2}", Singleton<GameBase>.Instance.dataManager.UIdata.curAlbumType, m_CurChapterPage, m_CharType); // 아이템 열쇠 
         Singleton<GameBase>.Instance.dataManager.SaveCurData(albumKeyName, "true");
         //열쇠를 차감
         int openKeyCount = System.Convert.ToInt32(Singleton<GameBase>.Instance.goodsManager.canOpenKeyValue);

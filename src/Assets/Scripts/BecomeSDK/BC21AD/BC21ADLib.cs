@@ -500,7 +500,7 @@ public class BC21ADLib : MonoBehaviour {
       
       case ADType.end:
         if (domain != Domain._1SEC) {
-          if ((int)orientation == 0) {
+          if (orientation == Orientation.portrait) {
             endPortImage[0].sprite = Resources.Load<Sprite>(domainResPath + language + "/endpopup_box");
             endPortImage[1].sprite = Resources.Load<Sprite>(domainResPath + language + "/btn_endpopup_cancel");
             endPortImage[2].sprite = Resources.Load<Sprite>(domainResPath + language + "/btn_endpopup_end");
@@ -538,7 +538,7 @@ public class BC21ADLib : MonoBehaviour {
     for (int i = startIdx; (i == startIdx || i % addListCnt != 0) && i < adInfo.Length; ++i) {
       ADInfo item = adInfo[i];
       
-      GameObject go = domain == Domain._1SEC ? Instantiate(end1secADPrefab) as GameObject : Instantiate(iconADPrefab) as GameObject;
+      GameObject go = domain == Domain._1SEC ? Instantiate(end1secADPrefab) : Instantiate(iconADPrefab);
       go.name = item.idx.ToString();
       
       if (domain != Domain._1SEC)
@@ -604,10 +604,10 @@ public class BC21ADLib : MonoBehaviour {
     File.WriteAllBytes(cachePath + fileName, textureData);
   }
   
-  public void OpenURLFrtMd() { Application.OpenURL(adInfoFrtMd.link); PelraRaPlugin.Instance.appInstallReady(this.adInfoFrtMd.code, this.adInfoFrtMd.pkgName, ((STType)(int)this.adInfoFrtMd.type).ToString()); }
-  public void OpenURLAlert() { Application.OpenURL(adInfoAlert.link); PelraRaPlugin.Instance.appInstallReady(this.adInfoAlert.code, this.adInfoAlert.pkgName, ((STType)(int)this.adInfoAlert.type).ToString()); }
-  public void OpenURLIngame() { Application.OpenURL(adInfoIngame.link); PelraRaPlugin.Instance.appInstallReady(this.adInfoIngame.code, this.adInfoIngame.pkgName, ((STType)(int)this.adInfoIngame.type).ToString()); }
-  public void OpenURL(int idx = 0) { Application.OpenURL(adInfo[idx].link); PelraRaPlugin.Instance.appInstallReady(this.adInfo[idx].code, this.adInfo[idx].pkgName, ((STType)(int)this.adInfo[idx].type).ToString()); }
+  public void OpenURLFrtMd() { Application.OpenURL(adInfoFrtMd.link); PelraRaPlugin.Instance.appInstallReady(this.adInfoFrtMd.code, this.adInfoFrtMd.pkgName, ((STType)this.adInfoFrtMd.type).ToString()); }
+  public void OpenURLAlert() { Application.OpenURL(adInfoAlert.link); PelraRaPlugin.Instance.appInstallReady(this.adInfoAlert.code, this.adInfoAlert.pkgName, ((STType)this.adInfoAlert.type).ToString()); }
+  public void OpenURLIngame() { Application.OpenURL(adInfoIngame.link); PelraRaPlugin.Instance.appInstallReady(this.adInfoIngame.code, this.adInfoIngame.pkgName, ((STType)this.adInfoIngame.type).ToString()); }
+  public void OpenURL(int idx = 0) { Application.OpenURL(adInfo[idx].link); PelraRaPlugin.Instance.appInstallReady(this.adInfo[idx].code, this.adInfo[idx].pkgName, ((STType)this.adInfo[idx].type).ToString()); }
 
   public void NGUIUICameraInput(bool on) {
     StartCoroutine(_NGUIUICameraInput(on));

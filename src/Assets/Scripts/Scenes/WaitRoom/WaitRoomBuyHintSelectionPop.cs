@@ -21,7 +21,7 @@ public class WaitRoomBuyHintSelectionPop : RPopupController
 	{
 		for(int i = 0; i < 6; i++)
 		{
-			BuyHintUnit buyHintUnit = Instantiate(hintUnitObj) as BuyHintUnit;
+			BuyHintUnit buyHintUnit = Instantiate(hintUnitObj);
 			buyHintUnit.transform.parent = unitRoot.transform;
 			buyHintUnit.transform.localPosition = Vector3.zero;
 			buyHintUnit.transform.localScale = Vector3.one;

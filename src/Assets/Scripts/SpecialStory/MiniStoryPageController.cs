@@ -79,16 +79,16 @@ public class MiniStoryPageController : RLayerController
             return;
         }
         //콤마 파싱
-        string[] transform = ParseCommaString(_transform);
+        string[] positions = ParseCommaString(_transform);
         string[] showCharacter = ParseCommaString(_showCharacter);
 
         int positionNum = 0;
         CommonDefine.eCharacterType showCharacterType = CommonDefine.eCharacterType.Undefine;
         //포지션 배열 갯수만큼 반복문을 돌림
-        for (int i = 0; i < transform.Length; i++)
+        for (int i = 0; i < positions.Length; i++)
         {
             //캐릭터 포지션 번호를 숫자로 변환
-            positionNum = System.Convert.ToInt32(transform[i]);
+            positionNum = System.Convert.ToInt32(positions[i]);
             //캐릭터 타입명을 eCharacterType으로 변환
             showCharacterType = (CommonDefine.eCharacterType)System.Enum.Parse(typeof(CommonDefine.eCharacterType), showCharacter[i]);
             //지정된 캐릭터 포지션에 지정된 캐릭터 이미지를 세팅

@@ -60,12 +60,12 @@ public class RGoodsManager : MonoBehaviour
 
     }
 
-    private void ActionCanOpenKey(string _value,string _gotyaValue)
+    private void ActionCanOpenKey(string _changeValue,string _totalValue)
     {
 
     }
 
-    private void ActionCanGotyaValue(string _value, string _gotyaValue)
+    private void ActionCanGotyaValue(string _changeValue, string _totalValue)
     {
 
     }
@@ -242,8 +242,8 @@ public class RGoodsManager : MonoBehaviour
     {
         if (IsCanBuyValue(_buyValue))
         {
-            int plusValue = Convert.ToInt32(canBuyValue) - Convert.ToInt32(_buyValue);
-            canBuyValue = plusValue.ToString();
+            int remainValue = Convert.ToInt32(canBuyValue) - Convert.ToInt32(_buyValue);
+            canBuyValue = remainValue.ToString();
             EventManager.EVENT_CANBUYVALUE(_buyValue, canBuyValue);
         }
         

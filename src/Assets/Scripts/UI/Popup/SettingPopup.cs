@@ -91,8 +91,8 @@ public class SettingPopup : RPopupController
     private void InitVibrateValue(bool _vibrateValue,float _bgmVolume, float _sfxVolume)
     {
         viberateToggle.SetViberateValue(_vibrateValue);
-        volumeSlider[0].value = _bgmVolume;
-        volumeSlider[1].value = _sfxVolume;
+        volumeSlider[(int)eSliderType.BGMVolume].value = _bgmVolume;
+        volumeSlider[(int)eSliderType.SFXVolume].value = _sfxVolume;
     }
 
     public void OnPersonalInfoLinkBtn()

@@ -88,11 +88,11 @@ public class RSceneManager : MonoBehaviour {
 	{
 		if ( isChange ) return;
 
-		StartCoroutine(temp(_sceneType, _isDestroyPrevScene));
+		StartCoroutine(ChangeScene(_sceneType, _isDestroyPrevScene));
 		Resources.UnloadUnusedAssets();
 	}
 
-	IEnumerator temp(CommonDefine.eScene _sceneType, bool _isDestroyPrevScene = false)
+	IEnumerator ChangeScene(CommonDefine.eScene _sceneType, bool _isDestroyPrevScene = false)
 	{
 		isChange = true;
 

@@ -3,21 +3,21 @@ using UnityEngine;
 public class RBundleResourceLoadManager : MonoBehaviour
 {
 
-    private AssetBundle bundleMng;
+    private AssetBundle bundle;
     
     public UI2DSprite GetSpriteBundle(string _bundleName, BundleManager.BundleName _bundleType)
     {
-        bundleMng = BundleManager.BundleLogic.getAssetBundle(_bundleType);
+        bundle = BundleManager.BundleLogic.getAssetBundle(_bundleType);
 
         string resPath = string.Format("{0}{1}", _bundleName, ".png");
 
         UI2DSprite sprite;
-        if (bundleMng == null)
+        if (bundle == null)
         {
             Debug.Log("bundleManager is Null! BundleType : " + _bundleType);
             return null;
         }
-        else if (bundleMng.LoadAsset<Sprite>(resPath) == null)
+        else if (bundle.LoadAsset<Sprite>(resPath) == null)
         {
             Debug.Log("Bundle Resource is Null!");
             return null;
@@ -25,14 +25,14 @@ public class RBundleResourceLoadManager : MonoBehaviour
         else
         {
             sprite = new GameObject(_bundleName).AddComponent<UI2DSprite>();
-            sprite.sprite2D = bundleMng.LoadAsset<Sprite>(resPath);
+            sprite.sprite2D = bundle.LoadAsset<Sprite>(resPath);
             return sprite;
         }
     }
 
     public void SetResourceBundle<T>(ref T _targetObj , string _bundlename , BundleManager.BundleName _bundleType) where T : MonoBehaviour
     {
-        bundleMng = BundleManager.BundleLogic.getAssetBundle(_bundleType);
+        bundle = BundleManager.BundleLogic.getAssetBundle(_bundleType);
 
         string resPath = string.Format("{0}{1}", _bundlename, ".png");
 
@@ -43,26 +43,26 @@ public class RBundleResourceLoadManager : MonoBehaviour
             return;
         }
 
-        if (bundleMng == null)
+        if (bundle == null)
         {
             Debug.Log("bundleManager is Null!!");
             return;
         }
-        else if (bundleMng.LoadAsset<T>(resPath) == null)
+        else if (bundle.LoadAsset<T>(resPath) == null)
         {
             Debug.Log("Bundle Resource is Null!");
             return;
         }
         else
         {
-            _targetObj =  bundleMng.LoadAsset<T>(resPath);
+            _targetObj =  bundle.LoadAsset<T>(resPath);
             return;
         }
     }
 
     public bool SetSpriteAsset(UI2DSprite _targetObj, string _bundlename, BundleManager.BundleName _bundleType, bool _isUseMakePixelPerfect = true)
     {
-        bundleMng = BundleManager.BundleLogic.getAssetBundle(_bundleType);
+        bundle = BundleManager.BundleLogic.getAssetBundle(_bundleType);
 
         string resPath = string.Format("{0}{1}", _bundlename, ".png");
 
@@ -72,19 +72,19 @@ public class RBundleResourceLoadManager : MonoBehaviour
             return false;
         }
 
-        if (bundleMng == null)
+        if (bundle == null)
         {
             Debug.Log("// bundleManager is Null!!");
             return false;
         }
-        else if (bundleMng.LoadAsset<Sprite>(resPath) == null)
+        else if (bundle.LoadAsset<Sprite>(resPath) == null)
         {
             Debug.LogFormat("Bundle Resource is Null! : {0} / {1}", _bundleType, resPath);
             return false;
         }
         else
         {
-            _targetObj.sprite2D = bundleMng.LoadAsset<Sprite>(resPath);
+            _targetObj.sprite2D = bundle.LoadAsset<Sprite>(resPath);
 
             if (_isUseMakePixelPerfect)
             {
@@ -97,23 +97,23 @@ public class RBundleResourceLoadManager : MonoBehaviour
 
     public Texture2D GetTextureAsset(string _bundleName, BundleManager.BundleName _bundleType)
     {
-        bundleMng = BundleManager.BundleLogic.getAssetBundle(_bundleType);
+        bundle = BundleManager.BundleLogic.getAssetBundle(_bundleType);
 
         string resPath = string.Format("{0}{1}", _bundleName, ".png");
 
-        if (bundleMng == null)
+        if (bundle == null)
         {
             Debug.Log("// bundleManager is Null!!");
             return null;
         }
-        else if (bundleMng.LoadAsset<Texture2D>(resPath) == null)
+        else if (bundle.LoadAsset<Texture2D>(resPath) == null)
         {
             Debug.LogFormat("Bundle Resource is Null! : {0} / {1}", _bundleType, resPath);
             return null;
         }
         else
         {
-            return bundleMng.LoadAsset<Texture2D>(resPath);
+            return bundle.LoadAsset<Texture2D>(resPath);
         }
     }
 }

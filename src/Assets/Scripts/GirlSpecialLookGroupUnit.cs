@@ -32,7 +32,7 @@ public class GirlSpecialLookGroupUnit : MonoBehaviour {
 
         for (int i = 0; i < iSpecialLookCount; ++i)
         {
-            GirlSpecialLookShopUnit girlSpecialLookUnit = (GirlSpecialLookShopUnit)Instantiate(girlSpecialLookShopUnit);
+            GirlSpecialLookShopUnit girlSpecialLookUnit = Instantiate(girlSpecialLookShopUnit);
             girlSpecialLookUnit.transform.parent = unitRoot.transform;
             girlSpecialLookUnit.transform.localScale = Vector3.one;
             girlSpecialLookUnit.transform.localPosition = Vector3.zero;

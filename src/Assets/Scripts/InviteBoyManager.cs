@@ -108,7 +108,7 @@ public class InviteBoyManager : MonoBehaviour
         }
         else
         {
-            m_CurGirlUnit = (GirlObjectUnit)Instantiate(girlUnit);
+            m_CurGirlUnit = Instantiate(girlUnit);
             m_CurGirlUnit.transform.parent = m_GirlPrefabRoot.transform;
             m_CurGirlUnit.transform.localScale = Vector3.one;
             m_CurGirlUnit.transform.localPosition = Vector3.zero;
@@ -206,18 +206,18 @@ public class InviteBoyManager : MonoBehaviour
         if (_type.Equals(CommonDefine.eCharacterType.girl)) return;
        
 
-        BoyObjectUnit prefab = GameBase.Instance.dataManager.characterData.GetBoyObjectUnit(_type);
-        prefab = (BoyObjectUnit)Instantiate(prefab);
-        prefab.transform.parent = m_BoyPrefabRoot.transform;
-        prefab.transform.localScale = Vector3.one;
-        prefab.transform.localPosition = Vector3.zero;
+        BoyObjectUnit boyUnit = GameBase.Instance.dataManager.characterData.GetBoyObjectUnit(_type);
+        boyUnit = Instantiate(boyUnit);
+        boyUnit.transform.parent = m_BoyPrefabRoot.transform;
+        boyUnit.transform.localScale = Vector3.one;
+        boyUnit.transform.localPosition = Vector3.zero;
 
 
-        m_CurInviteBoyUnit = prefab;
+        m_CurInviteBoyUnit = boyUnit;
         m_CurInviteBoyUnit.SetPose(CommonDefine.eBoyPoseType.Pose_Couple, true); //잠시동안 커플 포즈로 유지.
-        prefab.SetEmotion(0);
+        boyUnit.SetEmotion(0);
 
-        EventManager.EVENT_CHANGE_GIRL_POSE(CommonDefine.eGirlLookType.NowLook, prefab.couplePoseType);
+        EventManager.EVENT_CHANGE_GIRL_POSE(CommonDefine.eGirlLookType.NowLook, boyUnit.couplePoseType);
     }
 
 

@@ -29,7 +29,6 @@ public class SpecialRewardPop : RPopupController
 	private void CreateMissionList()
 	{
 		JSONObject jsonData = Singleton<GameBase>.Instance.dataManager.GetJsonData("JsonDatas/SpecialRewardData");
-		SpecialRewardInfo specialRewardInfo = new SpecialRewardInfo();
 		CreateUnitGroup(jsonData["SpecialReward"], specialRewardRoot, specialRewardGrid, false);
 	}
 
@@ -43,7 +42,7 @@ public class SpecialRewardPop : RPopupController
 			specialRewardInfo.rewardValue = _jsonData[i]["RewardPrizeValue"].ToString();
 			specialRewardInfo.missionCountList = _jsonData[i]["MissionCount"].list;
 
-			SpecialRewardMissionUnit missionUnitObj = Instantiate(missionUnit) as SpecialRewardMissionUnit;
+			SpecialRewardMissionUnit missionUnitObj = Instantiate(missionUnit);
 			missionUnitObj.name = string.Format("{0}_{1} (Clone)", (i+1), specialRewardInfo.rewardType);
 			missionUnitObj.transform.parent = _unitRootObj.transform;
 			missionUnitObj.transform.localScale = Vector3.one;

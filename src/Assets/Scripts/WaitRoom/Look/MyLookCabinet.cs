@@ -45,7 +45,7 @@ public class MyLookCabinet : LookCabinetController {
 	void SetItemUnit(CommonDefine.eGirlNormalLookType _lookType, JSONObject _unitJosn){
 		for(int i = 0 ; i < _unitJosn.Count; i++)
 		{
-			CabinetMyLookUnit tmpLookUnit = (CabinetMyLookUnit)Instantiate(myLookUnit);
+			CabinetMyLookUnit tmpLookUnit = Instantiate(myLookUnit);
 			tmpLookUnit.InitUnitObject(_unitJosn[((CommonDefine.eNormalLookParts)i).ToString()], _lookType, (CommonDefine.eNormalLookParts)i, scrollView);
 			tmpLookUnit.transform.parent = unitListRoot.transform;
 			tmpLookUnit.transform.localScale = Vector3.one;

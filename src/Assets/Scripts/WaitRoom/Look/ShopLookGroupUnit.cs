@@ -46,7 +46,7 @@ public class ShopLookGroupUnit : MonoBehaviour {
 
 		for(int i = 0 ; i < _lookJson.Count; i++)
 		{
-			ShopLookUnit tmpUnit = (ShopLookUnit)Instantiate(shopLookUnit);
+			ShopLookUnit tmpUnit = Instantiate(shopLookUnit);
 			tmpUnit.transform.parent = unitRoot.transform;
 			tmpUnit.transform.localPosition = Vector3.zero;
 			tmpUnit.transform.localScale = Vector3.one;

@@ -88,8 +88,8 @@ public class GotyaDailyBonusController : MonoBehaviour
         Debug.Log("lastGotyaDate : " + lastGotyaDate);
         if (!string.IsNullOrEmpty(lastGotyaDate) && IsHaveDailyBonusTicket())
         {
-            TimeSpan minuteTime = Singleton<GameBase>.Instance.dataManager.conditionData.GetDifferenceTme(lastGotyaDate);
-            timerCoroutine = StartCoroutine(StartTimer(timerMinute - 1 - (int)minuteTime.TotalMinutes, 60 - minuteTime.Seconds));
+            TimeSpan elapsedTime = Singleton<GameBase>.Instance.dataManager.conditionData.GetDifferenceTme(lastGotyaDate);
+            timerCoroutine = StartCoroutine(StartTimer(timerMinute - 1 - (int)elapsedTime.TotalMinutes, 60 - elapsedTime.Seconds));
         }
         else
         {
@@ -188,7 +188,7 @@ public class GotyaDailyBonusController : MonoBehaviour
 
     private bool IsHaveDailyBonusTicket()
     {
-        return Singleton<GameBase>.Instance.dataManager.UIdata.dailyBonusGotya < int.Parse(MAX_FREE_GOTYA_COUNT.ToString());
+        return Singleton<GameBase>.Instance.dataManager.UIdata.dailyBonusGotya < MAX_FREE_GOTYA_COUNT;
     }
 
 }

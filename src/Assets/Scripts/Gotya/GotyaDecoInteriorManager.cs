@@ -136,12 +136,12 @@ public class GotyaDecoInteriorManager : GotyaItemController
 
         StartCoroutine(SetData());
         m_GotyaItemInfo.iconSpriteName = string.Format("Icon_{0}_{1}", ((MyRoomDecoManager.eDesignType)m_RandomDesign).ToString(), ((MyRoomDecoManager.eInteriorType)m_RandomInterior).ToString());
-        string worldName = Localization.Get(string.Format("DESIGN_{0}", ((MyRoomDecoManager.eDesignType)m_RandomDesign).ToString()));
+        string designName = Localization.Get(string.Format("DESIGN_{0}", ((MyRoomDecoManager.eDesignType)m_RandomDesign).ToString()));
         string interiorName = Localization.Get(string.Format("INTERIOR_{0}", ((MyRoomDecoManager.eInteriorType)m_RandomInterior).ToString()));
-        m_GotyaItemInfo.itemName = Localization.Get(string.Format("{0} {1}", worldName, interiorName));
+        m_GotyaItemInfo.itemName = Localization.Get(string.Format("{0} {1}", designName, interiorName));
         m_GotyaItemInfo.typeName = Localization.Get("MYROOM_INTERIOR_TITLE");
 
-        m_CompInteriorList.Add(m_RandomInteriorItem.ToString());
+        m_CompInteriorList.Add(m_RandomInteriorItem);
         return true;
     }
 
@@ -156,8 +156,8 @@ public class GotyaDecoInteriorManager : GotyaItemController
     {
         while (true)
         {
-            m_RandomDesign = Random.Range(0, 5);
-            m_RandomInterior = Random.Range(0, 5);
+            m_RandomDesign = Random.Range(0, (int)MyRoomDecoManager.eDesignType.MAXCOUNT);
+            m_RandomInterior = Random.Range(0, (int)MyRoomDecoManager.eInteriorType.MAXCOUNT);
             m_RandomInteriorItem = string.Format("{0}_{1}", m_RandomDesign, m_RandomInterior);
 
             if (!m_HaveInteriorList.Contains(m_RandomInteriorItem) && !m_CompInteriorList.Contains(m_RandomInteriorItem))

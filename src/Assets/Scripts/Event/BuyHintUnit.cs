@@ -130,11 +130,11 @@ public class BuyHintUnit : MonoBehaviour
 		// When already that case make block event
 		if( this.m_IsBuyhint ) { return; } 
 
-		string boyName = string.Format( Localization.Get( "BOY_HINT" , true ) , GameBase.Instance.dataManager.characterData.GetBoyName( m_BoyType ) ); 
+		string confirmMessage = string.Format( Localization.Get( "BOY_HINT" , true ) , GameBase.Instance.dataManager.characterData.GetBoyName( m_BoyType ) ); 
 
 		// language string format and apply
-		boyName = string.Format( Localization.Get( "BUY_HINT_CONFIRM" , true ) , boyName ); 
-		GameBase.Instance.popupManager.CreateCommonPopup( base.gameObject , "CheckBuy" , string.Empty , Localization.Get( "COMMON_ALERT" , true ) , boyName , Localization.Get( "COMMON_YES" , true ) , Localization.Get( "COMMON_NO" , true ) ); 
+		confirmMessage = string.Format( Localization.Get( "BUY_HINT_CONFIRM" , true ) , confirmMessage ); 
+		GameBase.Instance.popupManager.CreateCommonPopup( base.gameObject , "CheckBuy" , string.Empty , Localization.Get( "COMMON_ALERT" , true ) , confirmMessage , Localization.Get( "COMMON_YES" , true ) , Localization.Get( "COMMON_NO" , true ) ); 
 	}
 	
 	/// <summary>

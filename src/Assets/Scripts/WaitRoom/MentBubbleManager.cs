@@ -121,12 +121,12 @@ public class MentBubbleManager : MonoBehaviour {
 
 		if(_convSet.mentCharacter.Equals(MENT_GIRL))
 		{
-			inviteBoyMng.SetGirlEmotion(System.Convert.ToInt32(_convSet.emotionNum.ToString()));
+			inviteBoyMng.SetGirlEmotion(System.Convert.ToInt32(_convSet.emotionNum));
 			yield return StartCoroutine(m_GirlBubbleContents.SetMent(_convSet.ment));
 		}
 		else
 		{
-			inviteBoyMng.SetBoyEmotion(System.Convert.ToInt32(_convSet.emotionNum.ToString()));
+			inviteBoyMng.SetBoyEmotion(System.Convert.ToInt32(_convSet.emotionNum));
 			yield return StartCoroutine(m_BoyBubbleContents.SetMent(_convSet.ment));
 		}
 

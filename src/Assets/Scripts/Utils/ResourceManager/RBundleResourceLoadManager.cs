@@ -36,9 +36,7 @@ public class RBundleResourceLoadManager : MonoBehaviour
 
         string resPath = string.Format("{0}{1}", _bundlename, ".png");
 
-        T curTarget = _targetObj;
-
-        if (curTarget == null) {
+        if (_targetObj == null) {
             Debug.Log("CurTarget is Null");
             return;
         }

@@ -3,7 +3,7 @@ using BecomeSDK;
 
 public class MyLookCabinet : LookCabinetController {
 
-	const string DATE_TITLE_FILEPATH = "JsonDatas/MyLookItemData";
+	const string MY_LOOK_DATA_FILEPATH = "JsonDatas/MyLookItemData";
 
 	public CabinetMyLookUnit myLookUnit;
 	JSONObject jsonObj;
@@ -18,7 +18,7 @@ public class MyLookCabinet : LookCabinetController {
 		if(jsonObj != null)
 			return;
 
-		jsonObj = Singleton<GameBase>.Instance.dataManager.GetJsonData(DATE_TITLE_FILEPATH);
+		jsonObj = Singleton<GameBase>.Instance.dataManager.GetJsonData(MY_LOOK_DATA_FILEPATH);
 
 		for(int i = 0 ; i < jsonObj.Count; i++)
 		{
@@ -45,7 +45,7 @@ public class MyLookCabinet : LookCabinetController {
 	void SetItemUnit(CommonDefine.eGirlNormalLookType _lookType, JSONObject _unitJosn){
 		for(int i = 0 ; i < _unitJosn.Count; i++)
 		{
-			CabinetMyLookUnit tmpLookUnit = (CabinetMyLookUnit)Instantiate(myLookUnit);
+			CabinetMyLookUnit tmpLookUnit = Instantiate(myLookUnit);
 			tmpLookUnit.InitUnitObject(_unitJosn[((CommonDefine.eNormalLookParts)i).ToString()], _lookType, (CommonDefine.eNormalLookParts)i, scrollView);
 			tmpLookUnit.transform.parent = unitListRoot.transform;
 			tmpLookUnit.transform.localScale = Vector3.one;

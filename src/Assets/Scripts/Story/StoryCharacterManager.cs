@@ -194,7 +194,7 @@ public class StoryCharacterManager : MonoBehaviour {
 
     void SetBoyObject(CommonDefine.eCharacterType _characterType, int _emotionNum, CommonDefine.eOldType _oldType, CommonDefine.eBoyPoseType _poseType, bool _isOnDefaultACC, bool _isChangeLookForce)
     {
-        boyObject = (BoyObjectUnit)Instantiate(GameBase.Instance.dataManager.characterData.GetBoyObjectUnit(_characterType));
+        boyObject = Instantiate(GameBase.Instance.dataManager.characterData.GetBoyObjectUnit(_characterType));
         boyObject.transform.parent = characterRoot.transform;
         boyObject.transform.localScale = Vector3.one;
         boyObject.transform.localPosition = Vector3.zero;
@@ -242,7 +242,7 @@ public class StoryCharacterManager : MonoBehaviour {
 
     void LoadGirlPrefabs()
     {
-        m_GirlUnit = Instantiate(girlUnitData) as GirlObjectUnit;
+        m_GirlUnit = Instantiate(girlUnitData);
         m_GirlUnit.transform.parent = characterRoot.transform;
         m_GirlUnit.transform.localPosition = Vector3.zero;
         m_GirlUnit.transform.localScale = Vector3.one;
@@ -250,7 +250,7 @@ public class StoryCharacterManager : MonoBehaviour {
 
     void SetNPCObejct(CommonDefine.eCharacterType _characterType, int _emotionNum, CommonDefine.eOldType _oldType)
     {
-        NPCObjectUnit NPCObj = (NPCObjectUnit)Instantiate(GameBase.Instance.dataManager.characterData.GetNPCUnit(_characterType));
+        NPCObjectUnit NPCObj = Instantiate(GameBase.Instance.dataManager.characterData.GetNPCUnit(_characterType));
         NPCObj.transform.parent = characterRoot.transform;
         NPCObj.transform.localScale = Vector3.one;
         NPCObj.transform.localPosition = Vector3.zero;

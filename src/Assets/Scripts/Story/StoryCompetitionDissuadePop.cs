@@ -62,7 +62,7 @@ public class StoryCompetitionDissuadePop : RPopupController {
 
     void CreateBoy(CommonDefine.eCharacterType _boyType, CommonDefine.eBoyPoseType _poseType, int _emotionNum)
     {
-        BoyObjectUnit boyObj = (BoyObjectUnit)Instantiate(GameBase.Instance.dataManager.characterData.GetBoyObjectUnit(_boyType));
+        BoyObjectUnit boyObj = Instantiate(GameBase.Instance.dataManager.characterData.GetBoyObjectUnit(_boyType));
         boyObj.transform.SetParent(boyRoot.transform);
         boyObj.transform.localPosition = Vector3.zero;
         boyObj.transform.localScale = Vector3.one;

@@ -70,7 +70,7 @@ public class StoryCompetitionObject : StoryObjectUnit {
     }
     void CreateNPC(CommonDefine.eCharacterType _competitionNPC)
     {
-        NPCObjectUnit NPCObj = (NPCObjectUnit)(Instantiate(GameBase.Instance.dataManager.characterData.GetNPCUnit(_competitionNPC)));
+        NPCObjectUnit NPCObj = Instantiate(GameBase.Instance.dataManager.characterData.GetNPCUnit(_competitionNPC));
         NPCObj.transform.parent = npcRoot.transform;
         NPCObj.transform.localScale = Vector3.one;
         NPCObj.transform.localPosition = Vector3.zero;
@@ -79,7 +79,7 @@ public class StoryCompetitionObject : StoryObjectUnit {
 
     void CreateGirl()
     {
-        GirlObjectUnit girlObj = (GirlObjectUnit)(Instantiate(GameBase.Instance.dataManager.characterData.GetGirlUnit()));
+        GirlObjectUnit girlObj = Instantiate(GameBase.Instance.dataManager.characterData.GetGirlUnit());
         girlObj.transform.parent = girlRoot.transform;
         girlObj.transform.localScale = Vector3.one;
         girlObj.transform.localPosition = Vector3.zero;

@@ -133,7 +133,7 @@ public class StoryCoverManager : MonoBehaviour {
         if (_characterType < CommonDefine.eCharacterType.Jin)
         {
             BoyObjectUnit boyUnit = GameBase.Instance.dataManager.characterData.GetBoyObjectUnit(_characterType);
-            boyUnit = Instantiate(boyUnit) as BoyObjectUnit;
+            boyUnit = Instantiate(boyUnit);
             boyUnit.transform.parent = m_PrefabRoot.transform;
             boyUnit.transform.localScale = Vector3.one;
             boyUnit.SetPose(m_UIInfoList[GetCurScriptType()].boyPoseType);
@@ -141,7 +141,7 @@ public class StoryCoverManager : MonoBehaviour {
         }
         else if (_characterType.Equals(CommonDefine.eCharacterType.girl))
         {
-            GirlObjectUnit girlUnit = Instantiate(GameBase.Instance.dataManager.characterData.GetGirlUnit())as GirlObjectUnit;
+            GirlObjectUnit girlUnit = Instantiate(GameBase.Instance.dataManager.characterData.GetGirlUnit());
             girlUnit.transform.parent = m_PrefabRoot.transform;
             girlUnit.transform.localScale = Vector3.one;
             girlUnit.transform.localPosition = Vector3.zero;
@@ -150,7 +150,7 @@ public class StoryCoverManager : MonoBehaviour {
         }
         else
         {
-            NPCObjectUnit NPCUnit = Instantiate(GameBase.Instance.dataManager.characterData.GetNPCUnit(_characterType))as NPCObjectUnit;
+            NPCObjectUnit NPCUnit = Instantiate(GameBase.Instance.dataManager.characterData.GetNPCUnit(_characterType));
             NPCUnit.transform.parent = m_PrefabRoot.transform;
             NPCUnit.transform.localScale = Vector3.one;
             NPCUnit.transform.localPosition = Vector3.zero;

@@ -316,7 +316,7 @@ public class StoryObjectManager : MonoBehaviour
 
 	private StoryObjectUnit CreateStoryObject(StoryObjectManager.eAniObjectType _objType)
 	{
-		StoryObjectUnit newObj = GameObject.Instantiate(storyObjUnitArr[(int)_objType]) as StoryObjectUnit;
+		StoryObjectUnit newObj = GameObject.Instantiate(storyObjUnitArr[(int)_objType]);
 		newObj.transform.parent = objectRoot.transform;
 		newObj.transform.localPosition = Vector3.zero;
 		newObj.transform.localScale = Vector3.one;

@@ -29,7 +29,7 @@ public class StoryReviewObject : StoryEndObjectController
 
 	private void CreateBoy(CommonDefine.eCharacterType _boyType)
 	{
-		BoyObjectUnit newBoyObj = GameObject.Instantiate(Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(_boyType)) as BoyObjectUnit;
+		BoyObjectUnit newBoyObj = GameObject.Instantiate(Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(_boyType));
 		newBoyObj.transform.parent = boyRoot.transform;
 		newBoyObj.transform.localScale = Vector3.one;
 		newBoyObj.transform.localPosition = Vector3.zero;

@@ -45,7 +45,7 @@ public class ObjectManager : MonoBehaviour {
     private CommonDefine.eStoryObjectType GetPrevObjectType()
     {
         ScriptData prevScriptData = StorySceneManager.Instance.GetPrevScriptData();
-        return (CommonDefine.eStoryObjectType)(GetStringToEnum<CommonDefine.eStoryObjectType>(prevScriptData.CurStoryObjType));
+        return GetStringToEnum<CommonDefine.eStoryObjectType>(prevScriptData.CurStoryObjType);
     }
 
     public virtual void OnResetPage()

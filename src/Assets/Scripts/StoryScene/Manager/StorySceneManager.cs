@@ -371,7 +371,7 @@ public class StorySceneManager : RSceneController
     {
         CommonDefine.eScriptType type = GetCurScriptType();
         StoryInfo storyInfo = GetCurStoryInfo();
-        int curIndex = Convert.ToInt32(storyDataMng.curPageIndex);
+        int curIndex = storyDataMng.curPageIndex;
         if (_index >= (storyDataMng.GetScriptDataList().Count-1))
         {
             return true;
@@ -537,7 +537,7 @@ public class StorySceneManager : RSceneController
         }
         else
         {
-            curIndex= Convert.ToInt32(storyDataMng.curPageIndex);
+            curIndex= storyDataMng.curPageIndex;
         }
         
         if (!isAllStoryObjEnd)

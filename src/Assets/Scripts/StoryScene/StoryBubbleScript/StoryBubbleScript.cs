@@ -99,7 +99,7 @@ public class StoryBubbleScript : StoryObjectUnit {
             return;
         }
 
-        AudioController.Play(m_BubbleInfoList[m_CurIndex].SFX.ToString());
+        AudioController.Play(m_BubbleInfoList[m_CurIndex].SFX);
 
         bool isUseCamEffect = System.Convert.ToBoolean(m_BubbleInfoList[m_CurIndex].isUseCamEffect);
         if (isUseCamEffect)
@@ -110,8 +110,8 @@ public class StoryBubbleScript : StoryObjectUnit {
             // Print Bubble (Text)
             eBubbleType bubbleType = (eBubbleType)System.Enum.Parse(typeof(eBubbleType), m_BubbleInfoList[m_CurIndex].BubbleType);
             eBubblePosType bubblePosType = (eBubblePosType)System.Enum.Parse(typeof(eBubblePosType), m_BubbleInfoList[m_CurIndex].BubblePosType);
-            float bubbleScale = float.Parse(m_BubbleInfoList[m_CurIndex].BubbleScale.ToString().Trim(new char[] { '"' }));
-            int bubbleFontSize = int.Parse(m_BubbleInfoList[m_CurIndex].FontSize.ToString().Trim(new char[] { '"' }));
+            float bubbleScale = float.Parse(m_BubbleInfoList[m_CurIndex].BubbleScale.Trim(new char[] { '"' }));
+            int bubbleFontSize = int.Parse(m_BubbleInfoList[m_CurIndex].FontSize.Trim(new char[] { '"' }));
             bubbleUnitArr[(int)bubblePosType].SetBubble(m_BubbleInfoList[m_CurIndex].Script, bubbleType, bubbleScale, bubbleFontSize);
             SetUnitVisible(bubblePosType);
         }
@@ -119,7 +119,7 @@ public class StoryBubbleScript : StoryObjectUnit {
         if (!string.IsNullOrEmpty(m_BubbleInfoList[m_CurIndex].ObjectType))
         {
             // Print Object
-            eObjectType objType = (eObjectType)System.Enum.Parse(typeof(eObjectType), m_BubbleInfoList[m_CurIndex].ObjectType.ToString().Trim(new char[] { '"' }));
+            eObjectType objType = (eObjectType)System.Enum.Parse(typeof(eObjectType), m_BubbleInfoList[m_CurIndex].ObjectType.Trim(new char[] { '"' }));
             ObjArr[(int)objType].SetActive(true);
         }
     }

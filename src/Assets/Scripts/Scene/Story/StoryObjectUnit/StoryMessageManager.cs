@@ -95,7 +95,7 @@ public class StoryMessageManager : ObjectManager
         messageContents.filePath = _filePath;
         messageContents.characterType = _characterType;
 
-        StoryMessageContents content = Instantiate(messageContents) as StoryMessageContents;
+        StoryMessageContents content = Instantiate(messageContents);
         content.transform.parent = messageListRoot.transform;
         content.transform.localScale = Vector3.one; ;
 

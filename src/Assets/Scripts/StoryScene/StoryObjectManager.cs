@@ -198,8 +198,8 @@ public class StoryObjectManager : MonoBehaviour
 	{
 		CommonDefine.eCharacterType boyType = (CommonDefine.eCharacterType)System.Enum.Parse(typeof(CommonDefine.eCharacterType),_boyType);
 
-		StoryForceLookBoyObject toObj = CreateStoryObject(StoryObjectManager.eAniObjectType.ForceChangeLookBoy) as StoryForceLookBoyObject;
-		toObj.SetBoyLookForce(boyType, 0);
+		StoryForceLookBoyObject forceLookBoyObj = CreateStoryObject(StoryObjectManager.eAniObjectType.ForceChangeLookBoy) as StoryForceLookBoyObject;
+		forceLookBoyObj.SetBoyLookForce(boyType, 0);
 	}
 
 	private void SetBubbleScript(string _filePath, int _objIndex)
@@ -210,8 +210,8 @@ public class StoryObjectManager : MonoBehaviour
 
 	private void SetPrologueNineteen()
 	{
-		StoryPrologueNineteenObject toObj = CreateStoryObject(StoryObjectManager.eAniObjectType.Prologue_Nineteen) as StoryPrologueNineteenObject;
-		toObj.StartStory();
+		StoryPrologueNineteenObject nineteenObj = CreateStoryObject(StoryObjectManager.eAniObjectType.Prologue_Nineteen) as StoryPrologueNineteenObject;
+		nineteenObj.StartStory();
 	}
 
 	private void SetBoyIntroduceObj()
@@ -245,9 +245,9 @@ public class StoryObjectManager : MonoBehaviour
 
 	private void SetCompetition(string _competitionNPC, string _winStoryFilePath, string _loseStoryFilePath)
 	{
-		StoryResourceData srd = Singleton<GameBase>.Instance.dataManager.storyData.storyResourceData;
+		StoryResourceData resourceData = Singleton<GameBase>.Instance.dataManager.storyData.storyResourceData;
 		StoryCompetitionObject competition = CreateStoryObject(StoryObjectManager.eAniObjectType.Competition) as StoryCompetitionObject;
-		competition.InitCompetition(srd.storyInfo.StoryNum, _competitionNPC, _winStoryFilePath, _loseStoryFilePath);
+		competition.InitCompetition(resourceData.storyInfo.StoryNum, _competitionNPC, _winStoryFilePath, _loseStoryFilePath);
 	}
 
 	private void SetIllust(string _fileName, bool _isEndIllust, int _curObjIndex)
@@ -495,11 +495,11 @@ public class StoryObjectManager : MonoBehaviour
 	
 	private void SetAnswer()
 	{
-		List<string> ar = StorySceneManager.Instance.GetCurScriptList();
+		List<string> scriptList = StorySceneManager.Instance.GetCurScriptList();
 		
 		int selectedIndex = Convert.ToInt32(StorySceneManager.Instance.storyDataMng.GetLastSelectionIndex());
 		
-		StorySceneManager.Instance.scriptMng.SetScript(ar[selectedIndex], m_CurScriptData.Name);
+		StorySceneManager.Instance.scriptMng.SetScript(scriptList[selectedIndex], m_CurScriptData.Name);
 	}
 	
 	private void SetMessageRing(bool _isReceiv)

@@ -33,7 +33,7 @@ public class StoryBGManager : MonoBehaviour {
 
         if (!string.Equals(m_BGSprite.sprite2D.name, bgNameArr[0]) && !string.IsNullOrEmpty(bgNameArr[0]))
         {
-            TweenPlay(m_BGTweener[1]);
+            TweenPlay(m_BGTweener[(int)eBGEffectType.Off]);
             ShowSideBG(bgNameArr.Length, bgNameArr);
         }
         else
@@ -73,7 +73,7 @@ public class StoryBGManager : MonoBehaviour {
     public void OnEndBGOFF()
     {
         LoadBG();
-        TweenPlay(m_BGTweener[0]);
+        TweenPlay(m_BGTweener[(int)eBGEffectType.On]);
     }
 
     private void TweenPlay(UITweener _tweener)

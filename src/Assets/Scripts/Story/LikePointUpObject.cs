@@ -27,8 +27,8 @@ public class LikePointUpObject : StoryEndObjectController
         this.ResetUnitRoot();
         this.activeRoot.SetActive(true);
 
-        var curLocate = Singleton<GameBase>.Instance.dataManager.storyData.storyResourceData;
-        var pointList = Singleton<GameBase>.Instance.dataManager.storyData.GetStoryLikePointList(curLocate.scriptType, StorySceneManager.Instance.GetCurStoryInfo().StoryKey);
+        var resourceData = Singleton<GameBase>.Instance.dataManager.storyData.storyResourceData;
+        var pointList = Singleton<GameBase>.Instance.dataManager.storyData.GetStoryLikePointList(resourceData.scriptType, StorySceneManager.Instance.GetCurStoryInfo().StoryKey);
         for (int i = 0; i < pointList.Count; i++)
         {
             if (pointList[i].likePoint <= 0) continue;
@@ -44,10 +44,10 @@ public class LikePointUpObject : StoryEndObjectController
                 continue;
             }
 
-            if (curLocate.scriptType.Equals(CommonDefine.eScriptType.NormalDate_1) ||
-                curLocate.scriptType.Equals(CommonDefine.eScriptType.NormalDate_2))
+            if (resourceData.scriptType.Equals(CommonDefine.eScriptType.NormalDate_1) ||
+                resourceData.scriptType.Equals(CommonDefine.eScriptType.NormalDate_2))
             {
-                if (Singleton<GameBase>.Instance.dataManager.storyData.IsAlreadyGetRewardItem(curLocate.scriptType, StorySceneManager.Instance.GetCurStoryInfo().StoryKey, CommonDefine.eGoodsType.LikePoint))
+                if (Singleton<GameBase>.Instance.dataManager.storyData.IsAlreadyGetRewardItem(resourceData.scriptType, StorySceneManager.Instance.GetCurStoryInfo().StoryKey, CommonDefine.eGoodsType.LikePoint))
                 {
                     likePoint = Math.Min(likePoint, 20);
                 }

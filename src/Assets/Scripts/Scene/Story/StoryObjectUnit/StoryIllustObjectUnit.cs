@@ -127,13 +127,13 @@ public class StoryIllustObjectUnit : StoryObjectUnit
 
     public void OnShareTwitteBtn()
     {
-        BecomeSDK.JSONObject systemMessageData = Singleton<GameBase>.Instance.dataManager.GetJsonData("JsonDatas/ShareInfo/ShareInfoData");
+        BecomeSDK.JSONObject shareInfoData = Singleton<GameBase>.Instance.dataManager.GetJsonData("JsonDatas/ShareInfo/ShareInfoData");
 
         var boyType = Singleton<GameBase>.Instance.dataManager.storyData.curStoryBoy;
 
         Debug.LogFormat("=-=-=-=-=-=--=-= boyType : {0}\t/\tscriptType : {1}", boyType.ToString(), StorySceneManager.Instance.GetCurScriptType());
 
-        BecomeSDK.JSONObject boyJsonData = systemMessageData[boyType.ToString()];
+        BecomeSDK.JSONObject boyJsonData = shareInfoData[boyType.ToString()];
 
         BecomeSDK.JSONObject shareInfoJsonData = boyJsonData[StorySceneManager.Instance.GetCurScriptType().ToString()];
 

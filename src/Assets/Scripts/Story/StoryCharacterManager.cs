@@ -34,11 +34,11 @@ public class StoryCharacterManager : MonoBehaviour {
         CommonDefine.eCharacterType curCharacterType = (CommonDefine.eCharacterType)Enum.Parse(typeof(CommonDefine.eCharacterType), _characterType);
 
 
-        int emonationNum = 0;
+        int emotionNum = 0;
 
         if (!string.IsNullOrEmpty(_emotionType))
         {
-            emonationNum = GetCurEmotionIndex(_emotionType);
+            emotionNum = GetCurEmotionIndex(_emotionType);
         }
 
         CommonDefine.eOldType oldType;
@@ -77,17 +77,17 @@ public class StoryCharacterManager : MonoBehaviour {
                 isOnDefaultAcc = "false";
             }
 
-            SetBoyObject(curCharacterType, emonationNum, oldType, poseType, System.Convert.ToBoolean(isOnDefaultAcc), _isChangeLookForce);
+            SetBoyObject(curCharacterType, emotionNum, oldType, poseType, System.Convert.ToBoolean(isOnDefaultAcc), _isChangeLookForce);
         }
         else if(curCharacterType.Equals(CommonDefine.eCharacterType.girl))
         {
             curActorType = CommonDefine.eActorType.girl;
-            SetGirlObject(emonationNum, oldType);
+            SetGirlObject(emotionNum, oldType);
         }
         else
         {
             curActorType = CommonDefine.eActorType.npc;
-            SetNPCObejct(curCharacterType, emonationNum, oldType);
+            SetNPCObejct(curCharacterType, emotionNum, oldType);
         }
         DoPlayShowTween(_showEffectType);
     }

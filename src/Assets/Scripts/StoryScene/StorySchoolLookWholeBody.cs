@@ -26,8 +26,8 @@ public class StorySchoolLookWholeBody : StoryObjectUnit
 
     public void SetBoyObject(string _boyType, int _showEffectType)
     {
-        string str = string.Format(PATH_HEADER, _boyType);
-        BundleManager.BundleName bundleName = (BundleManager.BundleName)System.Enum.Parse(typeof(BundleManager.BundleName), str); 
+        string bundleNameString = string.Format(PATH_HEADER, _boyType);
+        BundleManager.BundleName bundleName = (BundleManager.BundleName)System.Enum.Parse(typeof(BundleManager.BundleName), bundleNameString); 
         Singleton<GameBase>.Instance.bundleManager.SetSpriteAsset(boySprite, "WholeBody", bundleName, true);
         SetShowEffect(_showEffectType);        
     }

@@ -52,22 +52,22 @@ public class StoryMessageManager : ObjectManager
         {
             case eStoryObjectType.Message_Me:
                 {
-                    MakeMessagContents(StoryMessageContents.eMessageType.MyMessage, _message, _name, _filePath, _characterType);
+                    MakeMessageContents(StoryMessageContents.eMessageType.MyMessage, _message, _name, _filePath, _characterType);
                 }
                 break;
             case eStoryObjectType.Message_Friend:
                 {
-                    MakeMessagContents(StoryMessageContents.eMessageType.FriendMessage, _message, _name, _filePath, _characterType);
+                    MakeMessageContents(StoryMessageContents.eMessageType.FriendMessage, _message, _name, _filePath, _characterType);
                 }
                 break;
             case eStoryObjectType.Message_Image_Me:
                 {
-                    MakeMessagContents(StoryMessageContents.eMessageType.Image_MyMessage, string.Empty, _name, _filePath, _characterType);
+                    MakeMessageContents(StoryMessageContents.eMessageType.Image_MyMessage, string.Empty, _name, _filePath, _characterType);
                 }
                 break;
             case eStoryObjectType.Message_Image_Friend:
                 {
-                    MakeMessagContents(StoryMessageContents.eMessageType.Image_FriendMessage, string.Empty, _name, _filePath, _characterType);
+                    MakeMessageContents(StoryMessageContents.eMessageType.Image_FriendMessage, string.Empty, _name, _filePath, _characterType);
                 }
                 break;
         }
@@ -87,7 +87,7 @@ public class StoryMessageManager : ObjectManager
         return value;
     }
 
-    private void MakeMessagContents(StoryMessageContents.eMessageType _messageType, string _message, string _name, string _filePath, eCharacterType _characterType)
+    private void MakeMessageContents(StoryMessageContents.eMessageType _messageType, string _message, string _name, string _filePath, eCharacterType _characterType)
     {
         messageContents.messageType = _messageType;
         messageContents.message = _message;

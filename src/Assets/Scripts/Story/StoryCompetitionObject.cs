@@ -106,8 +106,8 @@ public class StoryCompetitionObject : StoryObjectUnit {
     {
         string rewardGold = m_CurCompetitionInfo.rewardGoldValue;
         CommonDefine.eScriptType scriptType = GameBase.Instance.dataManager.storyData.storyResourceData.scriptType;
-        bool isAlreadyGotLike = GameBase.Instance.dataManager.storyData.IsAlreadyGetRewardItem(scriptType, StorySceneManager.Instance.GetCurStoryInfo().StoryKey, CommonDefine.eGoodsType.Gold);
-        if (!isAlreadyGotLike)
+        bool isAlreadyGotGold = GameBase.Instance.dataManager.storyData.IsAlreadyGetRewardItem(scriptType, StorySceneManager.Instance.GetCurStoryInfo().StoryKey, CommonDefine.eGoodsType.Gold);
+        if (!isAlreadyGotGold)
         {
             GameBase.Instance.dataManager.storyData.SaveScriptGold(scriptType, StorySceneManager.Instance.GetCurStoryInfo().StoryKey, rewardGold);
         }

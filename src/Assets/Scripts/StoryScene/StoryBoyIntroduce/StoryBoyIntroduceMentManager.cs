@@ -59,8 +59,8 @@ public class StoryBoyIntroduceMentManager : MonoBehaviour
         m_CurLineY = 0;
         m_CurLineX = 0;
 
-        foreach (Transform obj in mentLabelRoot.transform)
-            Destroy(obj.gameObject);
+        foreach (Transform child in mentLabelRoot.transform)
+            Destroy(child.gameObject);
     }
 
     private void SetMent()

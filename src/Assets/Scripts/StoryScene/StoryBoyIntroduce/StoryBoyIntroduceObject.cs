@@ -58,8 +58,8 @@ public class StoryBoyIntroduceObject : StoryObjectUnit
 
     private void ResetBoyObjRoot()
     {
-        foreach (Transform obj in boyObjRoot.transform)
-            Destroy(obj.gameObject);
+        foreach (Transform child in boyObjRoot.transform)
+            Destroy(child.gameObject);
     }
 
     private void SetMent()

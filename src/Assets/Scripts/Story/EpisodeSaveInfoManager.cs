@@ -87,8 +87,7 @@ public class EpisodeSaveInfoManager : MonoBehaviour
 
     public int GetCurIndex()
     {
-        var result = System.Convert.ToInt32(this.episodeIndex);
-        return result;
+        return System.Convert.ToInt32(this.episodeIndex);
     }
 
     #endregion

@@ -114,9 +114,7 @@ public class StoryDataManager : MonoBehaviour
     {
         string filePath = GameBase.Instance.dataManager.storyData.storyResourceData.loadFilePath;
         
-        List<ScriptData> scriptList = XmlParser.Read<ScriptData>(filePath, false, false, false);
-        
-        return scriptList;
+        return XmlParser.Read<ScriptData>(filePath, false, false, false);
     }
 
     ScriptData LoadStoryByIndex(List<ScriptData> _scriptList)
@@ -126,8 +124,7 @@ public class StoryDataManager : MonoBehaviour
             m_PageIndex = (_scriptList.Count - 1).ToString();
         }
 
-        ScriptData scriptData = _scriptList[System.Convert.ToInt32(m_PageIndex)];
-        return scriptData;
+        return _scriptList[System.Convert.ToInt32(m_PageIndex)];
     }
     #endregion
 

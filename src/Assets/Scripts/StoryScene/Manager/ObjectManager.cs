@@ -55,8 +55,7 @@ public class ObjectManager : MonoBehaviour {
 
     private T GetStringToEnum<T>(string _enumString) where T : struct
     {
-        T _type = (T)System.Enum.Parse(typeof(T), _enumString);
-        return _type;
+        return (T)System.Enum.Parse(typeof(T), _enumString);
     }
 
 

@@ -825,14 +825,11 @@ public class StorySceneManager : RSceneController
 
     private T GetStringToEnum<T>(string _enumString) where T : struct
     {
-        T type = (T)System.Enum.Parse(typeof(T), _enumString);
-        return type;
+        return (T)System.Enum.Parse(typeof(T), _enumString);
     }
 
     public string[] GetSplitString(string _originString)
     {
-        string[] splitString = _originString.Split(',');
-
-        return splitString;                
+        return _originString.Split(',');
     }
 }

@@ -381,8 +381,8 @@ public class StoryObjectManager : MonoBehaviour
 	public bool SetObject(ScriptData _scriptData)
 	{
 		SetCharacterEnableList();
-		SetScriptGropShow();
-		SetNoScriptGroupShow();
+		SetScriptActiveFalseList();
+		SetNoMentList();
 		SetNoUseUI();
 		
 		bool isCharEnable = true;
@@ -460,7 +460,7 @@ public class StoryObjectManager : MonoBehaviour
 		}
 	}
 	
-	private void SetScriptGropShow()
+	private void SetScriptActiveFalseList()
 	{
 		if(m_ScriptActiveFalseList.Count > 0)
 			return;
@@ -471,7 +471,7 @@ public class StoryObjectManager : MonoBehaviour
 		}
 	}
 	
-	private void SetNoScriptGroupShow()
+	private void SetNoMentList()
 	{
 		if(m_NoMentList.Count > 0)
 			return;

@@ -371,7 +371,7 @@ public class StorySceneManager : RSceneController
     {
         CommonDefine.eScriptType type = GetCurScriptType();
         StoryInfo storyInfo = GetCurStoryInfo();
-        int curIndex = Convert.ToInt32(storyDataMng.curPageIndex);
+        int curIndex = storyDataMng.curPageIndex;
         if (_index >= (storyDataMng.GetScriptDataList().Count-1))
         {
             return true;
@@ -537,7 +537,7 @@ public class StorySceneManager : RSceneController
         }
         else
         {
-            curIndex= Convert.ToInt32(storyDataMng.curPageIndex);
+            curIndex= storyDataMng.curPageIndex;
         }
         
         if (!isAllStoryObjEnd)
@@ -825,14 +825,11 @@ public class StorySceneManager : RSceneController
 
     private T GetStringToEnum<T>(string _enumString) where T : struct
     {
-        T type = (T)System.Enum.Parse(typeof(T), _enumString);
-        return type;
+        return (T)System.Enum.Parse(typeof(T), _enumString);
     }
 
     public string[] GetSplitString(string _originString)
     {
-        string[] splitString = _originString.Split(',');
-
-        return splitString;                
+        return _originString.Split(',');
     }
 }

@@ -37,7 +37,7 @@ public class DataManager : MonoBehaviour
     private char keySeparator = '#';
     private char valueSeparator = '@';
 
-    private Dictionary<string, string> SaveDataArr = new Dictionary<string, string>();
+    private Dictionary<string, string> saveDataDic = new Dictionary<string, string>();
 
 	#endregion
 
@@ -58,9 +58,9 @@ public class DataManager : MonoBehaviour
 
 	public JSONObject GetJsonData(string _filePath)
 	{	
-		TextAsset txtAss = Resources.Load<TextAsset>(_filePath);
-		string filePath = txtAss.text;
-		JSONObject jsonData = new JSONObject(filePath);
+		TextAsset textAsset = Resources.Load<TextAsset>(_filePath);
+		string jsonText = textAsset.text;
+		JSONObject jsonData = new JSONObject(jsonText);
 
 		return jsonData;		
 	}
@@ -87,7 +87,7 @@ public class DataManager : MonoBehaviour
 
     public void ReadSaveDatas()
 	{
-		SaveDataArr.Clear();
+		saveDataDic.Clear();
         saveStringSource = PlayerPrefs.GetString(SAVE_DATE, string.Empty);
 
         if (string.IsNullOrEmpty(saveStringSource))
@@ -113,7 +113,7 @@ public class DataManager : MonoBehaviour
 			return;
 		}
 
-		SaveDataArr.Add(_DicEntity[(int)eDic.Key], _DicEntity[(int)eDic.Val]);
+		saveDataDic.Add(_DicEntity[(int)eDic.Key], _DicEntity[(int)eDic.Val]);
 	}
 
     #endregion
@@ -138,13 +138,13 @@ public class DataManager : MonoBehaviour
 	{
         SaveLocalData(_key, _value);
 
-		if (SaveDataArr.ContainsKey(_key))
+		if (saveDataDic.ContainsKey(_key))
 		{
-			SaveDataArr[_key] = _value;
+			saveDataDic[_key] = _value;
 		}
 		else
 		{
-			SaveDataArr.Add(_key, _value);
+			saveDataDic.Add(_key, _value);
 		}
         SaveAllDatas();
     }
@@ -163,15 +163,13 @@ public class DataManager : MonoBehaviour
     string SaveAllDatas()
     {
         StringBuilder saverString = new StringBuilder();
-        int dicCount = 0;
 
-        foreach (var saver in SaveDataArr.Keys)
+        foreach (var key in saveDataDic.Keys)
         {
             saverString.Append(keySeparator);
-            saverString.Append(saver);
+            saverString.Append(key);
             saverString.Append(valueSeparator);
-            saverString.Append(SaveDataArr[saver]);
-            dicCount++;
+            saverString.Append(saveDataDic[key]);
         }
         
         PlayerPrefs.SetString(SAVE_DATE, saverString.ToString());
@@ -206,7 +204,7 @@ public class DataManager : MonoBehaviour
             return;
         }
 
-        SaveDataArr.Add(_DicEntity[(int)eDic.Key], _DicEntity[(int)eDic.Val]);
+        saveDataDic.Add(_DicEntity[(int)eDic.Key], _DicEntity[(int)eDic.Val]);
         SaveCurData(_DicEntity[(int)eDic.Key], _DicEntity[(int)eDic.Val]);
         Singleton<GameBase>.Instance.dataManager.characterData.RefreshGirlNormalLookItem();
     }
@@ -214,7 +212,7 @@ public class DataManager : MonoBehaviour
     public void SaveLocalDataByCloud(string _data)
     {
         PlayerPrefs.DeleteAll();
-        SaveDataArr.Clear();
+        saveDataDic.Clear();
         PlayerPrefs.SetString(SAVE_DATE, _data);
 
         string[] source = _data.Split(keySeparator);

@@ -47,16 +47,16 @@ public class DecoSlider : MonoBehaviour
 	void SetMaxValue()
 	{
 		//설치 가구의 최대치
-		for (int i = 0; i < 5; i++)
+		for (int i = 0; i < (int)MyRoomDecoManager.eDesignType.MAXCOUNT; i++)
 		{
-			for (int j = 0; j < 5; j++)
+			for (int j = 0; j < (int)MyRoomDecoManager.eInteriorType.MAXCOUNT; j++)
 			{
 				maxDecoScore += GetCurInteriorDecoValue((MyRoomDecoManager.eDesignType)i, (MyRoomDecoManager.eInteriorType)j);
 			}
 		}
 
 		//가구 최대치
-		for (int i = 0; i < 20; i++)
+		for (int i = 0; i < (int)MyRoomDecoManager.eItemType.MAXCOUNT; i++)
 		{
 			JSONObject jsonData =  Singleton<GameBase>.Instance.dataManager.GetJsonData("JsonDatas/MyRoomItemDecoValueData");
 			int value = System.Convert.ToInt32(jsonData[i].ToString());
@@ -70,7 +70,7 @@ public class DecoSlider : MonoBehaviour
 		List<string> decoList = GetHaveItemDecoList("DecoItemHaveList");
 		{
 			JSONObject jsonData =  Singleton<GameBase>.Instance.dataManager.GetJsonData("JsonDatas/MyRoomItemDecoValueData");
-			int curReward = 0;
+			int decoValue = 0;
 			int itemIndex = 0;
 			int i = 0;
 
@@ -83,9 +83,9 @@ public class DecoSlider : MonoBehaviour
 	
 				itemIndex = System.Convert.ToInt32(decoList[i]);
 				
-				curReward = System.Convert.ToInt32(jsonData[itemIndex].ToString());
+				decoValue = System.Convert.ToInt32(jsonData[itemIndex].ToString());
 				
-				curDecoScore += curReward;
+				curDecoScore += decoValue;
 			}
 		}
 
@@ -103,10 +103,10 @@ public class DecoSlider : MonoBehaviour
 
 	private int GetInteriorItemDecoValue(string _deco)
 	{
-		string[] index = _deco.Split('_');
+		string[] parts = _deco.Split('_');
 
-		MyRoomDecoManager.eDesignType design = (MyRoomDecoManager.eDesignType)System.Enum.Parse(typeof(MyRoomDecoManager.eDesignType), index[0]);
-		MyRoomDecoManager.eInteriorType interior = (MyRoomDecoManager.eInteriorType)System.Enum.Parse(typeof(MyRoomDecoManager.eInteriorType), index[1]);
+		MyRoomDecoManager.eDesignType design = (MyRoomDecoManager.eDesignType)System.Enum.Parse(typeof(MyRoomDecoManager.eDesignType), parts[0]);
+		MyRoomDecoManager.eInteriorType interior = (MyRoomDecoManager.eInteriorType)System.Enum.Parse(typeof(MyRoomDecoManager.eInteriorType), parts[1]);
 
 		return GetCurInteriorDecoValue(design, interior);
 	}
@@ -176,11 +176,11 @@ public class DecoSlider : MonoBehaviour
 			}
 		}
 
-		double curDouble = System.Math.Round(percent);
+		double roundedPercent = System.Math.Round(percent);
 
 		decoSlider[(int)eSliderType.CurScore].value = curDecoScore / maxDecoScore;
 
-		if(curDouble < 100)
+		if(roundedPercent < 100)
 		{
 			decoSlider[(int)eSliderType.NextScore].value = newPercent * 0.01f;
 		}

@@ -92,16 +92,16 @@ public class StorySelectionContents : UnityEngine.MonoBehaviour
     if (goldCount > 0)
     {
       var curScriptEnum = (CommonDefine.eScriptType)System.Enum.Parse(typeof(CommonDefine.eScriptType), curStoryResource.storyInfo.StoryType);
-      var curSaveCheck = Singleton<GameBase>.Instance.dataManager.storyData.IsBuyGoldSelectionInfo(curScriptEnum, curStoryResource.storyInfo.StoryKey);
-      if (curSaveCheck == false)
+      var isBought = Singleton<GameBase>.Instance.dataManager.storyData.IsBuyGoldSelectionInfo(curScriptEnum, curStoryResource.storyInfo.StoryKey);
+      if (isBought == false)
       {
         this.DoAdjust();
 
         //돈 빼줌
         if (Singleton<GameBase>.Instance.goodsManager.IsCanBuyValue(this.m_SelectionGold) == false)
           return;
-        int godCount = System.Int32.Parse(this.m_SelectionGold) * -1;
-        Singleton<GameBase>.Instance.goodsManager.SetGoodsValue(CommonDefine.eGoodsType.Gold, godCount.ToString());
+        int goldChange = System.Int32.Parse(this.m_SelectionGold) * -1;
+        Singleton<GameBase>.Instance.goodsManager.SetGoodsValue(CommonDefine.eGoodsType.Gold, goldChange.ToString());
 
         //Save골드 지불
         this.SaveBuyGoldSelection();
@@ -153,12 +153,12 @@ public class StorySelectionContents : UnityEngine.MonoBehaviour
   {
     var curStoryResource = Singleton<GameBase>.Instance.dataManager.storyData.storyResourceData;
     var curScriptEnum = (CommonDefine.eScriptType)System.Enum.Parse(typeof(CommonDefine.eScriptType), curStoryResource.storyInfo.StoryType);
-    var curSelectionInfo = Singleton<GameBase>.Instance.dataManager.storyData.IsBuyGoldSelectionInfo(
+    var isBought = Singleton<GameBase>.Instance.dataManager.storyData.IsBuyGoldSelectionInfo(
       curScriptEnum, curStoryResource.storyInfo.StoryKey);
     var goldCount = System.Convert.ToInt32(this.m_SelectionGold);
-    this.goldGroup.SetActive(goldCount > 0 && curSelectionInfo == false);
+    this.goldGroup.SetActive(goldCount > 0 && isBought == false);
 
-    if ((goldCount > 0 && curSelectionInfo == false))
+    if ((goldCount > 0 && isBought == false))
     {
       this.goldLabel.text = goldCount.ToString();
     }

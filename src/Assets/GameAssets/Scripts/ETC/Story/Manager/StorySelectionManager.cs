@@ -164,8 +164,7 @@ public class StorySelectionManager : ObjectManager
     int gold = 0;
     if (!string.IsNullOrEmpty(_scriptData.SelectionGold))
     {
-      string removeZero = RemoveCommaZeroData(_scriptData.SelectionGold);
-      gold = System.Convert.ToInt32(removeZero);
+      gold = System.Convert.ToInt32(RemoveCommaZeroData(_scriptData.SelectionGold));
     }
 
     List<string> settingData = new List<string>();
@@ -364,8 +363,6 @@ public class StorySelectionManager : ObjectManager
     sb.Append("item_p9_");
     sb.Append((int)eCharacter + 1);
     this.m_CharacterHintSprite.spriteName = sb.ToString();
-
-    CommonDefine.eCharacterType curCharacterType = (CommonDefine.eCharacterType)System.Enum.Parse(typeof(CommonDefine.eCharacterType), _characterType);
   }
 
   #region Append String

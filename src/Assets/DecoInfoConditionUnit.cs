@@ -12,7 +12,7 @@ public class DecoInfoConditionUnit : MonoBehaviour
 		conditionValueLabel.text = string.Format(Localization.Get("DECO_INFO_DESC_DECO_VALUE"), _chapterInfo.DecoRequire);
 
 		string albumType = Localization.Get(string.Format(TITLE_KEY, _chapterInfo.AlbumType));
-		string chapterIndex = string.Format(Localization.Get("COMMON_CHAPTER"), _chapterIndex);
-		openTitleLabel.text = string.Format(Localization.Get("ALBUM_OPEN_TITLE"), albumType ,chapterIndex);
+		string chapterTitle = string.Format(Localization.Get("COMMON_CHAPTER"), _chapterIndex);
+		openTitleLabel.text = string.Format(Localization.Get("ALBUM_OPEN_TITLE"), albumType ,chapterTitle);
 	}
 }

@@ -32,13 +32,13 @@ public class DecoInfoPop : RPopupController
 
 	void DoCreateConditionUnit(AlbumChapterInfo _chapterInfo, int _chapterIndex)
 	{
-		DecoInfoConditionUnit obj = Instantiate(conditionUnit) as DecoInfoConditionUnit;
-		obj.gameObject.SetActive(true);
-		obj.transform.parent = conditionUnit.transform.parent;
-		obj.transform.localPosition = Vector3.zero;
-		obj.transform.localScale = Vector3.one;
+		DecoInfoConditionUnit unit = Instantiate(conditionUnit) as DecoInfoConditionUnit;
+		unit.gameObject.SetActive(true);
+		unit.transform.parent = conditionUnit.transform.parent;
+		unit.transform.localPosition = Vector3.zero;
+		unit.transform.localScale = Vector3.one;
 
-		obj.SetConditionUnit(_chapterInfo, _chapterIndex);
+		unit.SetConditionUnit(_chapterInfo, _chapterIndex);
 	}
 
 	public void OnOkBtn()

@@ -51,10 +51,10 @@ public class CommonPop : RPopupController
         mentLabel.gameObject.SetActive(_ment != null);
         mentLabel.text = _ment;
 
-        btns[0].SetActive(!string.IsNullOrEmpty(_okBtnKey));
+        btns[(int)eBtnType.YES].SetActive(!string.IsNullOrEmpty(_okBtnKey));
         okLabel.text = Localization.Get(_okBtnKey);
 
-		btns[1].SetActive(!string.IsNullOrEmpty(_cancelBtnKey));
+		btns[(int)eBtnType.NO].SetActive(!string.IsNullOrEmpty(_cancelBtnKey));
 		cancelLabel.text = Localization.Get(_cancelBtnKey);
 
         closeBtn.SetActive(_isUseCloseBtn);

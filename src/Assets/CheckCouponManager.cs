@@ -45,8 +45,7 @@ public class CheckCouponManager : MonoBehaviour
 			RewardItemInfo curReward = new RewardItemInfo();
 
 			Debug.Log("=========_rewards[i].compIdx : " + _rewards[i].compIdx);
-			int datIdx = int.Parse(rewardInfoList[_rewards[i].compIdx].CanGetDataIndex);
-			curReward.canGetDataIndex = datIdx;
+			curReward.canGetDataIndex = int.Parse(rewardInfoList[_rewards[i].compIdx].CanGetDataIndex);
 			curReward.getValue = _rewards[i].compCnt;
 			curReward.itemDesc = Localization.Get("COUPON_REWARD_TITLE");
 
@@ -62,15 +61,15 @@ public class CheckCouponManager : MonoBehaviour
 	{
 		Singleton<GameBase>.Instance.loadingObj.SetLoading(false);
 
-		string stringData = string.Format("{0}", _des);
+		string message = string.Format("{0}", _des);
 
 		if(string.Equals(_code, "IC"))
 		{
-			stringData = Localization.Get("COUPON_NUM_FAIL");
+			message = Localization.Get("COUPON_NUM_FAIL");
 		}
 
 		Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(gameObject, string.Empty, string.Empty,
-                                                                    Localization.Get("COMMON_ALERT"), stringData, Localization.Get("COMMON_OK"), string.Empty,
+                                                                    Localization.Get("COMMON_ALERT"), message, Localization.Get("COMMON_OK"), string.Empty,
 		                                                            false, false);
 	}
 }

@@ -54,9 +54,9 @@ public class PelraRaSample : MonoBehaviour {
         Debug.Log("OnCloudDataLoadFail");
     }
 
-    void initAdComplete(bool flag)
+    void initAdComplete(bool isSuccess)
     {
-        Debug.Log("initAdComplete : " + flag);
+        Debug.Log("initAdComplete : " + isSuccess);
     }
 
     void OnGUI()

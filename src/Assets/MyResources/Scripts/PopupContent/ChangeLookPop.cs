@@ -169,7 +169,7 @@ public class ChangeLookPop : RPopupController
 	{
 		// 트위터 공유 시 재화 획득, fileName,  값은 변경될 수 있음...
 		Singleton<GameBase>.Instance.goodsManager.SetGoodsValue (CommonDefine.eGoodsType.Gold, twitterValue.ToString ());
-		string _popupString = string.Format (Localization.Get ("GET_GOLD"), (int)twitterValue);
+		string _popupString = string.Format (Localization.Get ("GET_GOLD"), twitterValue);
 
         Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(this.gameObject, string.Empty, string.Empty, Localization.Get("COMMON_ALERT"), _popupString, Localization.Get("COMMON_OK"), string.Empty, false, false);
 

@@ -51,9 +51,7 @@ public class AttractionObjectController : MonoBehaviour
 
 	private float CurRate ()
 	{
-		float _rateValue = Singleton<GameBase>.Instance.dataManager.characterData.GetGirlAttractionValue () / m_MaxAttractionValue;
-
-		return _rateValue;
+		return Singleton<GameBase>.Instance.dataManager.characterData.GetGirlAttractionValue () / m_MaxAttractionValue;
 	}
 
 	private string CurPercentText ()

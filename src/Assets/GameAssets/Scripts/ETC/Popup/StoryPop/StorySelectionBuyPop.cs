@@ -33,13 +33,13 @@ public class StorySelectionBuyPop : RPopupController
 
   public void SetSelectionBuyPop()
   {
-    BoyObjectUnit Unit =
+    BoyObjectUnit boyUnit =
       UnityEngine.Object.Instantiate(Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(this.boyType)) as BoyObjectUnit;
-    Unit.SetPose(CommonDefine.eBoyPoseType.Pose_WholeBody, false);
-    Unit.transform.parent = characterRoot.transform;
-    Unit.transform.localPosition = UnityEngine.Vector3.zero;
-    Unit.transform.localScale = UnityEngine.Vector3.one;
-    Unit.SetEmotion(0);
+    boyUnit.SetPose(CommonDefine.eBoyPoseType.Pose_WholeBody, false);
+    boyUnit.transform.parent = characterRoot.transform;
+    boyUnit.transform.localPosition = UnityEngine.Vector3.zero;
+    boyUnit.transform.localScale = UnityEngine.Vector3.one;
+    boyUnit.SetEmotion(0);
     this.boyMentLabel.text = Localization.Get(string.Format(StorySelectionBuyPop.BOY_MENT, this.boyType.ToString()));
 
     this.hintIconSprite.spriteName =

@@ -266,12 +266,12 @@ public class StorySelectionManager : ObjectManager
 
   string RemoveCommaZeroData(string _data)
   {
-    string[] removeCodes = _data.Split(',');
-    for (int i = 0; i < removeCodes.Length; i++)
+    string[] values = _data.Split(',');
+    for (int i = 0; i < values.Length; i++)
     {
-      if (System.Int32.Parse(removeCodes[i]) > 0)
+      if (System.Int32.Parse(values[i]) > 0)
       {
-        return removeCodes[i];
+        return values[i];
       }
     }
 

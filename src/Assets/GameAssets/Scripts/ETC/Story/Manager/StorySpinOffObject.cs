@@ -62,13 +62,13 @@ public class StorySpinOffObject : StoryEndObjectController
 
   void CreateBoy(CommonDefine.eCharacterType _boyType)
   {
-    BoyObjectUnit Unit =
+    BoyObjectUnit boyUnit =
       UnityEngine.Object.Instantiate(Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(_boyType)) as BoyObjectUnit;
-    Unit.transform.parent = boyRoot.transform;
-    Unit.transform.localScale = UnityEngine.Vector3.one;
-    Unit.transform.localPosition = UnityEngine.Vector3.zero;
-    Unit.SetPose(CommonDefine.eBoyPoseType.Pose_WholeBody, false);
-    Unit.SetEmotion(0);
+    boyUnit.transform.parent = boyRoot.transform;
+    boyUnit.transform.localScale = UnityEngine.Vector3.one;
+    boyUnit.transform.localPosition = UnityEngine.Vector3.zero;
+    boyUnit.SetPose(CommonDefine.eBoyPoseType.Pose_WholeBody, false);
+    boyUnit.SetEmotion(0);
   }
 
   enum eLabel

@@ -32,7 +32,7 @@ public class DecoInfoPop : RPopupController
 
 	void DoCreateConditionUnit(AlbumChapterInfo _chapterInfo, int _chapterIndex)
 	{
-		DecoInfoConditionUnit unit = Instantiate(conditionUnit) as DecoInfoConditionUnit;
+		DecoInfoConditionUnit unit = Instantiate(conditionUnit);
 		unit.gameObject.SetActive(true);
 		unit.transform.parent = conditionUnit.transform.parent;
 		unit.transform.localPosition = Vector3.zero;

@@ -207,7 +207,7 @@ public class DecoSlider : MonoBehaviour
 		{
 			isAlertPopOk = false;
 
-			NextAlbumOpenAlertPop popup = Instantiate(nextAlbumOpenAlertPop) as NextAlbumOpenAlertPop;
+			NextAlbumOpenAlertPop popup = Instantiate(nextAlbumOpenAlertPop);
 			popup.transform.parent = Singleton<GameBase>.Instance.popupRoot.transform;
 			popup.transform.localPosition = Vector3.zero;
 			popup.transform.localScale = Vector3.one;

@@ -130,7 +130,7 @@ public class ChangeLookPop : RPopupController
 	{
 		gridObj [(int)eGridObjType.boyGrid].SetActive (true);
 
-		BoyObjectUnit _boyCharacter = Instantiate (Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit (changeLookBoyType)) as BoyObjectUnit;
+		BoyObjectUnit _boyCharacter = Instantiate (Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit (changeLookBoyType));
 		_boyCharacter.transform.parent = boyRoot.transform;
 		_boyCharacter.transform.localPosition = Vector3.zero;
 		_boyCharacter.transform.localScale = Vector3.one;
@@ -148,7 +148,7 @@ public class ChangeLookPop : RPopupController
 
 		
 
-		GirlObjectUnit _girlUnit = Instantiate (girlUnitData) as GirlObjectUnit;
+		GirlObjectUnit _girlUnit = Instantiate (girlUnitData);
 		_girlUnit.transform.parent = girlRoot.transform;
 		_girlUnit.transform.localPosition = Vector3.zero;
 		_girlUnit.transform.localScale = Vector3.one;

@@ -34,7 +34,7 @@ public class ChoiceHisRoomPop : RPopupController
 		
 		for (int i = 0; i < 6; i++)
 		{
-			ChoiceHisRoomUnit _roomUnit = Instantiate (roomUnit) as ChoiceHisRoomUnit;
+			ChoiceHisRoomUnit _roomUnit = Instantiate (roomUnit);
 			_roomUnit.InitSelectUnit ((CommonDefine.eCharacterType)i);
 			_roomUnit.transform.parent = unitRoot.transform;
 			_roomUnit.transform.localScale = Vector3.one;

@@ -34,7 +34,7 @@ public class StorySelectionBuyPop : RPopupController
   public void SetSelectionBuyPop()
   {
     BoyObjectUnit boyUnit =
-      UnityEngine.Object.Instantiate(Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(this.boyType)) as BoyObjectUnit;
+      UnityEngine.Object.Instantiate(Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(this.boyType));
     boyUnit.SetPose(CommonDefine.eBoyPoseType.Pose_WholeBody, false);
     boyUnit.transform.parent = characterRoot.transform;
     boyUnit.transform.localPosition = UnityEngine.Vector3.zero;

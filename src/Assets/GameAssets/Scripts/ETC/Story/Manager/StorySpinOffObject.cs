@@ -63,7 +63,7 @@ public class StorySpinOffObject : StoryEndObjectController
   void CreateBoy(CommonDefine.eCharacterType _boyType)
   {
     BoyObjectUnit boyUnit =
-      UnityEngine.Object.Instantiate(Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(_boyType)) as BoyObjectUnit;
+      UnityEngine.Object.Instantiate(Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(_boyType));
     boyUnit.transform.parent = boyRoot.transform;
     boyUnit.transform.localScale = UnityEngine.Vector3.one;
     boyUnit.transform.localPosition = UnityEngine.Vector3.zero;

@@ -130,7 +130,7 @@ public class ChangeLookPop : RPopupController
 	{
 		gridObj [(int)eGridObjType.boyGrid].SetActive (true);
 
-		BoyObjectUnit _boyCharacter = Instantiate (Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit (changeLookBoyType)) as BoyObjectUnit;
+		BoyObjectUnit _boyCharacter = Instantiate (Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit (changeLookBoyType));
 		_boyCharacter.transform.parent = boyRoot.transform;
 		_boyCharacter.transform.localPosition = Vector3.zero;
 		_boyCharacter.transform.localScale = Vector3.one;
@@ -148,7 +148,7 @@ public class ChangeLookPop : RPopupController
 
 		
 
-		GirlObjectUnit _girlUnit = Instantiate (girlUnitData) as GirlObjectUnit;
+		GirlObjectUnit _girlUnit = Instantiate (girlUnitData);
 		_girlUnit.transform.parent = girlRoot.transform;
 		_girlUnit.transform.localPosition = Vector3.zero;
 		_girlUnit.transform.localScale = Vector3.one;
@@ -169,7 +169,7 @@ public class ChangeLookPop : RPopupController
 	{
 		// 트위터 공유 시 재화 획득, fileName,  값은 변경될 수 있음...
 		Singleton<GameBase>.Instance.goodsManager.SetGoodsValue (CommonDefine.eGoodsType.Gold, twitterValue.ToString ());
-		string _popupString = string.Format (Localization.Get ("GET_GOLD"), (int)twitterValue);
+		string _popupString = string.Format (Localization.Get ("GET_GOLD"), twitterValue);
 
         Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(this.gameObject, string.Empty, string.Empty, Localization.Get("COMMON_ALERT"), _popupString, Localization.Get("COMMON_OK"), string.Empty, false, false);
 

@@ -42,16 +42,16 @@ public class DailyMissionPop : RPopupController
 	private void SetOfferWallMission()
 	{
 		JSONObject jsonData = Singleton<GameBase>.Instance.dataManager.GetJsonData("JsonDatas/DailyMissionData");
-		JSONObject jSONObject = jsonData["DailyReward"]["Mission_0"];
-		string text = jSONObject["MissionType"].ToString().Trim(new char[]
+		JSONObject missionJson = jsonData["DailyReward"]["Mission_0"];
+		string text = missionJson["MissionType"].ToString().Trim(new char[]
 		{
 			'"'
 		});
-		this.m_RewardGold = jSONObject["RewardPrizeValue"].ToString().Trim(new char[]
+		this.m_RewardGold = missionJson["RewardPrizeValue"].ToString().Trim(new char[]
 		{
 			'"'
 		});
-		this.m_MissionCompleteCount = jSONObject["MissionCount"].ToString().Trim(new char[]
+		this.m_MissionCompleteCount = missionJson["MissionCount"].ToString().Trim(new char[]
 		{
 			'"'
 		});
@@ -77,16 +77,16 @@ public class DailyMissionPop : RPopupController
 	}
 	private void SetDynamicUI()
 	{
-		bool flag = Singleton<GameBase>.Instance.dataManager.characterData.IsGetDailyReward(this.m_RewardType);
-		int num = Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(CommonDefine.eSpecialRewardType.OfferWall);
-		int num2 = int.Parse(this.m_MissionCompleteCount);
-		num = Math.Min(num, num2);
-		this.missionCountLabel.text = string.Format(Localization.Get("DAILY_MISSION_SUB", true), num, this.m_MissionCompleteCount);
-		if (flag)
+		bool isRewardTaken = Singleton<GameBase>.Instance.dataManager.characterData.IsGetDailyReward(this.m_RewardType);
+		int missionCount = Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(CommonDefine.eSpecialRewardType.OfferWall);
+		int goalCount = int.Parse(this.m_MissionCompleteCount);
+		missionCount = Math.Min(missionCount, goalCount);
+		this.missionCountLabel.text = string.Format(Localization.Get("DAILY_MISSION_SUB", true), missionCount, this.m_MissionCompleteCount);
+		if (isRewardTaken)
 		{
 			this.m_CurStateType = DailyMissionPop.eStateType.Complete;
 		}
-		else if (num >= num2)
+		else if (missionCount >= goalCount)
 		{
 			this.m_CurStateType = DailyMissionPop.eStateType.GetGold;
 		}

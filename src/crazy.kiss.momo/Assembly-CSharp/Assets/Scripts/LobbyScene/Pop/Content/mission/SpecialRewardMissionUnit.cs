@@ -59,43 +59,43 @@ public class SpecialRewardMissionUnit : MonoBehaviour
 	}
 	private void SetUnitInfo()
 	{
-		int num = Singleton<GameBase>.Instance.dataManager.characterData.GetSpecialRewardCompleteCount(this.m_RewardType);
-		if (num <= 0)
+		int rewardedCount = Singleton<GameBase>.Instance.dataManager.characterData.GetSpecialRewardCompleteCount(this.m_RewardType);
+		if (rewardedCount <= 0)
 		{
-			num = 0;
+			rewardedCount = 0;
 		}
-		bool flag = num >= this.m_MissionCountList.Count;
-		this.rewardCompleteGroup.SetActive(flag);
-		if (flag)
+		bool isAllRewarded = rewardedCount >= this.m_MissionCountList.Count;
+		this.rewardCompleteGroup.SetActive(isAllRewarded);
+		if (isAllRewarded)
 		{
-			int num2 = Convert.ToInt32(this.m_MissionCountList[this.m_MissionCountList.Count - 1].ToString());
-			float num3 = (float)Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType) / Convert.ToSingle(num2);
+			int goalCount = Convert.ToInt32(this.m_MissionCountList[this.m_MissionCountList.Count - 1].ToString());
+			float progress = (float)Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType) / Convert.ToSingle(goalCount);
 			string key = string.Format("SPECIAL_REWARD_{0}", this.m_RewardType);
 			this.missionTitleLabel.text = string.Format(Localization.Get(key, true), this.m_MissionCountList[this.m_MissionCountList.Count - 1]);
-			int num4 = Math.Min(Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType), Convert.ToInt32(num2));
-			this.missionCountLabel.text = string.Format(Localization.Get("REWARD_COUNT", true), num4, this.m_MissionCountList[this.m_MissionCountList.Count - 1]);
+			int doneCount = Math.Min(Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType), goalCount);
+			this.missionCountLabel.text = string.Format(Localization.Get("REWARD_COUNT", true), doneCount, this.m_MissionCountList[this.m_MissionCountList.Count - 1]);
 			this.rewardPrizeLabel.text = this.m_RewardValue;
-			this.m_IsCompleteMission = (Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType) >= num2);
-			SpecialRewardMissionUnit.eCompleteState eCompleteState = (SpecialRewardMissionUnit.eCompleteState)((!this.m_IsCompleteMission) ? 0 : 1);
-			this.missionRateProgress.value = num3;
-			this.missionStateSprite.spriteName = this.completeStateSpriteName[(int)eCompleteState];
-			this.goldStateSprite.spriteName = this.goldStateSpriteName[(int)eCompleteState];
+			this.m_IsCompleteMission = (Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType) >= goalCount);
+			SpecialRewardMissionUnit.eCompleteState completeState = (!this.m_IsCompleteMission) ? SpecialRewardMissionUnit.eCompleteState.notComplete : SpecialRewardMissionUnit.eCompleteState.complete;
+			this.missionRateProgress.value = progress;
+			this.missionStateSprite.spriteName = this.completeStateSpriteName[(int)completeState];
+			this.goldStateSprite.spriteName = this.goldStateSpriteName[(int)completeState];
 		}
 		else
 		{
-			int num5 = Convert.ToInt32(this.m_MissionCountList[num].ToString());
-			float num6 = (float)Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType) / Convert.ToSingle(num5);
-			string key2 = string.Format("SPECIAL_REWARD_{0}", this.m_RewardType);
-			this.missionTitleLabel.text = string.Format(Localization.Get(key2, true), this.m_MissionCountList[num]);
-			int num7 = Convert.ToInt32(this.m_MissionCountList[this.m_MissionCountList.Count - 1].ToString());
-			int num8 = Math.Min(Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType), num5);
-			this.missionCountLabel.text = string.Format(Localization.Get("REWARD_COUNT", true), num8, this.m_MissionCountList[num]);
+			int goalCount = Convert.ToInt32(this.m_MissionCountList[rewardedCount].ToString());
+			float progress = (float)Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType) / Convert.ToSingle(goalCount);
+			string key = string.Format("SPECIAL_REWARD_{0}", this.m_RewardType);
+			this.missionTitleLabel.text = string.Format(Localization.Get(key, true), this.m_MissionCountList[rewardedCount]);
+			int lastGoalCount = Convert.ToInt32(this.m_MissionCountList[this.m_MissionCountList.Count - 1].ToString());
+			int doneCount = Math.Min(Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType), goalCount);
+			this.missionCountLabel.text = string.Format(Localization.Get("REWARD_COUNT", true), doneCount, this.m_MissionCountList[rewardedCount]);
 			this.rewardPrizeLabel.text = this.m_RewardValue;
-			this.m_IsCompleteMission = (Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType) >= num5);
-			SpecialRewardMissionUnit.eCompleteState eCompleteState2 = (SpecialRewardMissionUnit.eCompleteState)((!this.m_IsCompleteMission) ? 0 : 1);
-			this.missionRateProgress.value = num6;
-			this.missionStateSprite.spriteName = this.completeStateSpriteName[(int)eCompleteState2];
-			this.goldStateSprite.spriteName = this.goldStateSpriteName[(int)eCompleteState2];
+			this.m_IsCompleteMission = (Singleton<GameBase>.Instance.dataManager.characterData.GetMissionCount(this.m_RewardType) >= goalCount);
+			SpecialRewardMissionUnit.eCompleteState completeState = (!this.m_IsCompleteMission) ? SpecialRewardMissionUnit.eCompleteState.notComplete : SpecialRewardMissionUnit.eCompleteState.complete;
+			this.missionRateProgress.value = progress;
+			this.missionStateSprite.spriteName = this.completeStateSpriteName[(int)completeState];
+			this.goldStateSprite.spriteName = this.goldStateSpriteName[(int)completeState];
 		}
 	}
 	public void OnGetCompleteReward()

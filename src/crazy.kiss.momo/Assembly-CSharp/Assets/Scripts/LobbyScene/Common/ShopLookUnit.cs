@@ -68,12 +68,10 @@ public class ShopLookUnit : MonoBehaviour
 	}
 	protected void SetFrameSprite(ShopLookUnit.eCurConsumeType _consumeType)
 	{
-		string format = "shop_box2_{0}";
-		string format2 = "shop_pricetag2_{0}";
-		int num = (int)this.frameSpriteTypeArr[(int)_consumeType];
-		this.frameSprite.spriteName = string.Format(format, num);
+		int frameType = (int)this.frameSpriteTypeArr[(int)_consumeType];
+		this.frameSprite.spriteName = string.Format("shop_box2_{0}", frameType);
 		this.frameSprite.MakePixelPerfect();
-		this.frameTagSprite.spriteName = string.Format(format2, num);
+		this.frameTagSprite.spriteName = string.Format("shop_pricetag2_{0}", frameType);
 		this.frameTagSprite.MakePixelPerfect();
 	}
 	private void RefreshObject()
@@ -124,11 +122,11 @@ public class ShopLookUnit : MonoBehaviour
 	}
 	protected bool IsWearItem(CommonDefine.eCharacterType _characterType, CommonDefine.eBoyLookType _lookType, int _dataIndex)
 	{
-		string key = string.Format("LookType_{0}", _characterType);
-		string data = Singleton<GameBase>.Instance.dataManager.GetData(key, CommonDefine.eBoyLookType.DefaultLook.ToString());
-		string key2 = string.Format("LookDataIndex_{0}", _characterType);
-		string data2 = Singleton<GameBase>.Instance.dataManager.GetData(key2, "0");
-		return data.Equals(_lookType.ToString()) && data2.Equals(_dataIndex.ToString());
+		string lookTypeKey = string.Format("LookType_{0}", _characterType);
+		string wornLookType = Singleton<GameBase>.Instance.dataManager.GetData(lookTypeKey, CommonDefine.eBoyLookType.DefaultLook.ToString());
+		string lookIndexKey = string.Format("LookDataIndex_{0}", _characterType);
+		string wornLookIndex = Singleton<GameBase>.Instance.dataManager.GetData(lookIndexKey, "0");
+		return wornLookType.Equals(_lookType.ToString()) && wornLookIndex.Equals(_dataIndex.ToString());
 	}
 	protected void SetStateUI()
 	{

@@ -6,16 +6,16 @@ public class SpecialLookShopUnit : ShopLookUnit
 	protected override void OnUnitEnable()
 	{
 		base.OnUnitEnable();
-		bool flag = Singleton<GameBase>.Instance.dataManager.characterData.IsHaveBoySpecialLook(this.m_CharacterType, this.m_LookDataIndex);
+		bool isHaveLook = Singleton<GameBase>.Instance.dataManager.characterData.IsHaveBoySpecialLook(this.m_CharacterType, this.m_LookDataIndex);
 	}
 	protected override void EventSelectBoyLook(CommonDefine.eCharacterType _characterType, CommonDefine.eBoyLookType _boyLookType, int _lookIndex)
 	{
 		if (_characterType.Equals(this.m_CharacterType))
 		{
-			bool flag = Singleton<GameBase>.Instance.dataManager.characterData.IsHaveBoySpecialLook(this.m_CharacterType, this.m_LookDataIndex);
+			bool isHaveLook = Singleton<GameBase>.Instance.dataManager.characterData.IsHaveBoySpecialLook(this.m_CharacterType, this.m_LookDataIndex);
 			if (!this.m_LookDataIndex.Equals(_lookIndex) || !this.m_BoyLookType.Equals(_boyLookType))
 			{
-				this.SetStateUI(base.IsWearItem(this.m_CharacterType, this.m_BoyLookType, this.m_LookDataIndex), flag);
+				this.SetStateUI(base.IsWearItem(this.m_CharacterType, this.m_BoyLookType, this.m_LookDataIndex), isHaveLook);
 			}
 		}
 	}
@@ -27,8 +27,7 @@ public class SpecialLookShopUnit : ShopLookUnit
 	protected override void SetStateUIMenually()
 	{
 		base.SetStateUIMenually();
-		bool flag = Singleton<GameBase>.Instance.dataManager.characterData.IsHaveBoySpecialLook(this.m_CharacterType, this.m_LookDataIndex);
-		if (!flag)
+		if (!Singleton<GameBase>.Instance.dataManager.characterData.IsHaveBoySpecialLook(this.m_CharacterType, this.m_LookDataIndex))
 		{
 			this.stateLabel.text = Localization.Get("COMMON_GOTYA_ITEM", true);
 			this.SetFrameSprite(ShopLookUnit.eCurConsumeType.Sell);
@@ -40,8 +39,7 @@ public class SpecialLookShopUnit : ShopLookUnit
 	}
 	private void SetSpecialStateUI(bool _isPutOn)
 	{
-		bool flag = Singleton<GameBase>.Instance.dataManager.characterData.IsHaveBoySpecialLook(this.m_CharacterType, this.m_LookDataIndex);
-		if (!flag)
+		if (!Singleton<GameBase>.Instance.dataManager.characterData.IsHaveBoySpecialLook(this.m_CharacterType, this.m_LookDataIndex))
 		{
 			this.stateLabel.text = Localization.Get("COMMON_GOTYA_ITEM", true);
 			this.SetFrameSprite(ShopLookUnit.eCurConsumeType.Sell);
@@ -60,17 +58,17 @@ public class SpecialLookShopUnit : ShopLookUnit
 	protected override void SetItemMenually(CommonDefine.eCharacterType _characterType, CommonDefine.eBoyLookType _boyLookType, int _lookIndex)
 	{
 		base.SetItemMenually(_characterType, _boyLookType, _lookIndex);
-		bool flag = Singleton<GameBase>.Instance.dataManager.characterData.IsHaveBoySpecialLook(this.m_CharacterType, this.m_LookDataIndex);
-		bool flag2 = base.IsWearItem(this.m_CharacterType, this.m_BoyLookType, this.m_LookDataIndex);
-		this.selectObj.SetActive(!flag2);
-		this.SetSpecialStateUI(!flag2);
-		if (flag2)
+		bool isHaveLook = Singleton<GameBase>.Instance.dataManager.characterData.IsHaveBoySpecialLook(this.m_CharacterType, this.m_LookDataIndex);
+		bool isWearing = base.IsWearItem(this.m_CharacterType, this.m_BoyLookType, this.m_LookDataIndex);
+		this.selectObj.SetActive(!isWearing);
+		this.SetSpecialStateUI(!isWearing);
+		if (isWearing)
 		{
 			this.DoWearItem(false);
 			this.ChangeLookParticle();
 			WaitRoomSceneManager.Instance.outSideContents.ShowClothCabinet();
 		}
-		else if (flag)
+		else if (isHaveLook)
 		{
 			this.DoWearItem(true);
 			string tempValue = string.Format("{0}_{1}_{2}", (int)_characterType, _boyLookType, _lookIndex);

@@ -98,7 +98,7 @@ public class GoodsData : MonoBehaviour {
     }
 
     public bool isGoods(CommonDefine.eGoodsType _goodsType) {
-        if ((int)_goodsType < 4 ) {
+        if ((int)_goodsType < (int)CommonDefine.eGoodsType.GOODS_MAXCOUNT ) {
             return true;
         }
         return false;

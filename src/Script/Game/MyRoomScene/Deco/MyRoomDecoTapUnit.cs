@@ -20,7 +20,7 @@ public class MyRoomDecoTapUnit : ShopTapUnit
     public void OnSelectTap( MyRoomDecoTapController.eTapType _selectTapType )
 	{
 		tapBGSprite.spriteName 		= ( !tapType.Equals( _selectTapType ) ) ? DEACTIVE_TAP_BG : ACTIVE_TAP_BG;
-		tapTitle.color 				= ( !tapType.Equals( _selectTapType ) ) ? tapTitleColor[1] : tapTitleColor[0];
+		tapTitle.color 				= ( !tapType.Equals( _selectTapType ) ) ? tapTitleColor[(int)eTapActiveType.deactive] : tapTitleColor[(int)eTapActiveType.active];
 	}
 
     #endregion

@@ -114,13 +114,13 @@ public class MyRoomInteriorDecoCabinet : MyRoomDecoCabinetController
     /// <summary>
     /// 현재 선택한 아이템이냐?
     /// </summary>
-    /// <returns><c>true</c> if is select item the specified _haveItemList _designType _interiorType; otherwise, <c>false</c>.</returns>
-    /// <param name="_haveItemList">Have item list.</param>
+    /// <returns><c>true</c> if is select item the specified _selectItemList _designType _interiorType; otherwise, <c>false</c>.</returns>
+    /// <param name="_selectItemList">Select item list.</param>
     /// <param name="_designType">Design type.</param>
     /// <param name="_interiorType">Interior type.</param>
-    private bool IsSelectItem( List<MyRoomDecoManager.eDesignType> _haveItemList, MyRoomDecoManager.eDesignType _designType, MyRoomDecoManager.eInteriorType _interiorType )
+    private bool IsSelectItem( List<MyRoomDecoManager.eDesignType> _selectItemList, MyRoomDecoManager.eDesignType _designType, MyRoomDecoManager.eInteriorType _interiorType )
 	{
-		return _haveItemList[ _interiorType.GetHashCode() ].Equals( _designType );
+		return _selectItemList[ _interiorType.GetHashCode() ].Equals( _designType );
 	}
 
 
@@ -149,7 +149,7 @@ public class MyRoomInteriorDecoCabinet : MyRoomDecoCabinetController
     /// <returns>The make item unit.</returns>
     private MyRoomDecoInteriorListUnit GetMakeUnit()
 	{
-		MyRoomDecoInteriorListUnit _item = Instantiate( interiorListUnit ) as MyRoomDecoInteriorListUnit;
+		MyRoomDecoInteriorListUnit _item = Instantiate( interiorListUnit );
 		_item.transform.parent 			 = unitListRoot.transform;
 		_item.transform.localPosition 	 = Vector3.zero;
 		_item.transform.localScale 		 = Vector3.one;

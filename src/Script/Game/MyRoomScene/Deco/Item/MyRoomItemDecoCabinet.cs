@@ -93,7 +93,7 @@ public class MyRoomItemDecoCabinet : MyRoomDecoCabinetController
     /// <returns>The new item unit.</returns>
     private MyRoomDecoItemListUnit GetNewItemUnit()
 	{
-		MyRoomDecoItemListUnit _itemUnit 	= Instantiate( itemListUnit ) as MyRoomDecoItemListUnit;
+		MyRoomDecoItemListUnit _itemUnit 	= Instantiate( itemListUnit );
 		_itemUnit.transform.parent 			= unitListRoot.transform;
 		_itemUnit.transform.localPosition 	= Vector3.zero;
 		_itemUnit.transform.localScale		= Vector3.one;

@@ -26,8 +26,8 @@ public class RecordEpiMinicutUnit : MonoBehaviour
 		minicutSprite.gameObject.SetActive(m_IsOpenedMiniCut);
 		if(m_IsOpenedMiniCut)
 		{
-			string stickSpriteName = string.Format(MINICUT_HEADER, _minicutNum);
-			Singleton<GameBase>.Instance.bundleManager.SetSpriteAsset(minicutSprite, stickSpriteName, BundleManager.BundleName.minicut);
+			string minicutSpriteName = string.Format(MINICUT_HEADER, _minicutNum);
+			Singleton<GameBase>.Instance.bundleManager.SetSpriteAsset(minicutSprite, minicutSpriteName, BundleManager.BundleName.minicut);
 		}
 		else
 		{

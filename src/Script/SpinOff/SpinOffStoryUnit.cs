@@ -82,8 +82,8 @@ public class SpinOffStoryUnit : MonoBehaviour
         bool    isHaveCurSpinOff    = false;
 
         string  key = !m_StoryIndex.Equals(0) ? string.Format("HaveBoyLook_{0}_{1}_{2}", m_CurBoyType, CommonDefine.eBoyLookType.SpinOffLook, m_StoryIndex) : string.Format("HaveSpinOffAcc_{0}", m_CurBoyType);
-        string  isHaveCurItem     = Singleton<GameBase>.Instance.dataManager.GetData(key, "false");
-        isHaveCurSpinOff    = System.Convert.ToBoolean(isHaveCurItem);
+        string  savedValue        = Singleton<GameBase>.Instance.dataManager.GetData(key, "false");
+        isHaveCurSpinOff    = System.Convert.ToBoolean(savedValue);
 
         return  isHaveCurSpinOff;
     }

@@ -81,8 +81,7 @@ public class AdpopcornHandler : MonoBehaviour {
 	void mOnGetRewardInfo(string campaignkey, string campaignname,
 		string quantity, string cv, string rewardkey) {
 		
-		string tmpQuantity = quantity;
-		int tmpInt = int.Parse(tmpQuantity);
+		int rewardQuantity = int.Parse(quantity);
 
 		// check same reward key
 		if(rewardkey.Equals(oldRewardKey))
@@ -91,9 +90,9 @@ public class AdpopcornHandler : MonoBehaviour {
 		}
 		
 		// Reward
-		if(tmpInt > 0)
+		if(rewardQuantity > 0)
 		{
-			if (BecomeOfferwallAds.Instance.GivePointForUser(tmpInt))
+			if (BecomeOfferwallAds.Instance.GivePointForUser(rewardQuantity))
 			{
 				// save last reward key
 				oldRewardKey = rewardkey;

@@ -84,8 +84,8 @@ public class GirlObjectUnit : CharacterObjectController {
 	}
 
     public void SetEmotion(int _emotionNum) {
-        string msg = string.Format("g1_face_{0}", _emotionNum);
-        Singleton<GameBase>.Instance.bundleManager.SetSpriteAsset(girlPartArr[(int)eGirlParts.Face], msg, BundleManager.BundleName.girl_face);
+        string spriteName = string.Format("g1_face_{0}", _emotionNum);
+        Singleton<GameBase>.Instance.bundleManager.SetSpriteAsset(girlPartArr[(int)eGirlParts.Face], spriteName, BundleManager.BundleName.girl_face);
         if (emotionMarkCtrl != null) {
             emotionMarkCtrl.SetEmotionMark(_emotionNum);
         }
@@ -170,8 +170,8 @@ public class GirlObjectUnit : CharacterObjectController {
     }
 	    
     GameObject GetDecoObj(string _prefabName, GameObject _rootObj) {
-        GameObject tmpObj = Resources.Load<GameObject>(string.Format(DECO_PREFAB_PATH_HEAD, _prefabName));
-        GameObject decoObj = Instantiate(tmpObj) as GameObject;
+        GameObject decoPrefab = Resources.Load<GameObject>(string.Format(DECO_PREFAB_PATH_HEAD, _prefabName));
+        GameObject decoObj = Instantiate(decoPrefab);
         decoObj.transform.parent = _rootObj.transform;
         decoObj.transform.localScale = Vector3.one;
         decoObj.transform.localPosition = Vector3.zero;

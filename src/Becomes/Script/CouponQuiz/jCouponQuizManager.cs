@@ -64,27 +64,27 @@ public class jCouponQuizManager : SA.Common.Pattern.Singleton<jCouponQuizManager
 
     private void checkAnswerAndReward(string answer)
     {
-        string temp = answer.Replace("-", string.Empty);
-        if (temp.Length < 10)
+        string plainCode = answer.Replace("-", string.Empty);
+        if (plainCode.Length < 10)
         {
             return;
         }
 
-        string ret = string.Empty;
-        if (temp.Length > 8)
+        string dashedCode = string.Empty;
+        if (plainCode.Length > 8)
         {
-            ret = temp.Substring(0, 4) + "-" + temp.Substring(4, 4) + "-" + temp.Substring(8, temp.Length - 8);
+            dashedCode = plainCode.Substring(0, 4) + "-" + plainCode.Substring(4, 4) + "-" + plainCode.Substring(8, plainCode.Length - 8);
         }
-        else if (temp.Length > 4)
+        else if (plainCode.Length > 4)
         {
-            ret = temp.Substring(0, 4) + "-" + temp.Substring(4, temp.Length - 4);
+            dashedCode = plainCode.Substring(0, 4) + "-" + plainCode.Substring(4, plainCode.Length - 4);
         }
         else
         {
-            ret = temp;
+            dashedCode = plainCode;
         }
 
-        currentAnswer = ret;
+        currentAnswer = dashedCode;
 
         Debug.LogError("사코 : " + currentAnswer);
     }

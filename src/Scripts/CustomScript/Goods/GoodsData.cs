@@ -46,8 +46,8 @@ public class GoodsData : MonoBehaviour {
 
     private void SetGirlLookItemReward(string _saveKeyAndValue, string _addKeyAndValue, string _checkHaveValue, string _itemName, int _alreadyItemGoldValue, string _waitRoomListenerKey) {
         if (!string.IsNullOrEmpty(_saveKeyAndValue)) { // 기존의 데이터값을 특정 값으로 변화시켜줄 때
-            string[] temp = _saveKeyAndValue.Split('/');
-            string dataValue = Singleton<GameBase>.Instance.dataManager.GetData(temp[0], "NULL");
+            string[] keyAndValue = _saveKeyAndValue.Split('/');
+            string dataValue = Singleton<GameBase>.Instance.dataManager.GetData(keyAndValue[0], "NULL");
 			if ( !String.IsNullOrEmpty( _waitRoomListenerKey )) {
 				Singleton<GameBase>.Instance.dataManager.UIdata.SaveRewardPackItem( _waitRoomListenerKey );
 			}

@@ -14,12 +14,12 @@ public class SpecialLookCabinet : LookCabinetController
 		}
 		for (int i = 0; i < Singleton<GameBase>.Instance.dataManager.characterData.GetSpecialLookGroupCount(); i++)
 		{
-			GirlSpecialLookGroupUnit girlSpecialLookGroupUnit = UnityEngine.Object.Instantiate<GirlSpecialLookGroupUnit>(this.girlSpecialLookGroupUnit);
-			girlSpecialLookGroupUnit.transform.parent = this.unitListRoot.transform;
-			girlSpecialLookGroupUnit.transform.localPosition = UnityEngine.Vector3.zero;
-			girlSpecialLookGroupUnit.transform.localScale = UnityEngine.Vector3.one;
-			girlSpecialLookGroupUnit.InitLookUnit(this.scrollView);
-			this.m_GirlSpecialUnitList.Add(girlSpecialLookGroupUnit);
+			GirlSpecialLookGroupUnit groupUnit = UnityEngine.Object.Instantiate<GirlSpecialLookGroupUnit>(this.girlSpecialLookGroupUnit);
+			groupUnit.transform.parent = this.unitListRoot.transform;
+			groupUnit.transform.localPosition = UnityEngine.Vector3.zero;
+			groupUnit.transform.localScale = UnityEngine.Vector3.one;
+			groupUnit.InitLookUnit(this.scrollView);
+			this.m_GirlSpecialUnitList.Add(groupUnit);
 		}
 		this.listGrid.repositionNow = true;
 	}

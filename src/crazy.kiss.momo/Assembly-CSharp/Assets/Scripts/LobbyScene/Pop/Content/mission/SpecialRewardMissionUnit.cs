@@ -106,7 +106,7 @@ public class SpecialRewardMissionUnit : MonoBehaviour
 		}
 		Singleton<GameBase>.Instance.goodsManager.SetGoodsValue(CommonDefine.eGoodsType.Gold, this.m_RewardValue);
 		Singleton<GameBase>.Instance.dataManager.characterData.SaveSpecialRewardGetCount(this.m_RewardType);
-		string message = string.Format(Localization.Get("GET_GOLD", true), this.m_RewardValue.ToString());
+		string message = string.Format(Localization.Get("GET_GOLD", true), this.m_RewardValue);
 		Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(base.gameObject, string.Empty, string.Empty, Localization.Get("COMMON_ALERT", true), message, Localization.Get("COMMON_OK", true), string.Empty, false, false);
 		this.SetUnitInfo();
 	}

@@ -27,7 +27,7 @@ public class RecordMinicutController : MonoBehaviour
 			CommonDefine.eCharacterType boyType = (CommonDefine.eCharacterType)System.Enum.Parse(typeof(CommonDefine.eCharacterType), minicutInfoList[i].BoyType);
 			int minicutNum = System.Convert.ToInt32(minicutInfoList[i].MiniCutNum);
 			
-			RecordEpiMinicutUnit epiMinicutUnit = Object.Instantiate(minicutUnit) as RecordEpiMinicutUnit;
+			RecordEpiMinicutUnit epiMinicutUnit = Object.Instantiate(minicutUnit);
 			epiMinicutUnit.gameObject.SetActive(true);
 			epiMinicutUnit.transform.parent = minicutRoot.transform;
 			epiMinicutUnit.transform.localPosition = Vector3.zero;

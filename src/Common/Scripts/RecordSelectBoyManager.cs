@@ -22,7 +22,7 @@ public class RecordSelectBoyManager : MonoBehaviour
 	{	
 		for(int i = 0; i < 6; i++)
 		{
-			RecordDateBoyBtnUnit boyUnit = Object.Instantiate(boyBtnUnit) as RecordDateBoyBtnUnit;
+			RecordDateBoyBtnUnit boyUnit = Object.Instantiate(boyBtnUnit);
 			boyUnit.gameObject.SetActive(true);
 			boyUnit.transform.parent = unitRoot.transform;
 			boyUnit.transform.localPosition = Vector3.zero;

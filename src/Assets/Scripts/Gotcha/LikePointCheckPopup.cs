@@ -25,7 +25,7 @@ public class LikePointCheckPopup : RPopupController
 	{
 		for( int boytype = 0; boytype < 6; boytype++ )
 		{
-			var go = Instantiate( this.boyUnit ) as LikePointCheckUnit ; 
+			var go = Instantiate( this.boyUnit ) ; 
 			go.transform.parent = this.unitRoot.transform; 
 			go.transform.localPosition = Vector3.zero; 
 			go.transform.localScale = Vector3.one; 

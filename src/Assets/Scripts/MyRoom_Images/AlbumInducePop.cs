@@ -37,7 +37,7 @@ public class AlbumInducePop : RPopupController
 		
 		CommonDefine.eCharacterType eBoyType = (CommonDefine.eCharacterType) System.Enum.Parse ( typeof( CommonDefine.eCharacterType ) , boyType );
 		
-		BoyObjectUnit boyObject = Instantiate( GameBase.Instance.dataManager.characterData.GetBoyObjectUnit( eBoyType ) as BoyObjectUnit ) as BoyObjectUnit;
+		BoyObjectUnit boyObject = Instantiate( GameBase.Instance.dataManager.characterData.GetBoyObjectUnit( eBoyType ) );
 		boyObject.transform.parent = boyRoot.transform;
 		boyObject.transform.localPosition = Vector3.zero;
 		boyObject.transform.localScale = Vector3.one;

@@ -19,7 +19,7 @@ public class LookCabinetController : MonoBehaviour {
 
 		for(int i = 0 ; i < 6 ; i++)
 		{
-			ShopLookGroupUnit tmpGroup = (ShopLookGroupUnit)Instantiate(lookGroupUnit);
+			ShopLookGroupUnit tmpGroup = Instantiate(lookGroupUnit);
 			tmpGroup.transform.parent = unitListRoot.transform;
 			tmpGroup.transform.localPosition = Vector3.zero;
 			tmpGroup.transform.localScale = Vector3.one;

@@ -40,7 +40,7 @@ public class MyRoomCheckToastAlert : MonoBehaviour
     {
         GameBase.Instance.goodsManager.SetGoodsValue ( CommonDefine.eGoodsType.Gold , _goldValue );
        
-        var go = Instantiate( this.goldToastPop  ) as WaitRoomGoldToastPop;
+        var go = Instantiate( this.goldToastPop  );
         go.transform.parent = this.toastPopRoot.transform;
         go.transform.localScale = Vector3.one;
         go.transform.localPosition = Vector3.zero;

@@ -122,7 +122,7 @@ public class MyRoomContents : WaitPlaceController
 	{
 		if( this.m_GirlUnit == null )
 		{
-			this.m_GirlUnit = Instantiate( this.girlUnit ) as GirlObjectUnit; 
+			this.m_GirlUnit = Instantiate( this.girlUnit ); 
 
 			this.m_GirlUnit.transform.parent = this.girlRoot.transform;
 			this.m_GirlUnit.transform.localPosition = Vector3.zero;

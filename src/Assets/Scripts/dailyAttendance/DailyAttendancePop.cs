@@ -81,7 +81,7 @@ public class DailyAttendancePop : RPopupController
 		this.boyMentLabel.text = langstring;
 		
 		// create a boy object !
-		var boyobj = ( BoyObjectUnit )Instantiate( GameBase.Instance.dataManager.characterData.GetBoyObjectUnit( boytype ) ); 
+		var boyobj = Instantiate( GameBase.Instance.dataManager.characterData.GetBoyObjectUnit( boytype ) ); 
 		boyobj.transform.parent = this.characterRoot.transform;
 		boyobj.transform.localPosition = Vector3.zero;
 		boyobj.transform.localScale = Vector3.one;

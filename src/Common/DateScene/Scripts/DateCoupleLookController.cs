@@ -39,7 +39,7 @@ public class DateCoupleLookController : MonoBehaviour
 		BecomeSDK.JSONObject characterLookJson = Singleton<GameBase>.Instance.dataManager.GetJsonData(fileName);
 		for(int i = 0; i < characterLookJson.Count; i++)
 		{
-			DateCoupleLookUnit lookUnit = Object.Instantiate(coupleLookUnit) as DateCoupleLookUnit;
+			DateCoupleLookUnit lookUnit = Object.Instantiate(coupleLookUnit);
 			lookUnit.transform.parent = coupleLookUnitRoot.transform;
 			lookUnit.transform.localScale = Vector3.one;
 			lookUnit.transform.localPosition = Vector3.zero;

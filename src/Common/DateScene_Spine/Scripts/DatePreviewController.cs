@@ -58,7 +58,7 @@ public class DatePreviewController : RLayerController
 	{
 		for(int i = 0; i < m_PreviewScriptList.Count; i++)
 		{
-			DateScriptUnit scriptUnit = Object.Instantiate(dateScriptUnit) as DateScriptUnit;
+			DateScriptUnit scriptUnit = Object.Instantiate(dateScriptUnit);
 			scriptUnit.transform.parent = ScriptRoot.transform;
 			scriptUnit.transform.localScale = Vector3.one;
 			scriptUnit.transform.localPosition = Vector3.zero;

@@ -84,7 +84,7 @@ public class HisRoomSceneManager : RSceneController {
 		string spinOffJsonPath = string.Format ("JsonDatas/Boy{0}/{1}_{2}", CommonDefine.eBoyLookType.SpinOffLook, CommonDefine.eBoyLookType.SpinOffLook, m_CurCharacterType);
 		BecomeSDK.JSONObject spinoffJsonObj = Singleton <GameBase>.Instance.dataManager.GetJsonData (spinOffJsonPath);
 		for (int i = 0; i < spinoffJsonObj.Count; i++) {
-			SpinOffItemUnit tmpUnit = Object.Instantiate (itemUnit)as SpinOffItemUnit;
+			SpinOffItemUnit tmpUnit = Object.Instantiate (itemUnit);
 			tmpUnit.transform.parent = spinOffUnitRoot.transform;
 			tmpUnit.transform.localPosition = Vector3.zero;
 			tmpUnit.transform.localScale = Vector3.one;
@@ -97,7 +97,7 @@ public class HisRoomSceneManager : RSceneController {
 	}
 	
 	private BoyObjectUnit SetBoyObject (){
-		BoyObjectUnit curBoyUnit = Object.Instantiate (Singleton <GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(m_CurCharacterType))as BoyObjectUnit;
+		BoyObjectUnit curBoyUnit = Object.Instantiate (Singleton <GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(m_CurCharacterType));
 
 		curBoyUnit.transform.parent = boyRoot.transform;
 		curBoyUnit.transform.localScale = Vector3.one;

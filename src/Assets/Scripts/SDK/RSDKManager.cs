@@ -17,7 +17,7 @@ public class RSDKManager : MonoBehaviour
 
     public Action m_VideoCompleteEvent;
 
-    bool flag = false;
+    bool isAdInitSuccess = false;
 
     public GameObject accessPermissionObj;
 
@@ -34,7 +34,7 @@ public class RSDKManager : MonoBehaviour
     #region ********** Event ********** 
     private void Start()
     {
-        SetSDK();   // 광고 플러그인에 반응하는건 , initAdComplete(bool _flag) 호출되면 온체인지씬...이야함
+        SetSDK();   // 광고 플러그인에 반응하는건 , initAdComplete(bool _isInitSuccess) 호출되면 온체인지씬...이야함
         
     }
 
@@ -93,9 +93,9 @@ public class RSDKManager : MonoBehaviour
 
 
 
-    public void initAdComplete(bool _flag)
+    public void initAdComplete(bool _isInitSuccess)
     {
-        flag = _flag;
+        isAdInitSuccess = _isInitSuccess;
         accessPermissionObj.SetActive(false);
                 
         if (PelraRaPlugin.Instance.checkPermission())
@@ -113,8 +113,8 @@ public class RSDKManager : MonoBehaviour
     #region ********** BECOME SDK ********** 
     public void libaryCheck()
     {
-        if (!flag) return;
-        flag = false;
+        if (!isAdInitSuccess) return;
+        isAdInitSuccess = false;
         Debug.Log("libaryCheck CALL!! : " + PelraRaPlugin.Instance.isInitSuccess);
         if (PelraRaPlugin.Instance.isInitSuccess)
         {

@@ -25,13 +25,13 @@ public class LikePointCheckPopup : RPopupController
 	{
 		for( int boytype = 0; boytype < 6; boytype++ )
 		{
-			var go = Instantiate( this.boyUnit ) ; 
-			go.transform.parent = this.unitRoot.transform; 
-			go.transform.localPosition = Vector3.zero; 
-			go.transform.localScale = Vector3.one; 
+			var unit = Instantiate( this.boyUnit ) ; 
+			unit.transform.parent = this.unitRoot.transform; 
+			unit.transform.localPosition = Vector3.zero; 
+			unit.transform.localScale = Vector3.one; 
 			
 			// setting unit
-			go.SetBoyUnit( (standardEnum.eCharacterType)boytype ); 
+			unit.SetBoyUnit( (standardEnum.eCharacterType)boytype ); 
 		}
 		this.unitGrid.repositionNow = true; 
 	}

@@ -40,12 +40,12 @@ public class MyRoomCheckToastAlert : MonoBehaviour
     {
         GameBase.Instance.goodsManager.SetGoodsValue ( CommonDefine.eGoodsType.Gold , _goldValue );
        
-        var go = Instantiate( this.goldToastPop  );
-        go.transform.parent = this.toastPopRoot.transform;
-        go.transform.localScale = Vector3.one;
-        go.transform.localPosition = Vector3.zero;
+        var toastPop = Instantiate( this.goldToastPop  );
+        toastPop.transform.parent = this.toastPopRoot.transform;
+        toastPop.transform.localScale = Vector3.one;
+        toastPop.transform.localPosition = Vector3.zero;
 
-        go.SetGoldToast( _goldValue , this.gameObject , "OnEndToast" );
+        toastPop.SetGoldToast( _goldValue , this.gameObject , "OnEndToast" );
        
     }
     

@@ -169,8 +169,7 @@ public class MyRoomContents : WaitPlaceController
 
 	public void OnMemoryAlbum ()
 	{
-		var go = this.albumSelectPop; 
-		GameBase.Instance.popupManager.OpenPopupForce( go , false ); 
+		GameBase.Instance.popupManager.OpenPopupForce( this.albumSelectPop , false ); 
 		
 		// 확인 했으니 아이콘 업데이트
 		this.openMark.SetActive( false );

@@ -32,14 +32,14 @@ public class RecordSelectBoyManager : MonoBehaviour
 			boyBtnList.Add(boyUnit);
 		}
 		unitGrid.repositionNow = true;
-		CommonDefine.eCharacterType selectDataTapbBoy = Singleton<GameBase>.Instance.dataManager.UIdata.selectRecordTapBoy;
-		if(selectDataTapbBoy.Equals(CommonDefine.eCharacterType.Undefine))
+		CommonDefine.eCharacterType selectRecordTapBoy = Singleton<GameBase>.Instance.dataManager.UIdata.selectRecordTapBoy;
+		if(selectRecordTapBoy.Equals(CommonDefine.eCharacterType.Undefine))
 		{
 			OnSelectBoy(defaultShowBoyType);
 		}
 		else
 		{
-			OnSelectBoy(selectDataTapbBoy);
+			OnSelectBoy(selectRecordTapBoy);
 		}
 	}
 	

@@ -8,7 +8,7 @@ public class ResourceDownSceneManager : RSceneController {
 	private string[] bgs = {"1","2","3"};
 	public UILabel message;
 
-	private BundleManager.BundleLogic bundleMa = new BundleManager.BundleLogic();
+	private BundleManager.BundleLogic bundleLogic = new BundleManager.BundleLogic();
 
 	
 	public override void SceneEnable ()
@@ -16,9 +16,9 @@ public class ResourceDownSceneManager : RSceneController {
 		base.SceneEnable();
 
         	Singleton<GameBase>.Instance.SDKManager.iconAdView(false);
-		if(bundleMa != null)
+		if(bundleLogic != null)
 		{
-			StartCoroutine(bundleMa.LoadBundles());
+			StartCoroutine(bundleLogic.LoadBundles());
 		}
 	}
 	

@@ -58,7 +58,7 @@ public class LikePointCheckUnit : MonoBehaviour
 		// Set character name
 		this.characterName.text = GameBase.Instance.dataManager.characterData.GetBoyName( _boyType ); 
 		// set character pic
-		this.characterPic.spriteName = "profile_p9_" + ( (int)_boyType + 1 ); 
+		this.characterPic.spriteName = PROFILE_SPRITE_NAME_HEADER + ( (int)_boyType + 1 ); 
 		// set character value
 		this.progress.value = this.GetLikeValueRate( _boyType ); 
 		// set Attitude value label
@@ -102,7 +102,7 @@ public class LikePointCheckUnit : MonoBehaviour
 		var boyattractionvalue = GameBase.Instance.dataManager.characterData.GetCharacterAttractive ( _boyType );
 		var girlattractivevalue = GameBase.Instance.dataManager.characterData.GetGirlAttractionValue ( );
 		
-		float ratevalue = (float)( System.Convert.ToSingle( boyattractionvalue ) + System.Convert.ToSingle( girlattractivevalue ) ) / ( System.Convert.ToSingle( boy.maxLikeValue ) );
+		float ratevalue = ( System.Convert.ToSingle( boyattractionvalue ) + System.Convert.ToSingle( girlattractivevalue ) ) / ( System.Convert.ToSingle( boy.maxLikeValue ) );
 		return ratevalue;
 	}
 	
@@ -115,7 +115,7 @@ public class LikePointCheckUnit : MonoBehaviour
 	private float CalcCurAttractive ( int _maxLikeValue , standardEnum.eCharacterType _boyType )
 	{
 		float nowAttractiveValue = GameBase.Instance.dataManager.characterData.GetCharacterAttractive ( _boyType );
-		float rateValue = nowAttractiveValue / System.Convert.ToInt32( _maxLikeValue );
+		float rateValue = nowAttractiveValue / _maxLikeValue;
 
 		return rateValue;
 	}

@@ -63,8 +63,8 @@ public class DateCoupleLookUnit : MonoBehaviour
 		{
 			//HaveState////////
 			haveStateLabel.text = IsWearItem() ? Localization.Get("COMMON_PUT_OFF") : Localization.Get("COMMON_PUT_ON");
-			haveStateFrameSprite.spriteName = IsWearItem() ? frameSpriteName[2] : frameSpriteName[1];
-			haveStateTagSprite.spriteName = IsWearItem() ? priceTagSpriteName[2] : priceTagSpriteName[1];
+			haveStateFrameSprite.spriteName = IsWearItem() ? frameSpriteName[(int)eHaveSate.Wear] : frameSpriteName[(int)eHaveSate.have];
+			haveStateTagSprite.spriteName = IsWearItem() ? priceTagSpriteName[(int)eHaveSate.Wear] : priceTagSpriteName[(int)eHaveSate.have];
 		}
 		else
 		{
@@ -73,8 +73,8 @@ public class DateCoupleLookUnit : MonoBehaviour
 			dontHaveDescLabel.text = string.Format(Localization.Get("SPECIAL_DATE_ITEM_DESC"), dateNumber);
 			//HaveState///////
 			haveStateLabel.text = m_BuyValue;
-			haveStateFrameSprite.spriteName = frameSpriteName[0];
-			haveStateTagSprite.spriteName = priceTagSpriteName[0];
+			haveStateFrameSprite.spriteName = frameSpriteName[(int)eHaveSate.dontHave];
+			haveStateTagSprite.spriteName = priceTagSpriteName[(int)eHaveSate.dontHave];
 		}
 	}
 	#endregion

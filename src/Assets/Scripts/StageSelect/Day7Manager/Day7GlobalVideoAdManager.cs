@@ -91,7 +91,7 @@ public class Day7GlobalVideoAdManager : Singleton<Day7GlobalVideoAdManager> {
 	}
 
 	private IEnumerator CheckVideoAd() {
-		float _time = Time.time;
+		float startTime = Time.time;
 		float _intervalTime = 5f;
 
 		while (true) {
@@ -99,7 +99,7 @@ public class Day7GlobalVideoAdManager : Singleton<Day7GlobalVideoAdManager> {
 				mRewardBasedVideo.Show();
 				yield break;
 			}
-			if (Time.time >= _time + _intervalTime) {
+			if (Time.time >= startTime + _intervalTime) {
 				Singleton<GameBase>.Instance.loadingObj.SetLoading(false);
 				Singleton<GameBase>.Instance.popupManager.CreateCommonPopup(gameObject, string.Empty, string.Empty, Localization.Get("COMMON_ALERT"), Localization.Get("FREE_AD_ALERT"), Localization.Get("COMMON_OK"), string.Empty, false, false);
 				LoadRewardBasedVideo();

@@ -88,7 +88,7 @@ public class Day7VideoManager : Singleton<Day7VideoManager> {
 	}
 	
 	private IEnumerator CheckVideoAd() {
-		float _time = Time.time;
+		float startTime = Time.time;
 		float _intervalTime = 5f;
 		
 		while (true) {
@@ -96,7 +96,7 @@ public class Day7VideoManager : Singleton<Day7VideoManager> {
 				mRewardBasedVideo.Show();
 				yield break;
 			}
-			if (Time.time >= _time + _intervalTime) {
+			if (Time.time >= startTime + _intervalTime) {
 				LoadRewardBasedVideo();
 				yield break;
 			}

@@ -52,12 +52,12 @@ public class MakeNameManager : RLayerController
     public void OnOKBtn(string _famName,string _name)
     {
         string savedFamName = Singleton<GameBase>.Instance.dataManager.GetData("GirlFirstlName", string.Empty);
-        string lastName = Singleton<GameBase>.Instance.dataManager.GetData("GirlLastlName", string.Empty);
+        string savedLastName = Singleton<GameBase>.Instance.dataManager.GetData("GirlLastlName", string.Empty);
         if (string.IsNullOrEmpty(_famName))
             _famName = savedFamName;
 
         if (string.IsNullOrEmpty(_name))
-            _name = lastName;
+            _name = savedLastName;
 
         if (string.IsNullOrEmpty(_famName) || string.IsNullOrEmpty(_name))
         {

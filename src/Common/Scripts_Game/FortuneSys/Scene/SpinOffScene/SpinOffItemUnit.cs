@@ -184,8 +184,8 @@ public class SpinOffItemUnit : MonoBehaviour {
 	}
 	
 	private bool GetBooleanBySaveData (string _key, string _saveDefault){
-		string curBoyLook = Singleton <GameBase>.Instance.dataManager.GetData (_key, _saveDefault);
-		return System.Convert.ToBoolean(curBoyLook);
+		string savedValue = Singleton <GameBase>.Instance.dataManager.GetData (_key, _saveDefault);
+		return System.Convert.ToBoolean(savedValue);
 	}
 	
 	private void SetHaveStateGroup() {

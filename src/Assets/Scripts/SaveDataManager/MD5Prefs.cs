@@ -28,7 +28,7 @@ namespace SaveDataManager
 
             StringBuilder sb = new StringBuilder();
             byte[] b = Encoding.ASCII.GetBytes(str);
-            byte[] hash = ((HashAlgorithm)new MD5CryptoServiceProvider()).ComputeHash(b);
+            byte[] hash = new MD5CryptoServiceProvider().ComputeHash(b);
 
             for (int i = 0; i < hash.Length; i++)
                 sb.Append(hash[i].ToString("X2"));

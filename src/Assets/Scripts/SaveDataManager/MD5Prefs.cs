@@ -13,14 +13,12 @@ namespace SaveDataManager
 
         public static string SecureStringValue(string _value)
         {
-            string encValue = AES256Cipher.AES_encrypt(_value);
-            return encValue;
+            return AES256Cipher.AES_encrypt(_value);
         }
 
         public static string SecureStringKey(string _key)
         {
-            string encKey = MD5HashFunc(_key);
-            return encKey;
+            return MD5HashFunc(_key);
         }
 
         public static string MD5HashFunc(string str)
@@ -51,14 +49,12 @@ namespace SaveDataManager
             if (String.IsNullOrEmpty(encValue))
                 return defaultValue;
 
-            string decValue = AES256Cipher.AES_decrypt(encValue);
-            return decValue;
+            return AES256Cipher.AES_decrypt(encValue);
         }
 
         public static string GetDecValue(string _value)
         {
-            string decValue = AES256Cipher.AES_decrypt(_value);
-            return decValue;
+            return AES256Cipher.AES_decrypt(_value);
         }
 
         public static void mSetInt(string key, int value)
@@ -72,8 +68,7 @@ namespace SaveDataManager
         {
             string encKey = MD5HashFunc(key);
             string encValue = PlayerPrefs.GetString(encKey);
-            int value = Int32.Parse(AES256Cipher.AES_decrypt(encValue));
-            return value;
+            return Int32.Parse(AES256Cipher.AES_decrypt(encValue));
         }
 
         public static void mSetFloat(string key, float value)
@@ -87,8 +82,7 @@ namespace SaveDataManager
         {
             string encKey = MD5HashFunc(key);
             string encValue = PlayerPrefs.GetString(encKey);
-            float value = float.Parse(AES256Cipher.AES_decrypt(encValue));
-            return value;
+            return float.Parse(AES256Cipher.AES_decrypt(encValue));
         }
 
         public static bool mHasKey(string key)

@@ -115,14 +115,12 @@ public class GotyaSpecialClothManager : GotyaItemController {
 	}
 	
 	private BecomeSDK.JSONObject GetGirlJsonObj (){
-		BecomeSDK.JSONObject girlJsonObj = Singleton <GameBase>.Instance.dataManager.GetJsonData ("JsonDatas/GirlSpecialLookItemData");
-		return girlJsonObj;
+		return Singleton <GameBase>.Instance.dataManager.GetJsonData ("JsonDatas/GirlSpecialLookItemData");
 	}
 	
 	private BecomeSDK.JSONObject GetBoyJsonObj (CommonDefine.eCharacterType _boyType){
 		string boyJsonPath = string.Format ("JsonDatas/Boy{0}/{1}_{2}", CommonDefine.eBoyLookType.SpecialLook, CommonDefine.eBoyLookType.SpecialLook, _boyType);
-		BecomeSDK.JSONObject boyJsonObj = Singleton <GameBase>.Instance.dataManager.GetJsonData (boyJsonPath);
-		return boyJsonObj;
+		return Singleton <GameBase>.Instance.dataManager.GetJsonData (boyJsonPath);
 	}
 	
 	#endregion

@@ -102,8 +102,7 @@ public class LikePointCheckUnit : MonoBehaviour
 		var boyattractionvalue = GameBase.Instance.dataManager.characterData.GetCharacterAttractive ( _boyType );
 		var girlattractivevalue = GameBase.Instance.dataManager.characterData.GetGirlAttractionValue ( );
 		
-		float ratevalue = ( System.Convert.ToSingle( boyattractionvalue ) + System.Convert.ToSingle( girlattractivevalue ) ) / ( System.Convert.ToSingle( boy.maxLikeValue ) );
-		return ratevalue;
+		return ( System.Convert.ToSingle( boyattractionvalue ) + System.Convert.ToSingle( girlattractivevalue ) ) / ( System.Convert.ToSingle( boy.maxLikeValue ) );
 	}
 	
 	/// <summary>
@@ -115,8 +114,6 @@ public class LikePointCheckUnit : MonoBehaviour
 	private float CalcCurAttractive ( int _maxLikeValue , standardEnum.eCharacterType _boyType )
 	{
 		float nowAttractiveValue = GameBase.Instance.dataManager.characterData.GetCharacterAttractive ( _boyType );
-		float rateValue = nowAttractiveValue / _maxLikeValue;
-
-		return rateValue;
+		return nowAttractiveValue / _maxLikeValue;
 	}
 }

@@ -22,7 +22,7 @@ public class RecordSelectBoyManager : MonoBehaviour
 	{	
 		for(int i = 0; i < 6; i++)
 		{
-			RecordDateBoyBtnUnit boyUnit = Object.Instantiate(boyBtnUnit) as RecordDateBoyBtnUnit;
+			RecordDateBoyBtnUnit boyUnit = Object.Instantiate(boyBtnUnit);
 			boyUnit.gameObject.SetActive(true);
 			boyUnit.transform.parent = unitRoot.transform;
 			boyUnit.transform.localPosition = Vector3.zero;
@@ -32,14 +32,14 @@ public class RecordSelectBoyManager : MonoBehaviour
 			boyBtnList.Add(boyUnit);
 		}
 		unitGrid.repositionNow = true;
-		CommonDefine.eCharacterType selectDataTapbBoy = Singleton<GameBase>.Instance.dataManager.UIdata.selectRecordTapBoy;
-		if(selectDataTapbBoy.Equals(CommonDefine.eCharacterType.Undefine))
+		CommonDefine.eCharacterType selectRecordTapBoy = Singleton<GameBase>.Instance.dataManager.UIdata.selectRecordTapBoy;
+		if(selectRecordTapBoy.Equals(CommonDefine.eCharacterType.Undefine))
 		{
 			OnSelectBoy(defaultShowBoyType);
 		}
 		else
 		{
-			OnSelectBoy(selectDataTapbBoy);
+			OnSelectBoy(selectRecordTapBoy);
 		}
 	}
 	

@@ -122,7 +122,7 @@ public class MyRoomContents : WaitPlaceController
 	{
 		if( this.m_GirlUnit == null )
 		{
-			this.m_GirlUnit = Instantiate( this.girlUnit ) as GirlObjectUnit; 
+			this.m_GirlUnit = Instantiate( this.girlUnit ); 
 
 			this.m_GirlUnit.transform.parent = this.girlRoot.transform;
 			this.m_GirlUnit.transform.localPosition = Vector3.zero;
@@ -169,8 +169,7 @@ public class MyRoomContents : WaitPlaceController
 
 	public void OnMemoryAlbum ()
 	{
-		var go = this.albumSelectPop; 
-		GameBase.Instance.popupManager.OpenPopupForce( go , false ); 
+		GameBase.Instance.popupManager.OpenPopupForce( this.albumSelectPop , false ); 
 		
 		// 확인 했으니 아이콘 업데이트
 		this.openMark.SetActive( false );

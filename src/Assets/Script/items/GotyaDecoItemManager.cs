@@ -118,7 +118,7 @@ public class GotyaDecoItemManager : GotyaItemController
         m_GotyaItemInfo.iconSpriteName = string.Format( "Icon_Item_{0}", ((MyRoomDecoManager.eItemType)randItemValue).ToString() );
         m_GotyaItemInfo.itemName = Localization.Get(string.Format("ITEM_{0}", (MyRoomDecoManager.eItemType)randItemValue), true);
         m_GotyaItemInfo.typeName = Localization.Get("MYROOM_ITEM_TITLE", true);
-        m_CompHaveItemList.Add(((int)randItemValue).ToString());
+        m_CompHaveItemList.Add(randItemValue.ToString());
 
         return true;
     }

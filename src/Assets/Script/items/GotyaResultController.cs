@@ -103,7 +103,7 @@ public class GotyaResultController : MonoBehaviour {
     {
         for (int i = 0; i < _type.Count; i++)
         {
-            EggResultAniController eggResultObj = (EggResultAniController)Instantiate(this.m_EggResultObj);
+            EggResultAniController eggResultObj = Instantiate(this.m_EggResultObj);
             eggResultObj.transform.parent = this.eggRoot.transform;
             eggResultObj.transform.localPosition = Vector3.zero;
             eggResultObj.transform.localScale = Vector3.one;
@@ -124,7 +124,7 @@ public class GotyaResultController : MonoBehaviour {
 
     public void SetResultObj(CommonDefine.eGotyaItemType _type, GotyaItemInfo _info = null)
     {
-        GotyaResultItem resultObj = (GotyaResultItem)Instantiate(this.resultItemObj);
+        GotyaResultItem resultObj = Instantiate(this.resultItemObj);
         resultObj.transform.parent = resultUnitRoot.transform;
         resultObj.transform.localScale = Vector3.one;
         resultObj.transform.localPosition = Vector3.zero;

@@ -54,7 +54,7 @@ public class InvitePop_CharacterManager : RPopupController {
 				}
 			}
 
-			InvitePopupContents contents = (InvitePopupContents) GameObject.Instantiate(m_ContentsPrefab);
+			InvitePopupContents contents = GameObject.Instantiate(m_ContentsPrefab);
 			contents.SetBoyContents(m_InviteBoyInfo[i].boyType, m_InviteBoyInfo[i].spriteName);
 
 			contents.transform.parent = m_CharacterRoot.transform;

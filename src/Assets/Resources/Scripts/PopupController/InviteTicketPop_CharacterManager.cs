@@ -104,7 +104,7 @@ public class InviteTicketPop_CharacterManager : RPopupController {
 				}
 			}
 
-			InviteTicketPopupContents contents = (InviteTicketPopupContents) GameObject.Instantiate(m_ContentsPrefab);
+			InviteTicketPopupContents contents = GameObject.Instantiate(m_ContentsPrefab);
 			contents.SetBoyContents(m_InviteBoyInfo[i].boyType, m_InviteBoyInfo[i].spriteName);
 
 			contents.transform.parent = m_CharacterRoot.transform;

@@ -38,7 +38,7 @@ public class StoryDateObject : StoryEndObjectController {
 	private void CreateBoy(CommonDefine.eCharacterType _boyType)
 	{
 		// 보이 생성.
-		BoyObjectUnit boyObjectUnit = Instantiate(Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(_boyType)) as BoyObjectUnit;
+		BoyObjectUnit boyObjectUnit = Instantiate(Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(_boyType));
 		boyObjectUnit.transform.parent =  boyRoot.transform;
 		boyObjectUnit.transform.localScale = Vector3.one;
 		boyObjectUnit.transform.localPosition = Vector3.zero;

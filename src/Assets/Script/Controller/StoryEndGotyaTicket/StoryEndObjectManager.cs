@@ -215,7 +215,7 @@ public class StoryEndObjectManager : MonoBehaviour {
 	private StoryEndObjectController GetCreateStoryEndObj(eEndObj _objType)
 	{
 		// 입력 받은 오브젝트를 생성해 준다.
-		StoryEndObjectController storyEndObject = Instantiate(endObjArr[(int)_objType]) as StoryEndObjectController;		
+		StoryEndObjectController storyEndObject = Instantiate(endObjArr[(int)_objType]);		
 		storyEndObject.transform.parent = endObjRoot.transform;		
 		storyEndObject.transform.localPosition = Vector3.zero;
 		storyEndObject.transform.localScale = Vector3.one;

@@ -29,7 +29,7 @@ public class StoryEndingSelectPop : RPopupController {
 			
 			
 			// 유닛 생성.
-			StoryEndingSelectUnit selectUnit = Instantiate(endingSelectUnit) as StoryEndingSelectUnit;
+			StoryEndingSelectUnit selectUnit = Instantiate(endingSelectUnit);
 			selectUnit.transform.parent = unitRoot.transform;
 			selectUnit.transform.localScale = Vector3.one;
 			selectUnit.transform.localPosition = Vector3.zero;

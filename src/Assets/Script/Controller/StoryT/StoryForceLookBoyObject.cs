@@ -7,7 +7,7 @@ public class StoryForceLookBoyObject : StoryObjectUnit {
 	public void SetBoyLookForce(CommonDefine.eCharacterType _boyType, int _index)
 	{
 		// 보이 생성.
-		BoyObjectUnit boyObjectUnit = Instantiate(Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(_boyType)) as BoyObjectUnit;
+		BoyObjectUnit boyObjectUnit = Instantiate(Singleton<GameBase>.Instance.dataManager.characterData.GetBoyObjectUnit(_boyType));
 		boyObjectUnit.transform.parent =  boyRoot.transform;
 		boyObjectUnit.transform.localPosition = Vector3.zero;
 		boyObjectUnit.transform.localScale = Vector3.one;

@@ -29,7 +29,7 @@ public abstract class GameTest : IDisposable
 		TnkAd.Plugin.Points = Nas.Plugin.Points = TapjoyUnity.Tapjoy.Points = IgaworksUnityAOS.IgaworksUnityPluginAOS.Adpopcorn.Points = 0;
 		PelraRaLibrary.AdCodes.Clear();
 		GooglePlayConnection.FailSignInForTest = false;
-		typeof(TwitterManager).GetField("IsTwitterAuntifivated", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+		typeof(TwitterManager).GetField("IsTwitterAuthenticated", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
 		typeof(PelraRaPlugin).GetField("_android", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Debug.LogEnabled = false;
 		Debug.Exceptions.Clear();

@@ -7,7 +7,7 @@ public class TwitterManager : Singleton<TwitterManager>
     public System.Action<bool> OnActiveObj;
 
     private string mMessage = string.Empty;
-    static bool IsTwitterAuntifivated = false;
+    static bool IsTwitterAuthenticated = false;
     bool mIsPosting = false;
     bool mIsScreenPosting = false;
     bool mIsPostingFlag = false;
@@ -21,11 +21,11 @@ public class TwitterManager : Singleton<TwitterManager>
         SA.Common.Pattern.Singleton<SPTwitter>.Instance.OnPostingCompleteAction += OnTwitterPost;
     }
 
-    void OnTwitterInit(TWResult obj)
+    void OnTwitterInit(TWResult res)
     {
         mIsPostingFlag = false;
 
-        if (obj.IsSucceeded)
+        if (res.IsSucceeded)
         {
             Debug.Log("Twitter Init");
         }
@@ -58,7 +58,7 @@ public class TwitterManager : Singleton<TwitterManager>
 
         if (res.IsSucceeded)
         {
-            IsTwitterAuntifivated = true;
+            IsTwitterAuthenticated = true;
             if (mIsPosting)
             {
                 mIsPosting = false;
@@ -143,7 +143,7 @@ public class TwitterManager : Singleton<TwitterManager>
 
     void TwitterTextSend(string message)
     {
-        if (!IsTwitterAuntifivated)
+        if (!IsTwitterAuthenticated)
         {
             mIsPosting = true;
             SA.Common.Pattern.Singleton<SPTwitter>.Instance.AuthenticateUser();
@@ -157,12 +157,12 @@ public class TwitterManager : Singleton<TwitterManager>
 
     IEnumerator TwitterScreenShotSend(string _message, Texture2D _tex)
     {
-        Debug.Log("IsTwitterAuntifivated : " + IsTwitterAuntifivated);
+        Debug.Log("IsTwitterAuthenticated : " + IsTwitterAuthenticated);
 
         //URL
         _message = string.Format("{0}{1}", _message, Localization.Get("SHARE_URL_AOS"));
 
-        if (!IsTwitterAuntifivated)
+        if (!IsTwitterAuthenticated)
         {
             mIsPosting = true;
             SA.Common.Pattern.Singleton<SPTwitter>.Instance.AuthenticateUser();

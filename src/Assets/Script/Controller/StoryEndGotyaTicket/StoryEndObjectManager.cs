@@ -109,7 +109,7 @@ public class StoryEndObjectManager : MonoBehaviour {
 		}
 		
 		// 앨범 튜토리얼 연출(인덕션) 여부 체크.
-		IsOpenAlbumInducePop();
+		CheckAlbumInducePop();
 		
 		OpenEndObjByList();
 	}
@@ -172,7 +172,7 @@ public class StoryEndObjectManager : MonoBehaviour {
 	private void CreateGotyaObj()
 	{
 		// 스크립트 종류를 획득.
-		CommonDefine.eScriptType eType = Singleton<GameBase>.Instance.dataManager.storyData.storyResourceData.scriptType;;
+		CommonDefine.eScriptType scriptType = Singleton<GameBase>.Instance.dataManager.storyData.storyResourceData.scriptType;;
 		
 		// 뽑기 티켓 획득 창을 띄워준다.
 		StoryEndGotyaTicketPop	getGotyaObj = (StoryEndGotyaTicketPop)GetCreateStoryEndObj(eEndObj.getGotyaTicket);
@@ -184,8 +184,8 @@ public class StoryEndObjectManager : MonoBehaviour {
 						CommonDefine.eGoodsType.GotyaTicket, true);
 		
 		getGotyaObj.SetTicketPop(
-						Singleton<GameBase>.Instance.dataManager.storyData.GetScriptGotyaTicket(eType,
-						StorySceneManager.Instance.storyDataMng.CurStoryInfo.StoryKey), eType);
+						Singleton<GameBase>.Instance.dataManager.storyData.GetScriptGotyaTicket(scriptType,
+						StorySceneManager.Instance.storyDataMng.CurStoryInfo.StoryKey), scriptType);
 	}
 	
 	private void CreateSpinOffObj()
@@ -250,7 +250,7 @@ public class StoryEndObjectManager : MonoBehaviour {
 		return false;
 	}
 	
-	private void IsOpenAlbumInducePop()
+	private void CheckAlbumInducePop()
 	{
 		/**
 		 * 숨겨진 앨범 튜토리얼 연출(인덕션)이 등장한다.
@@ -292,16 +292,16 @@ public class StoryEndObjectManager : MonoBehaviour {
 	private bool IsHaveAllCoupleLook(CommonDefine.eCharacterType _boyType)
 	{	
 		string checkKey = string.Empty;
-		string cehckValue = string.Empty;
+		string checkValue = string.Empty;
 		
 		// 커플룩 2개를 전부 가지고 있는지 확인한다.		
 		for(int i = 0;i < COUPLE_LOOK_COUNT;++i)
 		{
 			checkKey = string.Format("HaveBoyLook_{0}_{1}_{2}", _boyType, CommonDefine.eBoyLookType.CoupleLook, i);
-			cehckValue = Singleton<GameBase>.Instance.dataManager.GetData(checkKey, "false");
+			checkValue = Singleton<GameBase>.Instance.dataManager.GetData(checkKey, "false");
 
 			// 만약 가지고 있지 않은 커플룩이 있다면 false 리턴.
-			if(!System.Convert.ToBoolean(cehckValue))
+			if(!System.Convert.ToBoolean(checkValue))
 				return false;
 		}
 		

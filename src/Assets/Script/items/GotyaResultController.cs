@@ -77,12 +77,12 @@ public class GotyaResultController : MonoBehaviour {
         return randItemType;
     }
 
-    public void ShowResultEffect(List<CommonDefine.eGotyaItemType> _type, bool _showAdBtn)
+    public void ShowResultEffect(List<CommonDefine.eGotyaItemType> _typeList, bool _showAdBtn)
     {
         SetBtns(_showAdBtn);
         resultRoot.SetActive(true);
 
-        MakeResultAni(_type);
+        MakeResultAni(_typeList);
     }
     public bool IsContainRandValue(string _min, string _max, int _randValue)
     {
@@ -99,22 +99,22 @@ public class GotyaResultController : MonoBehaviour {
     {
         return System.Convert.ToInt32(_value);
     }
-    private void MakeResultAni(List<CommonDefine.eGotyaItemType> _type)
+    private void MakeResultAni(List<CommonDefine.eGotyaItemType> _typeList)
     {
-        for (int i = 0; i < _type.Count; i++)
+        for (int i = 0; i < _typeList.Count; i++)
         {
             EggResultAniController eggResultObj = Instantiate(this.m_EggResultObj);
             eggResultObj.transform.parent = this.eggRoot.transform;
             eggResultObj.transform.localPosition = Vector3.zero;
             eggResultObj.transform.localScale = Vector3.one;
 
-			if (_type.Count <= 1)
+			if (_typeList.Count <= 1)
 			{
-                eggResultObj.SetEggResult(this, (int)_type[i]);
+                eggResultObj.SetEggResult(this, (int)_typeList[i]);
 			}
 			else
 			{
-                StartCoroutine(eggResultObj.SetMultiResult(this, (int)_type[i], i, i == _type.Count - 1));
+                StartCoroutine(eggResultObj.SetMultiResult(this, (int)_typeList[i], i, i == _typeList.Count - 1));
 			}
         }
 

@@ -39,7 +39,7 @@ public class UIData : MonoBehaviour
 
     #region BATTLE_ENTER_UI_DATA
     public AlbumSceneManager.eGroupType albumPageType = AlbumSceneManager.eGroupType.Undefine;
-    private int m_albumIndex = -1;
+    private int m_AlbumInduceIndex = -1;
     private CommonDefine.eCharacterType m_SelectRecordTapBoy = CommonDefine.eCharacterType.Undefine;
     #endregion
 
@@ -65,11 +65,11 @@ public class UIData : MonoBehaviour
     {
         get
         {
-            return m_albumIndex;
+            return m_AlbumInduceIndex;
         }
         set
         {
-            this.m_albumIndex = value;
+            this.m_AlbumInduceIndex = value;
         }
     }
 
@@ -343,9 +343,8 @@ public class UIData : MonoBehaviour
 
     public int GetSpecialAttendanceRewardCount()
     {
-        int dummy = -1;
-        int rewardCount = int.Parse(Singleton<GameBase>.Instance.dataManager.GetData(SPECIAL_ATTEND_DAY_CHECK, dummy.ToString()));
-        return rewardCount;
+        int noAttendCount = -1;
+        return int.Parse(Singleton<GameBase>.Instance.dataManager.GetData(SPECIAL_ATTEND_DAY_CHECK, noAttendCount.ToString()));
     }
 
     public void SaveSpecialAttenanceRewardIndex(int _index)

@@ -188,8 +188,8 @@ public class GotyaSceneManager : RSceneController {
 		m_CurGotyaCount = _gotyaCount.ToString();
         isShowMovAdBtn = !_isFree;
         Debug.Log("=======isShowMovAdBtn : " + isShowMovAdBtn);
-        int useGotyaTicketCount = 1;
-        if (_gotyaCount > 1)
+        int useGotyaTicketCount = GOTYA_ONCE;
+        if (_gotyaCount > GOTYA_ONCE)
             useGotyaTicketCount = MULTIPLE_TICKET_COUNT;
 
 		if (canGotyaCount >= useGotyaTicketCount || _isFree)
@@ -237,7 +237,7 @@ public class GotyaSceneManager : RSceneController {
         if (!_isFree)
         {
             int useGotyaTicketCount = -GOTYA_ONCE;
-            if (_gotyaCount > 1)
+            if (_gotyaCount > GOTYA_ONCE)
                 useGotyaTicketCount = -MULTIPLE_TICKET_COUNT;
 
             Singleton<GameBase>.Instance.goodsManager.SetGoodsValue(CommonDefine.eGoodsType.GotyaTicket, useGotyaTicketCount.ToString());

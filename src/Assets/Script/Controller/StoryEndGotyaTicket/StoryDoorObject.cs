@@ -32,9 +32,9 @@ public class StoryDoorObject : StoryObjectUnit {
 		// 문 색상이 지정 되어 있다면 색지정을 해준다.
 		if(!string.IsNullOrEmpty(_doorColorType))
 		{
-			eDoorColorType eType = (eDoorColorType)System.Enum.Parse(typeof(eDoorColorType), _doorColorType);
+			eDoorColorType colorType = (eDoorColorType)System.Enum.Parse(typeof(eDoorColorType), _doorColorType);
 			for(int i = 0;i < doorSpriteArr.Length;++i)
-				doorSpriteArr[i].color = doorColor[(int)eType];
+				doorSpriteArr[i].color = doorColor[(int)colorType];
 		}
 	}
 	

@@ -34,8 +34,7 @@ public class StoryEndingSelectUnit : MonoBehaviour {
 		m_EndingType = _endingType;
 		
 		// 스프라이트 세팅.
-		string spriteName = string.Format(_isHappyEnding ? HAPPY_ENDING_HEADER : NORMAL_ENDING_HEADER, (int)_BoyType + 1);
-		boyIconSprite.spriteName = spriteName;
+		boyIconSprite.spriteName = string.Format(_isHappyEnding ? HAPPY_ENDING_HEADER : NORMAL_ENDING_HEADER, (int)_BoyType + 1);
 	}
 	
 	public void OnSelectUnit()

@@ -34,11 +34,11 @@ public class BecomeOfferwallAds : MonoBehaviour {
 	}
 
 	private GameObject AddChildObject(string componentName) {
-		GameObject gameObject = new GameObject ();
-		gameObject.transform.parent = transform;
-		gameObject.name = componentName;
+		GameObject childObject = new GameObject ();
+		childObject.transform.parent = transform;
+		childObject.name = componentName;
 
-		return gameObject;
+		return childObject;
 	}
 
 	private IEnumerator Start () 

@@ -14,7 +14,7 @@ public class MainSceneManager : RSceneController
         Undefine
     }
 
-    private BundleLogic bundleMa;
+    private BundleLogic bundleLogic;
     public GameObject makeNameRoot;
     public MakeNameManager makeNameObj;
     public SettingPopup settingPop;
@@ -62,7 +62,7 @@ public class MainSceneManager : RSceneController
         Singleton<TimeEventManager>.Instance.CheckEvent();
 
         makeNameRoot.SetActive(false);
-        bundleMa = new BundleLogic();
+        bundleLogic = new BundleLogic();
         BundleLogic.OnCompleteLoad += new EventDelegate.Callback(GoNextScene);
         Singleton<GameBase>.Instance.SDKManager.libaryCheck();
 
@@ -72,7 +72,7 @@ public class MainSceneManager : RSceneController
     public override void SceneDisable()
     {
         base.SceneDisable();
-        if (bundleMa.CacheCheck() || m_ForceNextScene.Equals(CommonDefine.eScene.Undefine)) // without the cache the download scene's load still ends in GoNextScene to the target
+        if (bundleLogic.CacheCheck() || m_ForceNextScene.Equals(CommonDefine.eScene.Undefine)) // without the cache the download scene's load still ends in GoNextScene to the target
             BundleLogic.OnCompleteLoad -= new EventDelegate.Callback(GoNextScene);
     }
 
@@ -88,14 +88,14 @@ public class MainSceneManager : RSceneController
             Singleton<GameBase>.Instance.SDKManager.iconAdView(false);
             ShowMakeNameObj(true);
         }
-        else if (!bundleMa.CacheCheck())
+        else if (!bundleLogic.CacheCheck())
         {
             Singleton<GameBase>.Instance.loadingObj.SetLoading(false);
             Singleton<GameBase>.Instance.sceneManager.OnChangeScene(CommonDefine.eScene.Scene_ResourceDown, true);
         }
         else
         {
-            StartCoroutine(bundleMa.LoadBundles());
+            StartCoroutine(bundleLogic.LoadBundles());
         }
     }
 

@@ -3,7 +3,7 @@ using BecomeSDK;
 
 public class MyLookCabinet : LookCabinetController {
 
-	const string MY_LOOK_DATA_FILEPATH = "JsonDatas/MyLookItemData";
+	const string LOOK_ITEM_FILEPATH = "JsonDatas/MyLookItemData";
 
 	public CabinetMyLookUnit myLookUnit;
 	JSONObject jsonObj;
@@ -18,7 +18,7 @@ public class MyLookCabinet : LookCabinetController {
 		if(jsonObj != null)
 			return;
 
-		jsonObj = Singleton<GameBase>.Instance.dataManager.GetJsonData(MY_LOOK_DATA_FILEPATH);
+		jsonObj = Singleton<GameBase>.Instance.dataManager.GetJsonData(LOOK_ITEM_FILEPATH);
 
 		for(int i = 0 ; i < jsonObj.Count; i++)
 		{

@@ -162,7 +162,7 @@ public class RewardTests : GameTest
 
 	int[] Goods() { return new[] { Gold, int.Parse(Game.goodsManager.canGotyaValue), int.Parse(Game.goodsManager.canOpenKeyValue) }; }
 
-	// Wrong input too: on each server day the special attendance popup opens once, counts the day and gives its row's prize
+	// On each server day the special attendance popup opens once (not again the same day), counts the day and gives its row's prize
 	// (a unit per row, today's the last opened); its mini-story button leads to the mini-stories, unlocked one a day; the daily
 	// attendance popup is not queued until the count reaches 5, then opens after it.
 	[Fact]
@@ -260,7 +260,7 @@ public class RewardTests : GameTest
 		Assert.Empty(Debug.Exceptions);
 	}
 
-	// Wrong input too: the bought everyday-gold pass pays 5000 once per server day (twice, or back on screen -> nothing) for 14 days.
+	// The bought everyday-gold pass pays 5000 once per server day (twice, or back on screen -> nothing) for 14 days.
 	[Fact]
 	public void EverydayGoldPaysOncePerServerDayForFourteenDays()
 	{
